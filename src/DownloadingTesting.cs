@@ -1,0 +1,39 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+
+public class DownloadingTesting : MonoBehaviour {
+	
+	private string versionPath = "http://api.slots.example/api/v1/games/9/asset_versions.json";
+	private string token = "?token=YOUR_API_TOKEN";
+
+	private string demo = "http://api.slots.example/api/v1/assets/7.json?token=YOUR_API_TOKEN";
+
+	private string downloadLink = "http://assets.slots.example/assets/games/ExportService.unity3d?token=YOUR_API_TOKEN";
+
+	void Start () {
+		FinalDownloadingClient sd = new FinalDownloadingClient(downloadLink);
+		StartCoroutine(sd.Download());
+	}
+
+	IEnumerator Download () {
+		
+		WWW www = new WWW(downloadLink);
+
+		while(!www.isDone) {
+			Debug.Log("progress : "+www.progress);
+			yield return null;
+		}
+
+		File.WriteAllBytes(Application.streamingAssetsPath + "/ExportService.unity3d", www.bytes);
+
+	}
+
+	void Update () {
+		
+	}
+
+
+
+}

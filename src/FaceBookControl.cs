@@ -1,0 +1,10 @@
+using UnityEngine;
+
+using Facebook.Unity;
+using Game.SlotGame.Common;
+
+/// <summary>
+/// Has no members, so attaching it adds no behaviour.
+/// </summary>
+public class FaceBookControl : MonoBehaviour {
+}

@@ -1,0 +1,68 @@
+using UnityEngine;
+using System;
+using System.Collections.Generic;
+
+namespace Game.SlotGame.Server
+{
+	/// <summary>
+	/// Static store of every profile received in this session.
+	/// </summary>
+	public class ProfileManager
+	{
+		
+		public static List<ProfileData> profiles = new List<ProfileData>();
+		public static void AddProfile(string json)
+		{
+			SimpleJson.JsonObject jsonObject = SimpleJson.SimpleJson.DeserializeObject<SimpleJson.JsonObject>(json);
+			
+			ProfileData profile = GetProfile (APIDataParser.ParseString(jsonObject["login_token"]));
+			if (profile == null)
+			{
+                ProfileData profileObj = new ProfileData(json);
+				profiles.Add(profileObj);
+				
+				// Only the first profile added becomes MyProfile. Later additions never replace
+				// it.
+				if( profiles.Count == 1)
+            {
+					MyProfile = profiles[0];
+				}
+			}
+			else
+			{
+				// An existing profile is updated in place, so references held elsewhere see the
+				// new values.
+				profile.UpdateServerProfile(json);
+			}
+		}
+		
+		public static bool IsProfileExist (ProfileData item)
+		{
+			return profiles.Contains (item);
+		}
+
+        public static List<ProfileData> GetProfiles()
+        {
+            return profiles;
+        }
+		
+		/// <summary>
+		/// Matches on Id and returns the first match, or null when none matches.
+		/// </summary>
+		public static ProfileData GetProfile(string id)
+		{
+			if(profiles.Exists((ProfileData x) => { return x.Id == id;}))
+			{
+				return profiles.Find((ProfileData profile) => { return profile.Id == id;});
+			}
+			return null;
+		}
+		
+		private static ProfileData myProfile;
+        public static ProfileData MyProfile
+		{
+			set {myProfile = value; }
+			get {return myProfile;}
+		}
+	}
+}

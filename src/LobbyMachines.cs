@@ -1,0 +1,79 @@
+using UnityEngine;
+using Game.SlotGame.Server;
+
+public class LobbyMachines : MonoBehaviour
+{
+    public int machineNumber;
+
+    public bool progressBarActivated;
+
+    int downloaderIndex;
+
+    public void ShowDownloadingBar()
+    {
+        progressBarActivated = true;
+    }
+
+    public void HideDownloadingBar()
+    {
+        progressBarActivated = false;
+    }
+    
+    public void LockMachine()
+    {
+
+    }
+
+    public void UnlockMachine()
+    {
+
+    }
+
+    public void DisableMachine()
+    {
+
+    }
+
+    public void EnableMachine()
+    {
+
+    }
+
+    public void OnLevelWasLoaded(int level)
+    {
+        if (level == 0)
+        {
+            // If several downloaders match, the last one still downloading wins.
+            for (int i = 0; i < GameController.downloaders.Count; i++)
+            {
+                if (GameController.downloaders[i].machineNumber == machineNumber)
+                {
+                    if (GameController.downloaders[i].Downloading == true)
+                    {
+                        ShowDownloadingBar();
+                        // Indexes into GameController.downloaders; the index is stale if that list
+                        // is reordered or shrunk while the bar shows.
+                        downloaderIndex = i;
+                    }
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// Polls each physics step and hides the bar once its downloader stops; progress is read but
+    /// not used.
+    /// </summary>
+    public void FixedUpdate()
+    {
+        if (progressBarActivated == true)
+        {
+            float curTime = GameController.downloaders[downloaderIndex].fld.progress;
+            if (GameController.downloaders[downloaderIndex].Downloading == false)
+            {
+                
+                HideDownloadingBar();
+            }
+        }
+    }
+}

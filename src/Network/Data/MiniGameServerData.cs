@@ -1,0 +1,14 @@
+using System;
+using UnityEngine;
+
+namespace Network.Data
+{
+    [Serializable]
+    public class MiniGameServerData
+    {
+        public string miniGameSceneName;
+        public TextAsset maths;
+        public string tempminiGameMath;
+        public GameObject bundleData;
+    }
+}

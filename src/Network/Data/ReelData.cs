@@ -1,0 +1,11 @@
+using System;
+using UnityEngine;
+
+namespace Network.Data
+{
+    [Serializable]
+    public class ReelData
+    {
+        public GameObject reel;
+    }
+}

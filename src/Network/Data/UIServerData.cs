@@ -1,0 +1,7 @@
+namespace Network.Data
+{
+    public class UIServerData
+    {
+
+    }
+}

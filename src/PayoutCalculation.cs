@@ -1,0 +1,246 @@
+using UnityEngine;
+using Network.Data;
+using System;
+using System.Collections.Generic;
+using Model.Machine;
+
+/// <summary>
+/// Runs the configured matcher, counts special symbols, sets free spin and minigame flags, applies
+/// extra symbol calculators, and scales the total by the bet.
+/// </summary>
+public class PayoutCalculation : SlotMachineBase {
+
+
+	public int[,] symbolPayoutGroup;
+	private string[] symbolNames;
+	/// <summary>
+	/// Static, so the latest bonus count is shared by every instance.
+	/// </summary>
+	public static int currentBonusCount;
+	private int currentBonus2Count;
+	private int[] freeSpinsCount;
+
+	private MathModelServerData.SpecialMathData specialMathData;
+
+	private int currentScatterCount;
+	private float currentBet;
+
+	private bool hasSpecialSymbol = false;
+
+	private bool hasExternalScatter = false;
+
+	private bool hasSplitSymbol = false;
+	private bool hasSplitMultiple = false;
+
+	private List<IExtraSymbolCalculator> ExtraSymbolList;
+	private AbstractMatcher matcher;
+
+	private System.Random random1;
+	private MachineType machine;
+
+	/***
+	 * Initializes the payout calcuation module.
+	 * 
+	 * @param data: the math model data
+	 * @param modelNumber: the math model to use
+	 * @param machine: the machine type
+	 ***/
+	public PayoutCalculation(MathModelServerData data, int modelNumber, MachineType machine) {
+		this.machine = machine;
+		symbolPayoutGroup = data.SymbolPayoutGroup;
+		symbolNames = data.symbolnames;
+		freeSpinsCount = data.freeSpinsCount;
+		specialMathData = data[modelNumber].specialMathData;
+		hasSpecialSymbol = data[modelNumber].hasSpecialSymbol;
+		hasExternalScatter = data[modelNumber].hasExternalScatter;
+		hasSplitSymbol = data[modelNumber].hasSplitSymbol;
+		hasSplitMultiple = data[modelNumber].hasSplitMultiple;
+
+		ExtraSymbolList = SlotMachineFactory.ExtraSymbolCalculation(data, modelNumber, machine);
+
+		matcher = SlotMachineFactory.GetMatcher(this, data, modelNumber, machine);
+	}
+
+	/***
+	 * Calculates the payout.
+	 *
+	 * @param bet: the amount the player chooses in the GUI to spin with
+	 * @param iOutcomePaylines: the outcomes of the 2D array of symbol indices
+	 ***/
+	public void CalculatePayout(float bet, int[,] iOutcomePaylines) {
+		// All shared win state is reset here before matching, because matchers only ever add to
+		// it.
+		currentBet = bet;
+		SlotMachineBase.winnedCoins = 0;
+		SlotMachineBase.miniGameWinned = false;
+		SlotMachineBase.minigame2Winned = false;
+		SlotMachineBase.freeSpinWinnedCount = 0;
+		matchData.Clear();
+		// resetting values 
+
+		DateTime time = System.DateTime.Now;
+		// The seed uses only the tick bits kept by the mask; random1 mixes in a second tick read.
+		System.Random generator = new System.Random((int)time.Ticks & 0x0F00F00F);
+
+		random1 = new System.Random((int)System.DateTime.Now.Ticks + generator.Next());
+
+		Match(iOutcomePaylines); // match the outcome payline
+
+		if (currentBonusCount >= SlotMachineBase.minBonusSymbols) {
+			SlotMachineBase.miniGameWinned = true;
+		}
+
+		// Free spins are indexed from the back of the table. Example: 5 columns and 3 scatters
+		// read freeSpinsCount[2]. More scatters than columns read entry 0.
+		if (currentScatterCount > 0 && currentScatterCount <= SlotMachineBase.columnCount) {
+			SlotMachineBase.freeSpinWinnedCount = freeSpinsCount[SlotMachineBase.columnCount - currentScatterCount];
+
+		} else if (currentScatterCount == 0) {
+			SlotMachineBase.freeSpinWinnedCount = 0;
+		} else {
+			SlotMachineBase.freeSpinWinnedCount = freeSpinsCount[0];
+		}
+
+		if (SlotMachineBase.isCascading) {
+			// In a cascade, the spin that first triggers free spins pays nothing. The win,
+			// minigame flag and matches are cleared and the outcome stops being saved.
+			if (SlotMachineBase.freeSpinWinnedCount >= 1 && SlotMachineBase.cascading_freespinsPlaying == false) // FreeSpin Trigger reached
+			{
+				SlotMachineBase.cascading_stopSavingSymboloutcome = true;
+				SlotMachineBase.winnedCoins = 0;
+				SlotMachineBase.miniGameWinned = false;
+				SlotMachineBase.matchData.Clear();
+			} else if (SlotMachineBase.freeSpinWinnedCount >= 1 && SlotMachineBase.cascading_freespinsPlaying == true) // Subsequent cascades cannot add more freespins
+			{
+				SlotMachineBase.cascading_stopSavingSymboloutcome = false;
+			}
+		}
+
+		if (!Constants.TestMathModel) {
+			int[] tempResult = GetMatchedSymbols();
+
+
+			for (int index = 0; index < ExtraSymbolList.Count; index++) {
+				ExtraSymbolList[index].Calculate(ref tempResult, random1);
+			}
+
+			if (allPaylines == false) // if we use our betlines this is false
+			{
+				// The payline sums were computed per unit of bet, so they are multiplied by the
+				// bet truncated to a whole number. Both branches do the same thing.
+				SlotMachineBase.winnedCoins *= (long)bet;
+			}
+			else {
+				Debug.Log("BeforeBet"+SlotMachineBase.winnedCoins + "..bet"+bet);
+				SlotMachineBase.winnedCoins *= (long)bet;
+				Debug.Log("Afterbet..."+SlotMachineBase.winnedCoins);
+			}
+		}
+	}
+
+	/// <summary>
+	/// Builds a grid of rowCount*columnCount cells: 1 for a visible cell not in any win, and -1 for
+	/// a cell in a win or a cell beyond that column's irregular row count.
+	/// </summary>
+	private int[] GetMatchedSymbols() {
+		int noOfSymbols = SlotMachineBase.rowCount * SlotMachineBase.columnCount;
+		int[] tempResult = new int[(noOfSymbols)];
+		for (int i = 0; i < tempResult.Length; i++) {
+			tempResult[i] = -1;
+		}
+		for (int col = 0; col < SlotMachineBase.columnCount; col++) {
+			for (int row = 0; row < SlotMachineBase.rowCountirregular[col]; row++) {
+				int tempNum = col * SlotMachineBase.rowCount + row;
+				tempResult[tempNum] = 1;
+			}
+		}
+		foreach (MatchingData data in SlotMachineBase.matchData) {
+			
+			int index = 0;
+			foreach (bool match in data.matching) {
+				if (match) {
+					// paylineGroup maps a payline and column to the grid cell, so this relies on
+					// the same index layout.
+					tempResult[SlotMachineBase.paylineGroup[data.paylineNumber, index]] = -1;
+				}
+				index++;
+			}
+		}
+		return tempResult;
+	}
+
+
+	private void Match(int[,] iOutcomePaylines) {
+		
+		matcher.StartMatching(iOutcomePaylines, currentBet, random1);
+		
+		
+		SpecialSymbolMatching();
+		
+		if (currentBonus2Count == 3) {
+			SlotMachineBase.minigame2Winned = true;
+		}
+	}
+	
+	/// <summary>
+	/// Counts scatter codes 99 and 5099, bonus code 100 and second bonus code 101 in each column's
+	/// visible rows. It also tracks runs of columns whose rows all show the same symbol.
+	/// </summary>
+	private void SpecialSymbolMatching () {
+		int wCount = 0;
+		int bCount = 0;
+		int b2Count = 0;
+
+		int[] colIndex = SlotMachineFactory.GetRowStartIndex(machine);
+		
+		int inc = 0;
+		Vector2 pv;
+		pv = new Vector2 ();
+
+		for (int k = 0; k < SlotMachineBase.columnCount; k++) {
+			int symVal = SlotMachineBase.spinOutcomeSymbols[0, k];
+			bool checkConsecutive = true;
+			int row_endIndex = colIndex[k] + SlotMachineBase.rowCountirregular[k];
+			// Scans from row 0 to the start offset plus the visible row count, so rows above the
+			// offset are counted too.
+			for (int m = 0; m < row_endIndex; m++) {
+				if (checkConsecutive && symVal != SlotMachineBase.spinOutcomeSymbols[m, k]) {
+					checkConsecutive = false;
+				}
+
+				if (SlotMachineBase.spinOutcomeSymbols[m, k] == 99 ||SlotMachineBase.spinOutcomeSymbols[m, k] == 5099) { //Scatter found
+					wCount++;
+				} else if (SlotMachineBase.spinOutcomeSymbols[m, k] == 100) { //Bonus Pig found
+					bCount++;
+				} else if (SlotMachineBase.spinOutcomeSymbols[m, k] == 101) { //Second bonus found
+					b2Count++;
+				}
+			}
+			
+			
+			if (checkConsecutive) {
+				pv.x = inc;
+				pv.y = pv.y + 1;
+				// Records the start column and run length whenever a run begins at column 0 or is
+				// longer than the stored one, then restarts the counter.
+				if(inc == 0 || inc > 0 && SlotMachineBase.startIdxandNColsMatched.y < pv.y)
+				{
+					SlotMachineBase.startIdxandNColsMatched = pv;
+					pv = new Vector2(0,0);
+				}
+				 
+			}
+			else {
+				inc = k + 1;
+			}
+		}
+		
+		
+
+		
+		currentScatterCount = wCount;
+		currentBonusCount = bCount;
+		currentBonus2Count = b2Count;
+	}
+	
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+
+/// <summary>
+/// Handler type for the static test events.
+/// </summary>
+public delegate void TestEvent();
+
+///  event key word is used to encapsulte delegate 
+///  and prevent others from calling it directly
+public class Test2 : MonoBehaviour
+{	
+	/// <summary>
+	/// Static events keep their handlers until they are removed, even after the owning objects are
+	/// destroyed.
+	/// </summary>
+	public static event TestEvent x;
+	public static event TestEvent x2;
+
+	void OnGUI()
+	{
+		if (GUI.Button(new Rect(0, 0, 50, 50), "Show"))
+		{ 		
+			Test1.Show();
+		}
+	}
+}
