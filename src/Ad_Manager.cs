@@ -2,7 +2,6 @@ using System;
 using AppodealAds.Unity.Api;
 using AppodealAds.Unity.Common;
 using UnityEngine;
-using UnityEngine.UI;
 
 public class Ad_Manager : MonoBehaviour, IInterstitialAdListener, IRewardedVideoAdListener
 {

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Utility;
-using ClassLibrary;
 
 public class AddRewardScreen : MonoBehaviour
 {

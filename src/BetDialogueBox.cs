@@ -1,5 +1,4 @@
 using UnityEngine;
-using Game.SlotGame.Common;
 
 /// <summary>
 /// A single popup reached through static methods. Start stores the instance, so the static calls

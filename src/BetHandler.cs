@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Game.SlotGame.Common;
 using Game.SlotGame.Server;
 using Model.Machine;
 

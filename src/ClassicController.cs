@@ -1,4 +1,3 @@
-using Physics;
 using UnityEngine;
 
 

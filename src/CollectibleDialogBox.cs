@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using UnityEngine.SocialPlatforms;
-using Store;
 
 /// <summary>
 /// Dialog reached through static Activate; only one instance is expected, since the last one to run

@@ -1,11 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Game.SlotGame.Animations;
-using Game.SlotGame.Model.Definations;
-using Game.SlotGame.Model.Machine;
-using Game.SlotGame.Services;
-using UnityEngine.Assertions;
+using Model.Machine;
 using Game.SlotGame.Server;
 
 public class Controller : ControllerAbstract

@@ -138,7 +138,7 @@ public class EconomyManager : MonoBehaviour
 
 		// Server sync is only attempted when online and the API is idle; otherwise it waits for a
 		// later save.
-		if (update && API.IsInternetAvailable() && API.state == API.States.IDLE) 
+		if (update && API.IsInternetAvailable() && API.state == OnlineState.LOGGED_IN) 
 		{
 			HttpAPI.UpdateServerWithLocalData();
 		}

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Facebook.Unity;
-using Game.SlotGame.Common;
 
 public class FacebookController_new : MonoBehaviour {
 	

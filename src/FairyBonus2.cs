@@ -1,5 +1,5 @@
 using Model.Machine;
-using Network.Data.MathModelServerData;
+using static Network.Data.MathModelServerData;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;

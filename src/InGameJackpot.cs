@@ -40,7 +40,7 @@ public class InGameJackpot : MonoBehaviour {
         {
             status = "No Internet"; 
         }
-        else if(Game.SlotGame.Server.API.state == Game.SlotGame.Server.ConnectionState.DISCONNECTED)
+        else if(Game.SlotGame.Server.API.state == OnlineState.LOGGED_OUT)
         {
             status = " 0";
         }

@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using Game.System;
-using Game.UI;
 
 public class InappPurchaseListener : MonoBehaviour
 {

@@ -1,4 +1,4 @@
-using Audiomanager;
+using static Audiomanager;
 
 
 using UnityEngine;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Game.SlotGame.Common;
 using Game.SlotGame.Server;
 
 [System.Serializable]

@@ -117,7 +117,7 @@ public class MachineDownLoader: IComparable<MachineDownLoader>
 	void ServerEvents_CONNECTION_BREAK ()
 	{
 		if (GameController.downloaders != null && GameController.downloaders.Count > 0) {
-			EvdeFen.Logger.UnityLog ("Download ServerEvents_CONNECTION_BREAK");
+			Logger.UnityLog ("Download ServerEvents_CONNECTION_BREAK");
 			GeneralPopUpSingle.ShowPopUp ("Warning", "Download Failed  \n \n Please check internet connection", "Ok");
 
 			EventManager.Downloading (this.machineNumber, false);
@@ -212,7 +212,7 @@ public class MachineDownLoader: IComparable<MachineDownLoader>
 	{
 		if (fld.isAssetProcessed && fld.isMiniGameProcessed && fld.isMathProcessed && fld.isFileWriteProcessed) {
 			wholeprocess = false;
-			EvdeFen.Logger.UnityLog ("All Process Finished");
+			Logger.UnityLog ("All Process Finished");
 			GameController.downloaders.Remove (this);
 			
 		}
@@ -264,7 +264,7 @@ public class MachineDownLoader: IComparable<MachineDownLoader>
 		yield return (json_file);
 
 		if (json_file.error != null) {
-			EvdeFen.Logger.UnityLog ("Error 4 : " + json_file.error);
+			Logger.UnityLog ("Error 4 : " + json_file.error);
 
 			GeneralPopUpSingle.ShowPopUp ("Warning", "Download Failed  \n \n Please check internet connection", "Ok");
 			EventManager.Downloading (this.machineNumber, false);
@@ -272,7 +272,7 @@ public class MachineDownLoader: IComparable<MachineDownLoader>
 			yield break;
 
 		}
-		EvdeFen.Logger.UnityLog ("Data : " + json_file.text);
+		Logger.UnityLog ("Data : " + json_file.text);
 		serverJson.ServerJSONParse (json_file.text);
 
 		// A version of 0 means the server offers nothing for that part, so its name is not
@@ -281,7 +281,7 @@ public class MachineDownLoader: IComparable<MachineDownLoader>
 		if ((serverJson.assetversion.version != 0 && !IsPlainFileName (serverJson.assetversion.filename)) ||
 		    (serverJson.mathversion.version != 0 && !IsPlainFileName (serverJson.mathversion.filename)) ||
 		    (serverJson.miniversion.version != 0 && !IsPlainFileName (serverJson.miniversion.filename))) {
-			EvdeFen.Logger.UnityLog ("Error 6 : Invalid file name");
+			Logger.UnityLog ("Error 6 : Invalid file name");
 
 			GeneralPopUpSingle.ShowPopUp ("Warning", "Download Failed  \n \n Please check internet connection", "Ok");
 			EventManager.Downloading (this.machineNumber, false);
@@ -297,7 +297,7 @@ public class MachineDownLoader: IComparable<MachineDownLoader>
 		if (serverJson.assetversion.version != 0 && !SlotUtils.isMatch (currentmachine.assetversions, serverJson.assetversion.filename)) {
 			if (!AssetDownLoad ()) {
 
-				EvdeFen.Logger.UnityLog ("Error 5 :  Not enough space");
+				Logger.UnityLog ("Error 5 :  Not enough space");
 				GeneralPopUpSingle.ShowPopUp ("Warning", "Download Failed \n\n Not enough space", "Ok");
 				EventManager.Downloading (this.machineNumber, false);
 				this.wholeprocess = false;

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Model.Machine;
-using Vectro;
 
 public class PaylineGeneration : MonoBehaviour
 {

@@ -754,7 +754,7 @@ public class PoolManager : MonoBehaviour
         }
     }
 
-    public void ShowStickyExpandingWild(int columnNumber, bool isGeisha)
+    public void ShowStickyExpandingWild(int columnNumber, bool isGeisha = true)
     {
         if (SlotMachineBase.stickyWildColumn != null)
         {

@@ -5,7 +5,6 @@ using Game.SlotGame.Server;
 using UnityEngine;
 using UnityEngine.Analytics;
 using UnityEngine.Purchasing;
-using UnityEngine.Purchasing.Extension;
 
 public class PurchaseDialogBox : CrossHandler, IStoreListener
 {
@@ -205,7 +204,7 @@ public class PurchaseDialogBox : CrossHandler, IStoreListener
 	{
 		int num = 0;
 		Debug.Log("get in");
-		if (PlayerLocalData.LoginTypeProp == LoginType.GUEST || (API.IsInternetAvailable() && API.state == API.RequestState.Completed))
+		if (PlayerLocalData.LoginTypeProp == LoginType.GUEST || (API.IsInternetAvailable() && API.state == OnlineState.LOGGED_IN))
 		{
 			Debug.Log("into");
 			PlayerLocalData.IsBankrupt = false;

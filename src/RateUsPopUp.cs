@@ -2,8 +2,7 @@ using System.Collections.Generic;
 using System;
 using UnityEngine.Analytics;
 using Game.SlotGame.Server;
-using Constants;
-using UnityEngine.UI;
+using static Constants;
 using UnityEngine;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Holds fifteen per-round lists of (bonus, weight) pairs, filled once in Awake from text assets

@@ -1,6 +1,6 @@
 using Game.SlotGame.Server;
 using UnityEngine;
-using Constants;
+using static Constants;
 
 /// <summary>
 /// Swaps oldBG for newBG while free spins run. Both must be assigned, since only newBG is checked

@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Util;
-using Audio;
 using Model.Machine;
 
 public class ReelSpinningIndividual : MonoBehaviour {

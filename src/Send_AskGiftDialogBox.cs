@@ -1,7 +1,7 @@
 using UnityEngine;
 using Game.SlotGame.Server;
 using System.Collections.Generic;
-using Constants;
+using static Constants;
 using UnityEngine.Analytics;
 
 /// <summary>
@@ -30,7 +30,7 @@ public class Send_AskGiftDialogBox : MonoBehaviour {
         {
             // Opens only with an InProgress connection and a Facebook login; otherwise the
             // Facebook login prompt is shown instead.
-            if (API.state == ConnectionState.InProgress && PlayerLocalData.LoginTypeProp == LoginType.Facebook)
+            if (API.state == OnlineState.LOGGED_IN && PlayerLocalData.LoginTypeProp == LoginType.FACEBOOK)
             {
                 Send_AskGiftDialogBox script = Send_AskGiftDialogBox_go.GetComponent<Send_AskGiftDialogBox>();
                 Send_AskGiftDialogBox_go.SetActive(true);

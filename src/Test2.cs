@@ -1,10 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// Handler type for the static test events.
-/// </summary>
-public delegate void TestEvent();
-
 ///  event key word is used to encapsulte delegate 
 ///  and prevent others from calling it directly
 public class Test2 : MonoBehaviour

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Game.SlotGame.Server;
-using Game.SlotGame.App;
 
 /// <summary>
 /// Keeps the lobby carousel's arrow buttons in step with which of the four pages in ListObjects is

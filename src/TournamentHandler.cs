@@ -104,7 +104,7 @@ public class TournamentHandler : MonoBehaviour {
         // when a sign-in starts.
         if(obj == 3)
         {
-            if(API.state != API.State.Disconnected )
+            if(API.state != OnlineState.LOGGED_OUT )
             {
                 API.Disconnect(true);
                 ServerEvents.TriggerConnectionBreak();
@@ -133,7 +133,7 @@ public class TournamentHandler : MonoBehaviour {
     /// </summary>
     void SignInAndJoin(bool show = false)
     {
-        if (API.state == API.State.Disconnected)
+        if (API.state == OnlineState.LOGGED_OUT)
             JoinMachine();
         else
         {
@@ -189,7 +189,7 @@ public class TournamentHandler : MonoBehaviour {
     {
         TournamentStartScreen.SetActive(false);
         IntoTournamentScreen.SetActive(false);
-        if (API.IsInternetAvailable(false) && API.state == API.State.Disconnected)
+        if (API.IsInternetAvailable(false) && API.state == OnlineState.LOGGED_OUT)
         {
             SiginingIn.SetActive(true);
             ConnectButton.SetActive(false);
@@ -215,7 +215,7 @@ public class TournamentHandler : MonoBehaviour {
         NoInternetScreen.SetActive(true);
         if (!API.IsInternetAvailable(false))
             Connectivity.text = "Internet\nis required to\nParticipate in\nTournament";
-        else if (API.state != API.State.Disconnected)
+        else if (API.state != OnlineState.LOGGED_OUT)
             Connectivity.text = "Connection\nto our server\nfailed";
         else if (AndroidUtility.updateRequired)
             Connectivity.text = "Update\nis required\nto\nParticipate in\nTournament";

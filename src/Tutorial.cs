@@ -2,9 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System;
 using Game.SlotGame.Server;
-using Game.SlotGame.App;
 using System.Collections.Generic;
-using Game.SlotGame.Common;
 
 /// <summary>
 /// Steps through TutorialObjects one page per NextButton call, with count as the index of the page

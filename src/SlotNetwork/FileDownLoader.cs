@@ -157,7 +157,7 @@ namespace SlotNetwork
                 _serverparser.WriteJsonString(_serverparser.slotversions, machinenumber);
                 isAssetProcessed = true;
             }
-            if (vermode == SLOTVERSIONMODE.MATHMODEL)
+            if (vermode == SLOTVERSIONMODE.MATHMODE)
             {
                 Debug.Log("MATH MODEL ******************************************************");
                 _serverparser.AddMathVersion(machinenumber, propertyname);

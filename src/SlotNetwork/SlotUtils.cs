@@ -5,9 +5,9 @@ using UnityEngine;
 
 namespace SlotNetwork
 {
-    public class SlotUtils
+    public static class SlotUtils
     {
-        public static string getFileNameFromUrl(string fileurl)
+        public static string getFileNameFromUrl(this string fileurl)
         {
             int lastindex = fileurl.LastIndexOf("/");
             if (lastindex > 0)
@@ -20,7 +20,7 @@ namespace SlotNetwork
             }
         }
 
-        public static string removeExtensionFromFile(string filename)
+        public static string removeExtensionFromFile(this string filename)
         {
             int dotIndex = filename.LastIndexOf('.');
             if (dotIndex < 0)

@@ -94,7 +94,7 @@ namespace Model.Machine
 		 * 
 		 * @param startIndex: the index to start setting symbol indices in the array
 		 ***/
-		protected void ReelConfigurationInitialSetup(ref int[] reel, int ColumnNumber, int startIndex) {
+		protected void ReelConfigurationInitialSetup(ref int[] reel, int ColumnNumber, int startIndex = 0) {
 			// Special symbol row i is written as code 99+i: 99 for scatter, 100 for bonus, 101 for
 			// second bonus. These match the checks in ContainsScatter and ContainsBonus.
 			int sp = 99;

@@ -5,6 +5,7 @@ using Game.SlotGame.Server;
 using System.Collections.Generic;
 using Game.SlotGame.Server.Exceptions;
 using Model.Machine;
+using Helpers;
 using System;
 
 namespace Model.Machine

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Game;
 using System;
-using PlayFab.ClientModels;
 using System.Collections;
 
 namespace Model.Machine

@@ -56,7 +56,7 @@ namespace Game.SlotGame.Server
             string route = string.Empty;
             try
             {
-                Game.SlotGame.Server.Logger.UnityLog("Broadcast Received : " + dataReceived);
+                Logger.UnityLog("Broadcast Received : " + dataReceived);
                 route = dataReceived["route"].ToString();
                 APIOperationData dataToParse = null;
 

@@ -9,7 +9,6 @@ using UnityEngine;
 using HTTP;
 using SimpleJson;
 using Game.SlotGame.Server.Exceptions;
-using Game.SlotGame.Social;
 
 
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 using System;
-using Audiomanager;
+using static Audiomanager;
 
 namespace Game.SlotGame.Server
 {

@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 
 using System;
-using Foundation.Tasks;
 using UnityEngine;
 using SimpleJson;
-using GameLogic;
 using Random = UnityEngine.Random;
 
 namespace Game.SlotGame.Server

@@ -1,0 +1,94 @@
+// The start: does what Unity would. It registers the scenes, loads the first, runs the player loop and reads
+// commands: tap NAME, hold NAME, wait SECONDS, show, quit (from the arguments first, then from the input).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+public static class Program
+{
+    public static int Main(string[] args)
+    {
+        Scenes.Register();
+        PlayerLoop.LoadScene(0);
+        PlayerLoop.Frame();
+        foreach (string command in args.Concat(Lines()))
+        {
+            string answer = Run(command.Trim());
+            if (answer == null) break;
+            Console.WriteLine(answer);
+            if (Application.quitRequested) break;
+        }
+        return 0;
+    }
+
+    static IEnumerable<string> Lines()
+    {
+        string line;
+        while ((line = Console.ReadLine()) != null) yield return line;
+    }
+
+    /// <summary>Runs one command and gives its answer; null ends the run.</summary>
+    public static string Run(string command)
+    {
+        string[] parts = command.Split(new[] { ' ' }, 2);
+        string verb = parts[0].ToLowerInvariant(), arg = parts.Length > 1 ? parts[1].Trim() : "";
+        switch (verb)
+        {
+            case "": return "";
+            case "quit": return null;
+            case "show": return Show();
+            case "wait":
+                if (!float.TryParse(arg, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float seconds)) return "wait needs seconds";
+                PlayerLoop.Run(seconds);
+                return "waited " + arg + " s";
+            case "tap":
+            case "hold":
+                GameObject target = GameObject.Find(arg);
+                if (target == null) return "no active object " + arg;
+                if (verb == "tap") Tap(target); else Hold(target);
+                return verb + " " + arg;
+            default:
+                return "commands: tap NAME, hold NAME, wait SECONDS, show, quit";
+        }
+    }
+
+    /// <summary>NGUI's click: press and release on the object, then OnClick, which runs its buttons' delegates.</summary>
+    public static void Tap(GameObject target)
+    {
+        Input.Tap(target);
+        PlayerLoop.Frame();
+        target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+        target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+        target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+        PlayerLoop.Run(0.1f);
+    }
+
+    /// <summary>A long press: held for a second and a half, then released without a click.</summary>
+    public static void Hold(GameObject target)
+    {
+        Input.Press(target);
+        target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+        PlayerLoop.Run(1.5f);
+        Input.Release();
+        target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+        PlayerLoop.Run(0.1f);
+    }
+
+    /// <summary>The screen: the scene, the active labels with their text and the open dialogs.</summary>
+    public static string Show()
+    {
+        var lines = new List<string> { "scene: " + Application.loadedLevelName };
+        foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>())
+            if (label.enabled && !string.IsNullOrEmpty(label.text)) lines.Add("  " + Path(label.transform) + ": " + label.text.Replace("\n", " / "));
+        foreach (MonoBehaviour script in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>())
+        {
+            string type = script.GetType().Name;
+            if (type.IndexOf("Dialog", StringComparison.OrdinalIgnoreCase) >= 0 || type.IndexOf("PopUp", StringComparison.OrdinalIgnoreCase) >= 0)
+                lines.Add("  [dialog] " + Path(script.transform) + " (" + type + ")");
+        }
+        return string.Join("\n", lines);
+    }
+
+    static string Path(Transform t) { return t.parent == null ? t.name : Path(t.parent) + "/" + t.name; }
+}

@@ -1,0 +1,17 @@
+namespace Model.Machine
+{
+    /// <summary>
+    /// Kind of win a spin produced. The celebrated kinds come first because their values index the
+    /// five-entry celebration arrays (saved counts, saved rewards, reward constants).
+    /// </summary>
+    public enum WinCelebration
+    {
+        BigWin = 0,
+        MegaWin = 1,
+        UltimateWin = 2,
+        FourOfaKind = 3,
+        FiveOfaKind = 4,
+        NormalWin = 5,
+        SpecialWin = 6,
+    }
+}

@@ -1,0 +1,282 @@
+// Stand-in for the Unity engine's services: Debug and the log callbacks (printed to the console's error stream),
+// Application and SceneManager over the scenes the start registers, PlayerPrefs saved to a file under
+// Application.persistentDataPath (the environment variable UNITY_PERSISTENT_DATA_PATH points it anywhere),
+// Screen, Input with taps and keys that the start simulates, raycasts that hit the tapped object, and Analytics.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+
+namespace UnityEngine
+{
+    public enum LogType { Error, Assert, Warning, Log, Exception }
+    public enum RuntimePlatform { Android, IPhonePlayer, LinuxPlayer, WindowsEditor }
+    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+
+    public static class Debug
+    {
+        [ThreadStatic] static bool inCallback;
+        public static bool isDebugBuild { get { return true; } }
+        public static void Log(object message) { Write(message, null, LogType.Log); }
+        public static void Log(object message, Object context) { Log(message); }
+        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
+        public static void LogWarning(object message) { Write(message, null, LogType.Warning); }
+        public static void LogWarning(object message, Object context) { LogWarning(message); }
+        public static void LogError(object message) { Write(message, null, LogType.Error); }
+        public static void LogError(object message, Object context) { LogError(message); }
+        public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
+        public static void LogException(Exception e) { Write(e.GetType().Name + ": " + e.Message, e.StackTrace, LogType.Exception); }
+        public static void Assert(bool condition) { if (!condition) Write("Assertion failed", null, LogType.Assert); }
+        public static void Assert(bool condition, object message) { if (!condition) Write(message, null, LogType.Assert); }
+        public static void DrawLine(Vector3 a, Vector3 b) { }
+        public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
+
+        static void Write(object message, string stack, LogType type)
+        {
+            string text = message?.ToString() ?? "Null";
+            if (Application.printLogs) Console.Error.WriteLine((type == LogType.Log ? "" : type + ": ") + text + (stack != null ? "\n" + stack : ""));
+            if (inCallback) return;
+            inCallback = true;
+            try
+            {
+                Application.Raise(text, stack ?? Environment.StackTrace, type);
+            }
+            catch (Exception e) { Console.Error.WriteLine("Exception in a log callback: " + e); }
+            finally { inCallback = false; }
+        }
+    }
+
+    public static class Application
+    {
+        public delegate void LogCallback(string condition, string stackTrace, LogType type);
+        internal static LogCallback logCallback;
+        public static event LogCallback logMessageReceived;
+        internal static bool printLogs = Environment.GetEnvironmentVariable("UNITY_QUIET") == null;
+        static readonly List<string> urls = new List<string>();
+
+        public static void RegisterLogCallback(LogCallback handler) { logCallback = handler; }
+        internal static void Raise(string text, string stack, LogType type)
+        {
+            logCallback?.Invoke(text, stack, type);
+            logMessageReceived?.Invoke(text, stack, type);
+        }
+
+        public static int loadedLevel { get { return PlayerLoop.loadedLevel; } }
+        public static string loadedLevelName { get { return PlayerLoop.loadedLevelName; } }
+        public static bool isLoadingLevel { get; internal set; }
+        public static void LoadLevel(int index) { PlayerLoop.RequestLoad(index); }
+        public static void LoadLevel(string name) { PlayerLoop.RequestLoad(PlayerLoop.SceneIndex(name)); }
+        public static AsyncOperation LoadLevelAsync(int index) { return PlayerLoop.RequestLoad(index); }
+        public static AsyncOperation LoadLevelAsync(string name) { return PlayerLoop.RequestLoad(PlayerLoop.SceneIndex(name)); }
+
+        public static string persistentDataPath
+        {
+            get
+            {
+                string path = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH")
+                              ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "slots");
+                Directory.CreateDirectory(path);
+                return path;
+            }
+        }
+        public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
+        public static string dataPath { get { return AppContext.BaseDirectory; } }
+        public static int targetFrameRate { get; set; } = -1;
+        public static bool runInBackground { get; set; }
+        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
+        public static bool isEditor { get { return false; } }
+        public static bool isMobilePlatform { get { return true; } }
+        public static string version { get { return "1.0"; } }
+        public static string bundleIdentifier { get { return "com.slots.game"; } }
+        public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
+
+        /// <summary>Opening a link is the device's part: the stand-in prints it and remembers it.</summary>
+        public static void OpenURL(string url) { urls.Add(url); Console.Error.WriteLine("OpenURL: " + url); }
+        public static IReadOnlyList<string> openedURLs { get { return urls; } }
+        /// <summary>Quitting is the host's part: the start ends its run when this is set.</summary>
+        public static bool quitRequested { get; internal set; }
+        public static void Quit() { quitRequested = true; }
+    }
+
+    public static class SleepTimeout { public const int NeverSleep = -1, SystemSetting = -2; }
+
+    public static class Screen
+    {
+        public static int width { get; set; } = 1280;
+        public static int height { get; set; } = 720;
+        public static float dpi { get { return 160f; } }
+        public static int sleepTimeout { get; set; }
+        public static bool fullScreen { get; set; }
+        public static void SetResolution(int w, int h, bool full) { width = w; height = h; }
+    }
+
+    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public struct Touch
+    {
+        public TouchPhase phase;
+        public Vector2 position, deltaPosition;
+        public int fingerId;
+        public int tapCount;
+    }
+
+    public enum KeyCode
+    {
+        None, Backspace, Tab, Return, Escape, Space, Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+        A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+        UpArrow, DownArrow, RightArrow, LeftArrow, Mouse0, Mouse1
+    }
+
+    /// <summary>Input as the start drives it: a tap on an object (down one frame, up the next) and key presses.</summary>
+    public static class Input
+    {
+        static GameObject target;
+        static int downFrame = -10, upFrame = -10;
+        static readonly Dictionary<KeyCode, int> keyFrames = new Dictionary<KeyCode, int>();
+
+        /// <summary>Taps an object: the button goes down next frame and up the frame after; raycasts hit the object.</summary>
+        public static void Tap(GameObject go) { Press(go); upFrame = downFrame + 1; }
+        /// <summary>Holds the button down on an object until Release.</summary>
+        public static void Press(GameObject go) { target = go; downFrame = Time.frameCount; upFrame = int.MaxValue; }
+        public static void Release() { upFrame = Time.frameCount; }
+        /// <summary>Presses a key: down and up during the next frame.</summary>
+        public static void PressKey(KeyCode key) { keyFrames[key] = Time.frameCount; }
+        internal static GameObject Target { get { return Time.frameCount >= downFrame && Time.frameCount <= upFrame ? target : null; } }
+        internal static void EndFrame() { if (Time.frameCount > upFrame) target = null; }
+
+        public static Vector3 mousePosition { get { return target != null && Camera.main != null ? Camera.main.WorldToScreenPoint(target.transform.position) : Vector3.zero; } }
+        public static bool GetMouseButtonDown(int button) { return button == 0 && Time.frameCount == downFrame; }
+        public static bool GetMouseButtonUp(int button) { return button == 0 && Time.frameCount == upFrame; }
+        public static bool GetMouseButton(int button) { return button == 0 && Time.frameCount >= downFrame && Time.frameCount <= upFrame; }
+        public static int touchCount { get { return GetMouseButton(0) ? 1 : 0; } }
+        public static bool touchSupported { get { return true; } }
+        public static Touch GetTouch(int index)
+        {
+            TouchPhase phase = Time.frameCount == downFrame ? TouchPhase.Began : Time.frameCount == upFrame ? TouchPhase.Ended : TouchPhase.Stationary;
+            return new Touch { phase = phase, position = mousePosition, tapCount = 1 };
+        }
+        public static bool GetKeyDown(KeyCode key) { return keyFrames.TryGetValue(key, out int f) && f == Time.frameCount; }
+        public static bool GetKeyUp(KeyCode key) { return GetKeyDown(key); }
+        public static bool GetKey(KeyCode key) { return GetKeyDown(key); }
+        public static bool anyKeyDown { get { return keyFrames.Values.Contains(Time.frameCount) || GetMouseButtonDown(0); } }
+    }
+
+    public struct RaycastHit
+    {
+        public Collider collider { get; internal set; }
+        public Transform transform { get { return collider?.transform; } }
+        public Vector3 point { get; internal set; }
+    }
+
+    public struct RaycastHit2D
+    {
+        public Collider2D collider { get; internal set; }
+        public Transform transform { get { return collider?.transform; } }
+        public Vector2 point { get; internal set; }
+        public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
+    }
+
+    /// <summary>Raycasts hit the tapped object's enabled collider, the only thing under the simulated finger.</summary>
+    public static class Physics
+    {
+        public static bool Raycast(Ray ray, out RaycastHit hit) { return Raycast(ray, out hit, float.PositiveInfinity); }
+        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance)
+        {
+            Collider c = Input.Target?.GetComponent<Collider>();
+            hit = c != null && c.enabled && c.gameObject.activeInHierarchy ? new RaycastHit { collider = c, point = c.transform.position } : default(RaycastHit);
+            return hit.collider != null;
+        }
+        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance, int layerMask) { return Raycast(ray, out hit, maxDistance); }
+    }
+
+    public static class Physics2D
+    {
+        public static Vector2 gravity { get; set; } = new Vector2(0f, -9.81f);
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) { return Raycast(origin, direction, float.PositiveInfinity); }
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance)
+        {
+            Collider2D c = Input.Target?.GetComponent<Collider2D>();
+            return c != null && c.enabled && c.gameObject.activeInHierarchy ? new RaycastHit2D { collider = c, point = c.transform.position } : default(RaycastHit2D);
+        }
+    }
+
+    /// <summary>PlayerPrefs: kept in memory, written to persistentDataPath/PlayerPrefs.json at the end of a frame that changed them and on Save.</summary>
+    public static class PlayerPrefs
+    {
+        static Dictionary<string, JsonElement> values;
+        static bool dirty;
+        static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.json"); } }
+
+        static Dictionary<string, JsonElement> Values
+        {
+            get
+            {
+                if (values == null)
+                {
+                    values = File.Exists(FilePath) ? JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(FilePath)) : new Dictionary<string, JsonElement>();
+                }
+                return values;
+            }
+        }
+
+        internal static void Reload() { values = null; dirty = false; }
+        internal static void Flush() { if (dirty) Save(); }
+
+        static void Set(string key, object value) { Values[key] = JsonSerializer.SerializeToElement(value); dirty = true; }
+
+        public static void SetString(string key, string value) { Set(key, value); }
+        public static void SetInt(string key, int value) { Set(key, value); }
+        public static void SetFloat(string key, float value) { Set(key, value); }
+        public static string GetString(string key) { return GetString(key, ""); }
+        public static string GetString(string key, string defaultValue) { return Values.TryGetValue(key, out JsonElement v) && v.ValueKind == JsonValueKind.String ? v.GetString() : defaultValue; }
+        public static int GetInt(string key) { return GetInt(key, 0); }
+        public static int GetInt(string key, int defaultValue) { return Values.TryGetValue(key, out JsonElement v) && v.ValueKind == JsonValueKind.Number && v.TryGetInt32(out int i) ? i : defaultValue; }
+        public static float GetFloat(string key) { return GetFloat(key, 0f); }
+        public static float GetFloat(string key, float defaultValue) { return Values.TryGetValue(key, out JsonElement v) && v.ValueKind == JsonValueKind.Number ? v.GetSingle() : defaultValue; }
+        public static bool HasKey(string key) { return Values.ContainsKey(key); }
+        public static void DeleteKey(string key) { if (Values.Remove(key)) dirty = true; }
+        public static void DeleteAll() { Values.Clear(); dirty = true; }
+        public static void Save()
+        {
+            File.WriteAllText(FilePath, JsonSerializer.Serialize(Values));
+            dirty = false;
+        }
+    }
+
+    public static class GUI
+    {
+        /// <summary>Immediate-mode buttons are drawn by the host; the stand-in draws none, so none is pressed.</summary>
+        public static bool Button(Rect position, string text) { return false; }
+        public static void Label(Rect position, string text) { }
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public struct Scene
+    {
+        public string name { get; internal set; }
+        public int buildIndex { get; internal set; }
+    }
+
+    public static class SceneManager
+    {
+        public static Scene GetActiveScene() { return new Scene { name = PlayerLoop.loadedLevelName, buildIndex = PlayerLoop.loadedLevel }; }
+        public static void LoadScene(string name) { Application.LoadLevel(name); }
+        public static void LoadScene(int index) { Application.LoadLevel(index); }
+        public static AsyncOperation LoadSceneAsync(string name) { return Application.LoadLevelAsync(name); }
+    }
+}
+
+namespace UnityEngine.Analytics
+{
+    public enum AnalyticsResult { Ok, NotInitialized }
+
+    /// <summary>Stand-in for Unity Analytics (a reporting service, not rebuilt): it accepts the events and sends nothing.</summary>
+    public static class Analytics
+    {
+        public static AnalyticsResult CustomEvent(string customEventName) { return AnalyticsResult.Ok; }
+        public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData) { return AnalyticsResult.Ok; }
+        public static AnalyticsResult Transaction(string productId, decimal amount, string currency, string receiptPurchaseData, string signature) { return AnalyticsResult.Ok; }
+    }
+}

@@ -1,0 +1,271 @@
+// Stand-in for the Unity engine's built-in components and art assets. Nothing is drawn or heard: cameras, renderers,
+// sprites, sounds, particles and animators hold the values the game sets; 2D bodies move with their velocity.
+using System;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class Camera : Behaviour
+    {
+        public int cullingMask { get; set; } = -1;
+        public float orthographicSize { get; set; } = 5f;
+        public bool orthographic { get; set; } = true;
+        public float depth { get; set; }
+        public float fieldOfView { get; set; } = 60f;
+        public Color backgroundColor { get; set; }
+        public static Camera main { get { return allCameras.FirstOrDefault(c => c.CompareTag("MainCamera")) ?? allCameras.FirstOrDefault(); } }
+        public static Camera current { get { return main; } }
+        public static Camera[] allCameras { get { return Object.FindObjectsOfType<Camera>().Where(c => c.enabled).ToArray(); } }
+        public static int allCamerasCount { get { return allCameras.Length; } }
+
+        // A plain mapping: one world unit is 100 pixels, the world origin at the screen's centre.
+        public Vector3 WorldToScreenPoint(Vector3 p) { return new Vector3(p.x * 100f + Screen.width / 2f, p.y * 100f + Screen.height / 2f, p.z); }
+        public Vector3 ScreenToWorldPoint(Vector3 p) { return new Vector3((p.x - Screen.width / 2f) / 100f, (p.y - Screen.height / 2f) / 100f, p.z); }
+        public Vector3 WorldToViewportPoint(Vector3 p) { Vector3 s = WorldToScreenPoint(p); return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z); }
+        public Ray ScreenPointToRay(Vector3 p) { return new Ray(ScreenToWorldPoint(p), Vector3.forward); }
+    }
+
+    public class Renderer : Component
+    {
+        Material materialValue;
+        public bool enabled { get; set; } = true;
+        public int sortingOrder { get; set; }
+        public string sortingLayerName { get; set; } = "Default";
+        public Material material { get { return materialValue ?? (materialValue = new Material((Shader)null)); } set { materialValue = value; } }
+        public Material sharedMaterial { get { return material; } set { material = value; } }
+        public Material[] materials { get { return new[] { material }; } set { material = value.FirstOrDefault(); } }
+        public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
+    }
+    public class MeshRenderer : Renderer { }
+    public class SpriteRenderer : Renderer
+    {
+        public Sprite sprite { get; set; }
+        public Color color { get; set; } = Color.white;
+        public bool flipX { get; set; }
+        public bool flipY { get; set; }
+    }
+    public class LineRenderer : Renderer
+    {
+        public void SetPosition(int index, Vector3 position) { }
+        public void SetVertexCount(int count) { }
+        public int positionCount { get; set; }
+    }
+
+    public class Shader : Object
+    {
+        public static Shader Find(string name) { return new Shader { name = name }; }
+    }
+
+    public class Material : Object
+    {
+        public Material(Shader shader) { this.shader = shader; }
+        public Material(Material source) { color = source.color; renderQueue = source.renderQueue; shader = source.shader; mainTexture = source.mainTexture; }
+        public Shader shader { get; set; }
+        public Color color { get; set; } = Color.white;
+        public int renderQueue { get; set; } = 2000;
+        public Texture mainTexture { get; set; }
+        public void SetColor(string property, Color value) { if (property == "_Color") color = value; }
+        public Color GetColor(string property) { return color; }
+        public void SetFloat(string property, float value) { }
+        public void SetTexture(string property, Texture value) { mainTexture = value; }
+    }
+
+    public class Texture : Object
+    {
+        public virtual int width { get; set; } = 2;
+        public virtual int height { get; set; } = 2;
+    }
+    public class Texture2D : Texture
+    {
+        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        public bool LoadImage(byte[] data) { return data != null && data.Length > 0; }
+        public void Apply() { }
+    }
+    public class Sprite : Object
+    {
+        public Texture2D texture { get; set; }
+        public Rect rect { get { return new Rect(0, 0, texture?.width ?? 2, texture?.height ?? 2); } }
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture }; }
+    }
+    public class Font : Object { }
+
+    public class Mesh : Object
+    {
+        public Vector3[] vertices { get; set; } = new Vector3[0];
+        public void RecalculateBounds() { }
+    }
+    public class MeshFilter : Component
+    {
+        Mesh meshValue;
+        public Mesh mesh { get { return meshValue ?? (meshValue = new Mesh()); } set { meshValue = value; } }
+        public Mesh sharedMesh { get { return mesh; } set { mesh = value; } }
+    }
+
+    public class Collider : Component
+    {
+        public bool enabled { get; set; } = true;
+        public bool isTrigger { get; set; }
+    }
+    public class BoxCollider : Collider
+    {
+        public Vector3 size { get; set; } = Vector3.one;
+        public Vector3 center { get; set; }
+    }
+    public class Collider2D : Behaviour
+    {
+        public bool isTrigger { get; set; }
+        public Rigidbody2D attachedRigidbody { get { return GetComponentInParent<Rigidbody2D>(); } }
+    }
+    public class BoxCollider2D : Collider2D
+    {
+        public Vector2 size { get; set; } = Vector2.one;
+        public Vector2 offset { get; set; }
+    }
+    public class CircleCollider2D : Collider2D
+    {
+        public float radius { get; set; } = 0.5f;
+    }
+
+    public enum ForceMode2D { Force, Impulse }
+    public enum RigidbodyType2D { Dynamic, Kinematic, Static }
+
+    /// <summary>A 2D body: each frame it falls with gravity (unless kinematic), moves with its velocity and turns with
+    /// its angular velocity, which its drag slows. There are no collisions.</summary>
+    public class Rigidbody2D : Component
+    {
+        public Vector2 velocity { get; set; }
+        public float angularVelocity { get; set; }
+        public float gravityScale { get; set; } = 1f;
+        public bool isKinematic { get; set; }
+        public float mass { get; set; } = 1f;
+        public float drag { get; set; }
+        public float angularDrag { get; set; } = 0.05f;
+        public float rotation { get { return transform.eulerAngles.z; } set { Vector3 e = transform.eulerAngles; transform.eulerAngles = new Vector3(e.x, e.y, value); } }
+        public bool simulated { get; set; } = true;
+        public RigidbodyType2D bodyType { get { return isKinematic ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; } set { isKinematic = value != RigidbodyType2D.Dynamic; } }
+
+        public void AddForce(Vector2 force) { AddForce(force, ForceMode2D.Force); }
+        public void AddForce(Vector2 force, ForceMode2D mode) { velocity += force / mass * (mode == ForceMode2D.Force ? Time.fixedDeltaTime : 1f); }
+        public void AddTorque(float torque) { AddTorque(torque, ForceMode2D.Force); }
+        public void AddTorque(float torque, ForceMode2D mode) { angularVelocity += torque / mass * (mode == ForceMode2D.Force ? Time.fixedDeltaTime : 1f) * Mathf.Rad2Deg; }
+        public void MovePosition(Vector2 position) { transform.position = position; }
+        public void Sleep() { velocity = Vector2.zero; angularVelocity = 0f; }
+        public void WakeUp() { }
+
+        internal void Simulate(float dt)
+        {
+            if (!simulated || !gameObject.activeInHierarchy || isKinematic) return;
+            velocity = (velocity + Physics2D.gravity * gravityScale * dt) * (1f / (1f + dt * drag));
+            angularVelocity *= 1f / (1f + dt * angularDrag);
+            transform.position += (Vector3)(velocity * dt);
+            rotation += angularVelocity * dt;
+        }
+    }
+
+    public class AudioClip : Object
+    {
+        public float length { get; set; } = 1f;
+        public int samples { get { return (int)(length * 44100); } }
+    }
+
+    public class AudioSource : Behaviour
+    {
+        float playedAt = -1f;
+        public AudioClip clip { get; set; }
+        public bool mute { get; set; }
+        public bool loop { get; set; }
+        public float volume { get; set; } = 1f;
+        public float pitch { get; set; } = 1f;
+        public bool playOnAwake { get; set; }
+        public bool isPlaying { get { return playedAt >= 0f && clip != null && (loop || Time.time < playedAt + clip.length); } }
+        public float time { get { return isPlaying ? Time.time - playedAt : 0f; } set { } }
+        public void Play() { playedAt = Time.time; }
+        public void Play(ulong delay) { Play(); }
+        public void PlayOneShot(AudioClip clip) { }
+        public void PlayOneShot(AudioClip clip, float volumeScale) { }
+        public void Stop() { playedAt = -1f; }
+        public void Pause() { playedAt = -1f; }
+        public void UnPause() { Play(); }
+    }
+    public class AudioListener : Behaviour
+    {
+        public static float volume { get; set; } = 1f;
+        public static bool pause { get; set; }
+    }
+
+    public class ParticleSystem : Component
+    {
+        bool playing;
+        public bool enableEmission { get; set; } = true;
+        public bool isPlaying { get { return playing; } }
+        public bool isStopped { get { return !playing; } }
+        public bool loop { get; set; }
+        public float startDelay { get; set; }
+        public float duration { get; set; } = 1f;
+        public void Play() { playing = true; }
+        public void Play(bool withChildren) { Play(); }
+        public void Stop() { playing = false; }
+        public void Stop(bool withChildren) { Stop(); }
+        public void Pause() { playing = false; }
+        public void Clear() { }
+        public void Simulate(float t) { }
+    }
+
+    public class Animator : Behaviour
+    {
+        readonly System.Collections.Generic.Dictionary<string, object> parameters = new System.Collections.Generic.Dictionary<string, object>();
+        public float speed { get; set; } = 1f;
+        public void SetBool(string name, bool value) { parameters[name] = value; }
+        public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && (bool)v; }
+        public void SetTrigger(string name) { parameters[name] = true; }
+        public void ResetTrigger(string name) { parameters.Remove(name); }
+        public void SetInteger(string name, int value) { parameters[name] = value; }
+        public int GetInteger(string name) { return parameters.TryGetValue(name, out object v) ? (int)v : 0; }
+        public void SetFloat(string name, float value) { parameters[name] = value; }
+        public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) ? (float)v : 0f; }
+        public void Play(string stateName) { parameters["state"] = stateName; }
+        public void Play(string stateName, int layer) { Play(stateName); }
+        public void Rebind() { parameters.Clear(); }
+    }
+
+    public class AnimationClip : Object
+    {
+        public float length { get; set; } = 1f;
+    }
+    public class Animation : Behaviour
+    {
+        public AnimationClip clip { get; set; }
+        public bool isPlaying { get; private set; }
+        public bool Play() { isPlaying = true; return true; }
+        public bool Play(string name) { return Play(); }
+        public void Stop() { isPlaying = false; }
+    }
+
+    [Serializable]
+    public struct Keyframe
+    {
+        public float time, value, inTangent, outTangent;
+        public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = outTangent = 0f; }
+    }
+
+    /// <summary>A curve of keys, evaluated by straight lines between them.</summary>
+    [Serializable]
+    public class AnimationCurve
+    {
+        public Keyframe[] keys = new Keyframe[0];
+        public AnimationCurve() { }
+        public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
+        public static AnimationCurve Linear(float t0, float v0, float t1, float v1) { return new AnimationCurve(new Keyframe(t0, v0), new Keyframe(t1, v1)); }
+        public static AnimationCurve EaseInOut(float t0, float v0, float t1, float v1) { return Linear(t0, v0, t1, v1); }
+        public int length { get { return keys.Length; } }
+        public float Evaluate(float time)
+        {
+            if (keys.Length == 0) return 0f;
+            if (time <= keys[0].time) return keys[0].value;
+            for (int i = 1; i < keys.Length; i++)
+                if (time <= keys[i].time)
+                    return Mathf.Lerp(keys[i - 1].value, keys[i].value, Mathf.InverseLerp(keys[i - 1].time, keys[i].time, time));
+            return keys[keys.Length - 1].value;
+        }
+    }
+}
