@@ -175,7 +175,7 @@ namespace SlotNetwork
             _serverparser.WriteJsonString(_serverparser.slotversions, machinenumber);
             isFileWriteProcessed = true;
 
-            if (Application.loadedLevel == 2)
+            if (Application.loadedLevel == 1)
             {
                 _machineDownLoader.AllProcessFinished();
             }

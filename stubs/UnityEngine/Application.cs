@@ -52,7 +52,7 @@ namespace UnityEngine
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
         internal static LogCallback logCallback;
         public static event LogCallback logMessageReceived;
-        internal static bool printLogs = Environment.GetEnvironmentVariable("UNITY_QUIET") == null;
+        internal static bool printLogs { get { return Environment.GetEnvironmentVariable("UNITY_QUIET") == null; } }
         static readonly List<string> urls = new List<string>();
 
         public static void RegisterLogCallback(LogCallback handler) { logCallback = handler; }

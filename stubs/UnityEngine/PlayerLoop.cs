@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's player loop: what Unity does between frames. It sends the scripts' messages
-// (Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnPreRender, OnDisable, OnDestroy, OnLevelWasLoaded),
+// (Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnPreRender to scripts on a camera, OnDisable, OnDestroy,
+// OnLevelWasLoaded),
 // runs coroutines and Invoke timers, loads the scenes that the start (example/) registers, and keeps virtual time:
 // every frame moves Time.time on by a fixed step without sleeping.
 using System;
@@ -216,7 +217,7 @@ namespace UnityEngine
             }
             Coroutine.Resume(false);
             Send("LateUpdate");
-            Send("OnPreRender");
+            Send("OnPreRender", b => b.GetComponent<Camera>() != null);
             Coroutine.Resume(true);
 
             Object[] doomed = destroyQueue.ToArray();
@@ -254,10 +255,10 @@ namespace UnityEngine
             return behaviours.ToArray().Where(b => !b.destroyed && b.awoken && b.gameObject.activeInHierarchy);
         }
 
-        static void Send(string message)
+        static void Send(string message, Func<MonoBehaviour, bool> where = null)
         {
             foreach (MonoBehaviour b in Active())
-                if (b.enabled && b.started && !b.destroyed && Messages.Has(b, message)) Messages.Run(b, message);
+                if (b.enabled && b.started && !b.destroyed && Messages.Has(b, message) && (where == null || where(b))) Messages.Run(b, message);
         }
 
         static void Guard(Action action)
