@@ -210,8 +210,6 @@ public class AllPaylineLeftMatcher : AbstractMatcher
 	/// </summary>
 	void OutputValues(int[] paylineNumber, int symbolCount, int symbolVal, ref int[] currentMatchingWildCount,ref int[,] currentMatchingSymbolCount)
 	{
-        //for debug: print values
-        Debug.Log("currentMatchingSymbolCount [paylineNumber [0], symbolVal]..." + currentMatchingSymbolCount [paylineNumber [0], symbolVal]);
 		if (symbolVal == 0)
 		{
             if (currentMatchingWildCount[paylineNumber[0]] < symbolCount)

@@ -54,9 +54,7 @@ public static class BetHandler
 
 		tempIndex++;
 		
-		// Buffalo is not matched here, although OnBetDecreased and SetBetCurrentMachine group it
-		// with JungleMadness. Stepping up on Buffalo therefore uses the 50-line tables.
-		if (machine == MachineType.JungleMadness)        //...............FOR JUNGLE MADNESS....///
+		if (machine == MachineType.JungleMadness || machine == MachineType.Buffalo)        //...............FOR JUNGLE MADNESS....///
 		{   
 			tempIndex = Mathf.Clamp(tempIndex, 0, EconomyManager.data.AllPaylinesBetPerLine.Length - 1);
 			// Both sides are multiplied by the same payline count, so this is just a per-line

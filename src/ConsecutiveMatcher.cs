@@ -18,6 +18,7 @@ public class ConsecutiveMatcher : AbstractMatcher
 			for (int j = 0; j < SlotMachineBase.columnCount - 1; j++) {
 				bool currentMatch = true;
 				int tSymbol = iOutcomePaylines [i, j];
+				int start = j;
 				// Non-paying ids cannot start a run.
 				if (tSymbol >= SlotMachineBase.nSymbols) {
 					continue;
@@ -86,10 +87,8 @@ public class ConsecutiveMatcher : AbstractMatcher
 						data.SetMatchedSymbol (l, false);
 					}
 			
-					// Marks the cells from the first column onward, as the run is assumed to start
-					// there.
 					for (int l = 0; l < matchCount; l++) {
-						data.SetMatchedSymbol (l, true);
+						data.SetMatchedSymbol (start + l, true);
 					}
 			
 					SlotMachineBase.matchData.Add (data);

@@ -59,9 +59,6 @@ public class ExternalScatterCalculator : IExtraSymbolCalculator
 						continue;
 				}
 
-				if (columnIndexArr [j] == oldColIndex)
-					continue;
-
 				splitExistsInThisReel = false;
 				for (int k = 0; k < SlotMachineBase.rowCount; k++) {
 					// A value of -1 marks a cell already claimed by a win or another feature; only

@@ -94,11 +94,10 @@ public class SplitMultipleLeftMatcher : AbstractMatcher {
 			else {
 				float wildCountAwards = CalculateOutputValues(0, wildCount, currentBet);
 				float symbolCountAwards = CalculateOutputValues(symbolToMatch, splitCount, currentBet);
-				// Paying the wild prefix resets the column count to the columns it covered.
-				// splitCount is not reset, so the extra count below still uses the full weighted
-				// run.
+				// Paying the wild prefix resets both counts to the prefix.
 				if (wildCountAwards >= symbolCountAwards) {
 					totSplitCount = wildCountBeforeSet;
+					splitCount = wildCount;
 					coinsAwarded = wildCountAwards;
 				}
 				else {

@@ -56,9 +56,6 @@ public class XpSymbolCalculator : IExtraSymbolCalculator {
 						continue;
 				}
 
-				if (columnIndexArr [j] == oldColIndex)
-					continue;
-
 				bool splitExistsInThisReel = false;
 				for (int k = 0; k < SlotMachineBase.rowCount; k++) {
 					if (matchedSymbols [columnIndexArr [j] * SlotMachineBase.rowCount + rowIndexArr [k]] != -1) {
