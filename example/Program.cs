@@ -1,5 +1,7 @@
 // The start: does what Unity would. It registers the scenes, loads the first, runs the player loop and reads
-// commands: tap NAME, hold NAME, wait SECONDS, show, quit (from the arguments first, then from the input).
+// commands: tap NAME, hold NAME, wait SECONDS, show, quit (from the arguments first, then from the input). A tap on a
+// name no active object has presses the OnGUI button with that label, or else the key of that name. The environment
+// variable SLOTS_FIRST_SCENE names the scene to load first instead of scene 0 (e.g. Tools).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,7 +12,7 @@ public static class Program
     public static int Main(string[] args)
     {
         Scenes.Register();
-        PlayerLoop.LoadScene(0);
+        PlayerLoop.LoadScene(Math.Max(0, PlayerLoop.SceneIndex(Environment.GetEnvironmentVariable("SLOTS_FIRST_SCENE"))));
         PlayerLoop.Frame();
         foreach (string command in args.Concat(Lines()))
         {
@@ -45,7 +47,7 @@ public static class Program
             case "tap":
             case "hold":
                 GameObject target = GameObject.Find(arg);
-                if (target == null) return "no active object " + arg;
+                if (target == null && verb == "tap") return TapButtonOrKey(arg);
                 if (verb == "tap") Tap(target); else Hold(target);
                 return verb + " " + arg;
             default:
@@ -62,6 +64,19 @@ public static class Program
         target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
         target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
         PlayerLoop.Run(0.1f);
+    }
+
+    /// <summary>A tap on no object: the immediate-mode (OnGUI) button with that label, else the key of that name.</summary>
+    static string TapButtonOrKey(string label)
+    {
+        string key = Enum.GetNames(typeof(KeyCode)).FirstOrDefault(k => k.Equals(label, StringComparison.OrdinalIgnoreCase));
+        if (!GUI.Press(label))
+        {
+            if (key == null) return "no active object " + label;
+            Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), key));
+        }
+        PlayerLoop.Run(0.1f);
+        return "tap " + label;
     }
 
     /// <summary>A long press: held for a second and a half, then released without a click.</summary>
@@ -81,6 +96,14 @@ public static class Program
         var lines = new List<string> { "scene: " + Application.loadedLevelName };
         foreach (UILabel label in UnityEngine.Object.FindObjectsOfType<UILabel>())
             if (label.enabled && !string.IsNullOrEmpty(label.text)) lines.Add("  " + Path(label.transform) + ": " + label.text.Replace("\n", " / "));
+        // The reel window: the symbol on each visible cell, row by row ("-" where a spinning reel shows none at rest).
+        Vector3[] cells = ReelSpinningManager.visibleSymbolsPosition;
+        SymbolScript[] symbols = UnityEngine.Object.FindObjectsOfType<SymbolScript>();
+        int rows = Model.Machine.SlotMachineBase.rowCount;
+        if (cells != null && symbols.Length > 0 && rows > 0)
+            for (int row = 0; row < rows; row++)
+                lines.Add("  reels: " + string.Join(" ", Enumerable.Range(0, cells.Length / rows).Select(column =>
+                    (symbols.FirstOrDefault(s => (s.transform.position - cells[column * rows + row]).sqrMagnitude < 1e-4f)?.name.Replace("(Clone)", "") ?? "-").PadRight(8))));
         foreach (MonoBehaviour script in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>())
         {
             string type = script.GetType().Name;

@@ -2,6 +2,7 @@
 // with the project's scripts that belong on them. Scene 0 is the lobby, scene 1 "GamePlay" (the machine).
 using System;
 using System.Linq;
+using Game.SlotGame.Server;
 using UnityEngine;
 
 public static class Scenes
@@ -10,6 +11,7 @@ public static class Scenes
     {
         PlayerLoop.AddScene("Lobby", Lobby);
         PlayerLoop.AddScene("GamePlay", GamePlay);
+        PlayerLoop.AddScene("Tools", ToolsScene.Build);
     }
 
     /// <summary>An object under a parent, with the given scripts.</summary>
@@ -18,6 +20,22 @@ public static class Scenes
         var go = new GameObject(name);
         if (parent != null) go.transform.SetParent(parent, false);
         foreach (Type t in scripts) go.AddComponent(t);
+        return go;
+    }
+
+    /// <summary>A label under a parent.</summary>
+    static UILabel Label(string name, Transform parent)
+    {
+        return Make(name, parent, typeof(UILabel)).GetComponent<UILabel>();
+    }
+
+    /// <summary>A button that calls a method of a script when tapped; with passSelf, the button is the method's argument.</summary>
+    static GameObject Button(string name, Transform parent, MonoBehaviour target, string method, bool passSelf = false)
+    {
+        GameObject go = Make(name, parent, typeof(UIButton));
+        var call = new EventDelegate(target, method);
+        if (passSelf) call.parameters[0].obj = go;
+        go.GetComponent<UIButton>().onClick.Add(call);
         return go;
     }
 
@@ -31,24 +49,64 @@ public static class Scenes
                 Make("Machine" + (int)machine, tiles, typeof(LobbyMachines), typeof(BoxCollider)).GetComponent<LobbyMachines>().machineNumber = (int)machine;
     }
 
+    /// <summary>
+    /// The kept root: its first child is the UI root and that one's first child the kept UI camera, under which
+    /// the loading screen, the busy overlay and the popups sit (deals are put there too).
+    /// </summary>
     static void Kept()
     {
         GameObject root = Make("DontDestroyOnLoad(Clone)", null);
         UnityEngine.Object.DontDestroyOnLoad(root);
+        Transform ui = Make("Camera", Make("UI Root", root.transform).transform, typeof(Camera)).transform;
+
+        // LoadingScreen puts the machine's splash under its parent's first child's first child: its own Splash.
+        var loading = Make("LoadingScreen", Make("LoadingScreenPanel", ui).transform, typeof(LoadingScreen)).GetComponent<LoadingScreen>();
+        Make("Splash", loading.transform);
+        loading.CameraPosition = Make("Tips", loading.transform).transform;
+
+        Make("MachineLoading", ui, typeof(MachineLoading));
+
+        var popUp = Make("GeneralPopUp", ui, typeof(GeneralPopUp)).GetComponent<GeneralPopUp>();
+        popUp.title = Label("Title", popUp.transform);
+        popUp.message = Label("Message", popUp.transform);
+        popUp.okLbl = Label("Label", Button("OkButton", popUp.transform, popUp, "OnButtonClick", true).transform);
+        popUp.cancelLbl = Label("Label", Button("CancelButton", popUp.transform, popUp, "OnButtonClick", true).transform);
+
+        var single = Make("GeneralPopUpSingle", ui, typeof(GeneralPopUpSingle)).GetComponent<GeneralPopUpSingle>();
+        single.title = Label("Title", single.transform);
+        single.message = Label("Message", single.transform);
+        single.okLbl = Label("Label", Button("OkButton", single.transform, single, "OnButtonClick", true).transform);
+
         var audio = Make("Audiomanager", root.transform).AddComponent<Audiomanager>();
         audio._sfxitems = Enum.GetValues(typeof(SFX)).Cast<SFX>().Select(s => new SFXItem { _sfx = s, _audioClip = new AudioClip { name = s.ToString() } }).ToArray();
         audio._musicItems = Enum.GetValues(typeof(Music)).Cast<Music>().Select(m => new MusicItem { _music = m, _audioMusic = new AudioClip { name = m.ToString() } }).ToArray();
         Make("EconomyManager", root.transform, typeof(EconomyManager));
         Make("Logger", root.transform, typeof(Logger));
         Make("CoroutineStarter", root.transform, typeof(CoroutineStarter));
+        Make("EventProcessor", root.transform, typeof(EventProcessor));
     }
 
+    /// <summary>
+    /// The machine's scene. The reel prefab goes in at the top; the reel strips are driven from the main camera
+    /// (ReelCamera), which also routes taps on the reels. The interface goes under the UI camera, the effects
+    /// under the effects camera (ViewController's scene values of its hidden fields).
+    /// </summary>
     static void GamePlay()
     {
-        var camera = Make("ReelCamera", null, typeof(Camera));
+        var camera = Make("ReelCamera", null, typeof(Camera), typeof(ReelCollider), typeof(DisableMainGameCameras));
         camera.tag = "MainCamera";
-        Make("ViewController", null, typeof(ViewControllerScript));
+        Camera uiCamera = Make("UICamera", null, typeof(Camera)).GetComponent<Camera>();
+        // The NGUI layer's mask: AnimatedText finds the UI camera by it.
+        uiCamera.cullingMask = 32;
+        var view = Make("ViewController", null, typeof(ViewControllerScript)).GetComponent<ViewControllerScript>();
+        view.UICameraObj = uiCamera.gameObject;
+        view.EffectsCameraObj = Make("EffectsCamera", null, typeof(Camera)).gameObject;
         Make("MiniGameController", null, typeof(MiniGameController));
-        Make("TransparentBgView", null).SetActive(false);
+        // Active at first: the win celebrations find it by name as they load, then show and hide it.
+        Make("TransparentBgView", null);
+
+        var stars = Make("StarAwardManager", null, typeof(StarAwardManager)).GetComponent<StarAwardManager>();
+        stars.starPath = Make("StarPath", stars.transform, typeof(StarPathAnimator)).GetComponent<StarPathAnimator>();
+        stars.starPath.star = Make("Star", stars.starPath.transform);
     }
 }

@@ -414,7 +414,6 @@ public class CommonBehaviour : MonoBehaviour {
 
 			}
 		}
-		else
 		{
 			checkValue=checkValue+StatusOne+StatusTwo+StatusThree+StatusFour+StatusFive+StatusSix+StatusSeven+StatusEight+StatusNine+StatusTen+StatusEleven+StatusTwelve+StatusThirteen+StatusFourteen+StatusFifteen;
 			PlayCount+=15;

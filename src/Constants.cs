@@ -124,7 +124,8 @@ public static class Constants {
 	static Constants()
 	{
 		IsTestMode = false;
-		IsProduction = true;
+		// The setting SLOTS_SERVER (the stand-in game server, README) runs the game in local mode against it.
+		IsProduction = System.Environment.GetEnvironmentVariable("SLOTS_SERVER") == null;
 		IsBetaProduction = false;
 	}
 
@@ -161,20 +162,23 @@ public static class Constants {
 	
 	private static void SetLocalMode()
 	{			
-		httpAPIUrl = "192.168.2.150";
+		// SLOTS_SERVER is "host" or "host:gatePort:apiPort:maintenancePort"; ports left out are 3014, 3000, 3003.
+		string[] server = (System.Environment.GetEnvironmentVariable("SLOTS_SERVER") + ":3014:3000:3003").Split(':');
+
+		httpAPIUrl = server[0];
 		
-		gateServerPort = "3014";
+		gateServerPort = server[1];
 		
 		// Built from HTTP_API_URL, which reads httpAPIUrl, so the assignment just above has to
 		// stay before this line.
-		apiEndPoint = "http://" + HTTP_API_URL + ":3000/api/v1/";			
+		apiEndPoint = "http://" + HTTP_API_URL + ":" + server[2] + "/api/v1/";			
 		
 		apiAccessToken = "YOUR_LOCAL_API_ACCESS_TOKEN";		
 		
-		maintainenceServerURL = "http://192.168.2.150:3003/api/v1/games/slot.json";
+		maintainenceServerURL = "http://" + server[0] + ":" + server[3] + "/api/v1/games/slot.json";
 
 		// This is the gate host only. Its port comes separately from GATE_SERVER_PORT.
-		gateServerURL = "192.168.2.150";
+		gateServerURL = server[0];
 	}
 			
 	public static string GATE_SERVER_URL

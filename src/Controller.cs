@@ -62,7 +62,6 @@ public class Controller : ControllerAbstract
         {
             spinningManager.SetFreeSpinMode();
             CoroutineStarter.Instance.StartCoroutine(WaitAndSpin(0.2f));
-            SpinController();
         }
         else
         {

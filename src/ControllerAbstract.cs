@@ -336,7 +336,7 @@ public abstract class ControllerAbstract
         SlotMachineFactory.PlaySound(GameController.ControllerInstance.MachineType);
         EventManager.MiniGameEnded();
 
-        if (spinStates == SpinStatesTypes.Idle)
+        if (spinStates != SpinStatesTypes.Idle)
         {
             ChangeSpinState(SpinStatesTypes.Idle);
         }
@@ -494,7 +494,7 @@ public abstract class ControllerAbstract
     public virtual void ReturnFromLevelUp()
     {
         CoroutineStarter.Instance.StartCoroutine(CommandQueue.StartExecution());
-        if (spinStates == SpinStatesTypes.Idle)
+        if (spinStates != SpinStatesTypes.Idle)
         {
             ChangeSpinState(SpinStatesTypes.Idle);
         }

@@ -9,6 +9,11 @@ public class LobbyMachines : MonoBehaviour
 
     int downloaderIndex;
 
+    void OnClick()
+    {
+        GameController.SetMachine((MachineType)machineNumber);
+    }
+
     public void ShowDownloadingBar()
     {
         progressBarActivated = true;

@@ -33,7 +33,7 @@ public class ReadDataFromExcel : MonoBehaviour
     private string[] TestGame;
     private string[] MiniGame1Row;
     char tempo;
-    int MiniGameNo = 1;
+    public int MiniGameNo = 1;
     /// <summary>
     /// The lists must exist before Load_GameData runs, because StoreData only appends to them.
     /// </summary>
@@ -83,8 +83,8 @@ public class ReadDataFromExcel : MonoBehaviour
 
     private void StoreData()
     {
-        // MiniGameNo starts at 1 and nothing in this class changes it, so this branch is the one
-        // that runs.
+        // MiniGameNo is set on the object: 1 reads MiniGame1 (four rounds), 2 reads GameDataTest
+        // (fifteen rounds).
         if (MiniGameNo == 1)
         {
             // Rows 0-4 hold bonuses as floats and rows 5-9 hold weights as ints; tab column c is

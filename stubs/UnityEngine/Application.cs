@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's services: Debug and the log callbacks (printed to the console's error stream),
 // Application and SceneManager over the scenes the start registers, PlayerPrefs saved to a file under
 // Application.persistentDataPath (the environment variable UNITY_PERSISTENT_DATA_PATH points it anywhere),
-// Screen, Input with taps and keys that the start simulates, raycasts that hit the tapped object, and Analytics.
+// Screen, Input with taps and keys that the start simulates, raycasts that hit the tapped object, immediate-mode GUI
+// buttons that the start presses by label, and Analytics.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -40,7 +41,7 @@ namespace UnityEngine
             inCallback = true;
             try
             {
-                Application.Raise(text, stack ?? Environment.StackTrace, type);
+                Application.Raise(text, stack ?? (type == LogType.Log ? "" : Environment.StackTrace), type);
             }
             catch (Exception e) { Console.Error.WriteLine("Exception in a log callback: " + e); }
             finally { inCallback = false; }
@@ -143,6 +144,7 @@ namespace UnityEngine
         public static void PressKey(KeyCode key) { keyFrames[key] = Time.frameCount; }
         internal static GameObject Target { get { return Time.frameCount >= downFrame && Time.frameCount <= upFrame ? target : null; } }
         internal static void EndFrame() { if (Time.frameCount > upFrame) target = null; }
+        internal static void Reset() { target = null; downFrame = upFrame = -10; keyFrames.Clear(); }
 
         public static Vector3 mousePosition { get { return target != null && Camera.main != null ? Camera.main.WorldToScreenPoint(target.transform.position) : Vector3.zero; } }
         public static bool GetMouseButtonDown(int button) { return button == 0 && Time.frameCount == downFrame; }
@@ -243,10 +245,31 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>Immediate-mode GUI: nothing is drawn; a button remembers its label for the frame it is drawn in, and the
+    /// start presses one by its label (as a tap on it would).</summary>
     public static class GUI
     {
-        /// <summary>Immediate-mode buttons are drawn by the host; the stand-in draws none, so none is pressed.</summary>
-        public static bool Button(Rect position, string text) { return false; }
+        static readonly HashSet<string> drawn = new HashSet<string>();
+        static int drawnFrame = -1, pressedFrame = -1;
+        static string pressed;
+
+        internal static void Reset() { drawn.Clear(); drawnFrame = pressedFrame = -1; pressed = null; }
+
+        /// <summary>Presses the button with this label if OnGUI drew one last frame: Button returns true for it during the next frame.</summary>
+        public static bool Press(string text)
+        {
+            if (drawnFrame != Time.frameCount - 1 || !drawn.Contains(text)) return false;
+            pressed = text;
+            pressedFrame = Time.frameCount;
+            return true;
+        }
+
+        public static bool Button(Rect position, string text)
+        {
+            if (drawnFrame != Time.frameCount) { drawn.Clear(); drawnFrame = Time.frameCount; }
+            drawn.Add(text);
+            return pressedFrame == Time.frameCount && text == pressed;
+        }
         public static void Label(Rect position, string text) { }
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's player loop: what Unity does between frames. It sends the scripts' messages
-// (Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnPreRender to scripts on a camera, OnDisable, OnDestroy,
-// OnLevelWasLoaded),
+// (Awake, OnEnable, Start, FixedUpdate, Update, LateUpdate, OnPreRender to scripts on a camera, OnGUI, OnDisable,
+// OnDestroy, OnLevelWasLoaded),
 // runs coroutines and Invoke timers, loads the scenes that the start (example/) registers, and keeps virtual time:
 // every frame moves Time.time on by a fixed step without sleeping.
 using System;
@@ -218,6 +218,7 @@ namespace UnityEngine
             Coroutine.Resume(false);
             Send("LateUpdate");
             Send("OnPreRender", b => b.GetComponent<Camera>() != null);
+            Send("OnGUI");
             Coroutine.Resume(true);
 
             Object[] doomed = destroyQueue.ToArray();
@@ -279,6 +280,8 @@ namespace UnityEngine
             Time.timeScale = 1f;
             Resources.Clear();
             PlayerPrefs.Reload();
+            Input.Reset();
+            GUI.Reset();
         }
     }
 

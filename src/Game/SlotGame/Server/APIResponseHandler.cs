@@ -150,6 +150,8 @@ namespace Game.SlotGame.Server {
                     else if (API.state == OnlineState.LOGGING_IN)
                     {
                         API.POMELO_CLIENT = new pomeloUnityClient.PomeloClient(host + ":" + port);
+                        // The new connection has no push handlers yet: the enter reply registers them on it.
+                        APIBroadcastsHandler.callBacksRegistered = false;
                         API.POMELO_CLIENT.init();
                         reqData.Add("id", readJSONString["id"]);
                         reqData.Add("previous_login_token", readJSONString["previous_login_token"]);

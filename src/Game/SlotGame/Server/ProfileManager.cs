@@ -15,7 +15,7 @@ namespace Game.SlotGame.Server
 		{
 			SimpleJson.JsonObject jsonObject = SimpleJson.SimpleJson.DeserializeObject<SimpleJson.JsonObject>(json);
 			
-			ProfileData profile = GetProfile (APIDataParser.ParseString(jsonObject["login_token"]));
+			ProfileData profile = GetProfile (APIDataParser.ParseString(jsonObject["id"]));
 			if (profile == null)
 			{
                 ProfileData profileObj = new ProfileData(json);
