@@ -5,8 +5,24 @@ using System.Linq;
 using Game.SlotGame.Server;
 using UnityEngine;
 
-public static class Scenes
+public static partial class Scenes
 {
+    // Each area of the game adds its own objects in its own file (Scenes.<Area>.cs), called once the scene's own
+    // objects exist: scene is "Kept" (ui = the kept UI camera, made once), "Lobby" (ui = the lobby's Machines root) or
+    // "GamePlay" (ui = the machine's UI camera).
+    static partial void AddServerObjects(string scene, Transform ui);
+    static partial void AddShopObjects(string scene, Transform ui);
+    static partial void AddBonusObjects(string scene, Transform ui);
+    static partial void AddDownloadObjects(string scene, Transform ui);
+
+    static void AddAreas(string scene, Transform ui)
+    {
+        AddServerObjects(scene, ui);
+        AddShopObjects(scene, ui);
+        AddBonusObjects(scene, ui);
+        AddDownloadObjects(scene, ui);
+    }
+
     public static void Register()
     {
         PlayerLoop.AddScene("Lobby", Lobby);
@@ -47,6 +63,7 @@ public static class Scenes
         foreach (MachineType machine in Enum.GetValues(typeof(MachineType)))
             if (machine > MachineType.None && machine < MachineType.Dummy2)
                 Make("Machine" + (int)machine, tiles, typeof(LobbyMachines), typeof(BoxCollider)).GetComponent<LobbyMachines>().machineNumber = (int)machine;
+        AddAreas("Lobby", tiles);
     }
 
     /// <summary>
@@ -84,6 +101,7 @@ public static class Scenes
         Make("Logger", root.transform, typeof(Logger));
         Make("CoroutineStarter", root.transform, typeof(CoroutineStarter));
         Make("EventProcessor", root.transform, typeof(EventProcessor));
+        AddAreas("Kept", ui);
     }
 
     /// <summary>
@@ -108,5 +126,6 @@ public static class Scenes
         var stars = Make("StarAwardManager", null, typeof(StarAwardManager)).GetComponent<StarAwardManager>();
         stars.starPath = Make("StarPath", stars.transform, typeof(StarPathAnimator)).GetComponent<StarPathAnimator>();
         stars.starPath.star = Make("Star", stars.starPath.transform);
+        AddAreas("GamePlay", uiCamera.transform);
     }
 }
