@@ -10,75 +10,8 @@ using Xunit;
 /// Cleopatra (machine 1) played from the example's scenes as a player plays it: opened from its lobby tile, spun,
 /// the bet changed, the reels stopped early, auto-spun, and back to the lobby.
 /// </summary>
-public class MachineTests : GameTest
+public class MachineTests : MachineTest
 {
-    static ControllerAbstract Machine { get { return GameController.ControllerInstance; } }
-
-    /// <summary>The open machine's handlers sit on static events; they go with the test, as they go when a machine is left for another.</summary>
-    public override void Dispose()
-    {
-        if (Machine != null) typeof(GameController).GetMethod("DeRegisterEvents", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
-        GameController.ControllerInstance = null;
-        base.Dispose();
-    }
-
-    static GameObject Find(string name) { return GameObject.Find(name); }
-
-    static string Text(string name) { return Find(name).GetComponent<UILabel>().text; }
-
-    static void Tap(string name) { Program.Tap(Find(name)); }
-
-    /// <summary>The lobby, a tap on the machine's tile, and the seconds the machine takes to load.</summary>
-    static void Open()
-    {
-        Scenes.Register();
-        PlayerLoop.LoadScene(0);
-        Tap("Machine1");
-        PlayerLoop.Run(8);
-    }
-
-    /// <summary>Buttons a player taps to go on when a celebration or a free-spin dialog comes up between spins.</summary>
-    static readonly string[] answers =
-    {
-        "BigWinCollectButton", "MegaWinCollectButton", "UltimateWinCollectButton",
-        "FreeSpinContinueButton", "RetriggerContinueButton", "OutroReturnButton",
-    };
-
-    /// <summary>Runs the game until the condition holds, answering celebrations and free-spin dialogs.</summary>
-    static bool PlayUntil(Func<bool> done, float seconds)
-    {
-        return PlayerLoop.RunUntil(() =>
-        {
-            foreach (string answer in answers)
-            {
-                GameObject button = Find(answer);
-                if (button == null) continue;
-                Program.Tap(button);
-                PlayerLoop.RunUntil(() => !button.activeInHierarchy, 5);
-            }
-            return done();
-        }, seconds);
-    }
-
-    static bool Spinning { get { return Machine.spinningManager.manager.spinning; } }
-
-    /// <summary>Taps spin and waits for the reels to stop.</summary>
-    static void Spin()
-    {
-        Tap("SpinButton");
-        Assert.True(PlayUntil(() => !Spinning, 10));
-    }
-
-    /// <summary>Dismisses the paylines on show and waits until a tap on spin starts the reels at once.</summary>
-    static void Ready()
-    {
-        Assert.True(PlayUntil(() =>
-        {
-            if (Machine.spinStates == SpinStatesTypes.DisplayingPaylines) Tap("SpinButton");
-            return Machine.spinStates == SpinStatesTypes.Idle && Machine.GameStates == GameStatesTypes.NormalSpin && !CommandQueue.isRunning;
-        }, 120));
-    }
-
     /// <summary>
     /// The spin's pay by the machine's pay table: each payline read left to right, wild (0) standing in for the
     /// line's symbol, the better of the wild run and the symbol run paid, times the bet per line.
