@@ -49,9 +49,7 @@ public class ApplyEffectOnFan : MonoBehaviour {
 	/// <param name="winningAmount">Winning amount.</param>
 	void PlayFanAnimation(object clickedItem, object levelNo, object winningAmount)
 	{
-		// The event passes a boxed int from MiniGameRichSprite, so unboxing it as float throws an
-		// InvalidCastException.
-		float WinningAmount = (float)winningAmount;
+		float WinningAmount = System.Convert.ToSingle(winningAmount);
 		GameObject ClickedItem = (GameObject)clickedItem;
 		if (ClickedItem.name == this.gameObject.name)
 		{

@@ -26,7 +26,6 @@ public class AtlantisController : Controller
 		{
 			Model.Machine.SlotMachineBase.CurrentFreeSpins=14;
 			currentMachine.Setup(mathData,1);
-			// Every choice saves the value 1 here, not the choice number.
 			EconomyManager.saveData.freeSpinMathModel=1;
 			Model.Machine.SlotMachineBase.Multiplier=2;
 		}
@@ -34,14 +33,14 @@ public class AtlantisController : Controller
 		{
 			Model.Machine.SlotMachineBase.CurrentFreeSpins=10;
 			currentMachine.Setup(mathData,2);
-			EconomyManager.saveData.freeSpinMathModel=1;
+			EconomyManager.saveData.freeSpinMathModel=2;
 			Model.Machine.SlotMachineBase.Multiplier=1;
 		}
 		else if(choice==3)
 		{
 			Model.Machine.SlotMachineBase.CurrentFreeSpins=7;
 			currentMachine.Setup(mathData,3);
-			EconomyManager.saveData.freeSpinMathModel=1;
+			EconomyManager.saveData.freeSpinMathModel=3;
 			Model.Machine.SlotMachineBase.Multiplier=4;
 		}
 	}

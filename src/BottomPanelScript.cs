@@ -130,15 +130,28 @@ public class BottomPanelScript : MonoBehaviour
         EventManager.SpinButtonClicked();
     }
 
+    /// <summary>
+    /// The double-up button (DoubleUp, shown after a won spin): hands the win to the gamble.
+    /// </summary>
+    public void OpenDoubleUp()
+    {
+        DoubleUp.Deactivate();
+        LoadCardMatching.ActivateCardMatching();
+    }
+
     #endregion
 
     #region Bet buttons
 
+    /// <summary>
+    /// A changed bet opens the bet dialog, with what an XP star is worth at the new bet.
+    /// </summary>
     public void IncreaseBet()
     {
         if (CanChangeBet())
         {
             BetHandler.OnBetIncreased(GameController.ControllerInstance.MachineType);
+            BetDialogueBox.Activate();
         }
     }
 
@@ -147,6 +160,7 @@ public class BottomPanelScript : MonoBehaviour
         if (CanChangeBet())
         {
             BetHandler.OnBetDecreased(GameController.ControllerInstance.MachineType);
+            BetDialogueBox.DecreaseBetDimond();
         }
     }
 

@@ -206,6 +206,8 @@ public class Controller : ControllerAbstract
         // Coins are credited before the bonus and free-spin checks, so the balance already
         // includes this spin's win when those features start.
         HandleWinnedCoins();
+        // A won spin offers the double-up gamble on its win.
+        if (SlotMachineBase.winnedCoins > 0) DoubleUp.Activate();
         #region cheats
         if (API.instance.IsFreeSpinCheatActive && checkFreeSpin)
         {

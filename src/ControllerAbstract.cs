@@ -98,6 +98,9 @@ public abstract class ControllerAbstract
         }
 
         yield return null;
+        // Unicorn's pick bonus sits on its reel and draws from the machine's bonus table.
+        if (machineType == MachineType.Unicorn)
+            GameObject.Find("Reel").GetComponentInChildren<MiniGameUnicorn>().SetProbabilites(data.tempminiGameMath);
     }
 
     public virtual void ReelSpinningStopped()
@@ -147,6 +150,9 @@ public abstract class ControllerAbstract
     {
         CommandQueue.AddAction((callBack) =>
         {
+            // The double-up offer and gamble belong to the last spin's win.
+            DoubleUp.Deactivate();
+            LoadCardMatching.DeactivateCardMatching();
             // Resets every animated payline text before a new spin. The loop relies on Reset()
             // removing its own entry from animatedTexts. If an entry stays, this loop never ends.
             while(animatedTexts.Count > 0)
@@ -591,9 +597,9 @@ public abstract class ControllerAbstract
         miniGameCallBack();
         ActiveGameScreen();
         long coins = iCoins;
-        // Mini-game coins won during free spins are added to the free-spin total. Otherwise they
-        // go straight to the balance and are saved.
-        if (specialGameEntryState == GameStatesTypes.FreeSpin)
+        // Mini-game coins won during free spins (ActiveGameScreen has gone back to them) are
+        // added to the free-spin total as well; either way they go to the balance and are saved.
+        if (GameStates == GameStatesTypes.FreeSpin)
         {
             SlotMachineBase.FreeSpinWinnedCoins = SlotMachineBase.FreeSpinWinnedCoins + coins;
             EventManager.ChangeWinningCoins(SlotMachineBase.FreeSpinWinnedCoins);
@@ -602,10 +608,10 @@ public abstract class ControllerAbstract
         {
             EventManager.ChangeWinningCoins(coins);
             UpdateData(false, coins);
-            EconomyManager.totalCoins += coins;
-            EventManager.ChangeTotalCoins(EconomyManager.totalCoins, 0f, 20L);
-            EconomyManager.SaveDataToFile(true);
         }
+        EconomyManager.totalCoins += coins;
+        EventManager.ChangeTotalCoins(EconomyManager.totalCoins, 0f, 20L);
+        EconomyManager.SaveDataToFile(true);
     }
 
     /// <summary>
@@ -683,22 +689,16 @@ public abstract class ControllerAbstract
     }
 
     /// <summary>
-    /// A larger double-up result adds the coins to the balance, and a result of 0 takes the
-    /// previous win back off it. Any other result leaves the balance as it is.
+    /// The double-up result replaces the win it was played on (already in the balance), so the
+    /// balance moves by the difference, and the result is the stake of the next round.
     /// </summary>
     public void DoubleUpOver(long iCoins)
     {
         long coins = iCoins;
         EventManager.ChangeWinningCoins(coins);
         UpdateData(false, coins);
-        if (coins > SlotMachineBase.winnedCoins)
-        {
-            EconomyManager.totalCoins += coins;
-        }
-        else if (coins == 0)
-        {
-            EconomyManager.totalCoins -= SlotMachineBase.winnedCoins;
-        }
+        EconomyManager.totalCoins += coins - SlotMachineBase.winnedCoins;
+        SlotMachineBase.winnedCoins = coins;
         EventManager.ChangeTotalCoins(EconomyManager.totalCoins, 0f, 50L);
     }
 }

@@ -23,8 +23,8 @@ public class Dull_Img_Text : MonoBehaviour {
 	
 	void PlayAnim_FadeOut(object clickedItem, object levelNo, object multiplier) {
 		// The value is stored before the name check, so every instance records the last clicked
-		// multiplier. It must be a boxed long.
-		multiplierValue = (long)multiplier;
+		// multiplier.
+		multiplierValue = System.Convert.ToInt64(multiplier);
 		GameObject newGameObj = (GameObject) clickedItem;
 		if (newGameObj.name == gameObject.name) {
 			ShowSelectedImg();

@@ -26,9 +26,8 @@ public class EffectOnOceanItem : MonoBehaviour {
 	}
 	
 	void PlayAnimation(object clickedItem, object levelNo, object winningAmount) {
-		// The winning amount must be a boxed long, and this holds for every subscribed listener.
 		// Items are matched by GameObject name, so names must be unique.
-		long winAmount = (long)winningAmount;
+		long winAmount = System.Convert.ToInt64(winningAmount);
 		GameObject newGameObj = (GameObject) clickedItem;	
 		if (newGameObj.name == gameObject.name) {
 			if(winAmount != 0) {

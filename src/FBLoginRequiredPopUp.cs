@@ -1,8 +1,11 @@
+using System.Collections.Generic;
+using Facebook.Unity;
 using UnityEngine;
 
 /// <summary>
 /// Popup telling the player that gifting friends needs a Facebook login; Send_AskGiftDialogBox
-/// opens it when the player is not logged in with Facebook. Its button closes it.
+/// opens it when the player is not logged in with Facebook. One button signs in with Facebook,
+/// the other closes it.
 /// </summary>
 public class FBLoginRequiredPopUp : MonoBehaviour
 {
@@ -30,6 +33,16 @@ public class FBLoginRequiredPopUp : MonoBehaviour
     {
         FBLoginRequiredPopUp_go.GetComponent<FBLoginRequiredPopUp>().CancelInvoke("DelayForDeactive");
         FBLoginRequiredPopUp_go.SetActive(true);
+    }
+
+    /// <summary>
+    /// Button: signs in with Facebook; _FacebookControll takes the result on to the player's data
+    /// and a new sign-in.
+    /// </summary>
+    public void Login()
+    {
+        Deactive();
+        FB.LogInWithReadPermissions(new List<string> { "public_profile", "email" }, FindObjectOfType<MyUnityVersion._FacebookControll>().AuthCallBack);
     }
 
     /// <summary>

@@ -21,9 +21,7 @@ public class FadeOutNguiTextImg : MonoBehaviour {
 	}
 	
 	void PlayAnim_FadeOut(object clickedItem, object levelNo, object multiplier) {
-		// Every instance casts this value before comparing names, so a sender boxing a non-long
-		// throws here.
-		multiplierValue = (long)multiplier;
+		multiplierValue = System.Convert.ToInt64(multiplier);
 		GameObject newGameObj = (GameObject) clickedItem;
 		if (newGameObj.name == gameObject.name) {
 			ShowSelectedImg();

@@ -194,9 +194,7 @@ public class FairyBonus2 : MonoBehaviour
 			((FairyController)GameController.ControllerInstance).FairyFreeSpins (freeSpinWonned);
 		} else if (cashAwarded > 0) {
 			SlotMachineBase.minigame2Winned = true;
-			// The multiplier is truncated to a whole number before being multiplied by the bet, so
-			// 1.5x on a bet of 100 pays 100.
-			long res = (long)cashAwarded * BetHandler.totalBet;
+			long res = (long)(cashAwarded * BetHandler.totalBet);
 			OnReelExitDialogBox.Activate (res);
 			GameController.ControllerInstance.UpdateData (false, res);
 			EconomyManager.totalCoins += res;

@@ -117,6 +117,8 @@ public class GameController : MonoBehaviour
 		// The bet is set for rewarded free spins only while some of them remain.
 		BetHandler.SetBetCurrentMachine(ControllerInstance.MachineType, ControllerInstance.currentfreeSpinsRewardedCount>0?true:false);
 		InitializeSlotMachine();
+		// A new player, who has no XP yet, is walked through the machine.
+		if (EconomyManager.totalXp == 0) NGUITools.AddChild(ControllerInstance.View.UICameraObj, Resources.Load("Tutorial"));
 		
 		isShowingLoadingScreen=false;
 		

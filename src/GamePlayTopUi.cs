@@ -320,8 +320,8 @@ public class GamePlayTopUi : MonoBehaviour {
         }
     }
     /// <summary>
-    /// Once the current time passes TargetAdTime, the ad count goes back to 0 and TodayAdsDate
-    /// takes LastAdTime.
+    /// Once the current time passes TargetAdTime, the ad count goes back to 0, TodayAdsDate
+    /// takes LastAdTime and a new 24-hour window starts.
     /// </summary>
     private void Set_Add_Time()
     {
@@ -332,6 +332,7 @@ public class GamePlayTopUi : MonoBehaviour {
         {
             PlayerPrefs.SetInt("Ads_Number", 0);
             PlayerPrefs.SetString("TodayAdsDate", LastAdTime.ToString());
+            PlayerPrefs.SetString("TargetAdTime", DateTime.Now.Add(new TimeSpan(24, 00, 00)).ToString());
         }
 
     }

@@ -30,8 +30,8 @@ public class InGameJackpot : MonoBehaviour {
     void ServerEvents_CONNECTION_BREAK() => AdjustJackpotView();
 
     /// <summary>
-    /// Checks run in order: no internet, then a disconnected socket (" 0"), then updateRequired
-    /// chooses between the two remaining texts.
+    /// Checks run in order: no internet, then a live login (" 0" until the amounts arrive), then
+    /// updateRequired chooses between the two remaining texts.
     /// </summary>
     void AdjustJackpotView()
     {
@@ -40,7 +40,7 @@ public class InGameJackpot : MonoBehaviour {
         {
             status = "No Internet"; 
         }
-        else if(Game.SlotGame.Server.API.state == OnlineState.LOGGED_OUT)
+        else if(Game.SlotGame.Server.API.state == OnlineState.LOGGED_IN)
         {
             status = " 0";
         }

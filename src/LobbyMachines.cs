@@ -9,9 +9,34 @@ public class LobbyMachines : MonoBehaviour
 
     int downloaderIndex;
 
+    float pressedAt;
+
     void OnClick()
     {
         GameController.SetMachine((MachineType)machineNumber);
+    }
+
+    /// <summary>A long press removes the machine's downloaded files.</summary>
+    void OnPress(bool pressed)
+    {
+        if (pressed) pressedAt = Time.time;
+        else if (Time.time - pressedAt >= 1f) MachineDownLoader.DeleteMachine(machineNumber);
+    }
+
+    void OnEnable()
+    {
+        EventManager.DownloadingEvent += Downloading;
+    }
+
+    void OnDisable()
+    {
+        EventManager.DownloadingEvent -= Downloading;
+    }
+
+    /// <summary>A download that starts or stops shows or hides the bar as on entering the lobby.</summary>
+    void Downloading(int machine, bool started)
+    {
+        OnLevelWasLoaded(0);
     }
 
     public void ShowDownloadingBar()

@@ -51,7 +51,7 @@ public class MachineDownLoader: IComparable<MachineDownLoader>
 		
 		slotVersion = new SlotVersionFileParser (jsonstring);
 
-		status = new NetworkStatus ();
+		status = new NetworkStatus (new ParsersClasses.ServerJsonFile (machineNumber).getJSONURL ());
 		EventManager.DownloadingEvent += EventManager_DownloadingEvent;
 		ServerEvents.CONNECTION_BREAK+=ServerEvents_CONNECTION_BREAK;
 	}
@@ -71,9 +71,13 @@ public class MachineDownLoader: IComparable<MachineDownLoader>
 	}
 
 
+	/// <summary>
+	/// Whether a machine's files are on disk and current is for DownloadMachine to tell: it compares
+	/// the version file with the server's asset list, or offline reads the version file alone.
+	/// </summary>
 	public static bool IsMachineDownloaded (int machineNumber)
 	{
-		return true;
+		return false;
 	}
 
 	/// <summary>
@@ -289,9 +293,8 @@ public class MachineDownLoader: IComparable<MachineDownLoader>
 			yield break;
 		}
 			
-		// Copies the server names into the current names before downloading. If all three are
-		// already installed, it writes the version file and marks every step done, so nothing
-		// below downloads.
+		// Makes current the server names already installed. If all three are, it writes the
+		// version file and marks every step done, so nothing below downloads.
 		InitiallyWriteCurrrentVersion (currentmachine);
 		
 		if (serverJson.assetversion.version != 0 && !SlotUtils.isMatch (currentmachine.assetversions, serverJson.assetversion.filename)) {
@@ -458,15 +461,16 @@ public class MachineDownLoader: IComparable<MachineDownLoader>
 	}
 
 	/// <summary>
-	/// A part whose server version is 0 keeps its current name.
+	/// A part becomes current once its server version is installed; until then it keeps its current
+	/// name.
 	/// </summary>
 	void InitiallyWriteCurrrentVersion (ParsersClasses.SlotVersion currentmachine)
 	{
-		if (serverJson.assetversion.version != 0)
+		if (SlotUtils.isMatch (currentmachine.assetversions, serverJson.assetversion.filename))
 			currentmachine.currentassetversion = serverJson.assetversion.filename;
-		if (serverJson.mathversion.version != 0)
+		if (SlotUtils.isMatch (currentmachine.mathversions, serverJson.mathversion.filename))
 			currentmachine.currentmathmodelversion = serverJson.mathversion.filename;
-		if (serverJson.miniversion.version != 0)
+		if (SlotUtils.isMatch (currentmachine.minigameversions, serverJson.miniversion.filename))
 			currentmachine.CurrentMiniMathModel = serverJson.miniversion.filename;
 
 		if (SlotUtils.isMatch (currentmachine.assetversions, serverJson.assetversion.filename) &&
@@ -485,11 +489,11 @@ public class MachineDownLoader: IComparable<MachineDownLoader>
 
 	bool AssetDownLoad ()
 	{
-		// Divides by 1024² and rounds to two places, so 52,428,800 becomes 50.00. The result must
-		// not exceed three times AndroidUtility.GetFileSize().
+		// Divides by 1024² and rounds to two places, so 52,428,800 becomes 50.00. Three times the
+		// result must fit in AndroidUtility.GetFileSize(), the free space in MB.
 		fileSize = Math.Round (serverJson.assetversion.filesize / (1024.0 * 1024.0), 2);
 		bool flag = true;
-		flag = fileSize <= AndroidUtility.GetFileSize () * 3;
+		flag = fileSize * 3 <= AndroidUtility.GetFileSize ();
 				
 				
 		if (flag) {
@@ -507,9 +511,6 @@ public class MachineDownLoader: IComparable<MachineDownLoader>
 	{
 
 		CoroutineStarter.Instance.StartCoroutine (fld.MiniLoadURL (slotVersion, SLOTVERSIONMODE.MINIGAMEMODE, machineNumber, serverJson.miniversion.filename, serverJson.miniversion.downloadurl, minigamemathmodelpath + serverJson.miniversion.filename + ".txt"));
-		// The minigame version is added to the installed list right after its coroutine is
-		// started, not when it finishes.
-		slotVersion.AddMiniGameAssetVersions (machineNumber, serverJson.miniversion.filename);
 	}
 
 	public int CompareTo (MachineDownLoader other)

@@ -266,9 +266,8 @@ public class PoolManager : MonoBehaviour
             positionsOffset = new float[rowCount * columnCount];
         }
 
-        // Sized to the cell count instead of prefab count plus one. It must still hold every
-        // prefab index reached and the shared last slot.
-        int[] lastIndex = new int[outcomeSymbols.Length];
+        // One slot per prefab index plus the shared last slot, as in the overload above.
+        int[] lastIndex = new int[spinningManager.symbolPrefabs.Length + 1];
 
         for (int i = 0; i < columnCount; i++)
         {

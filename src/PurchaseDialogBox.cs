@@ -139,6 +139,10 @@ public class PurchaseDialogBox : CrossHandler, IStoreListener
 	{
 		PurchaseDialogBox_go = this;
 		base.gameObject.SetActive(value: false);
+		PlayerLocalData.IsWeekendDealActivated = IsWeekendDealActivated();
+		PlayerLocalData.IsFirstDealActivated = IsFirstDealActivated();
+		if (PlayerLocalData.IsFirstDealActivated) Instantiate(Resources.Load("Deals/FirstTimeDeal"), base.transform.parent);
+		else DealsCalculator.ShowDeal();
 		Array values = Enum.GetValues(typeof(Constants.IAPKeys));
 		string[] array = new string[values.Length];
 		int num = 0;
@@ -302,27 +306,27 @@ public class PurchaseDialogBox : CrossHandler, IStoreListener
 		setToggle();
 		if (ToggleName == "Item6")
 		{
-			UserLoyaltyReward.text = "5 Loyalty Points";
+			UserLoyaltyReward.text = "2 Loyalty Points";
 		}
 		else if (ToggleName == "Item1")
 		{
-			UserLoyaltyReward.text = "10 Loyalty Points";
+			UserLoyaltyReward.text = "5 Loyalty Points";
 		}
 		else if (ToggleName == "Item2")
 		{
-			UserLoyaltyReward.text = "25 Loyalty Points";
+			UserLoyaltyReward.text = "10 Loyalty Points";
 		}
 		else if (ToggleName == "Item3")
 		{
-			UserLoyaltyReward.text = "50 Loyalty Points";
+			UserLoyaltyReward.text = "25 Loyalty Points";
 		}
 		else if (ToggleName == "Item4")
 		{
-			UserLoyaltyReward.text = "100 Loyalty Points";
+			UserLoyaltyReward.text = "50 Loyalty Points";
 		}
 		else if (ToggleName == "Item5")
 		{
-			UserLoyaltyReward.text = "200 Loyalty Points";
+			UserLoyaltyReward.text = "100 Loyalty Points";
 		}
 	}
 
@@ -334,7 +338,6 @@ public class PurchaseDialogBox : CrossHandler, IStoreListener
 	public void PurchaseButtonCheck()
 	{
 		purchaseOpen = true;
-		iap_PurchaseInProgress = false;
 		NGUIDebug.Log("purchase111..." + iap_PurchaseInProgress);
 		setToggle();
 		switch (ToggleName)

@@ -22,9 +22,14 @@ public class ReelCollider : MonoBehaviour {
 		EventManager.StartSpinEvent += SpinningStarted;
 		EventManager.SingleReelStoppedEvent += SpinningStopped;
 	}
+
+	void OnDestroy () {
+		EventManager.StartSpinEvent -= SpinningStarted;
+		EventManager.SingleReelStoppedEvent -= SpinningStopped;
+	}
 	
 	void FixedUpdate () {
-		if(underSpin == null)
+		if(underSpin == null || underSpin.Length != Model.Machine.SlotMachineBase.columnCount)
 			underSpin = new bool[Model.Machine.SlotMachineBase.columnCount];
 		for(int idx=0;idx<underSpin.Length;idx++)
 		{

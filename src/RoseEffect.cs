@@ -24,8 +24,7 @@ public class RoseEffect : MonoBehaviour {
 
 	void PlayRoseAnimation (object clickedItem, object levelNo, object winningAmount)
 	{
-		// Unboxing cast: winningAmount must be boxed as a float or this throws.
-		float winAmount=(float)winningAmount;
+		float winAmount=System.Convert.ToSingle(winningAmount);
 		 GameObject clickedObj = (GameObject)clickedItem; 
 		// Every rose gets the click event; only the one whose name matches the clicked object
 		// reacts.

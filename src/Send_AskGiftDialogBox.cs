@@ -14,6 +14,7 @@ public class Send_AskGiftDialogBox : MonoBehaviour {
 	public UIGrid SendGiftGridView, AskGiftGridView;
     public GameObject LoadingText;
     private List<FriendRequestData> friendsList;
+    private List<GiftData> giftsList;
     public UISprite onlineOffline;
     static GameObject Send_AskGiftDialogBox_go;
     private bool isDownloading = false;
@@ -39,6 +40,7 @@ public class Send_AskGiftDialogBox : MonoBehaviour {
                 script.GiftContents.GetComponent<TweenScale>().PlayForward();
                 script.Transparent.GetComponent<TweenAlpha>().PlayForward();
                 script.AddItemInList();
+                script.AddReceivedGifts();
 
             }
             else
@@ -124,6 +126,56 @@ public class Send_AskGiftDialogBox : MonoBehaviour {
             
     }
     
+    /// <summary>
+    /// The gifts friends sent, waiting to be collected, as rows of the Ask grid. Each row's name is
+    /// its index in giftsList; child 0 is its label, and its trigger collects it.
+    /// </summary>
+    void AddReceivedGifts()
+    {
+        SocialAPI.DownloadGiftsReceived(ProfileManager.MyProfile.LoginToken, (data) =>
+        {
+            giftsList = data;
+            for (int i = 0; i < data.Count && gameObject.activeInHierarchy; i++)
+            {
+                GameObject temp = NGUITools.AddChild(AskGiftGridView.gameObject, AskGiftPrefab);
+                temp.name = i.ToString();
+                data[i].Texture = temp.GetComponentInChildren<UITexture>();
+                temp.transform.GetChild(0).GetComponent<UILabel>().text = data[i].Full_name + " sent you " + data[i].Amount + " " + data[i].Gift_type;
+                CreateEventParam("ClickOnCollectGiftButton", temp, temp.GetComponentInChildren<UIEventTrigger>());
+            }
+            AskGiftGridView.Reposition();
+        });
+    }
+
+    /// <summary>
+    /// Collects a received gift once the server confirms it: coins are added, free spins are
+    /// played as gifted free spins in the first machine.
+    /// </summary>
+    public void ClickOnCollectGiftButton(GameObject param)
+    {
+        GiftData gift = giftsList[int.Parse(param.name)];
+        MachineLoading.Activate(true);
+        SocialAPI.CollectGift(gift.Id, (success) =>
+        {
+            MachineLoading.Activate(false);
+            if (!success)
+                return;
+            Destroy(param);
+            if (gift.Gift_type == GiftData.COINS_GIFT)
+            {
+                EconomyManager.totalCoins += gift.Amount;
+                EconomyManager.SaveDataToFile(true);
+                EventManager.ChangeTotalCoins(EconomyManager.totalCoins, 0f, 50);
+            }
+            else
+            {
+                EconomyManager.freeSpinsGifted = gift.Amount;
+                gameObject.SetActive(false);
+                GameController.SetMachine(MachineType.Cleopatra, gift.Amount);
+            }
+        });
+    }
+
     public void ClickOnSendFreeSpinButton(GameObject param)
     {
         if (API.IsInternetAvailable(true))
@@ -200,6 +252,10 @@ public class Send_AskGiftDialogBox : MonoBehaviour {
         for (int i = 0; i < SendGiftGridView.transform.childCount; i++)
         {
             Destroy(SendGiftGridView.transform.GetChild(i).gameObject);
+        }
+        for (int i = 0; i < AskGiftGridView.transform.childCount; i++)
+        {
+            Destroy(AskGiftGridView.transform.GetChild(i).gameObject);
         }
     }
     //Creating a parameter list for click event

@@ -59,11 +59,12 @@ public static class SlotMachineFactory
     }
 
     /// <summary>
-    /// Machines come from the Resources folders or from downloads, as Constants says.
+    /// Machines come from the Resources folders, as Constants says, or from downloads when the game
+    /// runs against a server of its own (local mode, the SLOTS_SERVER setting).
     /// </summary>
     public static IMachineLoader GetMachineLoader(MachineType machine)
     {
-        if (Constants.LoadMachinesFromResources)
+        if (Constants.LoadMachinesFromResources && Constants.IsProduction)
             return new OfflineMachineLoader();
         return new OnlineMachineLoader();
     }

@@ -39,7 +39,7 @@ public class SpiritsImgs : MonoBehaviour
     void PlaySpiritAnim(object clickedItem, object levelNo, object winningAmount)
     {
 		
-        WinningAmount = (int)winningAmount;
+        WinningAmount = System.Convert.ToInt32(winningAmount);
         GameObject ClickedItem = (GameObject)clickedItem;
         // Matches the item by name, so spirit objects in the same level must have distinct names.
         if (ClickedItem.name == this.gameObject.name)

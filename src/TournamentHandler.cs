@@ -104,7 +104,7 @@ public class TournamentHandler : MonoBehaviour {
         // when a sign-in starts.
         if(obj == 3)
         {
-            if(API.state != OnlineState.LOGGED_OUT )
+            if(API.state != OnlineState.LOGGED_IN )
             {
                 API.Disconnect(true);
                 ServerEvents.TriggerConnectionBreak();
@@ -128,12 +128,12 @@ public class TournamentHandler : MonoBehaviour {
     }
 
     /// <summary>
-    /// When already connected, show decides the last argument passed to the getConnector request;
-    /// when disconnected the panel goes straight to JoinMachine.
+    /// When already logged in the panel goes straight to JoinMachine; otherwise it signs in first,
+    /// and show decides the last argument passed to the getConnector request.
     /// </summary>
     void SignInAndJoin(bool show = false)
     {
-        if (API.state == OnlineState.LOGGED_OUT)
+        if (API.state == OnlineState.LOGGED_IN)
             JoinMachine();
         else
         {
@@ -189,7 +189,7 @@ public class TournamentHandler : MonoBehaviour {
     {
         TournamentStartScreen.SetActive(false);
         IntoTournamentScreen.SetActive(false);
-        if (API.IsInternetAvailable(false) && API.state == OnlineState.LOGGED_OUT)
+        if (API.IsInternetAvailable(false) && API.state == OnlineState.LOGGED_IN)
         {
             SiginingIn.SetActive(true);
             ConnectButton.SetActive(false);
@@ -215,7 +215,7 @@ public class TournamentHandler : MonoBehaviour {
         NoInternetScreen.SetActive(true);
         if (!API.IsInternetAvailable(false))
             Connectivity.text = "Internet\nis required to\nParticipate in\nTournament";
-        else if (API.state != OnlineState.LOGGED_OUT)
+        else if (API.state != OnlineState.LOGGED_IN)
             Connectivity.text = "Connection\nto our server\nfailed";
         else if (AndroidUtility.updateRequired)
             Connectivity.text = "Update\nis required\nto\nParticipate in\nTournament";
@@ -224,10 +224,12 @@ public class TournamentHandler : MonoBehaviour {
     void JoinMachine()
     {
         // This overwrites whatever ActivateNoInternetScreen just wrote with the "soon back"
-        // message and hides the Connect button.
+        // message and hides the Connect button; the join reply (HandleMACHINE_JOINED) replaces
+        // the screen when this machine has a tournament.
         ActivateNoInternetScreen();
         Connectivity.text = "We will soon\nbe back with\ntournaments";
         ConnectButton.SetActive(false);
+        API.Request(APIRoutes.RE_JOIN_MACHINE, GameController.ControllerInstance.MachineType);
     }
 
     public void ShowCrownList()

@@ -34,6 +34,7 @@ public class Tutorial : MonoBehaviour {
 
 	void Awake()
 	{
+		PayLineNo = Model.Machine.SlotMachineBase.paylineCount;
 		TotalBet(EconomyManager.betPerLine);
 		
 		EventManager.WinningCoinsEvent += WinningCoins;
@@ -156,14 +157,14 @@ public class Tutorial : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// bet must be a boxed float, because unboxing any other type throws InvalidCastException. The
-	/// total is the per-line bet times the paylines, unless AllPaylines is set.
+	/// bet is the boxed long per-line bet. The total is the per-line bet times the paylines, unless
+	/// AllPaylines is set.
 	/// </summary>
 	void TotalBet(object bet)
 	{
 		BetLabel.text = bet.ToString();
 		
-		float temp = (float)bet ; 
+		float temp = (long)bet ; 
 		
 		if(Model.Machine.SlotMachineBase.AllPaylines==false)
 		{	
@@ -176,12 +177,12 @@ public class Tutorial : MonoBehaviour {
 		
 	}
 	/// <summary>
-	/// "N" in en-US adds thousands separators and two decimals, and the last three characters ".00"
+	/// "N2" in en-US adds thousands separators and two decimals, and the last three characters ".00"
 	/// are removed, so 12345 becomes "12,345".
 	/// </summary>
 	public string GetFormattedNumber(long v) {
 		
-		string baseFormat = string.Format(new System.Globalization.CultureInfo("en-US"), "{0:N}", v);
+		string baseFormat = string.Format(new System.Globalization.CultureInfo("en-US"), "{0:N2}", v);
 		List<char> charList = new List<char>(baseFormat.ToCharArray());
 		charList.RemoveAt(charList.Count-1);// DELETE 
 		charList.RemoveAt(charList.Count-1);// DELETE 

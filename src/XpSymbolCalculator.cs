@@ -19,6 +19,9 @@ public class XpSymbolCalculator : IExtraSymbolCalculator {
     {
         // Reset first so a spin that places none reports zero.
         SlotMachineBase.xpSymbolWinned = 0;
+        // XP symbols are placed and paid on fresh spins only (PoolManager, GemsController), not on
+        // a cascade's drops.
+        if (!SlotMachineBase.freshSpin) return;
         int xpSymbolCount = 0;
         float probabilitySum = 0;
         float randomNumber = generator.Next(1, 11) * .1f;

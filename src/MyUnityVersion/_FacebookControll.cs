@@ -3,6 +3,7 @@ using UnityEngine;
 using System.Collections;
 using Facebook.Unity;
 using System.Collections.Generic;
+using Game.SlotGame.Server;
 
 namespace MyUnityVersion
 {
@@ -61,6 +62,7 @@ namespace MyUnityVersion
 			}else {
 			}
 			if (FB.IsLoggedIn) {
+				FB.API("me?fields=id,name,email,picture", HttpMethod.GET, APICallBack);
 			}
 		}
 
@@ -72,7 +74,8 @@ namespace MyUnityVersion
 
 		/// <summary>
 		/// Reads name, email, id and picture, and any key not found stays "". The picture values
-		/// may be strings or nested dictionaries holding "url", and the last one seen wins.
+		/// may be strings or nested dictionaries holding "url", and the last one seen wins. They
+		/// become the player's, who then signs in with Facebook.
 		/// </summary>
 		void GetDataCallback(IResult result)
 		{
@@ -115,6 +118,12 @@ namespace MyUnityVersion
 						}
 					}
 				}
+				PlayerLocalData.Name = Name;
+				PlayerLocalData.Email = Email;
+				PlayerLocalData.Fb_id = ID;
+				PlayerLocalData.PicUrl = Pic;
+				PlayerLocalData.LoginTypeProp = LoginType.FACEBOOK;
+				API.Request(APIRoutes.RE_CONNECT);
 			}
 		}
 

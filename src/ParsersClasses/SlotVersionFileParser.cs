@@ -127,8 +127,8 @@ namespace ParsersClasses
         }
 
         /// <summary>
-        /// Throws when the machine has not been added, so AddMachine must run first. A version
-        /// already present is ignored.
+        /// Throws when the machine has not been added, so AddMachine must run first. A new version
+        /// becomes the current one; a version already present is ignored.
         /// </summary>
         public void AddMathVersion(int _machinenumber, string insert_mathversion)
         {
@@ -146,9 +146,7 @@ namespace ParsersClasses
             if (!SlotUtils.isMatch<string>(slot.mathversions, insert_mathversion))
             {
                 slot.mathversions.Add(insert_mathversion);
-                // The getter returns the stored current value and never picks the new entry, so
-                // adding a version does not by itself change the current math model.
-                slot.currentmathmodelversion = getCurrentGameMathModel(_machinenumber);
+                slot.currentmathmodelversion = insert_mathversion;
             }
 
         }
@@ -171,7 +169,7 @@ namespace ParsersClasses
             if (!SlotUtils.isMatch<string>(slot.assetversions, insert_assetversion))
             {
                 slot.assetversions.Add(insert_assetversion);
-                slot.currentassetversion = getCurrentAssetVersion(_machinenumber);
+                slot.currentassetversion = insert_assetversion;
             }
         }
 
@@ -193,7 +191,7 @@ namespace ParsersClasses
             if (!SlotUtils.isMatch<string>(slot.minigameversions, insert_minigameversion))
             {
                 slot.minigameversions.Add(insert_minigameversion);
-                slot.CurrentMiniMathModel = getCurrentMiniMathModelVersion(_machine_number);
+                slot.CurrentMiniMathModel = insert_minigameversion;
             }
         }
 

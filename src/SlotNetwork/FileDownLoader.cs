@@ -54,9 +54,9 @@ namespace SlotNetwork
             var downloadingwww = new WWW(store, null, dict);
             var iserror = false;
 
-            isFailed = false;
+            isFailed = false; LastProgress = 0f;
 
-            while (!downloadingwww.isDone)
+            while (!downloadingwww.isDone || !string.IsNullOrEmpty(downloadingwww.error))
             {
                 if (!string.IsNullOrEmpty(downloadingwww.error))
                 {

@@ -9,9 +9,13 @@ namespace SlotNetwork
 
 		private	string jsontext;
 		private bool IsNetwokStatus = true;
+		private UnityEngine.WWW check;
 
-		public NetworkStatus() {
-
+		/// <summary>
+		/// Asks the server for the asset list at once; the answer is there a moment later.
+		/// </summary>
+		public NetworkStatus(string url) {
+			check = new UnityEngine.WWW (url);
 		}
 
 		public string SERVERJSONTEXT
@@ -21,11 +25,14 @@ namespace SlotNetwork
 		}
 
 		/// <summary>
-		/// To CHECK INTERNET CONNECTION
+		/// To CHECK INTERNET CONNECTION: whether the server answered the asset list, which is then
+		/// SERVERJSONTEXT.
 		/// </summary>
 		/// <returns>The network status.</returns>
 		public bool getNetworkStatus ()
 		{
+			IsNetwokStatus = check.isDone && check.error == null;
+			jsontext = IsNetwokStatus ? check.text : null;
 			return IsNetwokStatus;
 		}
 

@@ -54,6 +54,8 @@ namespace SlotsServer
         public Player Winner;
         public string Type;
         public long Amount;
+        /// <summary>The players told of this win: by the push while signed in, or by their next list of winners.</summary>
+        public readonly HashSet<Player> Told = new HashSet<Player>();
     }
 
     public class BugReport
@@ -74,6 +76,9 @@ namespace SlotsServer
         };
 
         static readonly int[] AwardPercents = { 50, 30, 20 };
+
+        /// <summary>What a gift of each type holds: coins, or free spins.</summary>
+        static readonly Dictionary<string, int> GiftAmounts = new Dictionary<string, int> { { "coins", 100000 }, { "freespins", 10 } };
 
         readonly object sync = new object();
         readonly List<Session> sessions = new List<Session>();
@@ -289,11 +294,11 @@ namespace SlotsServer
             };
         }
 
-        /// <summary>A spin earns tournament points in the player's machine and grows the jackpots; the pushes follow.</summary>
+        /// <summary>A spin earns points in the running tournament of the player's machine and grows the jackpots; the pushes follow.</summary>
         JsonObject Spin(Session s)
         {
             int playerPoints = 0;
-            if (s.Player != null && s.Machine > 0)
+            if (s.Player != null && s.Machine > 0 && TournamentRunning)
             {
                 Dictionary<Player, int> table = Table(s.Machine);
                 playerPoints = table[s.Player] = table.GetValueOrDefault(s.Player) + PointsPerSpin;
@@ -316,6 +321,7 @@ namespace SlotsServer
             JackpotWin win = new JackpotWin { Winner = winner, Type = type, Amount = Jackpots[type] };
             JackpotWins.Add(win);
             Jackpots[type] = JackpotRules[type].seed;
+            foreach (Session s in sessions.Where(s => s.Player != null)) win.Told.Add(s.Player);
             PushAll("jackpotWinner", Winner(win));
             PushAll("jackpot", JackpotAmounts());
         }

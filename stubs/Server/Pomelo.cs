@@ -145,9 +145,9 @@ namespace SlotsServer
                     break;
             }
             s.Send(id, route, reply);
-            if (route == "connector.entryHandler.enter" && s.Player != null)
+            if ((route == "connector.entryHandler.enter" || route == "connector.entryHandler.joinMachine") && s.Player != null)
             {
-                // After the reply, which is when the client listens for pushes.
+                // After the reply, which is when the client listens for pushes (and a machine shows the amounts).
                 s.Push("jackpot", JackpotAmounts());
             }
         }

@@ -22,16 +22,23 @@ namespace SlotsServer
             {
                 HttpListenerContext context;
                 try { context = http.GetContext(); } catch (Exception) { return; }
-                ThreadPool.QueueUserWorkItem(_ => Answer(context));
+                // A request the server can no longer answer (it stopped, or the client went) is dropped.
+                ThreadPool.QueueUserWorkItem(_ => { try { Answer(context); } catch (Exception e) when (e is HttpListenerException || e is ObjectDisposedException) { } });
             }
         }
+
+        /// <summary>Routes served in another file of the server (path past api/v1/): one answers the request and sets answered.</summary>
+        partial void AnswerMore(HttpListenerContext context, string[] path, ref bool answered);
 
         void Answer(HttpListenerContext context)
         {
             HttpListenerRequest request = context.Request;
+            string[] path = request.Url.AbsolutePath.Split('/', StringSplitOptions.RemoveEmptyEntries).Skip(2).ToArray();
+            bool answered = false;
+            AnswerMore(context, path, ref answered);
+            if (answered) return;
             NameValueCollection form = HttpUtility.ParseQueryString(request.Url.Query);
             using (StreamReader reader = new StreamReader(request.InputStream)) form.Add(HttpUtility.ParseQueryString(reader.ReadToEnd()));
-            string[] path = request.Url.AbsolutePath.Split('/', StringSplitOptions.RemoveEmptyEntries).Skip(2).ToArray();
             JsonNode reply;
             lock (sync) reply = path.Length > 0 ? Route(request.HttpMethod, path, form) : null;
             byte[] text = Encoding.UTF8.GetBytes(reply != null ? reply.ToJsonString() : "{\"error\":\"not found\"}");
@@ -60,7 +67,9 @@ namespace SlotsServer
                     }
                     return Success(true);
                 case "GET users/{}/winner_jackpot.json":
-                    return List(Enumerable.Reverse(JackpotWins).Where(w => w.Type == form["type"]).Select(Winner));
+                    // The wins of the type the player hasn't been told of, newest first; now told.
+                    List<JackpotWin> untold = Enumerable.Reverse(JackpotWins).Where(w => w.Type == form["type"] && player != null && w.Told.Add(player)).ToList();
+                    return List(untold.Select(Winner));
                 case "GET users/{}/get_reward.json":
                     return List(TournamentUsers.Where(t => t.Player == player && !t.Status && t.Prize > 0).Select(Result));
                 case "PUT tournament_users/{}":
@@ -87,7 +96,8 @@ namespace SlotsServer
                     if (confirmed) gift.Confirmed = true;
                     return Success(confirmed);
                 case "GET users/{}/received_gift.json":
-                    return List(Gifts.Where(g => player != null && g.To == player).Select(g => GiftRow(g, g.From)));
+                    // The gifts waiting to be collected.
+                    return List(Gifts.Where(g => player != null && g.To == player && !g.Confirmed).Select(g => GiftRow(g, g.From)));
                 case "GET users/{}/sent_gift.json":
                     return List(Gifts.Where(g => player != null && g.From == player).Select(g => GiftRow(g, g.To)));
                 case "GET users/{}/my_friends.json":
@@ -107,7 +117,7 @@ namespace SlotsServer
             return new JsonObject
             {
                 ["id"] = gift.Id, ["full_name"] = other.Name, ["user_login_token"] = other.LoginToken, ["gift_type"] = gift.Type,
-                ["image_url"] = other.ImageUrl, ["confirmed"] = gift.Confirmed,
+                ["amount"] = GiftAmounts.GetValueOrDefault(gift.Type), ["image_url"] = other.ImageUrl, ["confirmed"] = gift.Confirmed,
             };
         }
 

@@ -1,8 +1,8 @@
 // Stand-in for the Unity engine's services: Debug and the log callbacks (printed to the console's error stream),
 // Application and SceneManager over the scenes the start registers, PlayerPrefs saved to a file under
 // Application.persistentDataPath (the environment variable UNITY_PERSISTENT_DATA_PATH points it anywhere),
-// Screen, Input with taps and keys that the start simulates, raycasts that hit the tapped object, immediate-mode GUI
-// buttons that the start presses by label, and Analytics.
+// Screen, Input with taps and keys that the start simulates, raycasts that hit the tapped object, 2D trigger overlaps,
+// immediate-mode GUI buttons that the start presses by label, and Analytics.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -193,7 +193,30 @@ namespace UnityEngine
 
     public static class Physics2D
     {
+        static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
         public static Vector2 gravity { get; set; } = new Vector2(0f, -9.81f);
+
+        /// <summary>
+        /// After the bodies have moved: two enabled colliders that come to overlap, one of them a trigger and at least
+        /// one on a body (not both on the same one), each send OnTriggerEnter2D with the other to their objects.
+        /// </summary>
+        internal static void CheckTriggers()
+        {
+            Collider2D[] colliders = GameObject.Live().SelectMany(g => g.components.OfType<Collider2D>()).Where(c => c.enabled && c.gameObject.activeInHierarchy).ToArray();
+            var now = new HashSet<(Collider2D, Collider2D)>();
+            for (int i = 0; i < colliders.Length; i++)
+                for (int j = i + 1; j < colliders.Length; j++)
+                {
+                    Collider2D a = colliders[i], b = colliders[j];
+                    Rigidbody2D bodyA = a.attachedRigidbody, bodyB = b.attachedRigidbody;
+                    if (!(a.isTrigger || b.isTrigger) || bodyA == bodyB || !a.Overlaps(b)) continue;
+                    now.Add((a, b));
+                    if (touching.Contains((a, b))) continue;
+                    a.SendMessage("OnTriggerEnter2D", b, SendMessageOptions.DontRequireReceiver);
+                    b.SendMessage("OnTriggerEnter2D", a, SendMessageOptions.DontRequireReceiver);
+                }
+            touching = now;
+        }
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) { return Raycast(origin, direction, float.PositiveInfinity); }
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance)
         {

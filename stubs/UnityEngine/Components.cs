@@ -115,24 +115,39 @@ namespace UnityEngine
     {
         public bool isTrigger { get; set; }
         public Rigidbody2D attachedRigidbody { get { return GetComponentInParent<Rigidbody2D>(); } }
+        /// <summary>Half the size of the collider's world box, which stays upright (a plain collider is a point).</summary>
+        internal virtual Vector2 HalfSize { get { return Vector2.zero; } }
+        internal virtual Vector2 Center { get { return transform.position; } }
+
+        internal bool Overlaps(Collider2D other)
+        {
+            Vector2 d = Center - other.Center, reach = HalfSize + other.HalfSize;
+            return Mathf.Abs(d.x) <= reach.x && Mathf.Abs(d.y) <= reach.y;
+        }
     }
     public class BoxCollider2D : Collider2D
     {
         public Vector2 size { get; set; } = Vector2.one;
         public Vector2 offset { get; set; }
+        internal override Vector2 HalfSize { get { Vector3 s = transform.lossyScale; return new Vector2(Mathf.Abs(size.x * s.x), Mathf.Abs(size.y * s.y)) / 2f; } }
+        internal override Vector2 Center { get { return transform.TransformPoint(offset); } }
     }
     public class CircleCollider2D : Collider2D
     {
         public float radius { get; set; } = 0.5f;
+        internal override Vector2 HalfSize { get { Vector3 s = transform.lossyScale; float r = radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Abs(s.y)); return new Vector2(r, r); } }
     }
 
     public enum ForceMode2D { Force, Impulse }
     public enum RigidbodyType2D { Dynamic, Kinematic, Static }
 
     /// <summary>A 2D body: each frame it falls with gravity (unless kinematic), moves with its velocity and turns with
-    /// its angular velocity, which its drag slows. There are no collisions.</summary>
+    /// its angular velocity, which its drag slows until, below the sleep tolerance, it rests. There are no collisions;
+    /// trigger overlaps are Physics2D's.</summary>
     public class Rigidbody2D : Component
     {
+        /// <summary>Degrees a second below which a turning body comes to rest.</summary>
+        const float AngularSleepTolerance = 2f;
         public Vector2 velocity { get; set; }
         public float angularVelocity { get; set; }
         public float gravityScale { get; set; } = 1f;
@@ -157,6 +172,7 @@ namespace UnityEngine
             if (!simulated || !gameObject.activeInHierarchy || isKinematic) return;
             velocity = (velocity + Physics2D.gravity * gravityScale * dt) * (1f / (1f + dt * drag));
             angularVelocity *= 1f / (1f + dt * angularDrag);
+            if (Mathf.Abs(angularVelocity) < AngularSleepTolerance) angularVelocity = 0f;
             transform.position += (Vector3)(velocity * dt);
             rotation += angularVelocity * dt;
         }

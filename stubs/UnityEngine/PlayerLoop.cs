@@ -157,7 +157,7 @@ namespace UnityEngine
             {
                 behaviours.Remove(mb);
                 Coroutine.Stop(mb, r => true);
-                timers.RemoveAll(x => x.owner == mb);
+                timers.RemoveAll(x => ReferenceEquals(x.owner, mb));
             }
         }
 
@@ -167,7 +167,7 @@ namespace UnityEngine
         {
             timers.Add(new Timer { owner = owner, method = method, due = time + Math.Max(0f, delay), repeat = repeat });
         }
-        internal static void CancelInvoke(MonoBehaviour owner, string method) { timers.RemoveAll(t => t.owner == owner && (method == null || t.method == method)); }
+        internal static void CancelInvoke(MonoBehaviour owner, string method) { timers.RemoveAll(t => ReferenceEquals(t.owner, owner) && (method == null || t.method == method)); }
         internal static bool IsInvoking(MonoBehaviour owner, string method) { return timers.Any(t => t.owner == owner && t.method != null && (method == null || t.method == method)); }
         /// <summary>Runs an action on the main thread once the given virtual seconds have passed (add-on stand-ins use it).</summary>
         public static void After(float delay, Action action) { timers.Add(new Timer { action = action, due = time + delay, repeat = -1f }); }
@@ -206,6 +206,7 @@ namespace UnityEngine
             {
                 Send("FixedUpdate");
                 foreach (Rigidbody2D body in GameObject.Live().SelectMany(g => g.components.OfType<Rigidbody2D>()).ToArray()) body.Simulate(Time.fixedDeltaTime);
+                Physics2D.CheckTriggers();
             }
             Send("Update");
             foreach (Timer t in timers.Where(t => t.due <= time).OrderBy(t => t.due).ToArray())

@@ -1,5 +1,7 @@
 // Stand-in for the Unity engine's WWW and WWWForm: real HTTP (GET, or POST with a form or bytes) and file:// reads.
 // A coroutine that yields a WWW resumes once it is done; the player loop waits for it, so virtual time does not run ahead.
+// Like a device's hosts file, the setting UNITY_HOSTS ("name=127.0.0.1:3000,other=...") sends a host name's requests
+// to another address.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -37,8 +39,21 @@ namespace UnityEngine
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
             this.url = url;
-            task = Fetch(url, postData, headers);
+            task = Fetch(Mapped(url), postData, headers);
             PlayerLoop.Track(task);
+        }
+
+        /// <summary>The URL with its host replaced as UNITY_HOSTS says.</summary>
+        static string Mapped(string url)
+        {
+            foreach (string entry in (Environment.GetEnvironmentVariable("UNITY_HOSTS") ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries))
+            {
+                string[] map = entry.Split('=');
+                if (!url.StartsWith("http") || new Uri(url).Host != map[0]) continue;
+                string[] address = map[1].Split(':');
+                return new UriBuilder(url) { Host = address[0], Port = int.Parse(address[1]) }.Uri.AbsoluteUri;
+            }
+            return url;
         }
 
         async Task Fetch(string url, byte[] postData, Dictionary<string, string> headers)

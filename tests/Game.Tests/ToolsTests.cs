@@ -59,6 +59,27 @@ public class ToolsTests : GameTest
     }
 
     [Fact]
+    public void TheTestDownloaderFetchesItsBundleFromTheStandInServerThroughTheHostsSetting()
+    {
+        var server = new SlotsServer.GameServer();
+        server.Start(0, 0, 0);
+        string hosts = Environment.GetEnvironmentVariable("UNITY_HOSTS");
+        Environment.SetEnvironmentVariable("UNITY_HOSTS", "assets.slots.example=127.0.0.1:" + server.ApiPort);
+        try
+        {
+            LoadTools();
+            PlayerLoop.Run(0.2f);
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("UNITY_HOSTS", hosts);
+            server.Stop();
+        }
+        Assert.Contains(log, l => l.StartsWith("progress : "));
+        Assert.DoesNotContain(log, l => l.StartsWith("Download failed"));
+    }
+
+    [Fact]
     public void TheFairySimulatorTotalsFollowItsTable()
     {
         LoadTools();

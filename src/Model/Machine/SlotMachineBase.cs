@@ -66,6 +66,7 @@ namespace Model.Machine
             set
             {
                 freespinWinnedCoins = value;
+                EconomyManager.saveData.freeSpinsWinnedCoins = value;
             }
         }
         public static int MultiplierPirate
@@ -167,6 +168,7 @@ namespace Model.Machine
             freeSpinCount = 0;
             totalFreeSpins = 0;
             Multiplier = 1;
+            FreeSpinWinnedCoins = 0;
             freeSpinWinnedCount = 0;
             cascading_freespinsPlaying = false;
             cascading_stopSavingSymboloutcome = false;

@@ -1,7 +1,7 @@
-// Plain stand-in for the Facebook SDK's sign-in: FB logs in a fixed local test user whose id, token and name come
-// from the setting FB_TEST_USER_ID (an environment variable, default 100000000000001), answers the graph queries
-// "me?fields=..." and "me/picture" from that user, and prints app events. Nothing talks to Facebook; every
-// callback runs a frame later on the main thread, as the SDK's replies do.
+// Plain stand-in for the Facebook SDK's sign-in: FB logs in a fixed local test user whose id and name come from the
+// setting FB_TEST_USER_ID (an environment variable, default 100000000000001), answers the graph queries
+// "me?fields=..." and "me/picture" from that user, and prints purchases. Nothing talks to Facebook; every callback
+// runs a frame later on the main thread, as the SDK's replies do.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -39,24 +39,11 @@ namespace Facebook.Unity
 
         public static void LogInWithReadPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null)
         {
-            List<string> granted = permissions?.ToList() ?? new List<string> { "public_profile" };
             PlayerLoop.Post(() =>
             {
-                AccessToken token = new AccessToken("local-test-token-" + userId, userId, granted);
-                AccessToken.CurrentAccessToken = token;
-                Dictionary<string, object> data = new Dictionary<string, object>
-                {
-                    { "user_id", token.UserId },
-                    { "access_token", token.TokenString },
-                    { "granted_permissions", string.Join(",", granted) },
-                };
-                callback?.Invoke(new LoginResult(data, null, token));
+                AccessToken.CurrentAccessToken = new AccessToken();
+                callback?.Invoke(new LoginResult(new Dictionary<string, object> { { "user_id", userId } }, null));
             });
-        }
-
-        public static void LogOut()
-        {
-            AccessToken.CurrentAccessToken = null;
         }
 
         /// <summary>Answers "me" (with the fields asked for, id and name by default) and "me/picture" from the test user.</summary>
@@ -75,11 +62,6 @@ namespace Facebook.Unity
                 else error = "The Facebook stand-in answers only me and me/picture, not " + query;
                 callback?.Invoke(new GraphResult(data, error));
             });
-        }
-
-        public static void LogAppEvent(string logEvent, float? valueToSum = null, Dictionary<string, object> parameters = null)
-        {
-            Debug.Log("Facebook stand-in: app event " + logEvent + (valueToSum.HasValue ? " " + valueToSum.Value : "") + Describe(parameters));
         }
 
         public static void LogPurchase(float logPurchase, string currency = null, Dictionary<string, object> parameters = null)

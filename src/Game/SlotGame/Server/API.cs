@@ -85,6 +85,35 @@ namespace Game.SlotGame.Server
             }
             current = this;
             DontDestroyOnLoad(gameObject);
+            EventManager.StartSpinEvent += ReportSpin;
+        }
+
+        /// <summary>
+        /// At start: the maintenance check, then the auto login with the stored login type (PlayerLocalData) while the
+        /// server runs. Under maintenance the game says so as a kick does, and plays offline.
+        /// </summary>
+        void Start()
+        {
+            HttpAPI.ServerStatusAPI((status) =>
+            {
+                if (status == ServerStatus.MAINTENANCE)
+                {
+                    APIOperations.InvokeOperation(new APIOperationData("dummy", null, Operations.OP_SERVER_CLOSED));
+                }
+                else if (status == ServerStatus.RUNNING)
+                {
+                    Request(APIRoutes.RE_CONNECT);
+                }
+            });
+        }
+
+        /// <summary>Back in the lobby, the jackpot results that came while playing a machine are shown (JackpotResultHandler).</summary>
+        void OnLevelWasLoaded(int level)
+        {
+            if (level == 0)
+            {
+                ServerEvents.TriggerMajorJackpotWinner(null);
+            }
         }
 
         void OnDestroy()
@@ -92,6 +121,20 @@ namespace Game.SlotGame.Server
             if (current == this)
             {
                 current = null;
+                EventManager.StartSpinEvent -= ReportSpin;
+            }
+        }
+
+        /// <summary>
+        /// A spin started in a machine: the server counts it (the machine's tournament points, the jackpots) and the
+        /// spinStatus reply brings the player's points (POINTS_UPDATE).
+        /// </summary>
+        private static void ReportSpin()
+        {
+            if (state == OnlineState.LOGGED_IN)
+            {
+                Request(APIRoutes.RE_SPIN);
+                Request(APIRoutes.RE_SPIN_STATUS);
             }
         }
 

@@ -21,8 +21,8 @@ namespace Game.SlotGame.Server {
         public const string FREE_SPINS_GIFT = "freespins";
 
         /// <summary>
-        /// Amount, level and online are never read from the JSON here, so they stay 0, 0 and false
-        /// unless set later.
+        /// Level and online are never read from the JSON here, so they stay 0 and false unless set
+        /// later. Amount is how many coins or free spins the gift holds.
         /// </summary>
         public GiftData(string jsonData)
         {
@@ -31,6 +31,7 @@ namespace Game.SlotGame.Server {
             full_name = APIDataParser.ParseString((obj["full_name"]));
             loginToken = APIDataParser.ParseString((obj["user_login_token"]));
             gift_type = APIDataParser.ParseString((obj["gift_type"]));
+            amount = APIDataParser.ParseInt(obj["amount"]);
             image_url = APIDataParser.ParseString((obj["image_url"]));
             confirmed = bool.Parse(APIDataParser.ParseString(obj["confirmed"]));
 

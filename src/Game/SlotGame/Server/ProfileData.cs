@@ -50,7 +50,8 @@ namespace Game.SlotGame.Server
 			EconomyManager.saveData.freeSpinMultiplier = Int32.Parse(PlayerPrefs.GetString("Data_freeSpinMultiplier", "0"));
 			EconomyManager.saveData.freeSpinMathModel = Int32.Parse(PlayerPrefs.GetString("Data_freeSpinMathModel", "0"));
 			// The stored value may have a fraction and is truncated. For example, "12.7" gives 12.
-			EconomyManager.saveData.totalFreeSpins = (int) (float.Parse(PlayerPrefs.GetString("Data_freeSpinWinnedCoins", "0")));
+			EconomyManager.saveData.totalFreeSpins = (int) (float.Parse(PlayerPrefs.GetString("Data_totalFreeSpins", "0")));
+			EconomyManager.saveData.freeSpinsWinnedCoins = long.Parse(PlayerPrefs.GetString("Data_freeSpinWinnedCoins", "0"));
 			// Enum.Parse throws if the stored name is not a MachineType member. A missing key
 			// gives None.
 			EconomyManager.saveData.freeSpinMachine = (MachineType) Enum.Parse(typeof(MachineType), PlayerPrefs.GetString("Data_machine", "None"));

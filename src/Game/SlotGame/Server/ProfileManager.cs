@@ -21,18 +21,15 @@ namespace Game.SlotGame.Server
                 ProfileData profileObj = new ProfileData(json);
 				profiles.Add(profileObj);
 				
-				// Only the first profile added becomes MyProfile. Later additions never replace
-				// it.
-				if( profiles.Count == 1)
-            {
-					MyProfile = profiles[0];
-				}
+				// The profile just signed in is MyProfile, also when a guest signs in with Facebook.
+				MyProfile = profileObj;
 			}
 			else
 			{
 				// An existing profile is updated in place, so references held elsewhere see the
 				// new values.
 				profile.UpdateServerProfile(json);
+				MyProfile = profile;
 			}
 		}
 		
