@@ -1,7 +1,8 @@
 // The start: does what Unity would. It registers the scenes, loads the first, runs the player loop and reads
-// commands: tap NAME, hold NAME, wait SECONDS, show, quit (from the arguments first, then from the input). A tap on a
-// name no active object has presses the OnGUI button with that label, or else the key of that name. The environment
-// variable SLOTS_FIRST_SCENE names the scene to load first instead of scene 0 (e.g. Tools).
+// commands: tap NAME, hold NAME, wait SECONDS, show, quit (from the arguments first, then from the input). NAME#k is
+// the k-th active object of that name. A tap on a name no active object has presses the OnGUI button with that label,
+// or else the key of that name. The environment variable SLOTS_FIRST_SCENE names the scene to load first instead of
+// scene 0 (e.g. Tools).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -46,8 +47,8 @@ public static class Program
                 return "waited " + arg + " s";
             case "tap":
             case "hold":
-                GameObject target = GameObject.Find(arg);
-                if (target == null && verb == "tap") return TapButtonOrKey(arg);
+                GameObject target = Find(arg);
+                if (target == null) return verb == "tap" ? TapButtonOrKey(arg) : "no active object " + arg;
                 if (verb == "tap") Tap(target); else Hold(target);
                 return verb + " " + arg;
             default:
@@ -55,11 +56,28 @@ public static class Program
         }
     }
 
-    /// <summary>NGUI's click: press and release on the object, then OnClick, which runs its buttons' delegates.</summary>
+    /// <summary>The active object with that name or path; NAME#k is the k-th active object of that name, from 1.</summary>
+    static GameObject Find(string arg)
+    {
+        int hash = arg.LastIndexOf('#');
+        if (hash < 0 || !int.TryParse(arg.Substring(hash + 1), out int k)) return GameObject.Find(arg);
+        string name = arg.Substring(0, hash);
+        return UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.name == name).Select(t => t.gameObject).ElementAtOrDefault(k - 1);
+    }
+
+    /// <summary>NGUI's click: press and release on the object, then OnClick, which runs its buttons' delegates. An
+    /// object whose collider is turned off can't be touched.</summary>
     public static void Tap(GameObject target)
     {
         Input.Tap(target);
         PlayerLoop.Frame();
+        Collider collider = target.GetComponent<Collider>();
+        Collider2D collider2D = target.GetComponent<Collider2D>();
+        if ((collider != null && !collider.enabled) || (collider2D != null && !collider2D.enabled))
+        {
+            PlayerLoop.Run(0.1f);
+            return;
+        }
         target.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
         target.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
         target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);

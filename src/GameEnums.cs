@@ -7,7 +7,6 @@ public enum GameStatesTypes {
 	FreeSpin = 2,
 	MiniGame = 3,
 	Disabled = 4,
-	RevealSpin = 5,
 }
 
 /// <summary>

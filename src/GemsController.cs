@@ -65,6 +65,8 @@ public class GemsController : ControllerAbstract
 		
 		else
 		{
+			// The sticky wilds go while the free-spin model still names their columns.
+			pool.HideStickyWild(-1);
 			currentMachine.Setup(mathData,0);
 			GameStates=GameStatesTypes.NormalSpin;
 			spinningManager.SetNormalSpin();

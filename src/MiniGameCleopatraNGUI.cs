@@ -134,6 +134,7 @@ public class MiniGameCleopatraNgui : MonoBehaviour {
     /// </summary>
     private void ResetValues() {
         WinningAmount = 0;
+        WinAmountLabel.text = "Win : 0";
         CalculatedBonus = 0;
         // "Start" is the only value other than "End" that the pick handlers test. Any value other
         // than "End" allows picking.

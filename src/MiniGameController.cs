@@ -30,7 +30,8 @@ public class MiniGameController : MonoBehaviour
     /// </summary>
     public IEnumerator loadMiniGames(MiniGameServerData data)
     {
-        if (data.bundleData == null)
+        loaded = data.bundleData != null;
+        if (!loaded)
         {
             EventManager.MiniGameLoaded();
             yield break;
@@ -49,11 +50,26 @@ public class MiniGameController : MonoBehaviour
         EventManager.LoadMiniGame(table);
     }
 
+    bool loaded;
+
     /// <summary>
-    /// The root unboxes the bet as long and the multiplier as int.
+    /// The root unboxes the bet as long and the multiplier as int. A machine that loaded no bonus
+    /// game (a scripted bonus can still land on it) ends the bonus at once, with nothing won.
     /// </summary>
     public void startMiniGame(long totalBet, int multiplier)
     {
+        if (!loaded)
+        {
+            StartCoroutine(EndWithNothingWon());
+            return;
+        }
         EventManager.StartMiniGame(totalBet, multiplier);
+    }
+
+    /// <summary>Ends the bonus a frame later, once the start has gone through as for a real one.</summary>
+    IEnumerator EndWithNothingWon()
+    {
+        yield return null;
+        GameController.ControllerInstance.MiniGameOver(0, 0);
     }
 }

@@ -393,9 +393,10 @@ public class MiniGameVampire : MonoBehaviour
 		{
 			if(clicked[i] == true)
 				continue;
+			// The pool holds the prizes not dealt; unopened graves show them while they last.
+			if(index == poolNumbers.Count)
+				break;
 
-			// The pool holds exactly 15 minus the dealt count entries, enough for every unclicked
-			// grave when the round ends.
 			remainingValueLabel[i].text = (poolNumbers[index] * BetHandler.totalBet).ToString();
 
 			index++;

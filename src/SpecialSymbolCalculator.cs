@@ -95,6 +95,7 @@ public class SpecialSymbolCalculator : IExtraSymbolCalculator {
 								// gives 100 coins, truncated to a whole number.
 								long cashWinned = (long)(SlotMachineBase.currentMathData.specialMathData.cashRewarded[j]*BetHandler.totalBet);
 								SlotMachineBase.FreeSpinWinnedCoins += cashWinned;
+								EconomyManager.totalCoins += cashWinned;
 								AnimatedText.CreateAnimatedText (cashWinned + " coins", matchedIndex, "3");
 								break;
 							}

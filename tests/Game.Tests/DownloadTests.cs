@@ -20,13 +20,8 @@ public class DownloadTests : MachineTest
     GameServer server;
     readonly string setting = Environment.GetEnvironmentVariable("SLOTS_SERVER");
 
-    readonly Xunit.Abstractions.ITestOutputHelper output;
-    public DownloadTests(Xunit.Abstractions.ITestOutputHelper o)
+    public DownloadTests()
     {
-        output = o;
-        Application.logMessageReceived += (t, st, type) => { if (type != LogType.Log) output.WriteLine(type + ": " + t + " " + st?.Split('\n').FirstOrDefault()); };
-        // The game reads these paths once a run; each test has its own data folder.
-        FilePath.versioncontrolpath = FilePath.persistentpath = dataPath + "/";
         GameController.downloaders.Clear();
         StartServer();
         Scenes.Register();
@@ -53,7 +48,7 @@ public class DownloadTests : MachineTest
 
     static readonly string[] Types = { "GRAPHIC_ASSET", "MATH_MODEL_ASSET", "MINI_GAME_ASSET" };
 
-    static LobbyMachines Tile(int machine = M) { return Find("Machine" + machine).GetComponent<LobbyMachines>(); }
+    static LobbyMachines Tile() { return Find("Machine" + M).GetComponent<LobbyMachines>(); }
 
     string Local(string name) { return Path.Combine(dataPath, name); }
 
@@ -123,6 +118,7 @@ public class DownloadTests : MachineTest
 
         Tap("OkButton");
         StartServer();
+        // A retry after more than the ten seconds a download may go without progress.
         PlayerLoop.Run(11);
         Download();
         Assert.Equal(Expected, Current(Record()));

@@ -18,6 +18,8 @@ public abstract class GameTest : IDisposable
         Directory.CreateDirectory(dataPath);
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dataPath);
         Environment.SetEnvironmentVariable("UNITY_QUIET", "1");
+        // The game reads the data folder into these once per run; each test has its own folder.
+        SlotNetwork.FilePath.versioncontrolpath = SlotNetwork.FilePath.persistentpath = dataPath + "/";
         PlayerLoop.Reset();
         UnityEngine.Random.InitState(1);
     }

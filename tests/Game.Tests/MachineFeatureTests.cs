@@ -13,15 +13,36 @@ using Xunit;
 /// </summary>
 public class MachineFeatureTests : MachineTest
 {
-    /// <summary>Runs the game, collecting the win celebrations, until the button is up.</summary>
-    static void WaitFor(string button, float seconds = 30)
+    /// <summary>A player who has played before (no tutorial) with ten million coins.</summary>
+    static void Player()
+    {
+        PlayerPrefs.SetString("Data_totalCoins", "10000000");
+        PlayerPrefs.SetString("Data_totalXp", "1");
+    }
+
+    /// <summary>The buttons a player taps to go on: celebrations, free-spin dialogs and the collectibles' reward.</summary>
+    static readonly string[] collect = answers.Append("CelebrationCollectButton").ToArray();
+
+    /// <summary>Runs the game, answering the dialogs between spins (each tapped once), until the condition holds.</summary>
+    static void WaitUntil(Func<bool> done, float seconds)
     {
         Assert.True(PlayerLoop.RunUntil(() =>
         {
-            foreach (string celebration in answers.Take(3))
-                if (Find(celebration) != null && Find(button) == null) Tap(celebration);
-            return Find(button) != null;
-        }, seconds), button + " did not come up");
+            foreach (string answer in collect)
+            {
+                GameObject button = Find(answer);
+                if (done() || button == null) continue;
+                Tap(answer);
+                PlayerLoop.RunUntil(() => !button.activeInHierarchy, 5);
+            }
+            return done();
+        }, seconds));
+    }
+
+    /// <summary>Runs the game, collecting the win celebrations, until the button is up.</summary>
+    static void WaitFor(string button, float seconds = 30)
+    {
+        WaitUntil(() => Find(button) != null, seconds);
     }
 
     static void Answer(string button, float seconds = 30)
@@ -32,6 +53,11 @@ public class MachineFeatureTests : MachineTest
 
     /// <summary>Each spin's win and the multiplier it is paid with, as the spin's maths completes.</summary>
     readonly List<(long won, int multiplier)> wins = new List<(long, int)>();
+
+    /// <summary>The new player's scripted-win counts and flags live for the whole run: they are put back after each test.</summary>
+    readonly (int, int, int, bool, int, bool, bool) scripted = (PlayerLocalData.FirstUltimate, PlayerLocalData.SecondUltimate,
+        PlayerLocalData.ThirdUltimate, PlayerLocalData.UltimateShown, PlayerLocalData.PirateBonusSpin, PlayerLocalData.PirateBonusShown,
+        PlayerLocalData.IsBankrupt);
 
     public MachineFeatureTests()
     {
@@ -46,6 +72,8 @@ public class MachineFeatureTests : MachineTest
     public override void Dispose()
     {
         EventManager.SpinMathProcessEvent -= RecordWin;
+        (PlayerLocalData.FirstUltimate, PlayerLocalData.SecondUltimate, PlayerLocalData.ThirdUltimate, PlayerLocalData.UltimateShown,
+            PlayerLocalData.PirateBonusSpin, PlayerLocalData.PirateBonusShown, PlayerLocalData.IsBankrupt) = scripted;
         base.Dispose();
     }
 
@@ -58,14 +86,18 @@ public class MachineFeatureTests : MachineTest
         API.instance.IsFreeSpinCheatActive = true;
         Ready();
         Tap("SpinButton");
-        Assert.True(PlayerLoop.RunUntil(() => Find("FreeSpinEntryTitle") != null, 20));
-        Answer("FreeSpinContinueButton");
+        WaitUntil(() => Find("FreeSpinEntryTitle") != null, 30);
+        // No mode to choose on these machines: the spins won, and on.
+        WaitFor("FreeSpinContinueButton");
+        Assert.Equal("10", Text("FreeSpinCountLabel"));
+        Tap("FreeSpinContinueButton");
         Assert.Equal(GameStatesTypes.FreeSpin, Machine.GameStates);
     }
 
     [Fact]
     public void FreeSpinsPayWithTheirMultiplierRetriggerAndEndWithTheTotalCredited()
     {
+        Player();
         Open(8);
         WinFreeSpins();
         // Gladiator's free spins: model 1, a multiplier drawn from its table that then climbs on wins.
@@ -85,12 +117,12 @@ public class MachineFeatureTests : MachineTest
         API.instance.IsFreeSpinCheatActive = false;
 
         WaitFor("OutroReturnButton", 300);
-        Assert.Equal(20, wins.Count);
+        Assert.Equal(SlotMachineBase.freeSpinCount, wins.Count);
         Assert.All(wins, w => Assert.InRange(w.multiplier, (int)multipliers.First(), (int)multipliers.Last()));
         long total = wins.Sum(w => w.won * w.multiplier);
         Assert.Equal(total, SlotMachineBase.FreeSpinWinnedCoins);
         Assert.Equal(total.ToString(), Text("WinningAmountLabel"));
-        Assert.Equal("20", Text("FreeSpinNoLabel"));
+        Assert.Equal(SlotMachineBase.freeSpinCount.ToString(), Text("FreeSpinNoLabel"));
         Assert.Equal(coins + total, EconomyManager.totalCoins);
 
         Tap("OutroReturnButton");
@@ -112,6 +144,7 @@ public class MachineFeatureTests : MachineTest
     [Fact]
     public void AnUnfinishedFreeSpinSessionResumesAfterARestart()
     {
+        Player();
         Open(11);
         WinFreeSpins();
         Assert.True(PlayUntil(() => SlotMachineBase.CurrentFreeSpins == 7 && Machine.spinStates == SpinStatesTypes.Idle, 60));
@@ -124,11 +157,12 @@ public class MachineFeatureTests : MachineTest
         wins.Clear();
         Open(11);
         Assert.Equal(GameStatesTypes.FreeSpin, Machine.GameStates);
-        WaitFor("OutroReturnButton", 200);
-        Assert.Equal(7, wins.Count);
+        WaitFor("OutroReturnButton", 300);
+        // The seven left of ten (more if the machine's scatters won more).
+        Assert.Equal(SlotMachineBase.freeSpinCount - 3, wins.Count);
         AssertMiddleReelWild();
         Assert.Equal((won + wins.Sum(w => w.won)).ToString(), Text("WinningAmountLabel"));
-        Assert.Equal("10", Text("FreeSpinNoLabel"));
+        Assert.Equal(SlotMachineBase.freeSpinCount.ToString(), Text("FreeSpinNoLabel"));
         Assert.Equal(coins + wins.Sum(w => w.won), EconomyManager.totalCoins);
 
         Tap("OutroReturnButton");
@@ -142,6 +176,7 @@ public class MachineFeatureTests : MachineTest
     [Fact]
     public void RewardedFreeSpinsPlayTheirCountAtTheCurrentBetFreeOfChargeAndShowTheirOwnTotal()
     {
+        Player();
         Scenes.Register();
         PlayerLoop.LoadScene(0);
         // The total of a free-spin session played earlier in this run.
@@ -194,6 +229,7 @@ public class MachineFeatureTests : MachineTest
     [Fact]
     public void CascadingReelsDropTheWinningSymbolsAndRefillWithoutANewBetUntilNoWin()
     {
+        Player();
         Open(17);
         var steps = new List<(bool fresh, int[,] grid, bool[,] matched, long won)>();
         EventManager.SpinMathProcessEvent += Step;
@@ -207,11 +243,7 @@ public class MachineFeatureTests : MachineTest
                 coins = EconomyManager.totalCoins;
                 Tap("SpinButton");
                 // Paylines of each drop are left to play out: the next drop follows them.
-                Assert.True(PlayerLoop.RunUntil(() =>
-                {
-                    foreach (string celebration in answers.Take(3)) if (Find(celebration) != null) Tap(celebration);
-                    return Machine.spinStates == SpinStatesTypes.Idle && !CommandQueue.isRunning;
-                }, 120));
+                WaitUntil(() => Machine.spinStates == SpinStatesTypes.Idle && !CommandQueue.isRunning, 120);
             }
             // One bet, then a drop after every winning one, the last winning nothing; every win is paid.
             Assert.True(steps.Count > 1 && steps[0].fresh);
@@ -246,6 +278,36 @@ public class MachineFeatureTests : MachineTest
                 }
         }
         finally { EventManager.SpinMathProcessEvent -= Step; }
+    }
+
+    [Fact]
+    public void GemsFreeSpinsKeepReelsTwoAndFourWildThroughTheirDropsAndClearThemAtTheEnd()
+    {
+        // An unfinished Gems free-spin session, three spins left, resumed as the machine opens.
+        Player();
+        PlayerPrefs.SetString("Data_currentFreeSpins", "3");
+        PlayerPrefs.SetString("Data_totalFreeSpins", "8");
+        PlayerPrefs.SetString("Data_freeSpinMathModel", "1");
+        PlayerPrefs.SetString("Data_freeSpinMultiplier", "1");
+        PlayerPrefs.SetString("Data_machine", "Gems");
+        var grids = new List<int[,]>();
+        EventManager.SpinMathProcessEvent += Grid;
+        void Grid() { grids.Add((int[,])SlotMachineBase.spinOutcomeSymbols.Clone()); }
+        try
+        {
+            Open(17);
+            // Wild overlays cover reels 2 and 4 between the spins, and are gone when the session ends.
+            WaitUntil(() => Find("Reel/ExpandingWildAdditions/ColumnWild2") != null && Find("Reel/ExpandingWildAdditions/ColumnWild4") != null, 300);
+            WaitFor("OutroReturnButton", 600);
+            Assert.Null(Find("Reel/ExpandingWildAdditions/ColumnWild2"));
+            Assert.Null(Find("Reel/ExpandingWildAdditions/ColumnWild4"));
+        }
+        finally { EventManager.SpinMathProcessEvent -= Grid; }
+        Assert.True(grids.Count >= 3);
+        foreach (int[,] grid in grids)
+            foreach (int column in new[] { 1, 3 })
+                Assert.All(Enumerable.Range(0, 3), row => Assert.Equal(0, grid[row, column] % SlotMachineBase.removedSymbolsId));
+        Assert.Equal(wins.Sum(w => w.won).ToString(), Text("WinningAmountLabel"));
     }
 
     [Fact]
@@ -285,5 +347,173 @@ public class MachineFeatureTests : MachineTest
         Open(10);
         Assert.Equal(5, EconomyManager.currentLevel);
         Assert.True(EconomyManager.IsMachineUnLocked(MachineType.Classic));
+    }
+
+    /// <summary>Spins and lets the queued dialogs come up.</summary>
+    static void SpinAndSettle()
+    {
+        Ready();
+        Spin();
+        PlayerLoop.Run(3);
+    }
+
+    [Fact]
+    public void TheHouseGiftComesOncePastLevelThreeAndLowCoinsAreWarnedOfOnce()
+    {
+        // The warning's flag lives for the run (a purchase clears it); this player has not been warned.
+        PlayerLocalData.IsBankrupt = false;
+        PlayerPrefs.SetString("Data_level", "4");
+        Player();
+        Open(9);
+        SpinAndSettle();
+        WaitFor("HouseGiftCollectButton");
+        Assert.Equal("500000", Text("GiftAmountLabel"));
+        double coins = EconomyManager.totalCoins;
+        Tap("HouseGiftCollectButton");
+        Assert.Equal(coins + 500000, EconomyManager.totalCoins);
+        SpinAndSettle();
+        Assert.Null(Find("HouseGiftCollectButton"));
+
+        // Started again with three bets left: the spin that leaves less than ten bets warns, later ones don't.
+        long bet = BetHandler.totalBet;
+        PlayerLoop.Reset();
+        PlayerPrefs.SetString("Data_totalCoins", (3 * bet).ToString());
+        Open(9);
+        do SpinAndSettle(); while (EconomyManager.totalCoins >= 10 * bet && Find("OutOfCoinsCloseButton") == null);
+        Assert.Null(Find("HouseGiftCollectButton"));
+        WaitFor("OutOfCoinsCloseButton");
+        Assert.Equal("ALMOST OUT OF COINS!", Text("MessageLabel"));
+        Tap("OutOfCoinsCloseButton");
+        PlayerLoop.Run(1);
+        SpinAndSettle();
+        Assert.Null(Find("OutOfCoinsCloseButton"));
+    }
+
+    [Fact]
+    public void SoundAndMusicFollowTheirMuteSettings()
+    {
+        Player();
+        Open(12);
+        PlayerLocalData.Music = false;
+        Spin();
+        Audiomanager audio = Audiomanager.Audio;
+        Assert.NotNull(audio._musicAudioSource.clip);
+        Assert.True(audio._musicAudioSource.mute);
+        Assert.False(audio._sfxAudioSource.mute || audio._sfxLoudVolAudioSource.mute);
+        PlayerLocalData.Sfx = false;
+        Assert.True(audio._sfxAudioSource.mute && audio._sfxLoudVolAudioSource.mute);
+        Assert.Equal("False", PlayerPrefs.GetString("10"));
+        Assert.Equal("False", PlayerPrefs.GetString("7"));
+
+        // Started again, the game keeps them; turned on, they play again.
+        PlayerLoop.Reset();
+        Open(12);
+        audio = Audiomanager.Audio;
+        Assert.True(audio._musicAudioSource.mute && audio._sfxAudioSource.mute && audio._sfxLoudVolAudioSource.mute);
+        PlayerLocalData.Music = true;
+        PlayerLocalData.Sfx = true;
+        Assert.False(audio._musicAudioSource.mute || audio._sfxAudioSource.mute || audio._sfxLoudVolAudioSource.mute);
+    }
+
+    [Fact]
+    public void NewPlayersScriptedWinsComeAtTheirSpinCounts()
+    {
+        // The spin counts a new player's scripted wins come at are drawn once, at the first start; this player's.
+        PlayerLocalData.FirstUltimate = 1;
+        PlayerLocalData.SecondUltimate = 80;
+        PlayerLocalData.ThirdUltimate = 230;
+        PlayerLocalData.UltimateShown = false;
+        PlayerLocalData.PirateBonusSpin = 3;
+        PlayerLocalData.PirateBonusShown = false;
+        Player();
+        Open(9);
+        Spin();
+
+        // The second spin of the player's first: Pirate's ultimate layout, its middle reel all wild.
+        Ready();
+        Tap("SpinButton");
+        WaitFor("UltimateWinCollectButton");
+        Assert.Equal(WinCelebration.UltimateWin, SlotMachineBase.winCelebration);
+        Assert.All(Enumerable.Range(0, 3), row => Assert.Equal(0, SlotMachineBase.spinOutcomeSymbols[row, 2]));
+        Tap("UltimateWinCollectButton");
+        Ready();
+        Spin();
+
+        // The machine's fourth spin: scatters on reels 1, 3 and 5 win its free spins, once.
+        Ready();
+        Tap("SpinButton");
+        WaitUntil(() => Find("FreeSpinEntryTitle") != null, 30);
+        Assert.Equal(new[] { 1, 1, 1 }, new[] { 0, 2, 4 }.Select(column => Enumerable.Range(0, 3).Count(row => SlotMachineBase.spinOutcomeSymbols[row, column] == SlotMachineBase.scatterId)));
+        Assert.Equal(10, SlotMachineBase.CurrentFreeSpins);
+        Assert.True(PlayerLocalData.PirateBonusShown);
+        Assert.Equal("True", PlayerPrefs.GetString("55"));
+    }
+
+    /// <summary>
+    /// Taps spin and follows the win's celebration: its dialog, its collectible on the side bar and, the tenth of
+    /// its kind, the reward saved for it paid by the reward dialog. Gives the kind of win.
+    /// </summary>
+    static WinCelebration SpinAndCelebrate(long[] savedRewards)
+    {
+        WaitUntil(() =>
+        {
+            if (Machine.spinStates == SpinStatesTypes.DisplayingPaylines) Tap("SpinButton");
+            return Machine.spinStates == SpinStatesTypes.Idle && Machine.GameStates == GameStatesTypes.NormalSpin && !CommandQueue.isRunning;
+        }, 300);
+        Tap("SpinButton");
+        Assert.True(PlayerLoop.RunUntil(() => !Spinning, 10));
+        WinCelebration kind = SlotMachineBase.winCelebration;
+        int k = (int)kind;
+        if (kind >= WinCelebration.NormalWin) return kind;
+        int count = EconomyManager.celebrationCount[k];
+        long reward = savedRewards[k] + (long)(EconomyManager.data.celebrationRewardConstant[k] * BetHandler.totalBet);
+        if (kind <= WinCelebration.UltimateWin)
+            Answer(kind.ToString() + "CollectButton");
+        else
+        {
+            FourFiveKindAnim banner = UnityEngine.Object.FindObjectsOfType<FourFiveKindAnim>().Single();
+            Assert.True(PlayerLoop.RunUntil(() => banner.gameObject.activeSelf, 5));
+            Assert.Same(kind == WinCelebration.FourOfaKind ? banner.FourOfKind : banner.FiveOfKind, Find("KindOfTexture").GetComponent<UITexture>().mainTexture);
+        }
+        Assert.True(PlayerLoop.RunUntil(() => Find("CountLabel") != null, 10));
+        Assert.Equal("[00e6ff]" + count + "[-]/10", Text("CountLabel"));
+        if (count == 10)
+        {
+            WaitFor("CelebrationCollectButton");
+            Assert.Equal(reward.ToString(), Text("RewardAmountLabel"));
+            double coins = EconomyManager.totalCoins;
+            Tap("CelebrationCollectButton");
+            Assert.Equal(coins + reward, EconomyManager.totalCoins);
+            Assert.Equal(0, EconomyManager.celebrationCount[k]);
+            savedRewards[k] = 0;
+        }
+        else savedRewards[k] = reward;
+        return kind;
+    }
+
+    [Fact]
+    public void WinCelebrationsShowTheirDialogsCountAsCollectiblesAndTheTenthPaysItsReward()
+    {
+        // Nine of each kind collected, with their rewards saved; Pirate's scripted ultimate on the first spin.
+        long[] rewards = { 1000, 2000, 3000, 4000, 5000 };
+        PlayerPrefs.SetString("Data_celebrationCount", "9,9,9,9,9,");
+        PlayerPrefs.SetString("Data_celebrationReward", string.Join(",", rewards) + ",");
+        PlayerLocalData.FirstUltimate = 0;
+        PlayerLocalData.SecondUltimate = 80;
+        PlayerLocalData.UltimateShown = false;
+        // A level-3 player (the scripted wins are for the first levels) with room for a hundred spins in it.
+        Player();
+        PlayerPrefs.SetString("Data_level", "3");
+        PlayerPrefs.SetString("Data_totalXp", "1000000");
+        Open(9);
+        var seen = new HashSet<WinCelebration> { SpinAndCelebrate(rewards) };
+        Assert.Contains(WinCelebration.UltimateWin, seen);
+        Assert.Equal("9,9,0,9,9,", PlayerPrefs.GetString("Data_celebrationCount"));
+
+        // Pirate's many long lines bring four and five of a kind.
+        for (int spin = 0; spin < 60 && !(seen.Contains(WinCelebration.FourOfaKind) && seen.Contains(WinCelebration.FiveOfaKind)); spin++)
+            seen.Add(SpinAndCelebrate(rewards));
+        Assert.Contains(WinCelebration.FourOfaKind, seen);
+        Assert.Contains(WinCelebration.FiveOfaKind, seen);
     }
 }

@@ -198,6 +198,8 @@ public class ServerTests : MachineTest
         PlayerLoop.Run(1);
         Assert.Equal(coins + 550000, EconomyManager.totalCoins);
         Assert.True(server.TournamentUsers.Single().Status);
+        // The countdown to the next one.
+        Assert.NotNull(Find("StartTournamentTime"));
     }
 
     [Fact]

@@ -99,10 +99,11 @@ namespace Model.Machine
                 // Reels are rebuilt on every spin, so each spin draws from a fresh shuffle.
                 reelConfigurator.ReelConfigurationSetup();
                 int[,] outcome = null;
-                // Scripted outcomes apply only to reveal and auto spins outside math testing. The
-                // first matching branch wins, so at most one fires per spin.
-                if (!Constants.TestMathModel &&
-                    (GameController.ControllerInstance.GameStates == GameStatesTypes.RevealSpin ||
+                // Scripted outcomes apply only to the player's normal and auto spins outside math
+                // testing, not to a cascade's drops. The first matching branch wins, so at most one
+                // fires per spin.
+                if (!Constants.TestMathModel && freshSpin &&
+                    (GameController.ControllerInstance.GameStates == GameStatesTypes.NormalSpin ||
                     GameController.ControllerInstance.GameStates == GameStatesTypes.AutoSpin))
                 {
                     MachineType machine = GameController.ControllerInstance.MachineType;
