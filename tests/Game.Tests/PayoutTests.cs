@@ -84,6 +84,8 @@ public class PayoutTests : GameTest
     {
         GameController.ControllerInstance = SlotMachineFactory.CreateController(MachineType.Cleopatra);
         GameController.ControllerInstance.currentMachine.Setup(model, 0);
+        // A new spin, as ControllerAbstract.SpinTheReel(true) marks it.
+        SlotMachineBase.freshSpin = true;
         return GameController.ControllerInstance.currentMachine;
     }
 
