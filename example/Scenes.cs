@@ -62,7 +62,11 @@ public static partial class Scenes
         Transform tiles = Make("Machines", null).transform;
         foreach (MachineType machine in Enum.GetValues(typeof(MachineType)))
             if (machine > MachineType.None && machine < MachineType.Dummy2)
-                Make("Machine" + (int)machine, tiles, typeof(LobbyMachines), typeof(BoxCollider)).GetComponent<LobbyMachines>().machineNumber = (int)machine;
+            {
+                GameObject tile = Make("Machine" + (int)machine, tiles, typeof(LobbyMachines), typeof(BoxCollider));
+                tile.GetComponent<LobbyMachines>().machineNumber = (int)machine;
+                Label("Title", tile.transform).text = machine.ToString();
+            }
         AddAreas("Lobby", tiles);
     }
 
