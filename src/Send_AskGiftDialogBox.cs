@@ -29,7 +29,7 @@ public class Send_AskGiftDialogBox : MonoBehaviour {
     {
         if (API.IsInternetAvailable(true))
         {
-            // Opens only with an InProgress connection and a Facebook login; otherwise the
+            // Opens only when signed in to the server with a Facebook login; otherwise the
             // Facebook login prompt is shown instead.
             if (API.state == OnlineState.LOGGED_IN && PlayerLocalData.LoginTypeProp == LoginType.FACEBOOK)
             {
