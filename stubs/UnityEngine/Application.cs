@@ -12,26 +12,17 @@ using System.Text.Json;
 namespace UnityEngine
 {
     public enum LogType { Error, Assert, Warning, Log, Exception }
-    public enum RuntimePlatform { Android, IPhonePlayer, LinuxPlayer, WindowsEditor }
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
     public static class Debug
     {
         [ThreadStatic] static bool inCallback;
-        public static bool isDebugBuild { get { return true; } }
         public static void Log(object message) { Write(message, null, LogType.Log); }
         public static void Log(object message, Object context) { Log(message); }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
-        public static void LogWarning(object message) { Write(message, null, LogType.Warning); }
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { Write(message, null, LogType.Error); }
         public static void LogError(object message, Object context) { LogError(message); }
-        public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
         public static void LogException(Exception e) { Write(e.GetType().Name + ": " + e.Message, e.StackTrace, LogType.Exception); }
         public static void Assert(bool condition) { if (!condition) Write("Assertion failed", null, LogType.Assert); }
         public static void Assert(bool condition, object message) { if (!condition) Write(message, null, LogType.Assert); }
-        public static void DrawLine(Vector3 a, Vector3 b) { }
-        public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
 
         static void Write(object message, string stack, LogType type)
         {
@@ -54,7 +45,6 @@ namespace UnityEngine
         internal static LogCallback logCallback;
         public static event LogCallback logMessageReceived;
         internal static bool printLogs { get { return Environment.GetEnvironmentVariable("UNITY_QUIET") == null; } }
-        static readonly List<string> urls = new List<string>();
 
         public static void RegisterLogCallback(LogCallback handler) { logCallback = handler; }
         internal static void Raise(string text, string stack, LogType type)
@@ -65,9 +55,6 @@ namespace UnityEngine
 
         public static int loadedLevel { get { return PlayerLoop.loadedLevel; } }
         public static string loadedLevelName { get { return PlayerLoop.loadedLevelName; } }
-        public static bool isLoadingLevel { get; internal set; }
-        public static void LoadLevel(int index) { PlayerLoop.RequestLoad(index); }
-        public static void LoadLevel(string name) { PlayerLoop.RequestLoad(PlayerLoop.SceneIndex(name)); }
         public static AsyncOperation LoadLevelAsync(int index) { return PlayerLoop.RequestLoad(index); }
         public static AsyncOperation LoadLevelAsync(string name) { return PlayerLoop.RequestLoad(PlayerLoop.SceneIndex(name)); }
 
@@ -84,41 +71,28 @@ namespace UnityEngine
         public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
         public static string dataPath { get { return AppContext.BaseDirectory; } }
         public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; }
-        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-        public static bool isEditor { get { return false; } }
-        public static bool isMobilePlatform { get { return true; } }
-        public static string version { get { return "1.0"; } }
-        public static string bundleIdentifier { get { return "com.slots.game"; } }
-        public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
 
-        /// <summary>Opening a link is the device's part: the stand-in prints it and remembers it.</summary>
-        public static void OpenURL(string url) { urls.Add(url); Console.Error.WriteLine("OpenURL: " + url); }
-        public static IReadOnlyList<string> openedURLs { get { return urls; } }
+        /// <summary>Opening a link is the device's part: the stand-in prints it.</summary>
+        public static void OpenURL(string url) { Console.Error.WriteLine("OpenURL: " + url); }
         /// <summary>Quitting is the host's part: the start ends its run when this is set.</summary>
         public static bool quitRequested { get; internal set; }
         public static void Quit() { quitRequested = true; }
     }
 
-    public static class SleepTimeout { public const int NeverSleep = -1, SystemSetting = -2; }
+    public static class SleepTimeout { public const int SystemSetting = -2; }
 
     public static class Screen
     {
         public static int width { get; set; } = 1280;
         public static int height { get; set; } = 720;
-        public static float dpi { get { return 160f; } }
         public static int sleepTimeout { get; set; }
-        public static bool fullScreen { get; set; }
-        public static void SetResolution(int w, int h, bool full) { width = w; height = h; }
     }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
     public struct Touch
     {
         public TouchPhase phase;
-        public Vector2 position, deltaPosition;
-        public int fingerId;
-        public int tapCount;
+        public Vector2 position;
     }
 
     public enum KeyCode
@@ -148,19 +122,15 @@ namespace UnityEngine
 
         public static Vector3 mousePosition { get { return target != null && Camera.main != null ? Camera.main.WorldToScreenPoint(target.transform.position) : Vector3.zero; } }
         public static bool GetMouseButtonDown(int button) { return button == 0 && Time.frameCount == downFrame; }
-        public static bool GetMouseButtonUp(int button) { return button == 0 && Time.frameCount == upFrame; }
         public static bool GetMouseButton(int button) { return button == 0 && Time.frameCount >= downFrame && Time.frameCount <= upFrame; }
         public static int touchCount { get { return GetMouseButton(0) ? 1 : 0; } }
-        public static bool touchSupported { get { return true; } }
         public static Touch GetTouch(int index)
         {
             TouchPhase phase = Time.frameCount == downFrame ? TouchPhase.Began : Time.frameCount == upFrame ? TouchPhase.Ended : TouchPhase.Stationary;
-            return new Touch { phase = phase, position = mousePosition, tapCount = 1 };
+            return new Touch { phase = phase, position = mousePosition };
         }
         public static bool GetKeyDown(KeyCode key) { return keyFrames.TryGetValue(key, out int f) && f == Time.frameCount; }
         public static bool GetKeyUp(KeyCode key) { return GetKeyDown(key); }
-        public static bool GetKey(KeyCode key) { return GetKeyDown(key); }
-        public static bool anyKeyDown { get { return keyFrames.Values.Contains(Time.frameCount) || GetMouseButtonDown(0); } }
     }
 
     public struct RaycastHit
@@ -251,16 +221,10 @@ namespace UnityEngine
 
         public static void SetString(string key, string value) { Set(key, value); }
         public static void SetInt(string key, int value) { Set(key, value); }
-        public static void SetFloat(string key, float value) { Set(key, value); }
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { return Values.TryGetValue(key, out JsonElement v) && v.ValueKind == JsonValueKind.String ? v.GetString() : defaultValue; }
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) { return Values.TryGetValue(key, out JsonElement v) && v.ValueKind == JsonValueKind.Number && v.TryGetInt32(out int i) ? i : defaultValue; }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-        public static float GetFloat(string key, float defaultValue) { return Values.TryGetValue(key, out JsonElement v) && v.ValueKind == JsonValueKind.Number ? v.GetSingle() : defaultValue; }
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { if (Values.Remove(key)) dirty = true; }
-        public static void DeleteAll() { Values.Clear(); dirty = true; }
         public static void Save()
         {
             File.WriteAllText(FilePath, JsonSerializer.Serialize(Values));
@@ -302,15 +266,11 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-        public int buildIndex { get; internal set; }
     }
 
     public static class SceneManager
     {
-        public static Scene GetActiveScene() { return new Scene { name = PlayerLoop.loadedLevelName, buildIndex = PlayerLoop.loadedLevel }; }
-        public static void LoadScene(string name) { Application.LoadLevel(name); }
-        public static void LoadScene(int index) { Application.LoadLevel(index); }
-        public static AsyncOperation LoadSceneAsync(string name) { return Application.LoadLevelAsync(name); }
+        public static Scene GetActiveScene() { return new Scene { name = PlayerLoop.loadedLevelName }; }
     }
 }
 

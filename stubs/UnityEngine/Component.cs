@@ -43,12 +43,10 @@ namespace UnityEngine
             }
         }
         internal void SetEnabledRaw(bool value) { enabledValue = value; }
-        public bool isActiveAndEnabled { get { return enabledValue && gameObject.activeInHierarchy; } }
     }
 
     public class MonoBehaviour : Behaviour
     {
-        public bool useGUILayout { get; set; }
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Coroutine.Start(this, routine); }
         public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
@@ -62,16 +60,12 @@ namespace UnityEngine
         public void StopCoroutine(IEnumerator routine) { Coroutine.Stop(this, c => c.Runs(routine)); }
         public void StopCoroutine(Coroutine routine) { Coroutine.Stop(this, c => c == routine); }
         public void StopCoroutine(string methodName) { Coroutine.Stop(this, c => c.methodName == methodName); }
-        public void StopAllCoroutines() { Coroutine.Stop(this, c => true); }
 
         public void Invoke(string methodName, float time) { PlayerLoop.AddInvoke(this, methodName, time, -1f); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { PlayerLoop.AddInvoke(this, methodName, time, repeatRate); }
         public void CancelInvoke() { PlayerLoop.CancelInvoke(this, null); }
         public void CancelInvoke(string methodName) { PlayerLoop.CancelInvoke(this, methodName); }
-        public bool IsInvoking(string methodName) { return PlayerLoop.IsInvoking(this, methodName); }
-        public bool IsInvoking() { return PlayerLoop.IsInvoking(this, null); }
 
-        public static void print(object message) { Debug.Log(message); }
     }
 
     /// <summary>Finds and calls the scripts' messages (Awake, Update, OnClick, ...) by name, public or not.</summary>

@@ -8,20 +8,13 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public int cullingMask { get; set; } = -1;
-        public float orthographicSize { get; set; } = 5f;
-        public bool orthographic { get; set; } = true;
-        public float depth { get; set; }
-        public float fieldOfView { get; set; } = 60f;
-        public Color backgroundColor { get; set; }
         public static Camera main { get { return allCameras.FirstOrDefault(c => c.CompareTag("MainCamera")) ?? allCameras.FirstOrDefault(); } }
         public static Camera current { get { return main; } }
         public static Camera[] allCameras { get { return Object.FindObjectsOfType<Camera>().Where(c => c.enabled).ToArray(); } }
-        public static int allCamerasCount { get { return allCameras.Length; } }
 
         // A plain mapping: one world unit is 100 pixels, the world origin at the screen's centre.
         public Vector3 WorldToScreenPoint(Vector3 p) { return new Vector3(p.x * 100f + Screen.width / 2f, p.y * 100f + Screen.height / 2f, p.z); }
         public Vector3 ScreenToWorldPoint(Vector3 p) { return new Vector3((p.x - Screen.width / 2f) / 100f, (p.y - Screen.height / 2f) / 100f, p.z); }
-        public Vector3 WorldToViewportPoint(Vector3 p) { Vector3 s = WorldToScreenPoint(p); return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z); }
         public Ray ScreenPointToRay(Vector3 p) { return new Ray(ScreenToWorldPoint(p), Vector3.forward); }
     }
 
@@ -30,25 +23,17 @@ namespace UnityEngine
         Material materialValue;
         public bool enabled { get; set; } = true;
         public int sortingOrder { get; set; }
-        public string sortingLayerName { get; set; } = "Default";
         public Material material { get { return materialValue ?? (materialValue = new Material((Shader)null)); } set { materialValue = value; } }
         public Material sharedMaterial { get { return material; } set { material = value; } }
-        public Material[] materials { get { return new[] { material }; } set { material = value.FirstOrDefault(); } }
-        public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
     }
     public class MeshRenderer : Renderer { }
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
-        public bool flipX { get; set; }
-        public bool flipY { get; set; }
     }
     public class LineRenderer : Renderer
     {
-        public void SetPosition(int index, Vector3 position) { }
-        public void SetVertexCount(int count) { }
-        public int positionCount { get; set; }
     }
 
     public class Shader : Object
@@ -65,9 +50,6 @@ namespace UnityEngine
         public int renderQueue { get; set; } = 2000;
         public Texture mainTexture { get; set; }
         public void SetColor(string property, Color value) { if (property == "_Color") color = value; }
-        public Color GetColor(string property) { return color; }
-        public void SetFloat(string property, float value) { }
-        public void SetTexture(string property, Texture value) { mainTexture = value; }
     }
 
     public class Texture : Object
@@ -78,8 +60,6 @@ namespace UnityEngine
     public class Texture2D : Texture
     {
         public Texture2D(int width, int height) { this.width = width; this.height = height; }
-        public bool LoadImage(byte[] data) { return data != null && data.Length > 0; }
-        public void Apply() { }
     }
     public class Sprite : Object
     {
@@ -92,13 +72,11 @@ namespace UnityEngine
     public class Mesh : Object
     {
         public Vector3[] vertices { get; set; } = new Vector3[0];
-        public void RecalculateBounds() { }
     }
     public class MeshFilter : Component
     {
         Mesh meshValue;
         public Mesh mesh { get { return meshValue ?? (meshValue = new Mesh()); } set { meshValue = value; } }
-        public Mesh sharedMesh { get { return mesh; } set { mesh = value; } }
     }
 
     public class Collider : Component
@@ -139,7 +117,6 @@ namespace UnityEngine
     }
 
     public enum ForceMode2D { Force, Impulse }
-    public enum RigidbodyType2D { Dynamic, Kinematic, Static }
 
     /// <summary>A 2D body: each frame it falls with gravity (unless kinematic), moves with its velocity and turns with
     /// its angular velocity, which its drag slows until, below the sleep tolerance, it rests. There are no collisions;
@@ -157,15 +134,10 @@ namespace UnityEngine
         public float angularDrag { get; set; } = 0.05f;
         public float rotation { get { return transform.eulerAngles.z; } set { Vector3 e = transform.eulerAngles; transform.eulerAngles = new Vector3(e.x, e.y, value); } }
         public bool simulated { get; set; } = true;
-        public RigidbodyType2D bodyType { get { return isKinematic ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; } set { isKinematic = value != RigidbodyType2D.Dynamic; } }
 
-        public void AddForce(Vector2 force) { AddForce(force, ForceMode2D.Force); }
-        public void AddForce(Vector2 force, ForceMode2D mode) { velocity += force / mass * (mode == ForceMode2D.Force ? Time.fixedDeltaTime : 1f); }
         public void AddTorque(float torque) { AddTorque(torque, ForceMode2D.Force); }
         public void AddTorque(float torque, ForceMode2D mode) { angularVelocity += torque / mass * (mode == ForceMode2D.Force ? Time.fixedDeltaTime : 1f) * Mathf.Rad2Deg; }
-        public void MovePosition(Vector2 position) { transform.position = position; }
         public void Sleep() { velocity = Vector2.zero; angularVelocity = 0f; }
-        public void WakeUp() { }
 
         internal void Simulate(float dt)
         {
@@ -181,7 +153,6 @@ namespace UnityEngine
     public class AudioClip : Object
     {
         public float length { get; set; } = 1f;
-        public int samples { get { return (int)(length * 44100); } }
     }
 
     public class AudioSource : Behaviour
@@ -190,9 +161,6 @@ namespace UnityEngine
         public AudioClip clip { get; set; }
         public bool mute { get; set; }
         public bool loop { get; set; }
-        public float volume { get; set; } = 1f;
-        public float pitch { get; set; } = 1f;
-        public bool playOnAwake { get; set; }
         public bool isPlaying { get { return playedAt >= 0f && clip != null && (loop || Time.time < playedAt + clip.length); } }
         public float time { get { return isPlaying ? Time.time - playedAt : 0f; } set { } }
         public void Play() { playedAt = Time.time; }
@@ -201,12 +169,6 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip clip, float volumeScale) { }
         public void Stop() { playedAt = -1f; }
         public void Pause() { playedAt = -1f; }
-        public void UnPause() { Play(); }
-    }
-    public class AudioListener : Behaviour
-    {
-        public static float volume { get; set; } = 1f;
-        public static bool pause { get; set; }
     }
 
     public class ParticleSystem : Component
@@ -214,9 +176,7 @@ namespace UnityEngine
         bool playing;
         public bool enableEmission { get; set; } = true;
         public bool isPlaying { get { return playing; } }
-        public bool isStopped { get { return !playing; } }
         public bool loop { get; set; }
-        public float startDelay { get; set; }
         public float duration { get; set; } = 1f;
         public void Play() { playing = true; }
         public void Play(bool withChildren) { Play(); }
@@ -224,7 +184,6 @@ namespace UnityEngine
         public void Stop(bool withChildren) { Stop(); }
         public void Pause() { playing = false; }
         public void Clear() { }
-        public void Simulate(float t) { }
     }
 
     public class Animator : Behaviour
@@ -232,16 +191,8 @@ namespace UnityEngine
         readonly System.Collections.Generic.Dictionary<string, object> parameters = new System.Collections.Generic.Dictionary<string, object>();
         public float speed { get; set; } = 1f;
         public void SetBool(string name, bool value) { parameters[name] = value; }
-        public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && (bool)v; }
-        public void SetTrigger(string name) { parameters[name] = true; }
-        public void ResetTrigger(string name) { parameters.Remove(name); }
-        public void SetInteger(string name, int value) { parameters[name] = value; }
-        public int GetInteger(string name) { return parameters.TryGetValue(name, out object v) ? (int)v : 0; }
-        public void SetFloat(string name, float value) { parameters[name] = value; }
-        public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) ? (float)v : 0f; }
         public void Play(string stateName) { parameters["state"] = stateName; }
         public void Play(string stateName, int layer) { Play(stateName); }
-        public void Rebind() { parameters.Clear(); }
     }
 
     public class AnimationClip : Object
@@ -272,7 +223,6 @@ namespace UnityEngine
         public AnimationCurve() { }
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
         public static AnimationCurve Linear(float t0, float v0, float t1, float v1) { return new AnimationCurve(new Keyframe(t0, v0), new Keyframe(t1, v1)); }
-        public static AnimationCurve EaseInOut(float t0, float v0, float t1, float v1) { return Linear(t0, v0, t1, v1); }
         public int length { get { return keys.Length; } }
         public float Evaluate(float time)
         {

@@ -168,7 +168,6 @@ namespace UnityEngine
             timers.Add(new Timer { owner = owner, method = method, due = time + Math.Max(0f, delay), repeat = repeat });
         }
         internal static void CancelInvoke(MonoBehaviour owner, string method) { timers.RemoveAll(t => ReferenceEquals(t.owner, owner) && (method == null || t.method == method)); }
-        internal static bool IsInvoking(MonoBehaviour owner, string method) { return timers.Any(t => t.owner == owner && t.method != null && (method == null || t.method == method)); }
         /// <summary>Runs an action on the main thread once the given virtual seconds have passed (add-on stand-ins use it).</summary>
         public static void After(float delay, Action action) { timers.Add(new Timer { action = action, due = time + delay, repeat = -1f }); }
 
@@ -290,10 +289,7 @@ namespace UnityEngine
     {
         public static float time { get { return PlayerLoop.time; } }
         public static float unscaledTime { get { return PlayerLoop.unscaledTime; } }
-        public static float timeSinceLevelLoad { get { return PlayerLoop.time; } }
-        public static float realtimeSinceStartup { get { return PlayerLoop.unscaledTime; } }
         public static float deltaTime { get { return PlayerLoop.Step * timeScale; } }
-        public static float smoothDeltaTime { get { return deltaTime; } }
         public static float unscaledDeltaTime { get { return PlayerLoop.Step; } }
         public static float fixedDeltaTime { get { return PlayerLoop.Step; } set { } }
         public static float timeScale { get; set; } = 1f;
@@ -307,7 +303,6 @@ namespace UnityEngine
         internal bool done;
         public virtual bool isDone { get { return done; } }
         public virtual float progress { get { return isDone ? 1f : 0f; } }
-        public bool allowSceneActivation { get; set; } = true;
         public int priority { get; set; }
     }
 

@@ -60,7 +60,6 @@ namespace UnityEngine
         public static ResourceRequest LoadAsync(string path, Type type) { return new ResourceRequest { asset = Load(path, type), done = true }; }
 
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { done = true }; }
-        public static void UnloadAsset(Object asset) { }
 
         static Object LoadFile(string file, Type type)
         {
@@ -158,8 +157,6 @@ namespace UnityEngine
             string key = Path.GetFileNameWithoutExtension(name);
             return assets.Where(a => string.Equals(a.name, key, StringComparison.OrdinalIgnoreCase)).Select(a => Resources.As(a.asset, type)).FirstOrDefault(a => a != null);
         }
-        public Object[] LoadAllAssets() { return assets.Select(a => a.asset).ToArray(); }
-        public bool Contains(string name) { return LoadAsset(name) != null; }
         public void Unload(bool unloadAllLoadedObjects) { if (unloadAllLoadedObjects) foreach (var a in assets) a.asset.destroyed = true; }
     }
 

@@ -90,19 +90,13 @@ namespace UnityEngine
         public bool isDone { get { return task.IsCompleted; } }
         public override bool keepWaiting { get { return !isDone; } }
         public float progress { get { return isDone ? 1f : 0.5f; } }
-        public float uploadProgress { get { return isDone ? 1f : 0f; } }
-        public int bytesDownloaded { get { return isDone ? result.Length : 0; } }
         public string error { get { return isDone ? failure : null; } }
         public byte[] bytes { get { return isDone ? result : new byte[0]; } }
         public string text { get { return isDone ? Encoding.UTF8.GetString(result) : ""; } }
         public Dictionary<string, string> responseHeaders { get { return responseHeadersValue; } }
         public Texture2D texture { get { return new Texture2D(2, 2) { name = url }; } }
-        public AudioClip audioClip { get { return new AudioClip { name = url }; } }
         public AssetBundle assetBundle { get { return AssetBundle.LoadFromMemory(bytes); } }
-        public void LoadImageIntoTexture(Texture2D tex) { }
         public void Dispose() { }
 
-        public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
-        public static string UnEscapeURL(string s) { return Uri.UnescapeDataString(s); }
     }
 }
