@@ -12,15 +12,11 @@ public static partial class Scenes
     // "GamePlay" (ui = the machine's UI camera).
     static partial void AddServerObjects(string scene, Transform ui);
     static partial void AddShopObjects(string scene, Transform ui);
-    static partial void AddBonusObjects(string scene, Transform ui);
-    static partial void AddDownloadObjects(string scene, Transform ui);
 
     static void AddAreas(string scene, Transform ui)
     {
         AddServerObjects(scene, ui);
         AddShopObjects(scene, ui);
-        AddBonusObjects(scene, ui);
-        AddDownloadObjects(scene, ui);
     }
 
     public static void Register()
