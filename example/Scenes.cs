@@ -1,5 +1,6 @@
 // The scenes the game loads, as the Unity editor would have laid them out: the objects the code finds by name,
-// with the project's scripts that belong on them. Scene 0 is the lobby, scene 1 "GamePlay" (the machine).
+// with the project's scripts that belong on them. Scene 0 is the first scene ("Start"), 1 the lobby, 2 "GamePlay" (the
+// machine), 3 the developers' tools.
 using System;
 using System.Linq;
 using Game.SlotGame.Server;
@@ -21,6 +22,7 @@ public static partial class Scenes
 
     public static void Register()
     {
+        PlayerLoop.AddScene("Start", Start);
         PlayerLoop.AddScene("Lobby", Lobby);
         PlayerLoop.AddScene("GamePlay", GamePlay);
         PlayerLoop.AddScene("Tools", ToolsScene.Build);
@@ -51,10 +53,15 @@ public static partial class Scenes
         return go;
     }
 
+    /// <summary>The first scene: makes the objects kept across scenes (once) and goes on to the lobby.</summary>
+    static void Start()
+    {
+        if (GameObject.Find("DontDestroyOnLoad(Clone)") == null) Kept();
+        Application.LoadLevelAsync("Lobby");
+    }
+
     static void Lobby()
     {
-        // The objects kept across scenes are made once, on the first visit to the lobby.
-        if (GameObject.Find("DontDestroyOnLoad(Clone)") == null) Kept();
         Transform tiles = Make("Machines", null).transform;
         foreach (MachineType machine in Enum.GetValues(typeof(MachineType)))
             if (machine > MachineType.None && machine < MachineType.Dummy2)

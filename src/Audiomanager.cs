@@ -69,12 +69,12 @@ public class Audiomanager : MonoBehaviour
     public void PlaySfx(SFX _sfx)
     {
         // Big-moment clips go to the loud source and cut the ordinary SFX source. Music is also
-        // stopped except in the scene with lobby (build index 0).
+        // stopped except in the scene with build index 1.
         if(_sfx == SFX.BigWin|| _sfx == SFX.MegaWin || _sfx == SFX.UltimateWin || _sfx == SFX.Congrats || _sfx == SFX.AwesomeDeal || _sfx == SFX.FourOfKind || _sfx == SFX.FiveOfKind || _sfx==SFX.WelcomeToSlot)
         {
             _sfxLoudVolAudioSource.PlayOneShot(audioClipDictionary[_sfx]);
             _sfxAudioSource.Stop();
-            if(Application.loadedLevel != 0)
+            if(Application.loadedLevel != 1)
             {
                 _musicAudioSource.Stop();
             }

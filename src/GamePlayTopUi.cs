@@ -107,9 +107,9 @@ public class GamePlayTopUi : MonoBehaviour {
         instance = this;
         // getting the component reference
         UILabelNumberTweenRef = TotalWinnedCoinsLabel.transform.GetComponent<UILabelNumberTween>();
-        // Events are hooked only in scene index 1 (GamePlay); OnDestroy unhooks under the same test, so keep
+        // Events are hooked only in scene index 2; OnDestroy unhooks under the same test, so keep
         // the two conditions matching.
-        if (Application.loadedLevel == 1)
+        if (Application.loadedLevel == 2)
         {
             EventManager.TotalCoinsEvent += TotalWinnedCoins;
             EventManager.ChangeXPEvent += IncreaseProgressSlider;
@@ -185,7 +185,7 @@ public class GamePlayTopUi : MonoBehaviour {
 
     void OnDestroy()
     {
-        if (Application.loadedLevel == 1)
+        if (Application.loadedLevel == 2)
         {
             EventManager.TotalCoinsEvent -= TotalWinnedCoins;
             EventManager.ChangeXPEvent -= IncreaseProgressSlider;

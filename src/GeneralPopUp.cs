@@ -39,9 +39,9 @@ public class GeneralPopUp : MonoBehaviour
     void OnEnable()
     {
 
-        // Game time is frozen in scene index 1 (GamePlay) while the popup shows; OnDisable sets timeScale
+        // Game time is frozen in scene index 2 while the popup shows; OnDisable sets timeScale
         // back to 1.
-        if (Application.loadedLevel == 1)
+        if (Application.loadedLevel == 2)
         {
             Time.timeScale = 0.0f;
         }

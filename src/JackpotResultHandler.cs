@@ -48,7 +48,7 @@ public class JackpotResultHandler : MonoBehaviour {
     }
 
     /// <summary>
-    /// A null result is not queued; a display starts only in scene index 0 (the lobby).
+    /// A null result is not queued; a display starts only in scene index 1.
     /// </summary>
     static void ServerEvents_MAJOR_JACKPOT_WINNER(Server.JackpotResultData data)
     {
@@ -56,7 +56,7 @@ public class JackpotResultHandler : MonoBehaviour {
         {
             tournamentResults.Enqueue(data);
         }
-		if(Application.loadedLevel == 0 && tournamentResults.Count >= 1)
+		if(Application.loadedLevel == 1 && tournamentResults.Count >= 1)
 		{
             instance.StartCoroutine(instance.ShowTournamentOver());
 		}

@@ -15,8 +15,8 @@ public class LoadingScreen : MonoBehaviour
     public Transform CameraPosition;
 
     private string[] LeftLabel = { "STACKED WILD", "Explore Lost Treasure in BONUS", "Multiplier with WILD","25 Paylines","5 FULLY STACKED ANIMALS","30 Paylines","Make Samurai Reach Geisha In Bonus","Dynamic Multiplier In FREE SPINS","Special Win Symbol in FREE SPINS","EXPANDING WILD","1024 ways to win","243 Ways To Win","STACKED WILD","Wild With Dynamic Multiplier","1024 ways to win","Double and Triple Split Symbols","Cascading Reels","25 Paylines"};
-    private string[] RightLabel = { "Find Cleopatra Treasures in Bonus", "3 Stacked SYMBOLS", "Enjoy Classic Slots","Random Wilds in FREE SPINS","4 LEVEL BONUS ADVENTURE","1 To 10 Multiplier In FREE SPINS","Full Reel Wilds In Free Spins","Special Split Symbols",
-        "Middle Reel Only Wild and Bonus","More Wilds In FREE SPINS","Middle Reel Wild in Free Spins","Middle Reel Wild in Free Spins","FREE SPINS With Multiplier","4 STAGE BONUS ADVENTURE","Wild Multiplier 2/3 in FREE SPINS","Combinations of 15 possible","Sticky Wilds in FREE SPINS","Up to 15 FREE SPINS"};
+    private string[] RightLabel = { "Fing Cleopatra Treasures in Bonus", "3 Stacked SYMBOLS", "Enjoy Classic Slots","Random Wilds in FREE SPINS","4 LEVEL BONUS ADVENTURE","1 To 10 Multiplier In FREE SPINS","Full Reel Wilds In Free Spins","Special Split Symbols",
+        "Middle Reel Only Wild and Bonus","More Wilds In FREE SPINS","Middle Reel Wild in Free Spins","Middle Reel Wild in Free Spins","FREE SPINS With Multiplier","4 STAGE BONUS ADVENTURE","Wild Mulltiplier 2/3 in FREE SPINS","Combinations of 15 possible","Sticky Wilds in FREE SPINS","Up to 15 FREE SPINS"};
     
     GameObject loadingScreen;
 

@@ -36,7 +36,7 @@ public class LobbyMachines : MonoBehaviour
     /// <summary>A download that starts or stops shows or hides the bar as on entering the lobby.</summary>
     void Downloading(int machine, bool started)
     {
-        OnLevelWasLoaded(0);
+        OnLevelWasLoaded(1);
     }
 
     public void ShowDownloadingBar()
@@ -71,7 +71,7 @@ public class LobbyMachines : MonoBehaviour
 
     public void OnLevelWasLoaded(int level)
     {
-        if (level == 0)
+        if (level == 1)
         {
             // If several downloaders match, the last one still downloading wins.
             for (int i = 0; i < GameController.downloaders.Count; i++)

@@ -11,6 +11,8 @@ public class MiniGameController : MonoBehaviour
 {
     public static MiniGameController Instance { get; private set; }
 
+    bool loaded;
+
     void Awake()
     {
         Instance = this;
@@ -49,8 +51,6 @@ public class MiniGameController : MonoBehaviour
         }
         EventManager.LoadMiniGame(table);
     }
-
-    bool loaded;
 
     /// <summary>
     /// The root unboxes the bet as long and the multiplier as int. A machine that loaded no bonus

@@ -338,6 +338,7 @@ public class PurchaseDialogBox : CrossHandler, IStoreListener
 	public void PurchaseButtonCheck()
 	{
 		purchaseOpen = true;
+		iap_PurchaseInProgress = false;
 		NGUIDebug.Log("purchase111..." + iap_PurchaseInProgress);
 		setToggle();
 		switch (ToggleName)

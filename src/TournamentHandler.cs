@@ -241,9 +241,9 @@ public class TournamentHandler : MonoBehaviour {
 
     void ServerEvents_TOURNAMENT_OVER(TournamentResultData1 data)
     {
-        // Scene index 1 is the in-machine scene; results for other machines are ignored so that
+        // Scene index 2 is the in-machine scene; results for other machines are ignored so that
         // only this machine's bar resets.
-        if (Application.loadedLevel == 1)
+        if (Application.loadedLevel == 2)
             if (data.MachineID == (int)GameController.ControllerInstance.MachineType)
             {
                 CoroutineStarter.Instance.StartCoroutine(SendTournamnetOver());
@@ -514,7 +514,7 @@ public class TournamentHandler : MonoBehaviour {
    {
        yield return new WaitForSeconds(wait_time);
 
-        if(Application.loadedLevel == 1)
+        if(Application.loadedLevel == 2)
         {
             WinnerContents.SetActive(activate);
             if (activate)

@@ -61,7 +61,7 @@ public class TournamentResultHandler : MonoBehaviour
                 if (variableItem.Id == data.Id)
                     return;
 
-            if (Application.loadedLevel == 1)
+            if (Application.loadedLevel == 2)
             {
                 // In the machine scene, showing the result is serialized through CommandQueue; the
                 // stored callback releases the queue once every pop-up has closed.
@@ -76,7 +76,7 @@ public class TournamentResultHandler : MonoBehaviour
             else
             {
                 tournamentResults.Enqueue(data);
-                if (Application.loadedLevel == 0 && tournamentResults.Count >= 1)
+                if (Application.loadedLevel == 1 && tournamentResults.Count >= 1)
                      StartCoroutine(ShowTournamentOver());
             }
         }

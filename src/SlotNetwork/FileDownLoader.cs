@@ -54,7 +54,8 @@ namespace SlotNetwork
             var downloadingwww = new WWW(store, null, dict);
             var iserror = false;
 
-            isFailed = false; LastProgress = 0f;
+            isFailed = false;
+            LastProgress = 0f;
 
             while (!downloadingwww.isDone || !string.IsNullOrEmpty(downloadingwww.error))
             {
@@ -175,7 +176,7 @@ namespace SlotNetwork
             _serverparser.WriteJsonString(_serverparser.slotversions, machinenumber);
             isFileWriteProcessed = true;
 
-            if (Application.loadedLevel == 1)
+            if (Application.loadedLevel == 2)
             {
                 _machineDownLoader.AllProcessFinished();
             }

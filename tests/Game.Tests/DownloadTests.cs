@@ -26,6 +26,7 @@ public class DownloadTests : MachineTest
         StartServer();
         Scenes.Register();
         PlayerLoop.LoadScene(0);
+        PlayerLoop.Frame();
     }
 
     public override void Dispose()

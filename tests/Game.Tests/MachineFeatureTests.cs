@@ -179,6 +179,7 @@ public class MachineFeatureTests : MachineTest
         Player();
         Scenes.Register();
         PlayerLoop.LoadScene(0);
+        PlayerLoop.Frame();
         // The total of a free-spin session played earlier in this run.
         SlotMachineBase.FreeSpinWinnedCoins = 5000;
         // A collected free-spins gift opens a machine with them (Send_AskGiftDialogBox).

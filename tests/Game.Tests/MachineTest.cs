@@ -30,6 +30,7 @@ public abstract class MachineTest : GameTest
     {
         Scenes.Register();
         PlayerLoop.LoadScene(0);
+        PlayerLoop.Frame();
         Tap("Machine" + machine);
         PlayerLoop.Run(8);
     }

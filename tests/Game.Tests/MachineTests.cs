@@ -54,6 +54,7 @@ public class MachineTests : MachineTest
     {
         Scenes.Register();
         PlayerLoop.LoadScene(0);
+        PlayerLoop.Frame();
         Tap("Machine1");
         PlayerLoop.Run(0.5f);
         Assert.NotNull(Find("LoadingScreen"));

@@ -66,7 +66,6 @@ public class ShopTests : MachineTest
             Tap("SelectItem1");
             Assert.Equal("5 Loyalty Points", Text("LoyaltyLabel"));
             Tap("ShopBuyButton");
-            Tap("ShopBuyButton");
             PlayerLoop.Run(2);
             Assert.Equal("5 LoyalityPoints", Text("SuccessLoyaltyLabel"));
             Assert.Equal("66000000 Coins", Text("SuccessCoinsLabel"));
@@ -212,6 +211,7 @@ public class ShopTests : MachineTest
 
         Ready();
         Spin();
+        Ready();
         Reopen();
         Assert.Null(Find("Tutorial(Clone)"));
     }
@@ -282,6 +282,7 @@ public class ShopTests : MachineTest
             PlayerLoop.Reset();
             Scenes.Register();
             PlayerLoop.LoadScene(0);
+            PlayerLoop.Frame();
             Tap("Machine" + machine);
             PlayerLoop.Run(0.5f);
             LoadingScreen loading = UnityEngine.Object.FindObjectOfType<LoadingScreen>();

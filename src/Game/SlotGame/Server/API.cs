@@ -110,7 +110,7 @@ namespace Game.SlotGame.Server
         /// <summary>Back in the lobby, the jackpot results that came while playing a machine are shown (JackpotResultHandler).</summary>
         void OnLevelWasLoaded(int level)
         {
-            if (level == 0)
+            if (level == 1)
             {
                 ServerEvents.TriggerMajorJackpotWinner(null);
             }
