@@ -457,8 +457,10 @@ public abstract class ControllerAbstract
         SlotMachineBase.CurrentFreeSpins = EconomyManager.saveData.currentFreeSpins;
         SlotMachineBase.freeSpinCount = EconomyManager.saveData.totalFreeSpins;
         SlotMachineBase.FreeSpinWinnedCoins = EconomyManager.saveData.freeSpinsWinnedCoins;
-        // The bet index is restored so the resumed free spins use the bet they were won with.
-        EconomyManager.betIndex = EconomyManager.saveData.freeSpinsBetIndex;
+        // The bet index is restored so the resumed free spins use the bet they were won with: the
+        // step up from the one below sets the bet per line, the total and the label from it.
+        EconomyManager.betIndex = EconomyManager.saveData.freeSpinsBetIndex - 1;
+        BetHandler.OnBetIncreased(MachineType);
         StartFreeSpinSpinning();
     }
 

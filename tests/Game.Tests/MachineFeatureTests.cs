@@ -146,6 +146,8 @@ public class MachineFeatureTests : MachineTest
     {
         Player();
         Open(11);
+        Tap("BetMinusButton");
+        long bet = BetHandler.betPerLine;
         WinFreeSpins();
         Assert.True(PlayUntil(() => SlotMachineBase.CurrentFreeSpins == 7 && Machine.spinStates == SpinStatesTypes.Idle, 60));
         AssertMiddleReelWild();
@@ -157,6 +159,9 @@ public class MachineFeatureTests : MachineTest
         wins.Clear();
         Open(11);
         Assert.Equal(GameStatesTypes.FreeSpin, Machine.GameStates);
+        // At the bet they were won at.
+        Assert.Equal(bet, BetHandler.betPerLine);
+        Assert.Equal(bet.ToString(), Text("BetLabel"));
         WaitFor("OutroReturnButton", 300);
         // The seven left of ten (more if the machine's scatters won more).
         Assert.Equal(SlotMachineBase.freeSpinCount - 3, wins.Count);
