@@ -60,10 +60,10 @@ public class EconomyData
     };
 
     /// <summary>
-    /// Reward per celebration, times the total bet, indexed by (int)WinCelebration: BigWin,
-    /// MegaWin, UltimateWin, FourOfaKind, FiveOfaKind.
+    /// Reward per celebration, times the total bet, indexed by (int)WinCelebration: UltimateWin,
+    /// MegaWin, BigWin, FiveOfaKind, FourOfaKind.
     /// </summary>
-    public float[] celebrationRewardConstant = { 0.5f, 1f, 2f, 0.2f, 0.4f };
+    public float[] celebrationRewardConstant = { 2f, 1f, 0.5f, 0.4f, 0.2f };
 
     /// <summary>
     /// The first level at which each bet step may be the level's highest bet.

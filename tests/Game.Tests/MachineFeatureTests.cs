@@ -472,7 +472,7 @@ public class MachineFeatureTests : MachineTest
         if (kind >= WinCelebration.NormalWin) return kind;
         int count = EconomyManager.celebrationCount[k];
         long reward = savedRewards[k] + (long)(EconomyManager.data.celebrationRewardConstant[k] * BetHandler.totalBet);
-        if (kind <= WinCelebration.UltimateWin)
+        if (kind <= WinCelebration.BigWin)
             Answer(kind.ToString() + "CollectButton");
         else
         {
@@ -513,7 +513,10 @@ public class MachineFeatureTests : MachineTest
         Open(9);
         var seen = new HashSet<WinCelebration> { SpinAndCelebrate(rewards) };
         Assert.Contains(WinCelebration.UltimateWin, seen);
-        Assert.Equal("9,9,0,9,9,", PlayerPrefs.GetString("Data_celebrationCount"));
+        Assert.Equal("0,9,9,9,9,", PlayerPrefs.GetString("Data_celebrationCount"));
+        Tap("CollectiblesButton");
+        Assert.Equal("[00e6ff]0[-]/10", Text("UltimateWinCount"));
+        Tap("CollectiblesCloseButton");
 
         // Pirate's many long lines bring four and five of a kind.
         for (int spin = 0; spin < 60 && !(seen.Contains(WinCelebration.FourOfaKind) && seen.Contains(WinCelebration.FiveOfaKind)); spin++)

@@ -6,11 +6,11 @@ namespace Model.Machine
     /// </summary>
     public enum WinCelebration
     {
-        BigWin = 0,
+        UltimateWin = 0,
         MegaWin = 1,
-        UltimateWin = 2,
-        FourOfaKind = 3,
-        FiveOfaKind = 4,
+        BigWin = 2,
+        FiveOfaKind = 3,
+        FourOfaKind = 4,
         NormalWin = 5,
         SpecialWin = 6,
     }
