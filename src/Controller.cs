@@ -132,6 +132,7 @@ public class Controller : ControllerAbstract
                         if (currentfreeSpinsRewardedCount > 0)
                         {
                             currentfreeSpinsRewardedCount--;
+                            EventManager.ChangeFreeSpinCount(currentfreeSpinsRewardedCount);
                         }
                         else
                         {

@@ -121,6 +121,7 @@ public class GemsController : ControllerAbstract
 				if(currentfreeSpinsRewardedCount>0)
 				{
 					currentfreeSpinsRewardedCount-=1;
+					EventManager.ChangeFreeSpinCount(currentfreeSpinsRewardedCount);
 				}else
 				{
 					FreeSpinsReturnToGame();

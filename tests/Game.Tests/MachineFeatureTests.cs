@@ -200,6 +200,7 @@ public class MachineFeatureTests : MachineTest
         {
             Ready();
             Spin();
+            Assert.Equal((2 - spin).ToString(), Text("FreeSpinLabel"));
             Assert.DoesNotContain(SlotMachineBase.scatterId, SlotMachineBase.spinOutcomeSymbols.Cast<int>());
         }
         long won = wins.Sum(w => w.won);
