@@ -81,7 +81,7 @@ public class SpecialSymbolCalculator : IExtraSymbolCalculator {
 					switch (choosingManeState) {
 					case 0:
 						// pirateFight
-						SlotMachineBase.MultiplierPirate++;
+						SlotMachineBase.Multiplier++;
 						AnimatedText.CreateAnimatedText ("X +1", matchedIndex, "1");
 						break;
 					case 1:

@@ -166,8 +166,8 @@ public class MachineRuleTests : MachineTest
     {
         Open(9);
         // What each spin starts from, taken as its reels start (before its maths).
-        long session = 0; double coins = 0; int spinsLeft = 0;
-        _EventHandler start = () => { session = SlotMachineBase.FreeSpinWinnedCoins; coins = EconomyManager.totalCoins; spinsLeft = SlotMachineBase.CurrentFreeSpins; };
+        long session = 0; double coins = 0; int spinsLeft = 0, multiplier = 0;
+        _EventHandler start = () => { session = SlotMachineBase.FreeSpinWinnedCoins; coins = EconomyManager.totalCoins; spinsLeft = SlotMachineBase.CurrentFreeSpins; multiplier = SlotMachineBase.Multiplier; };
         EventManager.StartSpinEvent += start;
         try
         {
@@ -176,10 +176,11 @@ public class MachineRuleTests : MachineTest
             Tap("SpinButton");
             Assert.True(PlayUntil(() => Machine.GameStates == GameStatesTypes.FreeSpin, 30));
             API.instance.IsFreeSpinCheatActive = false;
-            bool cashPaid = false;
-            while (!cashPaid && Machine.GameStates == GameStatesTypes.FreeSpin)
+            bool cashPaid = false, stepped = false;
+            while (!(cashPaid && stepped) && Machine.GameStates == GameStatesTypes.FreeSpin)
             {
                 Assert.True(PlayUntil(() => Spinning, 30));
+                Assert.Equal("x" + multiplier, Text("MultiplierLabel"));
                 Assert.True(PlayUntil(() => !Spinning && Machine.spinStates != SpinStatesTypes.SpinStopped, 30));
                 string[] texts = Machine.animatedTexts.Values.Select(t => t.GetComponent<UILabel>().text).ToArray();
                 long cash = texts.Where(t => t.EndsWith(" coins")).Sum(t => long.Parse(t.Split(' ')[0]));
@@ -190,9 +191,12 @@ public class MachineRuleTests : MachineTest
                 Assert.Equal(session + won + cash, SlotMachineBase.FreeSpinWinnedCoins);
                 Assert.Equal(coins + won + cash, EconomyManager.totalCoins);
                 Assert.Equal(spinsLeft + spins, SlotMachineBase.CurrentFreeSpins);
-                cashPaid = cash > 0;
+                // Each "X +1" raises the multiplier the spin and those after it pay with.
+                Assert.Equal(multiplier + texts.Count(t => t == "X +1"), SlotMachineBase.Multiplier);
+                cashPaid |= cash > 0;
+                stepped |= SlotMachineBase.Multiplier > multiplier;
             }
-            Assert.True(cashPaid);
+            Assert.True(cashPaid && stepped);
         }
         finally { EventManager.StartSpinEvent -= start; }
     }
