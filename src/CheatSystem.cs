@@ -961,6 +961,7 @@ public class CheatSystem
 	{
 		switch(machine)
 		{
+		case MachineType.Cleopatra:
 		case MachineType.Atlantis:
 			
 			int[,] dataArr15 = new int[Model.Machine.SlotMachineBase.rowCount, Model.Machine.SlotMachineBase.columnCount];		

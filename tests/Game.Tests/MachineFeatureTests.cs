@@ -55,9 +55,9 @@ public class MachineFeatureTests : MachineTest
     readonly List<(long won, int multiplier)> wins = new List<(long, int)>();
 
     /// <summary>The new player's scripted-win counts and flags live for the whole run: they are put back after each test.</summary>
-    readonly (int, int, int, bool, int, bool, bool) scripted = (PlayerLocalData.FirstUltimate, PlayerLocalData.SecondUltimate,
+    readonly (int, int, int, bool, int, bool, bool, int, bool) scripted = (PlayerLocalData.FirstUltimate, PlayerLocalData.SecondUltimate,
         PlayerLocalData.ThirdUltimate, PlayerLocalData.UltimateShown, PlayerLocalData.PirateBonusSpin, PlayerLocalData.PirateBonusShown,
-        PlayerLocalData.IsBankrupt);
+        PlayerLocalData.IsBankrupt, PlayerLocalData.FirstMachineUltimateSpin, PlayerLocalData.FirstMachineUltimateShown);
 
     public MachineFeatureTests()
     {
@@ -73,7 +73,8 @@ public class MachineFeatureTests : MachineTest
     {
         EventManager.SpinMathProcessEvent -= RecordWin;
         (PlayerLocalData.FirstUltimate, PlayerLocalData.SecondUltimate, PlayerLocalData.ThirdUltimate, PlayerLocalData.UltimateShown,
-            PlayerLocalData.PirateBonusSpin, PlayerLocalData.PirateBonusShown, PlayerLocalData.IsBankrupt) = scripted;
+            PlayerLocalData.PirateBonusSpin, PlayerLocalData.PirateBonusShown, PlayerLocalData.IsBankrupt, PlayerLocalData.FirstMachineUltimateSpin,
+            PlayerLocalData.FirstMachineUltimateShown) = scripted;
         base.Dispose();
     }
 
@@ -425,17 +426,27 @@ public class MachineFeatureTests : MachineTest
     public void NewPlayersScriptedWinsComeAtTheirSpinCounts()
     {
         // The spin counts a new player's scripted wins come at are drawn once, at the first start; this player's.
-        PlayerLocalData.FirstUltimate = 1;
+        PlayerLocalData.FirstMachineUltimateSpin = 0;
+        PlayerLocalData.FirstMachineUltimateShown = false;
+        PlayerLocalData.FirstUltimate = 2;
         PlayerLocalData.SecondUltimate = 80;
         PlayerLocalData.ThirdUltimate = 230;
         PlayerLocalData.UltimateShown = false;
         PlayerLocalData.PirateBonusSpin = 3;
         PlayerLocalData.PirateBonusShown = false;
         Player();
+
+        // The first spin on the first machine: its ultimate layout.
+        Open();
+        Tap("SpinButton");
+        WaitFor("UltimateWinCollectButton");
+        Assert.True(PlayerLocalData.FirstMachineUltimateShown);
+        Tap("UltimateWinCollectButton");
+        PlayerLoop.Reset();
         Open(9);
         Spin();
 
-        // The second spin of the player's first: Pirate's ultimate layout, its middle reel all wild.
+        // The player's third spin, the first ultimate's: Pirate's ultimate layout, its middle reel all wild.
         Ready();
         Tap("SpinButton");
         WaitFor("UltimateWinCollectButton");
