@@ -191,10 +191,14 @@ public class BonusTests : MachineTest
         for (; Text("FairyPicksLabel") != "0"; picks++)
         {
             string reward = "Rose" + (picks + 1) + "Reward";
-            Tap("Rose" + (picks + 1));
+            Tap("Rose" + (picks + 1) + "Flower");
             PlayerLoop.Run(4);
             if (Text(reward).EndsWith(" Picks")) extra += int.Parse(Text(reward).Substring(1, 1));
             else total += long.Parse(Text(reward));
+            // An opened rose can't be picked again.
+            string left = Text("FairyPicksLabel");
+            Tap("Rose" + (picks + 1) + "Flower");
+            Assert.Equal(left, Text("FairyPicksLabel"));
         }
         Assert.Equal("+2 Picks", Text("Rose1Reward"));
         Assert.Equal(4 + extra, picks);
