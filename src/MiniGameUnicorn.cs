@@ -157,7 +157,8 @@ public class MiniGameUnicorn : MonoBehaviour
 		}
         
 		CommandQueue.AddAction ((callBack) => {
-			ChooseAnimalDialogBox.Activate(SlotMachineBase.freeSpinCount,  SlotMachineBase.Multiplier,callBack);  
+			SlotMachineBase.FreeSpinWinnedCoins = 0;
+			ChooseAnimalDialogBox.Activate(SlotMachineBase.CurrentFreeSpins,  SlotMachineBase.Multiplier,callBack);  
 			}, 1f, (int)CommandQueue.CommandQueueActions.SHOW_FOOTER,false);
 		
 		CoroutineStarter.Instance.StartCoroutine (CommandQueue.StartExecution());		

@@ -365,14 +365,19 @@ public class BonusTests : MachineTest
     }
 
     /// <summary>
-    /// Three second-bonus symbols put a pick on every cell; five picks each add to the multiplier or the free spins, and
-    /// the choose-animal dialog then shows both and starts the free spins with them.
+    /// Three second-bonus symbols put a pick on every cell; five picks each add to the multiplier or the free spins (on
+    /// the table handed to the game here, all to the multiplier), and the choose-animal dialog then shows both and
+    /// starts the free spins with them, their total from 0.
     /// </summary>
     [Fact]
     public void UnicornOnReelPicksAddMultiplierOrFreeSpinsThenTheChooseAnimalDialog()
     {
         Open(13);
         ForceOnReelBonus();
+        Find("Reel").GetComponentInChildren<MiniGameUnicorn>(true).SetProbabilites("1\t0\n0.5\t0.3\t0.2\n0.5\t0.3\t0.2");
+        // What a free-spin session played earlier left.
+        SlotMachineBase.freeSpinCount = 7;
+        SlotMachineBase.FreeSpinWinnedCoins = 6500;
         SpinIntoOnReelBonus("Unicorn_Bonus");
         Transform picks = Find("Unicorn_Bonus").transform.parent;
         int multiplier = SlotMachineBase.Multiplier, spins = SlotMachineBase.CurrentFreeSpins;
@@ -394,6 +399,10 @@ public class BonusTests : MachineTest
         Assert.Equal(GameStatesTypes.FreeSpin, Machine.GameStates);
         Assert.Equal(multiplier, SlotMachineBase.Multiplier);
         Assert.Equal(spins, SlotMachineBase.freeSpinCount);
+        // No spins were picked: the session ends at once, with nothing won in it.
+        Assert.True(PlayerLoop.RunUntil(() => Find("OutroReturnButton") != null, 10));
+        Assert.Equal("0", Text("WinningAmountLabel"));
+        Assert.Equal("0", Text("FreeSpinNoLabel"));
     }
 
     /// <summary>
