@@ -351,6 +351,16 @@ public class GamePlayTopUi : MonoBehaviour {
 
     }
 
+    public void MusicButton()
+    {
+        Game.SlotGame.Server.PlayerLocalData.Music = !Game.SlotGame.Server.PlayerLocalData.Music;
+    }
+
+    public void SoundButton()
+    {
+        Game.SlotGame.Server.PlayerLocalData.Sfx = !Game.SlotGame.Server.PlayerLocalData.Sfx;
+    }
+
 
     #endregion UpdateMethods
 }

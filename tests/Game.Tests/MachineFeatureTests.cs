@@ -401,13 +401,13 @@ public class MachineFeatureTests : MachineTest
     {
         Player();
         Open(12);
-        PlayerLocalData.Music = false;
+        Tap("MusicButton");
         Spin();
         Audiomanager audio = Audiomanager.Audio;
         Assert.NotNull(audio._musicAudioSource.clip);
         Assert.True(audio._musicAudioSource.mute);
         Assert.False(audio._sfxAudioSource.mute || audio._sfxLoudVolAudioSource.mute);
-        PlayerLocalData.Sfx = false;
+        Tap("SoundButton");
         Assert.True(audio._sfxAudioSource.mute && audio._sfxLoudVolAudioSource.mute);
         Assert.Equal("False", PlayerPrefs.GetString("10"));
         Assert.Equal("False", PlayerPrefs.GetString("7"));
@@ -417,8 +417,8 @@ public class MachineFeatureTests : MachineTest
         Open(12);
         audio = Audiomanager.Audio;
         Assert.True(audio._musicAudioSource.mute && audio._sfxAudioSource.mute && audio._sfxLoudVolAudioSource.mute);
-        PlayerLocalData.Music = true;
-        PlayerLocalData.Sfx = true;
+        Tap("MusicButton");
+        Tap("SoundButton");
         Assert.False(audio._musicAudioSource.mute || audio._sfxAudioSource.mute || audio._sfxLoudVolAudioSource.mute);
     }
 
