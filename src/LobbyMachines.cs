@@ -13,7 +13,7 @@ public class LobbyMachines : MonoBehaviour
 
     void OnClick()
     {
-        GameController.SetMachine((MachineType)machineNumber);
+        if (EconomyManager.IsMachineUnLocked((MachineType)machineNumber)) GameController.SetMachine((MachineType)machineNumber);
     }
 
     /// <summary>A long press removes the machine's downloaded files.</summary>

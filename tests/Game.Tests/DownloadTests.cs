@@ -24,8 +24,7 @@ public class DownloadTests : MachineTest
     {
         GameController.downloaders.Clear();
         StartServer();
-        Scenes.Register();
-        PlayerLoop.LoadScene(0);
+        LobbyWith(M);
     }
 
     public override void Dispose()

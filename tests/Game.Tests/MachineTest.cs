@@ -25,11 +25,18 @@ public abstract class MachineTest : GameTest
 
     protected static void Tap(string name) { Program.Tap(Find(name)); }
 
-    /// <summary>The lobby, a tap on the machine's tile, and the seconds the machine takes to load.</summary>
-    protected static void Open(int machine = 1)
+    /// <summary>The lobby, for a player who has reached the level that unlocks the machine (LevelHandler unlocks it so).</summary>
+    protected static void LobbyWith(int machine)
     {
         Scenes.Register();
         PlayerLoop.LoadScene(0);
+        EconomyManager.UnLockMachine((MachineType)machine);
+    }
+
+    /// <summary>The lobby, a tap on the machine's tile, and the seconds the machine takes to load.</summary>
+    protected static void Open(int machine = 1)
+    {
+        LobbyWith(machine);
         Tap("Machine" + machine);
         PlayerLoop.Run(8);
     }

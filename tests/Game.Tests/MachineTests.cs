@@ -54,6 +54,10 @@ public class MachineTests : MachineTest
     {
         Scenes.Register();
         PlayerLoop.LoadScene(0);
+        // Atlantis opens from level 3.
+        Tap("Machine2");
+        PlayerLoop.Run(0.5f);
+        Assert.Null(Find("LoadingScreen"));
         Tap("Machine1");
         PlayerLoop.Run(0.5f);
         Assert.NotNull(Find("LoadingScreen"));

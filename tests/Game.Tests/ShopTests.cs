@@ -280,8 +280,7 @@ public class ShopTests : MachineTest
         {
             if (Resources.Load("Machines/" + machine + "/Screen") == null) continue;
             PlayerLoop.Reset();
-            Scenes.Register();
-            PlayerLoop.LoadScene(0);
+            LobbyWith(machine);
             Tap("Machine" + machine);
             PlayerLoop.Run(0.5f);
             LoadingScreen loading = UnityEngine.Object.FindObjectOfType<LoadingScreen>();
