@@ -191,10 +191,14 @@ public class BonusTests : MachineTest
         for (; Text("FairyPicksLabel") != "0"; picks++)
         {
             string reward = "Rose" + (picks + 1) + "Reward";
-            Tap("Rose" + (picks + 1));
+            Tap("Rose" + (picks + 1) + "Flower");
             PlayerLoop.Run(4);
             if (Text(reward).EndsWith(" Picks")) extra += int.Parse(Text(reward).Substring(1, 1));
             else total += long.Parse(Text(reward));
+            // An opened rose can't be picked again.
+            string left = Text("FairyPicksLabel");
+            Tap("Rose" + (picks + 1) + "Flower");
+            Assert.Equal(left, Text("FairyPicksLabel"));
         }
         Assert.Equal("+2 Picks", Text("Rose1Reward"));
         Assert.Equal(4 + extra, picks);
@@ -361,14 +365,19 @@ public class BonusTests : MachineTest
     }
 
     /// <summary>
-    /// Three second-bonus symbols put a pick on every cell; five picks each add to the multiplier or the free spins, and
-    /// the choose-animal dialog then shows both and starts the free spins with them.
+    /// Three second-bonus symbols put a pick on every cell; five picks each add to the multiplier or the free spins (on
+    /// the table handed to the game here, all to the multiplier), and the choose-animal dialog then shows both and
+    /// starts the free spins with them, their total from 0.
     /// </summary>
     [Fact]
     public void UnicornOnReelPicksAddMultiplierOrFreeSpinsThenTheChooseAnimalDialog()
     {
         Open(13);
         ForceOnReelBonus();
+        Find("Reel").GetComponentInChildren<MiniGameUnicorn>(true).SetProbabilites("1\t0\n0.5\t0.3\t0.2\n0.5\t0.3\t0.2");
+        // What a free-spin session played earlier left.
+        SlotMachineBase.freeSpinCount = 7;
+        SlotMachineBase.FreeSpinWinnedCoins = 6500;
         SpinIntoOnReelBonus("Unicorn_Bonus");
         Transform picks = Find("Unicorn_Bonus").transform.parent;
         int multiplier = SlotMachineBase.Multiplier, spins = SlotMachineBase.CurrentFreeSpins;
@@ -390,6 +399,10 @@ public class BonusTests : MachineTest
         Assert.Equal(GameStatesTypes.FreeSpin, Machine.GameStates);
         Assert.Equal(multiplier, SlotMachineBase.Multiplier);
         Assert.Equal(spins, SlotMachineBase.freeSpinCount);
+        // No spins were picked: the session ends at once, with nothing won in it.
+        Assert.True(PlayerLoop.RunUntil(() => Find("OutroReturnButton") != null, 10));
+        Assert.Equal("0", Text("WinningAmountLabel"));
+        Assert.Equal("0", Text("FreeSpinNoLabel"));
     }
 
     /// <summary>

@@ -55,9 +55,9 @@ public class MachineFeatureTests : MachineTest
     readonly List<(long won, int multiplier)> wins = new List<(long, int)>();
 
     /// <summary>The new player's scripted-win counts and flags live for the whole run: they are put back after each test.</summary>
-    readonly (int, int, int, bool, int, bool, bool) scripted = (PlayerLocalData.FirstUltimate, PlayerLocalData.SecondUltimate,
+    readonly (int, int, int, bool, int, bool, bool, int, bool) scripted = (PlayerLocalData.FirstUltimate, PlayerLocalData.SecondUltimate,
         PlayerLocalData.ThirdUltimate, PlayerLocalData.UltimateShown, PlayerLocalData.PirateBonusSpin, PlayerLocalData.PirateBonusShown,
-        PlayerLocalData.IsBankrupt);
+        PlayerLocalData.IsBankrupt, PlayerLocalData.FirstMachineUltimateSpin, PlayerLocalData.FirstMachineUltimateShown);
 
     public MachineFeatureTests()
     {
@@ -73,7 +73,8 @@ public class MachineFeatureTests : MachineTest
     {
         EventManager.SpinMathProcessEvent -= RecordWin;
         (PlayerLocalData.FirstUltimate, PlayerLocalData.SecondUltimate, PlayerLocalData.ThirdUltimate, PlayerLocalData.UltimateShown,
-            PlayerLocalData.PirateBonusSpin, PlayerLocalData.PirateBonusShown, PlayerLocalData.IsBankrupt) = scripted;
+            PlayerLocalData.PirateBonusSpin, PlayerLocalData.PirateBonusShown, PlayerLocalData.IsBankrupt, PlayerLocalData.FirstMachineUltimateSpin,
+            PlayerLocalData.FirstMachineUltimateShown) = scripted;
         base.Dispose();
     }
 
@@ -146,6 +147,8 @@ public class MachineFeatureTests : MachineTest
     {
         Player();
         Open(11);
+        Tap("BetMinusButton");
+        long bet = BetHandler.betPerLine;
         WinFreeSpins();
         Assert.True(PlayUntil(() => SlotMachineBase.CurrentFreeSpins == 7 && Machine.spinStates == SpinStatesTypes.Idle, 60));
         AssertMiddleReelWild();
@@ -157,6 +160,9 @@ public class MachineFeatureTests : MachineTest
         wins.Clear();
         Open(11);
         Assert.Equal(GameStatesTypes.FreeSpin, Machine.GameStates);
+        // At the bet they were won at.
+        Assert.Equal(bet, BetHandler.betPerLine);
+        Assert.Equal(bet.ToString(), Text("BetLabel"));
         WaitFor("OutroReturnButton", 300);
         // The seven left of ten (more if the machine's scatters won more).
         Assert.Equal(SlotMachineBase.freeSpinCount - 3, wins.Count);
@@ -196,6 +202,7 @@ public class MachineFeatureTests : MachineTest
         {
             Ready();
             Spin();
+            Assert.Equal((2 - spin).ToString(), Text("FreeSpinLabel"));
             Assert.DoesNotContain(SlotMachineBase.scatterId, SlotMachineBase.spinOutcomeSymbols.Cast<int>());
         }
         long won = wins.Sum(w => w.won);
@@ -395,13 +402,13 @@ public class MachineFeatureTests : MachineTest
     {
         Player();
         Open(12);
-        PlayerLocalData.Music = false;
+        Tap("MusicButton");
         Spin();
         Audiomanager audio = Audiomanager.Audio;
         Assert.NotNull(audio._musicAudioSource.clip);
         Assert.True(audio._musicAudioSource.mute);
         Assert.False(audio._sfxAudioSource.mute || audio._sfxLoudVolAudioSource.mute);
-        PlayerLocalData.Sfx = false;
+        Tap("SoundButton");
         Assert.True(audio._sfxAudioSource.mute && audio._sfxLoudVolAudioSource.mute);
         Assert.Equal("False", PlayerPrefs.GetString("10"));
         Assert.Equal("False", PlayerPrefs.GetString("7"));
@@ -411,8 +418,8 @@ public class MachineFeatureTests : MachineTest
         Open(12);
         audio = Audiomanager.Audio;
         Assert.True(audio._musicAudioSource.mute && audio._sfxAudioSource.mute && audio._sfxLoudVolAudioSource.mute);
-        PlayerLocalData.Music = true;
-        PlayerLocalData.Sfx = true;
+        Tap("MusicButton");
+        Tap("SoundButton");
         Assert.False(audio._musicAudioSource.mute || audio._sfxAudioSource.mute || audio._sfxLoudVolAudioSource.mute);
     }
 
@@ -420,17 +427,27 @@ public class MachineFeatureTests : MachineTest
     public void NewPlayersScriptedWinsComeAtTheirSpinCounts()
     {
         // The spin counts a new player's scripted wins come at are drawn once, at the first start; this player's.
-        PlayerLocalData.FirstUltimate = 1;
+        PlayerLocalData.FirstMachineUltimateSpin = 0;
+        PlayerLocalData.FirstMachineUltimateShown = false;
+        PlayerLocalData.FirstUltimate = 2;
         PlayerLocalData.SecondUltimate = 80;
         PlayerLocalData.ThirdUltimate = 230;
         PlayerLocalData.UltimateShown = false;
         PlayerLocalData.PirateBonusSpin = 3;
         PlayerLocalData.PirateBonusShown = false;
         Player();
+
+        // The first spin on the first machine: its ultimate layout.
+        Open();
+        Tap("SpinButton");
+        WaitFor("UltimateWinCollectButton");
+        Assert.True(PlayerLocalData.FirstMachineUltimateShown);
+        Tap("UltimateWinCollectButton");
+        PlayerLoop.Reset();
         Open(9);
         Spin();
 
-        // The second spin of the player's first: Pirate's ultimate layout, its middle reel all wild.
+        // The player's third spin, the first ultimate's: Pirate's ultimate layout, its middle reel all wild.
         Ready();
         Tap("SpinButton");
         WaitFor("UltimateWinCollectButton");
@@ -468,7 +485,7 @@ public class MachineFeatureTests : MachineTest
         if (kind >= WinCelebration.NormalWin) return kind;
         int count = EconomyManager.celebrationCount[k];
         long reward = savedRewards[k] + (long)(EconomyManager.data.celebrationRewardConstant[k] * BetHandler.totalBet);
-        if (kind <= WinCelebration.UltimateWin)
+        if (kind <= WinCelebration.BigWin)
             Answer(kind.ToString() + "CollectButton");
         else
         {
@@ -509,7 +526,10 @@ public class MachineFeatureTests : MachineTest
         Open(9);
         var seen = new HashSet<WinCelebration> { SpinAndCelebrate(rewards) };
         Assert.Contains(WinCelebration.UltimateWin, seen);
-        Assert.Equal("9,9,0,9,9,", PlayerPrefs.GetString("Data_celebrationCount"));
+        Assert.Equal("0,9,9,9,9,", PlayerPrefs.GetString("Data_celebrationCount"));
+        Tap("CollectiblesButton");
+        Assert.Equal("[00e6ff]0[-]/10", Text("UltimateWinCount"));
+        Tap("CollectiblesCloseButton");
 
         // Pirate's many long lines bring four and five of a kind.
         for (int spin = 0; spin < 60 && !(seen.Contains(WinCelebration.FourOfaKind) && seen.Contains(WinCelebration.FiveOfaKind)); spin++)

@@ -55,6 +55,10 @@ public class MachineTests : MachineTest
         Scenes.Register();
         PlayerLoop.LoadScene(0);
         PlayerLoop.Frame();
+        // Atlantis opens from level 3.
+        Tap("Machine2");
+        PlayerLoop.Run(0.5f);
+        Assert.Null(Find("LoadingScreen"));
         Tap("Machine1");
         PlayerLoop.Run(0.5f);
         Assert.NotNull(Find("LoadingScreen"));
