@@ -183,6 +183,10 @@ public class MachineDownLoader: IComparable<MachineDownLoader>
 			
 			} else {
 				
+				// Not on disk and no server: warned, and dropped so that a later tap makes a downloader that
+				// checks the server again.
+				GeneralPopUpSingle.ShowPopUp ("Warning", "Download Failed  \n \n Please check internet connection", "Ok");
+				GameController.downloaders.Remove (this);
 				return true;
 
 			}

@@ -32,10 +32,15 @@ public class OnlineMachineLoader:IMachineLoader
 
 		if(!containsDownloader)
 		{
-			// The short wait after creating a downloader gives it time before it is used.
-			GameController.downloaders.Add (new MachineDownLoader(machineIndex));
-			downloaderIndex=GameController.downloaders.Count-1;
+			// The short wait after creating a downloader gives it time before it is used. Its index is found
+			// after the wait, as another tap may remove a downloader meanwhile; if this one is gone, a second tap
+			// on the tile has already used it.
+			MachineDownLoader downloader=new MachineDownLoader(machineIndex);
+			GameController.downloaders.Add (downloader);
 			yield return new WaitForSeconds(0.2f);
+			downloaderIndex=GameController.downloaders.IndexOf(downloader,0);
+			if(downloaderIndex==-1)
+				yield break;
 		}
 
 		if (downloaded==false) 

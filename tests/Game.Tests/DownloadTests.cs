@@ -80,6 +80,8 @@ public class DownloadTests : MachineTest
     [Fact]
     public void AMachineNotOnDiskDownloadsUnderItsBarThenOpensAndPlaysFromTheFiles()
     {
+        // Another tile tapped just before: its download ends while this tile's new downloader waits.
+        Tap("Machine" + (M - 1));
         Download();
         Assert.Equal(Expected, Current(Record()));
         Assert.All(Served, f => Assert.True(File.Exists(Local(f))));
@@ -108,6 +110,12 @@ public class DownloadTests : MachineTest
     [Fact]
     public void ADownloadBrokenByTheServerGoingWarnsRecordsNothingAndALaterRetryWorks()
     {
+        // Unreachable at the tap: a warning, and the next tap asks the server again.
+        server.Stop();
+        Tap("Machine" + M);
+        Assert.True(PlayerLoop.RunUntil(() => Popup != null, 1));
+        Tap("OkButton");
+        StartServer();
         Tap("Machine" + M);
         // The server goes once its asset list has come, before the files.
         Assert.True(PlayerLoop.RunUntil(() => GameController.downloaders.Count > 0 && GameController.downloaders[0].serverJson?.assetversion != null, 2));
