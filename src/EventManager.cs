@@ -6,7 +6,7 @@ public class EventManager {
 	public static event EventHandle ShowLoadingScreenEvent;
 	public static event _EventHandler HideLoadingScreenEvent;
 	public static event _EventHandler UIInGameLoadedEvent;
-	public static event _EventHandler MiniGameLoadedEvent;
+	public static event _EventHandler MiniGameLoadedEvent = delegate {};
 	public static event _EventHandler MiniGameStartedEvent;
 	public static event _EventHandler MiniGameEndedEvent;
 	public static event _EventHandler ReelLoadedEvent;

@@ -131,6 +131,8 @@ public class ToolsTests : GameTest
         var richSpirit = GameObject.Find("LoadData").GetComponentInChildren<MiniGameRichSprite>(true);
         Assert.Equal(new[] { 2, 4, 6, 8, 0 }, richSpirit.RoundTwoList.Select(k => k.Bonus));
         Assert.Equal(new[] { 0.3f, 0.25f, 0.19f, 0.1f, 0.16f }, richSpirit.RoundTwoList.Select(k => k.Probability));
+        // It then says the bonus game is loaded, which no machine hears here.
+        Assert.DoesNotContain(log, l => l.Contains("Exception"));
     }
 
     [Fact]
