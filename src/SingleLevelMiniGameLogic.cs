@@ -53,7 +53,8 @@ public class SingleLevelMiniGameLogic : MonoBehaviour {
         ProbabilityRange();
         double sum = 0;
         
-        float RandomNumber = rnd.Next(1, RandomRange) * 0.01f;
+        // Rounded as MiniGameLogic rounds its draw, so a float-scaled 0.57000005 still falls in a bucket summing to 0.57.
+        double RandomNumber = Math.Round(rnd.Next(1, RandomRange) * 0.01f, 2);
         
         for (int i = 0; i < BonusProb_PairObjlist.Count; i++)
         {

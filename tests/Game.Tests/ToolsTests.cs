@@ -156,6 +156,9 @@ public class ToolsTests : GameTest
         Assert.True(ended.Count > 50);
         Assert.Equal(Enumerable.Range(1, ended.Count).Select(n => (float)n), ended);
         Assert.NotEmpty(Logged(@"^Repeat(\d+)$"));
+        // Every pick draws a prize of the table, none below 0, so no round's running total goes down.
+        var rounds = log.Select(l => Regex.Match(l, @"^(\w+)Round(-?\d+)$")).Where(m => m.Success).GroupBy(m => m.Groups[1].Value, m => int.Parse(m.Groups[2].Value));
+        Assert.All(rounds, r => Assert.Equal(r.OrderBy(v => v), r));
     }
 
     [Fact]
