@@ -1,22 +1,19 @@
-// The project's own test downloader (DownloadingTesting): fetches one URL with WWW and keeps what came back.
+// The project's own test downloader (DownloadingTesting): fetches one URL with WWW and saves what came back in the
+// streaming-assets folder under the URL's file name, where DownloadingTesting's own Download writes it.
 using System.Collections;
+using System.IO;
 using UnityEngine;
 
 public class FinalDownloadingClient
 {
     private readonly string url;
 
-    /// <summary>The downloaded content once Download has finished; error is null on success.</summary>
-    public byte[] bytes;
-    public string text;
-    public string error;
-
     public FinalDownloadingClient(string url)
     {
         this.url = url;
     }
 
-    /// <summary>A coroutine: downloads the URL, logging the progress, and keeps the result.</summary>
+    /// <summary>A coroutine: downloads the URL, logging the progress, and writes the file.</summary>
     public IEnumerator Download()
     {
         WWW www = new WWW(url);
@@ -25,12 +22,13 @@ public class FinalDownloadingClient
             Debug.Log("progress : " + www.progress);
             yield return null;
         }
-        error = www.error;
-        bytes = www.bytes;
-        text = www.text;
-        if (error != null)
+        if (www.error != null)
         {
-            Debug.Log("Download failed : " + error);
+            Debug.Log("Download failed : " + www.error);
+        }
+        else
+        {
+            File.WriteAllBytes(Application.streamingAssetsPath + "/" + Path.GetFileName(new System.Uri(url).AbsolutePath), www.bytes);
         }
         www.Dispose();
     }

@@ -61,6 +61,8 @@ public class ToolsTests : GameTest
     [Fact]
     public void TheTestDownloaderFetchesItsBundleFromTheStandInServerThroughTheHostsSetting()
     {
+        string saved = System.IO.Path.Combine(Application.streamingAssetsPath, "ExportService.unity3d");
+        System.IO.File.Delete(saved);
         var server = new SlotsServer.GameServer();
         server.Start(0, 0, 0);
         string hosts = Environment.GetEnvironmentVariable("UNITY_HOSTS");
@@ -75,8 +77,7 @@ public class ToolsTests : GameTest
             Environment.SetEnvironmentVariable("UNITY_HOSTS", hosts);
             server.Stop();
         }
-        Assert.Contains(log, l => l.StartsWith("progress : "));
-        Assert.DoesNotContain(log, l => l.StartsWith("Download failed"));
+        Assert.NotEmpty(System.IO.File.ReadAllBytes(saved));
     }
 
     [Fact]
