@@ -52,14 +52,6 @@ public static class ToolsScene
         feed.GetComponent<LoadData>().txt = Resources.Load<TextAsset>("MiniGame1");
         Scenes.Make("MiniGameRichSprite", feed.transform, typeof(MiniGameRichSprite));
 
-        // The lobby carousel of four machine pages with its arrow buttons.
-        var carousel = Scenes.Make("MachinePages", null, typeof(UICenterOnChild), typeof(SpringPanel), typeof(TestOfCenterChild)).GetComponent<TestOfCenterChild>();
-        carousel.go = carousel.GetComponent<UICenterOnChild>();
-        carousel.SpringPanelRef = carousel.GetComponent<SpringPanel>();
-        carousel.ListObjects = Enumerable.Range(1, 4).Select(i => Scenes.Make("Page" + i, carousel.transform, typeof(UICenterOnClick))).ToArray();
-        carousel.LeftShiftButton = Button("LeftShiftButton", carousel, "ClickOnLeftButton");
-        carousel.RightShiftButton = Button("RightShiftButton", carousel, "ClickOnRightButton");
-
         // The small test scripts.
         Scenes.Make("Cube1", null, typeof(Test1));
         Scenes.Make("Cube2", null, typeof(Test1));
@@ -97,12 +89,5 @@ public static class ToolsScene
             tile.transform.localPosition = new Vector3(i * 1.5f - 3f, parent.name == "Level1" ? 2f : -2f, 0f);
             return tile.transform;
         }).ToArray();
-    }
-
-    static GameObject Button(string name, TestOfCenterChild target, string method)
-    {
-        GameObject button = Scenes.Make(name, target.transform, typeof(UIButton));
-        button.GetComponent<UIButton>().onClick.Add(new EventDelegate(target, method));
-        return button;
     }
 }

@@ -54,6 +54,9 @@ public class MachineTests : MachineTest
     {
         Scenes.Register();
         PlayerLoop.LoadScene(0);
+        // The carousel starts on its first page, its left arrow hidden: the right arrow pages on and brings it.
+        Tap("LobbyRightButton");
+        Assert.NotNull(Find("LobbyLeftButton"));
         Tap("Machine1");
         PlayerLoop.Run(0.5f);
         Assert.NotNull(Find("LoadingScreen"));

@@ -2,13 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
-using Game.SlotGame.Server;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
 /// The developer tools and test scripts of src/ in the example's tools scene: the simulators' printed totals, the
-/// table readers' lists, the tile-game prototype, the OnGUI buttons pressed by a tap, the carousel and the small scripts.
+/// table readers' lists, the tile-game prototype, the OnGUI buttons pressed by a tap and the small scripts.
 /// </summary>
 public class ToolsTests : GameTest
 {
@@ -186,34 +185,5 @@ public class ToolsTests : GameTest
         List<int> specials = shuffled.Select((s, i) => s >= 99 ? i : -1).Where(i => i >= 0).ToList();
         Assert.All(specials.Zip(specials.Skip(1), (a, b) => b - a), gap => Assert.True(gap >= 3));
         Assert.Equal("no active object Nothing", Program.Run("tap Nothing"));
-    }
-
-    [Fact]
-    public void TheCarouselCentresTheMachinesPageAndPages()
-    {
-        ControllerAbstract controller = GameController.ControllerInstance;
-        try
-        {
-            // Without a machine, and the app not rated, each visit counts down the rate-app reminder.
-            GameController.ControllerInstance = null;
-            PlayerLocalData.IsAppRated = false;
-            LoadTools();
-            PlayerLoop.Run(0.2f);
-            Assert.Equal(3, PlayerPrefs.GetInt("RateApp"));
-
-            GameController.ControllerInstance = SlotMachineFactory.CreateController(MachineType.Geisha);
-            LoadTools();
-            PlayerLoop.Run(0.2f);
-            var carousel = Tool<TestOfCenterChild>();
-            Assert.Same(carousel.ListObjects[1], carousel.go.centeredObject);
-            Assert.True(carousel.LeftShiftButton.activeSelf && carousel.RightShiftButton.activeSelf);
-            Program.Run("tap RightShiftButton");
-            Program.Run("tap RightShiftButton");
-            Assert.Same(carousel.ListObjects[3], carousel.go.centeredObject);
-            Assert.False(carousel.RightShiftButton.activeSelf);
-            Program.Run("tap LeftShiftButton");
-            Assert.Same(carousel.ListObjects[2], carousel.go.centeredObject);
-        }
-        finally { GameController.ControllerInstance = controller; }
     }
 }

@@ -1,7 +1,7 @@
 // Stand-in for NGUI's layout components (UIGrid, UIAnchor, UICenterOnChild, UICenterOnClick, SpringPanel): a grid lays
 // its active children out in cells (at once with Reposition, or next frame with repositionNow); a centring view
-// remembers the child it is centred on, which a tap (UICenterOnClick) on a child sets; anchors and the spring
-// panel hold their settings.
+// centres on its nearest child when it starts and remembers the child it is centred on, which a tap (UICenterOnClick)
+// on a child sets; anchors and the spring panel hold their settings.
 using UnityEngine;
 
 [AddOn]
@@ -49,6 +49,15 @@ public class UICenterOnChild : MonoBehaviour
     GameObject centered;
 
     public GameObject centeredObject { get { return centered; } }
+
+    /// <summary>On start the view centres on its active child nearest its centre (the first of equals).</summary>
+    void Start()
+    {
+        Transform nearest = null;
+        foreach (Transform child in transform)
+            if (child.gameObject.activeSelf && (nearest == null || child.localPosition.sqrMagnitude < nearest.localPosition.sqrMagnitude)) nearest = child;
+        if (nearest != null) CenterOn(nearest);
+    }
 
     internal void CenterOn(Transform target) { centered = target.gameObject; }
 }
