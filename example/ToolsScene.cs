@@ -1,7 +1,8 @@
 // The tools scene ("Tools"): the developer tools and test scripts of src/ on objects, as their makers laid them out
 // to run them in the editor. The bonus-maths simulators start on their own and log their totals; the table readers
 // read their TextAssets from Resources; the tile-game prototype starts on load and a tap on a tile starts
-// CommonBehaviour's simulation; the OnGUI buttons (Show, Shuffle, Reset) are pressed with `tap LABEL`.
+// CommonBehaviour's simulation; the OnGUI buttons (Show, Shuffle, Reset) are pressed with `tap LABEL`, the Spine
+// test's keys with `tap E` and `tap I`.
 using System.Linq;
 using UnityEngine;
 
@@ -51,6 +52,14 @@ public static class ToolsScene
         GameObject feed = Scenes.Make("LoadData", null, typeof(LoadData));
         feed.GetComponent<LoadData>().txt = Resources.Load<TextAsset>("MiniGame1");
         Scenes.Make("MiniGameRichSprite", feed.transform, typeof(MiniGameRichSprite));
+
+        // The Spine test: key E plays the entry skeleton, whose end shows the idle one; key I plays the idle once an
+        // entry has played.
+        var spine = Scenes.Make("MySpineCtrl", null, typeof(MySpineCtrl));
+        var spineCtrl = Scenes.Make("SpineAnimatorCtrlVer3", spine.transform, typeof(SpineAnimatorCtrlVer3)).GetComponent<SpineAnimatorCtrlVer3>();
+        spineCtrl.EntryAnimCtrl = Scenes.Make("EntrySkeleton", spineCtrl.transform, typeof(SkeletonAnimation)).GetComponent<SkeletonAnimation>();
+        spineCtrl.IdleAnimCtrl = Scenes.Make("IdleSkeleton", spineCtrl.transform, typeof(SkeletonAnimation)).GetComponent<SkeletonAnimation>();
+        spineCtrl.IdleAnimCtrl.gameObject.SetActive(false);
 
         // The small test scripts.
         Scenes.Make("Cube1", null, typeof(Test1));

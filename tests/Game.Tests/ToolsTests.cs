@@ -186,4 +186,20 @@ public class ToolsTests : GameTest
         Assert.All(specials.Zip(specials.Skip(1), (a, b) => b - a), gap => Assert.True(gap >= 3));
         Assert.Equal("no active object Nothing", Program.Run("tap Nothing"));
     }
+
+    [Fact]
+    public void KeyEPlaysTheSpineEntryWhoseEndShowsTheIdle()
+    {
+        LoadTools();
+        PlayerLoop.Frame();
+        var spine = Tool<SpineAnimatorCtrlVer3>();
+        // Key I plays the idle only once an entry has played.
+        Program.Run("tap I");
+        Assert.False(spine.IdleAnimCtrl.gameObject.activeSelf);
+        Program.Run("tap E");
+        Assert.Equal("Entry", spine.EntryAnimCtrl.AnimationName);
+        PlayerLoop.Run(1f);
+        Assert.False(spine.EntryAnimCtrl.gameObject.activeSelf);
+        Assert.Equal("Animation", spine.IdleAnimCtrl.AnimationName);
+    }
 }
