@@ -1,7 +1,8 @@
 // The tools scene ("Tools"): the developer tools and test scripts of src/ on objects, as their makers laid them out
 // to run them in the editor. The bonus-maths simulators start on their own and log their totals; the table readers
 // read their TextAssets from Resources; the tile-game prototype starts on load and a tap on a tile starts
-// CommonBehaviour's simulation; the OnGUI buttons (Show, Shuffle, Reset) are pressed with `tap LABEL`.
+// CommonBehaviour's simulation; the OnGUI buttons (Show, Shuffle, Reset) are pressed with `tap LABEL`, the Spine
+// test's keys with `tap E` and `tap I`.
 using System.Linq;
 using UnityEngine;
 
@@ -52,13 +53,13 @@ public static class ToolsScene
         feed.GetComponent<LoadData>().txt = Resources.Load<TextAsset>("MiniGame1");
         Scenes.Make("MiniGameRichSprite", feed.transform, typeof(MiniGameRichSprite));
 
-        // The lobby carousel of four machine pages with its arrow buttons.
-        var carousel = Scenes.Make("MachinePages", null, typeof(UICenterOnChild), typeof(SpringPanel), typeof(TestOfCenterChild)).GetComponent<TestOfCenterChild>();
-        carousel.go = carousel.GetComponent<UICenterOnChild>();
-        carousel.SpringPanelRef = carousel.GetComponent<SpringPanel>();
-        carousel.ListObjects = Enumerable.Range(1, 4).Select(i => Scenes.Make("Page" + i, carousel.transform, typeof(UICenterOnClick))).ToArray();
-        carousel.LeftShiftButton = Button("LeftShiftButton", carousel, "ClickOnLeftButton");
-        carousel.RightShiftButton = Button("RightShiftButton", carousel, "ClickOnRightButton");
+        // The Spine test: key E plays the entry skeleton, whose end shows the idle one; key I plays the idle once an
+        // entry has played.
+        var spine = Scenes.Make("MySpineCtrl", null, typeof(MySpineCtrl));
+        var spineCtrl = Scenes.Make("SpineAnimatorCtrlVer3", spine.transform, typeof(SpineAnimatorCtrlVer3)).GetComponent<SpineAnimatorCtrlVer3>();
+        spineCtrl.EntryAnimCtrl = Scenes.Make("EntrySkeleton", spineCtrl.transform, typeof(SkeletonAnimation)).GetComponent<SkeletonAnimation>();
+        spineCtrl.IdleAnimCtrl = Scenes.Make("IdleSkeleton", spineCtrl.transform, typeof(SkeletonAnimation)).GetComponent<SkeletonAnimation>();
+        spineCtrl.IdleAnimCtrl.gameObject.SetActive(false);
 
         // The small test scripts.
         Scenes.Make("Cube1", null, typeof(Test1));
@@ -97,12 +98,5 @@ public static class ToolsScene
             tile.transform.localPosition = new Vector3(i * 1.5f - 3f, parent.name == "Level1" ? 2f : -2f, 0f);
             return tile.transform;
         }).ToArray();
-    }
-
-    static GameObject Button(string name, TestOfCenterChild target, string method)
-    {
-        GameObject button = Scenes.Make(name, target.transform, typeof(UIButton));
-        button.GetComponent<UIButton>().onClick.Add(new EventDelegate(target, method));
-        return button;
     }
 }

@@ -59,6 +59,9 @@ public class MachineTests : MachineTest
         Tap("Machine2");
         PlayerLoop.Run(0.5f);
         Assert.Null(Find("LoadingScreen"));
+        // The carousel starts on its first page, its left arrow hidden: the right arrow pages on and brings it.
+        Tap("LobbyRightButton");
+        Assert.NotNull(Find("LobbyLeftButton"));
         Tap("Machine1");
         PlayerLoop.Run(0.5f);
         Assert.NotNull(Find("LoadingScreen"));

@@ -2,13 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
-using Game.SlotGame.Server;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
 /// The developer tools and test scripts of src/ in the example's tools scene: the simulators' printed totals, the
-/// table readers' lists, the tile-game prototype, the OnGUI buttons pressed by a tap, the carousel and the small scripts.
+/// table readers' lists, the tile-game prototype, the OnGUI buttons pressed by a tap and the small scripts.
 /// </summary>
 public class ToolsTests : GameTest
 {
@@ -61,6 +60,8 @@ public class ToolsTests : GameTest
     [Fact]
     public void TheTestDownloaderFetchesItsBundleFromTheStandInServerThroughTheHostsSetting()
     {
+        string saved = System.IO.Path.Combine(Application.streamingAssetsPath, "ExportService.unity3d");
+        System.IO.File.Delete(saved);
         var server = new SlotsServer.GameServer();
         server.Start(0, 0, 0);
         string hosts = Environment.GetEnvironmentVariable("UNITY_HOSTS");
@@ -75,8 +76,7 @@ public class ToolsTests : GameTest
             Environment.SetEnvironmentVariable("UNITY_HOSTS", hosts);
             server.Stop();
         }
-        Assert.Contains(log, l => l.StartsWith("progress : "));
-        Assert.DoesNotContain(log, l => l.StartsWith("Download failed"));
+        Assert.NotEmpty(System.IO.File.ReadAllBytes(saved));
     }
 
     [Fact]
@@ -131,6 +131,8 @@ public class ToolsTests : GameTest
         var richSpirit = GameObject.Find("LoadData").GetComponentInChildren<MiniGameRichSprite>(true);
         Assert.Equal(new[] { 2, 4, 6, 8, 0 }, richSpirit.RoundTwoList.Select(k => k.Bonus));
         Assert.Equal(new[] { 0.3f, 0.25f, 0.19f, 0.1f, 0.16f }, richSpirit.RoundTwoList.Select(k => k.Probability));
+        // It then says the bonus game is loaded, which no machine hears here.
+        Assert.DoesNotContain(log, l => l.Contains("Exception"));
     }
 
     [Fact]
@@ -154,6 +156,9 @@ public class ToolsTests : GameTest
         Assert.True(ended.Count > 50);
         Assert.Equal(Enumerable.Range(1, ended.Count).Select(n => (float)n), ended);
         Assert.NotEmpty(Logged(@"^Repeat(\d+)$"));
+        // Every pick draws a prize of the table, none below 0, so no round's running total goes down.
+        var rounds = log.Select(l => Regex.Match(l, @"^(\w+)Round(-?\d+)$")).Where(m => m.Success).GroupBy(m => m.Groups[1].Value, m => int.Parse(m.Groups[2].Value));
+        Assert.All(rounds, r => Assert.Equal(r.OrderBy(v => v), r));
     }
 
     [Fact]
@@ -183,31 +188,18 @@ public class ToolsTests : GameTest
     }
 
     [Fact]
-    public void TheCarouselCentresTheMachinesPageAndPages()
+    public void KeyEPlaysTheSpineEntryWhoseEndShowsTheIdle()
     {
-        ControllerAbstract controller = GameController.ControllerInstance;
-        try
-        {
-            // Without a machine, and the app not rated, each visit counts down the rate-app reminder.
-            GameController.ControllerInstance = null;
-            PlayerLocalData.IsAppRated = false;
-            LoadTools();
-            PlayerLoop.Run(0.2f);
-            Assert.Equal(3, PlayerPrefs.GetInt("RateApp"));
-
-            GameController.ControllerInstance = SlotMachineFactory.CreateController(MachineType.Geisha);
-            LoadTools();
-            PlayerLoop.Run(0.2f);
-            var carousel = Tool<TestOfCenterChild>();
-            Assert.Same(carousel.ListObjects[1], carousel.go.centeredObject);
-            Assert.True(carousel.LeftShiftButton.activeSelf && carousel.RightShiftButton.activeSelf);
-            Program.Run("tap RightShiftButton");
-            Program.Run("tap RightShiftButton");
-            Assert.Same(carousel.ListObjects[3], carousel.go.centeredObject);
-            Assert.False(carousel.RightShiftButton.activeSelf);
-            Program.Run("tap LeftShiftButton");
-            Assert.Same(carousel.ListObjects[2], carousel.go.centeredObject);
-        }
-        finally { GameController.ControllerInstance = controller; }
+        LoadTools();
+        PlayerLoop.Frame();
+        var spine = Tool<SpineAnimatorCtrlVer3>();
+        // Key I plays the idle only once an entry has played.
+        Program.Run("tap I");
+        Assert.False(spine.IdleAnimCtrl.gameObject.activeSelf);
+        Program.Run("tap E");
+        Assert.Equal("Entry", spine.EntryAnimCtrl.AnimationName);
+        PlayerLoop.Run(1f);
+        Assert.False(spine.EntryAnimCtrl.gameObject.activeSelf);
+        Assert.Equal("Animation", spine.IdleAnimCtrl.AnimationName);
     }
 }
