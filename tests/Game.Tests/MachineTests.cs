@@ -128,6 +128,14 @@ public class MachineTests : MachineTest
         Assert.Equal(steps[0] * lines, BetHandler.totalBet);
         for (int i = 0; i < steps.Length + 2; i++) Tap("BetPlusButton");
         Assert.Equal(steps[steps.Length - 1] * lines, BetHandler.totalBet);
+
+        // Buffalo steps on the 1000-line table both ways, as JungleMadness does.
+        Open(15);
+        steps = EconomyManager.data.AllPaylinesBetPerLine;
+        Tap("BetPlusButton");
+        Assert.Equal(steps[3] * 1000, BetHandler.totalBet);
+        Tap("BetMinusButton");
+        Assert.Equal(steps[2] * 1000, BetHandler.totalBet);
     }
 
     [Fact]
