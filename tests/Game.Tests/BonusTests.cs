@@ -433,7 +433,6 @@ public class BonusTests : MachineTest
     public void ABonusLandingOnAMachineWithNoBonusGameEndsWithNothingWonAndPlayGoesOn()
     {
         Open(5);
-        double coins = EconomyManager.totalCoins;
         API.instance.IsMiniGameCheatActive = true;
         for (int spin = 0; EconomyManager.saveData.bonusGameWinned == false && Machine.GameStates != GameStatesTypes.MiniGame; spin++)
         {

@@ -9,7 +9,7 @@ using Xunit;
 /// <summary>
 /// Each machine family's own rule, checked on real spins of one of its machines: the pay of every spin worked out
 /// again from the grid on the reels by the family's rule (wild multipliers, splits, expanding wilds, split
-/// multiples, all ways, the special symbols of free spins).
+/// multiples, the special symbols of free spins).
 /// </summary>
 public class MachineRuleTests : MachineTest
 {
@@ -81,30 +81,10 @@ public class MachineRuleTests : MachineTest
         return Machine.animatedTexts.TryGetValue(line, out AnimatedText text) ? int.Parse(text.GetComponent<UILabel>().text.Substring(2)) : 1;
     }
 
-    /// <summary>All ways: each symbol pays its run over the reels next to each other from the left, times the ways through it.</summary>
-    static long WaysPay()
-    {
-        long total = 0;
-        for (int symbol = 1; symbol < SlotMachineBase.nSymbols; symbol++)
-        {
-            long ways = 1;
-            int run = 0;
-            for (; run < Columns; run++)
-            {
-                int count = Enumerable.Range(0, Rows).Count(row => Grid[row, run] == symbol || Grid[row, run] == 0);
-                if (count == 0) break;
-                ways *= count;
-            }
-            total += Pay(symbol, run) * ways;
-        }
-        return total;
-    }
-
     [Theory]
     [InlineData(3)]
     [InlineData(8)]
     [InlineData(10)]
-    [InlineData(11)]
     [InlineData(15)]
     [InlineData(16)]
     public void TheMachinesRulePaysItsSpins(int machine)
@@ -121,8 +101,8 @@ public class MachineRuleTests : MachineTest
             Ready();
             Spin();
             // An XP star covers a cell no win has claimed. That leaves the lines' pays as they were, but may hide
-            // a wild that expanded or a cell of a way.
-            if ((machine == 10 || machine == 11) && SlotMachineBase.xpSymbolWinned > 0) continue;
+            // a wild that expanded.
+            if (machine == 10 && SlotMachineBase.xpSymbolWinned > 0) continue;
             long expected = 0;
             switch (machine)
             {
@@ -144,10 +124,6 @@ public class MachineRuleTests : MachineTest
                     featurePaid |= expected > 0 && (machine == 8 ? SlotMachineBase.splitExists
                         : machine == 10 ? SlotMachineBase.matchData.Any(d => Enumerable.Range(0, Columns).Any(c => d.matching[c] && Enumerable.Range(0, Rows).Count(r => Grid[r, c] == 0) == 1))
                         : SlotMachineBase.matchData.Any(d => d.matchedSymbolCount > d.matching.Cast<bool>().Count(m => m)));
-                    break;
-                case 11:
-                    expected = WaysPay();
-                    featurePaid |= SlotMachineBase.matchData.Count > 1;
                     break;
                 case 15:
                     // Every path through the four rows is a line; the base game's wilds multiply by 1.

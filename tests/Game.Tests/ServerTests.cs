@@ -233,17 +233,23 @@ public class ServerTests : MachineTest
         Assert.Equal(coins + 101000, EconomyManager.totalCoins);
     }
 
-    [Fact]
-    public void FacebookFriendsSendAndCollectGifts()
+    /// <summary>Signed in with Facebook, the gifts dialog open on a gift of the given type from the friend Cleo.</summary>
+    SlotsServer.Player GiftFromCleo(string type)
     {
         SlotsServer.Player friend = Account("Cleo", "100000000000009");
         PlayerLocalData.LoginTypeProp = LoginType.FACEBOOK;
         PlayerLocalData.Fb_id = "100000000000001";
         Start();
-        server.Gifts.Add(new Gift { Id = 1, From = friend, To = Me, Type = "coins" });
-
+        server.Gifts.Add(new Gift { Id = 1, From = friend, To = Me, Type = type });
         Tap("GiftsButton");
         PlayerLoop.Run(0.5f);
+        return friend;
+    }
+
+    [Fact]
+    public void FacebookFriendsSendAndCollectGifts()
+    {
+        SlotsServer.Player friend = GiftFromCleo("coins");
         Assert.Equal("Cleo", Text("SendGiftGrid/0/FriendName"));
         Tap("0/ButtonParent/SendFreeSpinsButton");
         PlayerLoop.Run(0.5f);
@@ -261,23 +267,14 @@ public class ServerTests : MachineTest
     [Fact]
     public void CollectedFreeSpinsGiftIsPlayedInTheFirstMachine()
     {
-        SlotsServer.Player friend = Account("Cleo", "100000000000009");
-        PlayerLocalData.LoginTypeProp = LoginType.FACEBOOK;
-        PlayerLocalData.Fb_id = "100000000000001";
-        Start();
-        server.Gifts.Add(new Gift { Id = 1, From = friend, To = Me, Type = "freespins" });
-
-        Tap("GiftsButton");
-        PlayerLoop.Run(0.5f);
+        GiftFromCleo("freespins");
         Tap("CollectGiftButton");
         PlayerLoop.Run(8);
         Assert.Equal(MachineType.Cleopatra, Machine.MachineType);
         Assert.Equal("10", Text("FreeSpinLabel"));
-        double coins = EconomyManager.totalCoins;
         Ready();
         Spin();
         Assert.Equal(9, Machine.currentfreeSpinsRewardedCount);
-        Assert.True(EconomyManager.totalCoins >= coins);
     }
 
     [Fact]

@@ -274,11 +274,11 @@ public class ShopTests : MachineTest
     }
 
     [Fact]
-    public void TheLoadingScreenShowsEachMachinesSplashATipAndItsFeatures()
+    public void TheLoadingScreenShowsTheMachinesSplashATipAndItsFeatures()
     {
-        for (int machine = 1; machine <= 18; machine++)
+        // One machine on each atlas; 18 reads the labels' last entries.
+        foreach (int machine in new[] { 1, 18 })
         {
-            if (Resources.Load("Machines/" + machine + "/Screen") == null) continue;
             PlayerLoop.Reset();
             Scenes.Register();
             PlayerLoop.LoadScene(0);

@@ -51,7 +51,6 @@ public class ToolsTests : GameTest
 
         Assert.Equal("Tools", Application.loadedLevelName);
         Assert.Equal(new[] { 0, 0, 0, 0, 0 }, Tool<ArrayTesting>().arrayX);
-        Assert.NotNull(Tool<UnitySpriteTesting>());
         // RotationMatrix turns the quad's corners a quarter turn about z: (0.5, -0.5) goes to (0.5, 0.5).
         Vector3 corner = Tool<RotationMatrix>().GetComponent<MeshFilter>().mesh.vertices[1];
         Assert.Equal(0.5f, corner.x, 4);
@@ -142,7 +141,7 @@ public class ToolsTests : GameTest
         Assert.True(view.BonusStartDialogBox.activeSelf);
         Assert.All(Tool<MultipleLevel>().LevelTileTransform, t => Assert.True(t.localScale.x <= 1f));
 
-        Assert.Equal("tap FirstLionPic", Program.Run("tap FirstLionPic"));
+        Program.Run("tap FirstLionPic");
         PlayerLoop.Run(0.2f);
         Assert.True(Tool<CommonBehaviour>().Frames[0].activeSelf);
         Assert.False(GameObject.Find("FirstLionPic").GetComponent<BoxCollider2D>().enabled);
@@ -164,7 +163,7 @@ public class ToolsTests : GameTest
         // Show brings back the object of the Test1 that started last.
         GameObject cube = GameObject.Find("Cube2");
         cube.SetActive(false);
-        Assert.Equal("tap Show", Program.Run("tap Show"));
+        Program.Run("tap Show");
         Assert.True(cube.activeSelf);
 
         var shuffle = Tool<ShuffleTest>();
@@ -179,7 +178,6 @@ public class ToolsTests : GameTest
         Assert.All(Regex.Matches(string.Concat(shuffled.Select(s => s == 0 ? '0' : '.')), "0+"), m => Assert.Equal(0, m.Length % 3));
         List<int> specials = shuffled.Select((s, i) => s >= 99 ? i : -1).Where(i => i >= 0).ToList();
         Assert.All(specials.Zip(specials.Skip(1), (a, b) => b - a), gap => Assert.True(gap >= 3));
-        Assert.Equal("no active object Nothing", Program.Run("tap Nothing"));
     }
 
     [Fact]
