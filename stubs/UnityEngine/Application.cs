@@ -88,7 +88,7 @@ namespace UnityEngine
         public static int sleepTimeout { get; set; }
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Stationary, Ended, Canceled }
     public struct Touch
     {
         public TouchPhase phase;
@@ -97,9 +97,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None, Backspace, Tab, Return, Escape, Space, Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow, DownArrow, RightArrow, LeftArrow, Mouse0, Mouse1
+        E, I
     }
 
     /// <summary>Input as the start drives it: a tap on an object (down one frame, up the next) and key presses.</summary>
@@ -276,7 +274,7 @@ namespace UnityEngine.SceneManagement
 
 namespace UnityEngine.Analytics
 {
-    public enum AnalyticsResult { Ok, NotInitialized }
+    public enum AnalyticsResult { Ok }
 
     /// <summary>Stand-in for Unity Analytics (a reporting service, not rebuilt): it accepts the events and sends nothing.</summary>
     public static class Analytics

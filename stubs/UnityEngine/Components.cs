@@ -116,8 +116,6 @@ namespace UnityEngine
         internal override Vector2 HalfSize { get { Vector3 s = transform.lossyScale; float r = radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Abs(s.y)); return new Vector2(r, r); } }
     }
 
-    public enum ForceMode2D { Force, Impulse }
-
     /// <summary>A 2D body: each frame it falls with gravity (unless kinematic), moves with its velocity and turns with
     /// its angular velocity, which its drag slows until, below the sleep tolerance, it rests. There are no collisions;
     /// trigger overlaps are Physics2D's.</summary>
@@ -135,8 +133,7 @@ namespace UnityEngine
         public float rotation { get { return transform.eulerAngles.z; } set { Vector3 e = transform.eulerAngles; transform.eulerAngles = new Vector3(e.x, e.y, value); } }
         public bool simulated { get; set; } = true;
 
-        public void AddTorque(float torque) { AddTorque(torque, ForceMode2D.Force); }
-        public void AddTorque(float torque, ForceMode2D mode) { angularVelocity += torque / mass * (mode == ForceMode2D.Force ? Time.fixedDeltaTime : 1f) * Mathf.Rad2Deg; }
+        public void AddTorque(float torque) { angularVelocity += torque / mass * Time.fixedDeltaTime * Mathf.Rad2Deg; }
         public void Sleep() { velocity = Vector2.zero; angularVelocity = 0f; }
 
         internal void Simulate(float dt)
@@ -212,7 +209,6 @@ namespace UnityEngine
     public struct Keyframe
     {
         public float time, value, inTangent, outTangent;
-        public Keyframe(float time, float value) { this.time = time; this.value = value; inTangent = outTangent = 0f; }
     }
 
     /// <summary>A curve of keys, evaluated by straight lines between them.</summary>
@@ -220,9 +216,6 @@ namespace UnityEngine
     public class AnimationCurve
     {
         public Keyframe[] keys = new Keyframe[0];
-        public AnimationCurve() { }
-        public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
-        public static AnimationCurve Linear(float t0, float v0, float t1, float v1) { return new AnimationCurve(new Keyframe(t0, v0), new Keyframe(t1, v1)); }
         public int length { get { return keys.Length; } }
         public float Evaluate(float time)
         {

@@ -31,7 +31,6 @@ namespace UnityEngine
         readonly Task task;
         byte[] result = new byte[0];
         string failure;
-        Dictionary<string, string> responseHeadersValue = new Dictionary<string, string>();
 
         public WWW(string url) : this(url, null, null) { }
         public WWW(string url, WWWForm form) : this(url, form.data, form.headers) { }
@@ -79,8 +78,6 @@ namespace UnityEngine
                 }
                 using HttpResponseMessage response = await client.SendAsync(request).ConfigureAwait(false);
                 result = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
-                responseHeadersValue = response.Headers.Concat(response.Content.Headers).ToDictionary(h => h.Key.ToUpperInvariant(), h => string.Join(",", h.Value));
-                responseHeadersValue["STATUS"] = "HTTP/1.1 " + (int)response.StatusCode + " " + response.ReasonPhrase;
                 if (!response.IsSuccessStatusCode) failure = (int)response.StatusCode + " " + response.ReasonPhrase;
             }
             catch (Exception e) { failure = e.Message; result = new byte[0]; }
@@ -93,7 +90,6 @@ namespace UnityEngine
         public string error { get { return isDone ? failure : null; } }
         public byte[] bytes { get { return isDone ? result : new byte[0]; } }
         public string text { get { return isDone ? Encoding.UTF8.GetString(result) : ""; } }
-        public Dictionary<string, string> responseHeaders { get { return responseHeadersValue; } }
         public Texture2D texture { get { return new Texture2D(2, 2) { name = url }; } }
         public AssetBundle assetBundle { get { return AssetBundle.LoadFromMemory(bytes); } }
         public void Dispose() { }
