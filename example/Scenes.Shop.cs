@@ -1,6 +1,6 @@
 // The shop's objects in the scenes: the ads, the coin shop, the rewarded-video screen, rate-us and the gifts, kept
 // across scenes; the lobby's machine carousel, which counts the launches before rate-us; in a machine, the
-// collectibles, bet and boost dialogs with the buttons that open the collectibles and boost screens.
+// collectibles, bet and boost dialogs.
 using UnityEngine;
 
 public static partial class Scenes
@@ -20,9 +20,6 @@ public static partial class Scenes
             case "GamePlay":
                 foreach (string dialog in new[] { "CollectibleDialogBox", "BetDialogueBox", "BoostScreen" })
                     Object.Instantiate(Resources.Load("Dialogs/" + dialog), ui);
-                // The two screens open from static calls: their buttons call them as C# callbacks.
-                Make("CollectiblesButton", ui, typeof(UIButton)).GetComponent<UIButton>().onClick.Add(new EventDelegate(CollectibleDialogBox.Activate));
-                Make("BoostButton", ui, typeof(UIButton)).GetComponent<UIButton>().onClick.Add(new EventDelegate(BoostScreen.Active));
                 break;
         }
     }

@@ -351,6 +351,16 @@ public class GamePlayTopUi : MonoBehaviour {
 
     }
 
+    public void CollectiblesButton()
+    {
+        CollectibleDialogBox.Activate();
+    }
+
+    public void BoostButton()
+    {
+        BoostScreen.Active();
+    }
+
     public void MusicButton()
     {
         Game.SlotGame.Server.PlayerLocalData.Music = !Game.SlotGame.Server.PlayerLocalData.Music;

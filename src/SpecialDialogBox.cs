@@ -6,6 +6,12 @@ public class SpecialDialogBox : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
+		// A Facebook gift once claimed (CLAIMS) is not offered again.
+		if(gameObject.name == "FacebookGiftDialog" && PlayerPrefs.GetInt("CLAIMS") == 1)
+		{
+			Destroy(gameObject);
+			return;
+		}
 		// Runs before the label is filled so givenDefaultValues holds the freshly calculated
 		// loyalty reward.
 		PurchaseDialogBox.PurchaseDialogBox_go.IAPLoyaltyRewardCalculator ();

@@ -202,7 +202,7 @@ public class ShopTests : MachineTest
         Assert.NotNull(Find("PayTable(Clone)/Page2"));
         Assert.Null(Find("PayTable(Clone)/Page1"));
         Tap("TutorialNextButton");
-        Assert.NotNull(Find("PayTable(Clone)/Page1"));
+        Assert.NotNull(Find("PayTable(Clone)/Page3"));
         Assert.Equal("END", Text("TutorialNextLabel"));
         Tap("TutorialNextButton");
         PlayerLoop.Run(0.5f);
@@ -271,6 +271,7 @@ public class ShopTests : MachineTest
         PlayerPrefs.SetInt("RateApp", 0);
         Lobby();
         Assert.Null(Find("RateUsTitle"));
+        Assert.Null(Find("FacebookGiftTitle"));
     }
 
     [Fact]
