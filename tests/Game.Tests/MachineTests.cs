@@ -52,9 +52,7 @@ public class MachineTests : MachineTest
     [Fact]
     public void TapOnTheTileOpensTheMachineAndTheLobbyButtonLeavesIt()
     {
-        Scenes.Register();
-        PlayerLoop.LoadScene(0);
-        PlayerLoop.Frame();
+        LobbyWith(1);
         // Atlantis opens from level 3.
         Tap("Machine2");
         PlayerLoop.Run(0.5f);
