@@ -58,6 +58,7 @@ public class BundleManager
 
         yield return CoroutineStarter.Instance.StartCoroutine(
             LoadBundleFromMemory(graphicBundle.bytes));
+        graphicBundle.Dispose();
 
         yield return CoroutineStarter.Instance.StartCoroutine(
             LoadMachine(mathModelPath, miniGameMathsPath, emptyMiniGame)
@@ -122,6 +123,7 @@ public class BundleManager
             = AssetBundle.LoadFromMemoryAsync(www.bytes);
 
         yield return bundleRequest;
+        www.Dispose();
 
         AssetBundle bundle = bundleRequest.assetBundle;
 
@@ -145,6 +147,7 @@ public class BundleManager
             WWW miniMath = new WWW(miniMathPath);
             yield return miniMath;
             bonusGameData.tempminiGameMath = miniMath.text;
+            miniMath.Dispose();
 
         }
         bonusGameData.miniGameSceneName = MiniGameSceneName;

@@ -5,12 +5,12 @@ using System.IO;
 
 public class DownloadingTesting : MonoBehaviour {
 	
-	private string versionPath = "http://api.slots.example/api/v1/games/9/asset_versions.json";
+	private string versionPath = "https://api.slots.example/api/v1/games/9/asset_versions.json";
 	private string token = "?token=YOUR_API_TOKEN";
 
-	private string demo = "http://api.slots.example/api/v1/assets/7.json?token=YOUR_API_TOKEN";
+	private string demo = "https://api.slots.example/api/v1/assets/7.json?token=YOUR_API_TOKEN";
 
-	private string downloadLink = "http://assets.slots.example/assets/games/ExportService.unity3d?token=YOUR_API_TOKEN";
+	private string downloadLink = "https://assets.slots.example/assets/games/ExportService.unity3d?token=YOUR_API_TOKEN";
 
 	void Start () {
 		FinalDownloadingClient sd = new FinalDownloadingClient(downloadLink);

@@ -46,9 +46,8 @@ public class TournamentResultHandler : MonoBehaviour
     void HandleCONNECTION_BREAK()
     {
         tournamentResults.Clear();
-        // StopCoroutine with a new iterator instance does not match the coroutine that is already
-        // running; the cleanup relies on DeactiveCoinPFX instead.
-        StopCoroutine(ShowTournamentOver());
+        // Stops a show still waiting for its first frame, which would find the queue empty.
+        StopAllCoroutines();
         DeactiveCoinPFX();
     }
 

@@ -71,10 +71,9 @@ namespace GameVersioning
             for (int i = 0; i < verionsobject.Count; i++)
             {
                 Version v = new Version();
-                // id is a bare number, read via ToString. version must be a quoted string read via
-                // .str, or int.Parse gets null and throws.
+                // id and version are bare numbers, read via ToString.
                 v.id = int.Parse(verionsobject[i].GetField("id").ToString());
-                v.version = int.Parse(verionsobject[i].GetField("version").str);
+                v.version = int.Parse(verionsobject[i].GetField("version").ToString());
                 versions.Add(v);
             }
             return versions;

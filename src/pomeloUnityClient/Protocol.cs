@@ -12,7 +12,9 @@ namespace pomeloUnityClient{
 
 		/// <summary>
 		/// Layout: four bytes of id with the high byte first, one byte of route length, the route,
-		/// then the JSON text. For id 258 and route "a.b", the header is 00 00 01 02 03.
+		/// then the JSON text. For id 258 and route "a.b", the header is 00 00 01 02 03. Each header
+		/// byte is one char (ISO-8859-1), so bytes above 127 survive; the sender writes them back as
+		/// single bytes.
 		/// </summary>
 		public static string encode(int id, string route, SimpleJson.JsonObject jsonObject) {
 			if (route.Length > 255)
@@ -41,7 +43,7 @@ namespace pomeloUnityClient{
 			
 			try
 			{
-				field = Encoding.UTF8.GetString(buffer);
+				field = Encoding.GetEncoding("ISO-8859-1").GetString(buffer);
 			} catch (Exception)
 			{
 			}

@@ -60,6 +60,7 @@ namespace UnityEngine
         public void StopCoroutine(IEnumerator routine) { Coroutine.Stop(this, c => c.Runs(routine)); }
         public void StopCoroutine(Coroutine routine) { Coroutine.Stop(this, c => c == routine); }
         public void StopCoroutine(string methodName) { Coroutine.Stop(this, c => c.methodName == methodName); }
+        public void StopAllCoroutines() { Coroutine.Stop(this, c => true); }
 
         public void Invoke(string methodName, float time) { PlayerLoop.AddInvoke(this, methodName, time, -1f); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { PlayerLoop.AddInvoke(this, methodName, time, repeatRate); }

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's WWW and WWWForm: real HTTP (GET, or POST with a form or bytes) and file:// reads.
 // A coroutine that yields a WWW resumes once it is done; the player loop waits for it, so virtual time does not run ahead.
 // Like a device's hosts file, the setting UNITY_HOSTS ("name=127.0.0.1:3000,other=...") sends a host name's requests
-// to another address.
+// to another address: the stand-in server there, over plain HTTP, which is all it speaks.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -50,7 +50,7 @@ namespace UnityEngine
                 string[] map = entry.Split('=');
                 if (!url.StartsWith("http") || new Uri(url).Host != map[0]) continue;
                 string[] address = map[1].Split(':');
-                return new UriBuilder(url) { Host = address[0], Port = int.Parse(address[1]) }.Uri.AbsoluteUri;
+                return new UriBuilder(url) { Scheme = "http", Host = address[0], Port = int.Parse(address[1]) }.Uri.AbsoluteUri;
             }
             return url;
         }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.Loader;
 using Game.SlotGame.Server;
 using Model.Machine;
 using UnityEngine;
@@ -465,6 +466,11 @@ public class MachineFeatureTests : MachineTest
         Assert.Equal(10, SlotMachineBase.CurrentFreeSpins);
         Assert.True(PlayerLocalData.PirateBonusShown);
         Assert.Equal("True", PlayerPrefs.GetString("55"));
+        // The next start (the game's code loaded anew) reads the flag back: those free spins don't come again.
+        AssemblyLoadContext next = new AssemblyLoadContext("next start", true);
+        Type data = next.LoadFromAssemblyPath(typeof(PlayerLocalData).Assembly.Location).GetType(typeof(PlayerLocalData).FullName);
+        Assert.True((bool)data.GetProperty("PirateBonusShown").GetValue(null));
+        next.Unload();
     }
 
     /// <summary>

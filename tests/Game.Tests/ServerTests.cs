@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Threading;
 using Game.SlotGame.Server;
@@ -18,6 +19,7 @@ public class ServerTests : MachineTest
 {
     readonly GameServer server = new GameServer();
     readonly string setting = Environment.GetEnvironmentVariable("SLOTS_SERVER");
+    readonly CultureInfo culture = CultureInfo.CurrentCulture;
 
     public ServerTests()
     {
@@ -31,6 +33,7 @@ public class ServerTests : MachineTest
 
     public override void Dispose()
     {
+        CultureInfo.CurrentCulture = culture;
         API.Disconnect(true);
         server.Stop();
         Environment.SetEnvironmentVariable("SLOTS_SERVER", setting);
@@ -102,16 +105,22 @@ public class ServerTests : MachineTest
         Assert.Equal("10000000", Me.Save["total_coins"]);
 
         EconomyManager.totalCoins = 12345;
+        EconomyManager.celebrationReward[0] = 3000000000;
         EconomyManager.SaveDataToFile();
         PlayerLoop.Run(0.1f);
         Assert.Equal("12345", Me.Save["total_coins"]);
+        // A celebration reward past the int range is saved whole, on the device and on the server.
+        Assert.StartsWith("3000000000,", PlayerPrefs.GetString("Data_celebrationReward"));
+        Assert.StartsWith("3000000000,", Me.Save["reward"]);
     }
 
     [Fact]
     public void FacebookSignInReplacesTheGuestSaveWithTheAccounts()
     {
         SlotsServer.Player account = Account("Cleo", "100000000000001");
-        account.Save["total_coins"] = "4321";
+        account.Save["total_coins"] = "4321.5";
+        // On a device that writes decimals with a comma the server's numbers keep their value both ways.
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         Start();
         // A free-spin round left unfinished on this device stays the device's.
         EconomyManager.saveData.totalFreeSpins = 7;
@@ -123,9 +132,12 @@ public class ServerTests : MachineTest
         Tap("FacebookLoginButton");
         Assert.True(PlayerLoop.RunUntil(() => PlayerLocalData.LoginTypeProp == LoginType.FACEBOOK && API.state == OnlineState.LOGGED_IN, 10));
         Assert.Same(account, Me);
-        Assert.Equal(4321, EconomyManager.totalCoins);
+        Assert.Equal(4321.5, EconomyManager.totalCoins);
         Assert.Equal(7, EconomyManager.saveData.totalFreeSpins);
         Assert.Equal(5000, EconomyManager.saveData.freeSpinsWinnedCoins);
+        EconomyManager.SaveDataToFile();
+        PlayerLoop.Run(0.1f);
+        Assert.Equal("4321.5", Me.Save["total_coins"]);
     }
 
     [Fact]
@@ -168,6 +180,18 @@ public class ServerTests : MachineTest
         Assert.Equal(OnlineState.LOGGED_OUT, API.state);
         gate.disconnect();
         connector.disconnect();
+    }
+
+    [Fact]
+    public void RequestsPastTheHundredAndTwentySeventhStillGetTheirReplies()
+    {
+        PomeloClient gate = new PomeloClient("127.0.0.1:" + server.GatePort);
+        gate.init();
+        int replies = 0;
+        for (int i = 0; i < 130; i++)
+            gate.request("gate.gateHandler.getConnector", new JsonObject { ["login_type"] = "GUEST", ["device_id"] = "device" }, reply => replies++);
+        Until(() => replies == 130);
+        gate.disconnect();
     }
 
     [Fact]
@@ -284,6 +308,11 @@ public class ServerTests : MachineTest
         Debug.LogError("Reel stuck");
         PlayerLoop.Run(0.1f);
         Assert.Contains(server.BugReports, r => r.Type == "Error" && r.Exception.StartsWith("Reel stuck"));
+
+        // An operation that fails on the null it carries is handled as a server error, and reported.
+        EventProcessor.instance.QueueEvent(APIOperations.InvokeOperation, new APIOperationData("dummy", null, Operations.OP_SERVER_ERROR));
+        PlayerLoop.Run(0.1f);
+        Assert.Contains(server.BugReports, r => r.Type == "OP_SERVER_ERROR");
     }
 
     [Fact]

@@ -4,9 +4,9 @@
 // Wire format, both directions:
 //   frame    = length (4 bytes, big-endian: how many bytes of message follow) + message
 //   message  = id (4 bytes, big-endian) + route length (1 byte) + route (ASCII) + body (JSON text, UTF-8)
-//              The client sends the UTF-8 bytes of Protocol.encode(id, route, body).
+//              The client sends Protocol.encode(id, route, body): its header chars as single bytes, the body as UTF-8.
 //   client -> server
-//     request  id 1..127 (the ids go round in that range), the route, body = a JSON object of the arguments.
+//     request  id 1, 2, 3, ..., the route, body = a JSON object of the arguments.
 //   server -> client
 //     reply    the request's id and its route, body = a JSON object. The client adds "route" to the body when the
 //              body has none, and the request's callback gets the body.
@@ -14,8 +14,6 @@
 //              {"route": route, "body": body}.
 //   The server keeps a connection until the client closes it. A connection closed by the client before it sent any
 //   frame is a reachability check (API.IsInternetAvailable).
-// Ids stay below 128 because Protocol.encode passes the header through a UTF-8 string, where a byte of 0x80 or more
-// would be replaced.
 // When the connection can't be made or drops without disconnect() being called, handlers added with
 // On("disconnect") get {"route": "disconnect"}. After disconnect() nothing more is delivered.
 // Callbacks and handlers run on the main thread (PlayerLoop.Post). Each request is tracked (PlayerLoop.Track) until
@@ -23,6 +21,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.IO;
+using System.Linq;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
@@ -83,15 +82,15 @@ namespace pomeloUnityClient
                 Debug.Log("Pomelo : not connected, request dropped : " + route);
                 return;
             }
-            lastId = lastId % 127 + 1;
-            int id = lastId;
+            int id = ++lastId;
             eventManager.AddCallBack(id, action);
 
             TaskCompletionSource<bool> replied = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
             pending[id] = replied;
             PlayerLoop.Track(Task.WhenAny(replied.Task, Task.Delay(ReplyWaitMs)));
 
-            byte[] message = Encoding.UTF8.GetBytes(Protocol.encode(id, route, msg ?? new JsonObject()));
+            string encoded = Protocol.encode(id, route, msg ?? new JsonObject());
+            byte[] message = Encoding.Latin1.GetBytes(encoded.Substring(0, 5 + route.Length)).Concat(Encoding.UTF8.GetBytes(encoded.Substring(5 + route.Length))).ToArray();
             byte[] frame = new byte[4 + message.Length];
             WriteInt(frame, message.Length);
             Buffer.BlockCopy(message, 0, frame, 4, message.Length);

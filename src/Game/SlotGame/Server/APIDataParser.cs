@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using SimpleJson;
 
 namespace Game.SlotGame.Server
@@ -54,7 +55,7 @@ namespace Game.SlotGame.Server
         {
             if (data != null && data.ToString().Length > 0 && data.ToString().ToLower() != "null")
             {
-                float val = float.Parse(data.ToString());
+                float val = float.Parse(Convert.ToString(data, CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
                 return (val);
             }
             return -1.0f;
@@ -69,7 +70,7 @@ namespace Game.SlotGame.Server
         {
             if (data != null && data.ToString().Length > 0 && data.ToString().ToLower() != "null")
             {
-                double val = double.Parse(data.ToString());
+                double val = double.Parse(Convert.ToString(data, CultureInfo.InvariantCulture), CultureInfo.InvariantCulture);
                 return (val);
             }
             return -1.0f;

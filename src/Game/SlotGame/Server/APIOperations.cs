@@ -407,9 +407,8 @@ namespace Game.SlotGame.Server {
             }
             catch (Exception e)
             {
-                // APIData.data.ToString() throws again here if data is null, such as on the
-                // failed-login items that carry null.
-                SlotExceptionHandler.Handle(e, APIData.operation.ToString(), APIData.data.ToString(), isJObject);
+                // Convert.ToString gives "" for the items that carry null, such as the failed-login ones.
+                SlotExceptionHandler.Handle(e, APIData.operation.ToString(), Convert.ToString(APIData.data), isJObject);
             }
         }
 

@@ -37,9 +37,9 @@ namespace Game.SlotGame.Server
 				EconomyManager.totalCoins += PlayerLocalData.LastPurchase;
 			}
 			keys[1] = "total_coins";
-			values [1] = EconomyManager.totalCoins.ToString ();
+			values [1] = EconomyManager.totalCoins.ToString (System.Globalization.CultureInfo.InvariantCulture);
 			keys[2] = "stars";
-			values [2] = EconomyManager.totalXp.ToString ();
+			values [2] = EconomyManager.totalXp.ToString (System.Globalization.CultureInfo.InvariantCulture);
 			keys[3] = "[celebration_attributes][celebrations]";
 			keys[4] = "[celebration_attributes][reward]";
 			values [3] = string.Empty;
@@ -48,7 +48,7 @@ namespace Game.SlotGame.Server
 				values [3] += celebration + ",";
 			}
 			foreach (long reward in EconomyManager.celebrationReward) {
-				values [4] += (int)reward + ",";
+				values [4] += reward + ",";
 			}
 			keys[5] = "machine_unlocked";
 			values [5] = EconomyManager.lockMask.ToString ();

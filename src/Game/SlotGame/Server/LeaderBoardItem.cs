@@ -53,7 +53,8 @@ namespace Game.SlotGame.Server
 			
 			if (TournamentHandler.downloadedImages.ContainsKey(Id))
 			{
-				texture.mainTexture = TournamentHandler.downloadedImages[Id];
+				if (texture != null)
+					texture.mainTexture = TournamentHandler.downloadedImages[Id];
 			}
 			else if (this.playerImage != null && this.playerImage.Length > 0)
 			{

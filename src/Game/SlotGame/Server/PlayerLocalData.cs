@@ -233,6 +233,20 @@ namespace Game.SlotGame.Server
             isRegistered = ((PlayerPrefs.GetString(IS_REGISTERED, "false").ToLower() == "true") ? true : false);
             
             ultimateShown = ((PlayerPrefs.GetString(ULTIMATE_SHOWN, "false").ToLower() == "true") ? true : false);
+            bonusShown = ((PlayerPrefs.GetString(BONUS_SHOWN, "false").ToLower() == "true") ? true : false);
+            freespinShown = ((PlayerPrefs.GetString(FREESPIN_SHOWN, "false").ToLower() == "true") ? true : false);
+            firstmachineultimateShown = ((PlayerPrefs.GetString(FIRSTMACHINEULTIMATE_SHOWN, "false").ToLower() == "true") ? true : false);
+            firstmachinebonusShown = ((PlayerPrefs.GetString(FIRSTMACHINEBONUS_SHOWN, "false").ToLower() == "true") ? true : false);
+            atlantisbonusShown = ((PlayerPrefs.GetString(ATLANTISBONUS_SHOWN, "false").ToLower() == "true") ? true : false);
+            wildsafaribonusShown = ((PlayerPrefs.GetString(WILDSAFARIBONUS_SHOWN, "false").ToLower() == "true") ? true : false);
+            geishabonusShown = ((PlayerPrefs.GetString(GEISHABONUS_SHOWN, "false").ToLower() == "true") ? true : false);
+            gladiatorbonusShown = ((PlayerPrefs.GetString(GLADIATORBONUS_SHOWN, "false").ToLower() == "true") ? true : false);
+            piratebonusShown = ((PlayerPrefs.GetString(PIRATEBONUS_SHOWN, "false").ToLower() == "true") ? true : false);
+            goldbonusShown = ((PlayerPrefs.GetString(GOLDBONUS_SHOWN, "false").ToLower() == "true") ? true : false);
+            junglemadnessbonusShown = ((PlayerPrefs.GetString(JUNGLEMADNESSBONUS_SHOWN, "false").ToLower() == "true") ? true : false);
+            mayanbonusShown = ((PlayerPrefs.GetString(MAYANBONUS_SHOWN, "false").ToLower() == "true") ? true : false);
+            unicornbonusShown = ((PlayerPrefs.GetString(UNICORNBONUS_SHOWN, "false").ToLower() == "true") ? true : false);
+            vampirebonusShown = ((PlayerPrefs.GetString(VAMPIREBONUS_SHOWN, "false").ToLower() == "true") ? true : false);
             isWeekendDealPurchased = ((PlayerPrefs.GetString(IS_WEEKEND_DEAL_PURCHASED, "false").ToLower() == "true") ? true : false); 
             isFirstDealPurchased = ((PlayerPrefs.GetString(IS_FIRST_DEAL_PURCHASED, "false").ToLower() == "true") ? true : false); ;
             isAppRated = ((PlayerPrefs.GetString(APP_RATED, "false").ToLower() == "true") ? true : false);

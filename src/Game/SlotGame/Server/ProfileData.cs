@@ -107,7 +107,7 @@ namespace Game.SlotGame.Server
 			// throws.
 			deviceChanged =bool.Parse(APIDataParser.ParseString(profileData["device_changed"]));
 			isFBConnected = bool.Parse(APIDataParser.ParseString(profileData["is_fb_connected"]));
-			giftCount = APIDataParser.ParseInt(profileData["gift_count"]);
+			GiftCount = APIDataParser.ParseInt(profileData["gift_count"]);
 			updateRequired = bool.Parse(APIDataParser.ParseString(profileData["update_required"]));
 			
 			savedData = new SaveData();

@@ -124,7 +124,7 @@ namespace Game.SlotGame.Server
             string reward = string.Empty;
             foreach (long x in this.celebrationReward)
             {
-                int x1 = (int)x;
+                long x1 = x;
                 reward += x1 + ",";
             }
 
