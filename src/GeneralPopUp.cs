@@ -83,7 +83,7 @@ public class GeneralPopUp : MonoBehaviour
             instance.gameObject.SetActive(true);
 
             instance.message.text = msg;
-            instance.title.text = "Warning";
+            instance.title.text = title;
             instance.okLbl.text = okLbl;
             instance.cancelLbl.text = cancelLbl;
             instance.okCallBack = okCallBack;
@@ -114,8 +114,9 @@ public class GeneralPopUp : MonoBehaviour
                 // closes it unless isFBRetryOpen is set.
                 if (cancelCallBack != null)
                 {
-                    cancelCallBack();
+                    System.Action callBack = cancelCallBack;
                     cancelCallBack = null;
+                    callBack();
                 }
                 else if (isFBRetryOpen == false)
                     instance.gameObject.SetActive(false);
@@ -127,8 +128,9 @@ public class GeneralPopUp : MonoBehaviour
             case "OkButton":
                 if (okCallBack != null)
                 {
-                    okCallBack();
+                    System.Action callBack = okCallBack;
                     okCallBack = null;
+                    callBack();
                 }
                 else if (isFBRetryOpen == false)
                     instance.gameObject.SetActive(false);

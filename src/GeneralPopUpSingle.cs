@@ -70,8 +70,9 @@ public class GeneralPopUpSingle : MonoBehaviour {
                 if (okCallBack != null)
                 {
                     // Runs the callback once; the callback is responsible for hiding the popup.
-                    okCallBack();
+                    System.Action callBack = okCallBack;
                     okCallBack = null;
+                    callBack();
                 }
                 else
                     instance.gameObject.SetActive(false);
