@@ -28,7 +28,7 @@ public class ReelCollider : MonoBehaviour {
 		EventManager.SingleReelStoppedEvent -= SpinningStopped;
 	}
 	
-	void FixedUpdate () {
+	void Update () {
 		if(underSpin == null || underSpin.Length != Model.Machine.SlotMachineBase.columnCount)
 			underSpin = new bool[Model.Machine.SlotMachineBase.columnCount];
 		for(int idx=0;idx<underSpin.Length;idx++)
