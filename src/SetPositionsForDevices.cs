@@ -196,8 +196,8 @@ public class SetPositionsForDevices : MonoBehaviour {
 		// not read.
 		GetTransformOfAllChild(Star_Win_NextLevelObject,Star_Win_NextLevelObjectChilds);
 		Vector3 WinningPos=Star_Win_NextLevelObject.transform.localPosition;
-		ViewPositionForIpadRef.WinningObjectPosition=new float[]{WinningPos.x,WinningPos.y,WinningPos.z};
-		DebugMethodForFloat(ViewPositionForIpadRef.WinningObjectPosition);
+		ViewPositionForIpadRef.NextLevelObjectPosition=new float[]{WinningPos.x,WinningPos.y,WinningPos.z};
+		DebugMethodForFloat(ViewPositionForIpadRef.NextLevelObjectPosition);
 		
 		Vector3 NextLevelPos=Star_Win_NextLevelObjectChilds[0].localPosition;
 		ViewPositionForIpadRef.NextLevelPosition=new float[]{NextLevelPos.x,NextLevelPos.y,NextLevelPos.z};
@@ -505,8 +505,9 @@ public class ViewPositionForIpad
 	public int WinLabelSize;
 
 	/// <summary>
-	/// Filled from the first child of Star_Win_NextLevelObject.
+	/// Filled from Star_Win_NextLevelObject and its first child.
 	/// </summary>
+	public float[] NextLevelObjectPosition;
 	public float[] NextLevelPosition;
 	public int NextLevel_LabelSize;
 	
