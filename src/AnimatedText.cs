@@ -62,8 +62,11 @@ public class AnimatedText : MonoBehaviour
 
 			if (paylineNo == -1)
 			{
-				// Without a payline number, the key is the current count of registered texts.
+				// Without a payline number, the key is the current count of registered texts, or the
+				// next one above it that no text holds yet.
 				paylineNo = GameController.ControllerInstance.animatedTexts.Count;
+				while (GameController.ControllerInstance.animatedTexts.ContainsKey(paylineNo))
+					paylineNo++;
 			}
 			
 			animatedText.PaylineIndex = paylineNo;
