@@ -167,7 +167,7 @@ public class GemsController : ControllerAbstract
 		// Any win feeds the cascade: coins are credited and the reels drop again with
 		// SpinTheReel(false), so this loops until a spin wins nothing.
 		if (Model.Machine.SlotMachineBase.winnedCoins > 0) {
-			if (GameStates == GameStatesTypes.FreeSpin) {
+			if (GameStates == GameStatesTypes.FreeSpin || specialGameEntryState == GameStatesTypes.FreeSpin) {
 				// The shown free spin win is multiplied, but the coins credited below are not.
 				Model.Machine.SlotMachineBase.FreeSpinWinnedCoins+=Model.Machine.SlotMachineBase.winnedCoins*Model.Machine.SlotMachineBase.Multiplier;
 				EventManager.ChangeWinningCoins(Model.Machine.SlotMachineBase.FreeSpinWinnedCoins);
