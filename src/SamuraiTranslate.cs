@@ -20,14 +20,14 @@ public class SamuraiTranslate : MonoBehaviour {
 	public void SamuraiTranslation(int index) {
 		TotalIndex = index + TotalIndex;
 		PlayExitSamuraiAnim("exit", false);
-		// The move waits one second so the exit animation can play first. The child index comes
-		// from TotalIndex at the moment the move runs, not from the argument.
+		// The move waits one second so the exit animation can play first. The child index is the
+		// running total at the pick.
 		StartCoroutine(ChangeSamuraiPosition(TotalIndex-1));
 	}
 	
 	IEnumerator ChangeSamuraiPosition(int index) {
 		yield return new WaitForSeconds(1.0f);
-		CurrentGameObject.transform.position = BaseObj.transform.GetChild(TotalIndex-1).position;
+		CurrentGameObject.transform.position = BaseObj.transform.GetChild(index).position;
 	}
 
 	#region For Samurai's Anims
