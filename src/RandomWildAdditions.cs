@@ -46,7 +46,7 @@ public class RandomWildAdditions : MonoBehaviour {
 		PlayAnimation(idleAnimationName, true);
 	}
 	
-	public void FixedUpdate () {
+	public void Update () {
 
 		if(showFairy){
 			// Unscaled time keeps the flight speed independent of Time.timeScale.
@@ -54,8 +54,7 @@ public class RandomWildAdditions : MonoBehaviour {
 			if(timer > fairyMovementTime){
 				PlayAnimation(sprinklingAnimName, false);
 				StartCoroutine(FireParticles(1.2f));
-				// Subscribed on every sprinkle and never removed, so handlers pile up across free
-				// spins.
+				// Subscribed on every sprinkle; the handler removes itself once it has run.
 				fairy.state.Complete += state_Complete;
 				showFairy = false;
 			}
@@ -86,6 +85,7 @@ public class RandomWildAdditions : MonoBehaviour {
 	void state_Complete(Spine.AnimationState state, int trackIndex, int loopCount){
 		// Only the first completion returns the fairy to idle.
 		if(loopCount == 1){
+			fairy.state.Complete -= state_Complete;
 			ResetAnimation();
 			PlayAnimation(idleAnimationName, true);
 		}
