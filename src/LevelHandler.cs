@@ -25,7 +25,6 @@ public class LevelHandler
 			EconomyManager.currentLevel++;
 
 				//	updation of lvl
-				EconomyManager.saveData.lvlSpins = 0;
 				LevelUpped = true;
 				if (EconomyManager.data.MachineUnlock.ContainsKey (EconomyManager.currentLevel)) {
 					unlockedLvl = EconomyManager.currentLevel;
@@ -42,11 +41,13 @@ public class LevelHandler
 					GameController.ControllerInstance.ShowLevelUp (callBack);				
 				});
 
-			// The spin count was reset to 0 above, so this event always reports 0 spins.
+			// The event reports the spins played on the level just cleared; the count starts again
+			// after it.
 			Analytics.CustomEvent (Constants.CustomEvents.LevelClear_IOS.ToString (),
 				new Dictionary<string, object>{ { "Machine", GameController.ControllerInstance.MachineType },
 					{ "Level", EconomyManager.currentLevel },{ "Spins",EconomyManager.saveData.lvlSpins }
 				});				
+			EconomyManager.saveData.lvlSpins = 0;
 		}
 	}
 }
