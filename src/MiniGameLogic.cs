@@ -6,7 +6,7 @@ public class MiniGameLogic
 {
     private KeyValueObject KeyValueObj;
     private double[] cumulativeProbabilities;
-    private float randomNo;
+    private double randomNo;
     private BonusProbabilityPair BonusProbPairObj;
     private List<KeyValueObject> BonusProb_PairObjlist;///< To Contain list of Probability Multiplier pair.
     private List<int> IndexList = new List<int>(); ///< To Contail Indexes of Numbers in each round.
@@ -28,8 +28,9 @@ public class MiniGameLogic
         list.Sort(new KeyComparer());
         double sum = 0;
         // Draws a whole percent from 1 to 100 and scales it to 0.01..1.00, so a table whose
-        // probabilities sum to 1.00 always yields a pick.
-        double random = rnd.Next(1, 101) * 0.01f;
+        // probabilities sum to 1.00 always yields a pick. Rounded like the sums below, so a
+        // float-scaled 0.07000000029 still falls in a bucket summing to 0.07.
+        double random = System.Math.Round(rnd.Next(1, 101) * 0.01f, 2);
 
         for (int i = 0; i < list.Count; i++)
         {
@@ -149,7 +150,7 @@ public class MiniGameLogic
         // Converts the remaining probability to whole percent. For example, a sum of 0.35 gives 35
         // and RandomRange becomes 36.
         sum = System.Math.Round(sum, 2)*100;
-        RandomRange = (int)(sum +1);
+        RandomRange = (int)System.Math.Round(sum +1);
     }
     /// <summary>
     /// Must be called between rounds. Otherwise won indexes and the shrunken range carry over into
@@ -208,7 +209,7 @@ public class MiniGameLogic
         double sum = 0;
         // Same 0.01..1.00 whole-percent draw as CalculateBonus, with the value stored in a field
         // for the caller to read.
-        randomNo = rnd.Next(1, 101) * 0.01f;
+        randomNo = System.Math.Round(rnd.Next(1, 101) * 0.01f, 2);
         Debug.Log("randomNoother" + randomNo);
 
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Game.SlotGame.Server;
@@ -112,6 +113,15 @@ public class BonusTests : MachineTest
     }
 
     static readonly BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+
+    /// <summary>Draws the given numbers in turn, for a bonus game's own draws; keeps the top of the last range asked.</summary>
+    class Draws : System.Random
+    {
+        readonly Queue<int> values;
+        public int Top;
+        public Draws(params int[] values) { this.values = new Queue<int>(values); }
+        public override int Next(int minValue, int maxValue) { Top = maxValue; return values.Dequeue(); }
+    }
 
     /// <summary>One gamble round on a button: the wheel spins and stops; gives the suit it stopped on, the parent of the
     /// last segment the arrow met.</summary>
@@ -259,6 +269,23 @@ public class BonusTests : MachineTest
         Assert.True(PlayUntil(() => Find("VampireCollectButton") != null, 10));
         Assert.Equal(total.ToString(), Text("VampireExitWinLabel"));
         Collect("VampireCollectButton", total, before);
+    }
+
+    /// <summary>
+    /// The bonus games' weighted draws: a whole-percent draw on a bucket's upper bound (7 % on 0.07) falls in that bucket,
+    /// and a round drawing without putting back draws from all the odds left (1 to 29 % once 0.71 is won).
+    /// </summary>
+    [Fact]
+    public void BonusDrawsFallInTheirBucketAndReachAllTheOddsLeft()
+    {
+        var logic = new MiniGameLogic();
+        var table = new List<KeyValueObject> { new KeyValueObject(0.07f, 1), new KeyValueObject(0.22f, 2), new KeyValueObject(0.71f, 3) };
+        var draws = new Draws(7, 7, 100, 29);
+        Assert.Equal(1, logic.CalculateBonus(table, draws));
+        Assert.Equal(1, logic.CalculateBonus(new[] { 0.07f, 0.22f, 0.71f, 0f }, new[] { 1, 2, 3, 3, 3 }, draws));
+        Assert.Equal(3, logic.CalculatePharaohBonus(table, draws));
+        Assert.Equal(2, logic.CalculatePharaohBonus(table, draws));
+        Assert.Equal(30, draws.Top);
     }
 
     /// <summary>
