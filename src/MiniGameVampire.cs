@@ -119,14 +119,16 @@ public class MiniGameVampire : MonoBehaviour
 
 	float GetTotalMultiplier()
 	{
-		float randomValue = rand.Next(1, 1001) * 0.001f;
+		// Rounded, as the running sum below, to the draw's thousandths, so a draw of 0.35 falls in a
+		// row whose probabilities add up to 0.35.
+		double randomValue = Math.Round(rand.Next(1, 1001) * 0.001f, 3);
 
 		float multiplier = 0;
-		float dice = 0f;
+		double dice = 0f;
 
 		for(int i = 0; i < probabilities.MaxRows; i++)
 		{
-			dice += probabilities[i, 1];
+			dice = Math.Round(dice + probabilities[i, 1], 3);
 
 			if(randomValue <= dice)
 			{

@@ -249,11 +249,13 @@ public class BonusTests : MachineTest
         Collect("RichSpiritCollectButton", total, before);
     }
 
+    /// <summary>The round's multiplier is drawn at 0.350, where the table's first row (6, 0.35) ends: it pays 6 times the bet.</summary>
     [Fact]
     public void VampireGravesPayUntilThreeFails()
     {
         Open(6);
         WinBonus("VampireStartButton");
+        typeof(MiniGameVampire).GetField("rand", Private).SetValue(UnityEngine.Object.FindObjectOfType<MiniGameVampire>(), new Draws(350));
         double before = EconomyManager.totalCoins;
         Tap("VampireStartButton");
         long total = 0;
@@ -266,6 +268,7 @@ public class BonusTests : MachineTest
             else total += long.Parse(value);
             Assert.Equal(fails.ToString(), Text("VampireFailsLabel"));
         }
+        Assert.Equal(6 * BetHandler.totalBet, total);
         Assert.True(PlayUntil(() => Find("VampireCollectButton") != null, 10));
         Assert.Equal(total.ToString(), Text("VampireExitWinLabel"));
         Collect("VampireCollectButton", total, before);
