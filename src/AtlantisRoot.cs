@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Ocean-item bonus round. SelectStep is split into pick values that end with a terminating 0, and
@@ -103,7 +104,7 @@ public class AtlantisRoot : MonoBehaviour {
 		int j=13;
 
 		while(i< 13) {
-			RoundOneList.Add(new KeyValueObject(float.Parse(list[i].Split('\t')[0]), int.Parse(list[j].Split('\t')[0])));
+			RoundOneList.Add(new KeyValueObject(float.Parse(list[i].Split('\t')[0], CultureInfo.InvariantCulture), int.Parse(list[j].Split('\t')[0])));
 			i +=1;j +=1;
 		}
 	}

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
+using System.Globalization;
 
 
 /// <summary>
@@ -170,7 +171,7 @@ public class GeishaRoot : MonoBehaviour {
 		int j=15;
 
 		while(i< 15) {
-			RoundOneList.Add(new KeyValueObject(float.Parse(list[i].Split('\t')[0]), int.Parse(list[j].Split('\t')[0])));
+			RoundOneList.Add(new KeyValueObject(float.Parse(list[i].Split('\t')[0], CultureInfo.InvariantCulture), int.Parse(list[j].Split('\t')[0])));
 			i +=1;j +=1;
 		}
 	}

@@ -1,6 +1,7 @@
 #region Using Reference
 using System.Collections.Generic;
 using UnityEngine;
+using System.Globalization;
 #endregion
 
 /// <summary>
@@ -209,19 +210,19 @@ public class MiniGameCleopatraNgui : MonoBehaviour {
             // Line i is paired with line i+13, so row i of the weights matches row i of the
             // values. Fewer than 26 lines or 13 columns throws an IndexOutOfRangeException, and a
             // non-numeric cell throws a FormatException.
-            RoundOneList.Add(new KeyValueObject(float.Parse(words[i].Split('\t')[0]), int.Parse(words[Count + 13].Split('\t')[0])));
-            RoundTwoList.Add(new KeyValueObject(float.Parse(words[i].Split('\t')[1]), int.Parse(words[Count + 13].Split('\t')[1])));
-            RoundThreeList.Add(new KeyValueObject(float.Parse(words[i].Split('\t')[2]), int.Parse(words[Count + 13].Split('\t')[2])));
-            RoundFourList.Add(new KeyValueObject(float.Parse(words[i].Split('\t')[3]), int.Parse(words[Count + 13].Split('\t')[3])));
-            RoundFiveList.Add(new KeyValueObject(float.Parse(words[i].Split('\t')[4]), int.Parse(words[Count + 13].Split('\t')[4])));
-            RoundSixList.Add(new KeyValueObject(float.Parse(words[i].Split('\t')[5]), int.Parse(words[Count + 13].Split('\t')[5])));
-            RoundSevenList.Add(new KeyValueObject(float.Parse(words[i].Split('\t')[6]), int.Parse(words[Count + 13].Split('\t')[6])));
-            RoundEightList.Add(new KeyValueObject(float.Parse(words[i].Split('\t')[7]), int.Parse(words[Count + 13].Split('\t')[7])));
-            RoundNineList.Add(new KeyValueObject(float.Parse(words[i].Split('\t')[8]), int.Parse(words[Count + 13].Split('\t')[8])));
-            RoundTenList.Add(new KeyValueObject(float.Parse(words[i].Split('\t')[9]), int.Parse(words[Count + 13].Split('\t')[9])));
-            RoundElevenList.Add(new KeyValueObject(float.Parse(words[i].Split('\t')[10]), int.Parse(words[Count + 13].Split('\t')[10])));
-            RoundTwelveList.Add(new KeyValueObject(float.Parse(words[i].Split('\t')[11]), int.Parse(words[Count + 13].Split('\t')[11])));
-            RoundThirteenList.Add(new KeyValueObject(float.Parse(words[i].Split('\t')[12]), int.Parse(words[Count + 13].Split('\t')[12])));
+            RoundOneList.Add(new KeyValueObject(float.Parse(words[i].Split('\t')[0], CultureInfo.InvariantCulture), int.Parse(words[Count + 13].Split('\t')[0])));
+            RoundTwoList.Add(new KeyValueObject(float.Parse(words[i].Split('\t')[1], CultureInfo.InvariantCulture), int.Parse(words[Count + 13].Split('\t')[1])));
+            RoundThreeList.Add(new KeyValueObject(float.Parse(words[i].Split('\t')[2], CultureInfo.InvariantCulture), int.Parse(words[Count + 13].Split('\t')[2])));
+            RoundFourList.Add(new KeyValueObject(float.Parse(words[i].Split('\t')[3], CultureInfo.InvariantCulture), int.Parse(words[Count + 13].Split('\t')[3])));
+            RoundFiveList.Add(new KeyValueObject(float.Parse(words[i].Split('\t')[4], CultureInfo.InvariantCulture), int.Parse(words[Count + 13].Split('\t')[4])));
+            RoundSixList.Add(new KeyValueObject(float.Parse(words[i].Split('\t')[5], CultureInfo.InvariantCulture), int.Parse(words[Count + 13].Split('\t')[5])));
+            RoundSevenList.Add(new KeyValueObject(float.Parse(words[i].Split('\t')[6], CultureInfo.InvariantCulture), int.Parse(words[Count + 13].Split('\t')[6])));
+            RoundEightList.Add(new KeyValueObject(float.Parse(words[i].Split('\t')[7], CultureInfo.InvariantCulture), int.Parse(words[Count + 13].Split('\t')[7])));
+            RoundNineList.Add(new KeyValueObject(float.Parse(words[i].Split('\t')[8], CultureInfo.InvariantCulture), int.Parse(words[Count + 13].Split('\t')[8])));
+            RoundTenList.Add(new KeyValueObject(float.Parse(words[i].Split('\t')[9], CultureInfo.InvariantCulture), int.Parse(words[Count + 13].Split('\t')[9])));
+            RoundElevenList.Add(new KeyValueObject(float.Parse(words[i].Split('\t')[10], CultureInfo.InvariantCulture), int.Parse(words[Count + 13].Split('\t')[10])));
+            RoundTwelveList.Add(new KeyValueObject(float.Parse(words[i].Split('\t')[11], CultureInfo.InvariantCulture), int.Parse(words[Count + 13].Split('\t')[11])));
+            RoundThirteenList.Add(new KeyValueObject(float.Parse(words[i].Split('\t')[12], CultureInfo.InvariantCulture), int.Parse(words[Count + 13].Split('\t')[12])));
             i++;
             Count++;
         }

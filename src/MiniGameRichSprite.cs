@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class MiniGameRichSprite : MonoBehaviour
 {
@@ -95,10 +96,10 @@ public class MiniGameRichSprite : MonoBehaviour
         for (int i = 0; i < 5; i++)
         {
                         
-            RoundOneList.Add(new KeyValueObject(float.Parse(lines[j].Split('\t')[0]),int.Parse(lines[k].Split('\t')[0])));
-            RoundTwoList.Add(new KeyValueObject(float.Parse(lines[j].Split('\t')[1]),int.Parse(lines[k].Split('\t')[1])));
-            RoundThreeList.Add(new KeyValueObject(float.Parse(lines[j].Split('\t')[2]),int.Parse(lines[k].Split('\t')[2])));
-            RoundFourList.Add(new KeyValueObject(float.Parse(lines[j].Split('\t')[3]),int.Parse(lines[k].Split('\t')[3])));
+            RoundOneList.Add(new KeyValueObject(float.Parse(lines[j].Split('\t')[0], CultureInfo.InvariantCulture),int.Parse(lines[k].Split('\t')[0])));
+            RoundTwoList.Add(new KeyValueObject(float.Parse(lines[j].Split('\t')[1], CultureInfo.InvariantCulture),int.Parse(lines[k].Split('\t')[1])));
+            RoundThreeList.Add(new KeyValueObject(float.Parse(lines[j].Split('\t')[2], CultureInfo.InvariantCulture),int.Parse(lines[k].Split('\t')[2])));
+            RoundFourList.Add(new KeyValueObject(float.Parse(lines[j].Split('\t')[3], CultureInfo.InvariantCulture),int.Parse(lines[k].Split('\t')[3])));
             j++;
             k++;
         }

@@ -1,6 +1,7 @@
 using Model.Machine;
 using UnityEngine;
 using System.Collections;
+using System.Globalization;
 
 /// <summary>
 /// Pick game: the player makes nTurns picks, each adding a multiplier or free spins, then the
@@ -28,15 +29,15 @@ public class MiniGameUnicorn : MonoBehaviour
 		string[] vals = data.Split(new char[] { '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
 		choosingProbability = new float[2];
 		for (int i = 0; i < 2; i++) {
-			choosingProbability [i] = float.Parse (vals [0].Split (new char[]{ '\t' }) [i]);
+			choosingProbability [i] = float.Parse (vals [0].Split (new char[]{ '\t' }) [i], CultureInfo.InvariantCulture);
 		}
 		multiplierProbability = new float[3];
 		for (int i = 0; i < 3; i++) {
-			multiplierProbability [i] = float.Parse (vals [1].Split (new char[]{ '\t' }) [i]);
+			multiplierProbability [i] = float.Parse (vals [1].Split (new char[]{ '\t' }) [i], CultureInfo.InvariantCulture);
 		}
 		freeSpinsProbability = new float[3];
 		for (int i = 0; i < 3; i++) {
-			freeSpinsProbability [i] = float.Parse (vals [2].Split (new char[]{ '\t' }) [i]);
+			freeSpinsProbability [i] = float.Parse (vals [2].Split (new char[]{ '\t' }) [i], CultureInfo.InvariantCulture);
 		}
 
 		gameObject.SetActive (false);

@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Helpers;
+using System.Globalization;
 
 /// <summary>
 /// Bonus round: the shuffled sequence fixes every grave's prize in advance, and a grave only takes
@@ -54,7 +55,7 @@ public class MiniGameVampire : MonoBehaviour
 		{
 			for(int j = 0; j < 2; j++)
 			{
-				probabilities[i,j] = float.Parse(lines[i].Split(new char[] { '\t' })[j]);
+				probabilities[i,j] = float.Parse(lines[i].Split(new char[] { '\t' })[j], CultureInfo.InvariantCulture);
 			}
 		}
 

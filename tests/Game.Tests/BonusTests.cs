@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using Game.SlotGame.Server;
+using Helpers;
 using Model.Machine;
 using UnityEngine;
 using Xunit;
@@ -121,6 +123,27 @@ public class BonusTests : MachineTest
         public int Top;
         public Draws(params int[] values) { this.values = new Queue<int>(values); }
         public override int Next(int minValue, int maxValue) { Top = maxValue; return values.Dequeue(); }
+    }
+
+    /// <summary>Runs the load as a device whose culture writes a decimal comma.</summary>
+    static void OnDecimalCommaDevice(Action load)
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try { load(); }
+        finally { CultureInfo.CurrentCulture = culture; }
+    }
+
+    /// <summary>Opens the machine, hands its game its bonus table (as MiniGameController hands it) on a decimal-comma
+    /// device, wins the bonus and gives the sum of the weights the game read for its first round.</summary>
+    static double WeightsRead<T>(int machine, string start, string field = "RoundOneList") where T : MonoBehaviour
+    {
+        PlayerLoop.Reset();
+        Open(machine);
+        OnDecimalCommaDevice(() => EventManager.LoadMiniGame(Resources.Load<TextAsset>("Machines/" + machine + "/BonusTable").text));
+        WinBonus(start);
+        object weights = typeof(T).GetField(field, Private | BindingFlags.Public).GetValue(UnityEngine.Object.FindObjectOfType<T>());
+        return weights is Array2DFloat table ? Enumerable.Range(0, table.MaxRows).Sum(row => table[row, 1]) : ((List<KeyValueObject>)weights).Sum(k => k.Probability);
     }
 
     /// <summary>One gamble round on a button: the wheel spins and stops; gives the suit it stopped on, the parent of the
@@ -289,6 +312,26 @@ public class BonusTests : MachineTest
         Assert.Equal(3, logic.CalculatePharaohBonus(table, draws));
         Assert.Equal(2, logic.CalculatePharaohBonus(table, draws));
         Assert.Equal(30, draws.Top);
+    }
+
+    /// <summary>
+    /// The machines' bonus tables, written with decimal points, read on a device whose culture writes a decimal comma:
+    /// each game's first-round weights still add up to 1.
+    /// </summary>
+    [Fact]
+    public void BonusTablesKeepTheirWeightsOnADecimalCommaDevice()
+    {
+        Assert.Equal(1, WeightsRead<MiniGameCleopatraNgui>(1, "CleopatraStartButton"), 3);
+        Assert.Equal(1, WeightsRead<AtlantisRoot>(2, "AtlantisStartButton"), 3);
+        Assert.Equal(1, WeightsRead<FairyRoot>(4, "FairyStartButton"), 3);
+        Assert.Equal(1, WeightsRead<MiniGameVampire>(6, "VampireStartButton", "probabilities"), 3);
+        Assert.Equal(1, WeightsRead<GeishaRoot>(7, "GeishaStartButton"), 3);
+        Assert.Equal(1, WeightsRead<MiniGameRichSprite>(14, "RichSpiritStartButton"), 3);
+        PlayerLoop.Reset();
+        Open(13);
+        MiniGameUnicorn unicorn = Find("Reel").GetComponentInChildren<MiniGameUnicorn>(true);
+        OnDecimalCommaDevice(() => unicorn.SetProbabilites(Resources.Load<TextAsset>("Machines/13/BonusTable").text));
+        Assert.Equal(1, ((float[])typeof(MiniGameUnicorn).GetField("choosingProbability", Private).GetValue(unicorn)).Sum(), 3);
     }
 
     /// <summary>
