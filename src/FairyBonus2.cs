@@ -56,7 +56,7 @@ public class FairyBonus2 : MonoBehaviour
 		EventManager.ReelLoaded ();
 	}
 
-	void FixedUpdate()
+	void Update()
 	{
 		// Cleared after the first pick, so only one symbol can be chosen per round.
 		if (!canPlay)

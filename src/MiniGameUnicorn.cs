@@ -170,7 +170,7 @@ public class MiniGameUnicorn : MonoBehaviour
 		Reset();
 	}
 
-	void FixedUpdate()
+	void Update()
 	{
 		RaycastHit hit;
 		Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);

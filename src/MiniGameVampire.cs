@@ -320,7 +320,7 @@ public class MiniGameVampire : MonoBehaviour
 		}
 	}
 
-	private void FixedUpdate()
+	private void Update()
 	{
 		if(canPlay == false)
 			return;
