@@ -48,6 +48,7 @@ public class GraveBehaviour : MonoBehaviour {
 		pos.y = initialPos [indexToMove];
 		images [indexToMove].localPosition = pos;
 		indexToMove = -1;
+		translate = false;
 		valueLabel.text = string.Empty;
 		valueLabel.alpha = 0;
 		clicked = false;
