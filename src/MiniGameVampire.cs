@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Helpers;
+using System.Globalization;
 
 /// <summary>
 /// Bonus round: the shuffled sequence fixes every grave's prize in advance, and a grave only takes
@@ -54,7 +55,7 @@ public class MiniGameVampire : MonoBehaviour
 		{
 			for(int j = 0; j < 2; j++)
 			{
-				probabilities[i,j] = float.Parse(lines[i].Split(new char[] { '\t' })[j]);
+				probabilities[i,j] = float.Parse(lines[i].Split(new char[] { '\t' })[j], CultureInfo.InvariantCulture);
 			}
 		}
 
@@ -119,14 +120,16 @@ public class MiniGameVampire : MonoBehaviour
 
 	float GetTotalMultiplier()
 	{
-		float randomValue = rand.Next(1, 1001) * 0.001f;
+		// Rounded, as the running sum below, to the draw's thousandths, so a draw of 0.35 falls in a
+		// row whose probabilities add up to 0.35.
+		double randomValue = Math.Round(rand.Next(1, 1001) * 0.001f, 3);
 
 		float multiplier = 0;
-		float dice = 0f;
+		double dice = 0f;
 
 		for(int i = 0; i < probabilities.MaxRows; i++)
 		{
-			dice += probabilities[i, 1];
+			dice = Math.Round(dice + probabilities[i, 1], 3);
 
 			if(randomValue <= dice)
 			{
@@ -317,7 +320,7 @@ public class MiniGameVampire : MonoBehaviour
 		}
 	}
 
-	private void FixedUpdate()
+	private void Update()
 	{
 		if(canPlay == false)
 			return;

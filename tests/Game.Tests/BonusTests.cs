@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using Game.SlotGame.Server;
+using Helpers;
 using Model.Machine;
 using UnityEngine;
 using Xunit;
@@ -112,6 +115,36 @@ public class BonusTests : MachineTest
     }
 
     static readonly BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
+
+    /// <summary>Draws the given numbers in turn, for a bonus game's own draws; keeps the top of the last range asked.</summary>
+    class Draws : System.Random
+    {
+        readonly Queue<int> values;
+        public int Top;
+        public Draws(params int[] values) { this.values = new Queue<int>(values); }
+        public override int Next(int minValue, int maxValue) { Top = maxValue; return values.Dequeue(); }
+    }
+
+    /// <summary>Runs the load as a device whose culture writes a decimal comma.</summary>
+    static void OnDecimalCommaDevice(Action load)
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try { load(); }
+        finally { CultureInfo.CurrentCulture = culture; }
+    }
+
+    /// <summary>Opens the machine, hands its game its bonus table (as MiniGameController hands it) on a decimal-comma
+    /// device, wins the bonus and gives the sum of the weights the game read for its first round.</summary>
+    static double WeightsRead<T>(int machine, string start, string field = "RoundOneList") where T : MonoBehaviour
+    {
+        PlayerLoop.Reset();
+        Open(machine);
+        OnDecimalCommaDevice(() => EventManager.LoadMiniGame(Resources.Load<TextAsset>("Machines/" + machine + "/BonusTable").text));
+        WinBonus(start);
+        object weights = typeof(T).GetField(field, Private | BindingFlags.Public).GetValue(UnityEngine.Object.FindObjectOfType<T>());
+        return weights is Array2DFloat table ? Enumerable.Range(0, table.MaxRows).Sum(row => table[row, 1]) : ((List<KeyValueObject>)weights).Sum(k => k.Probability);
+    }
 
     /// <summary>One gamble round on a button: the wheel spins and stops; gives the suit it stopped on, the parent of the
     /// last segment the arrow met.</summary>
@@ -239,11 +272,13 @@ public class BonusTests : MachineTest
         Collect("RichSpiritCollectButton", total, before);
     }
 
+    /// <summary>The round's multiplier is drawn at 0.350, where the table's first row (6, 0.35) ends: it pays 6 times the bet.</summary>
     [Fact]
     public void VampireGravesPayUntilThreeFails()
     {
         Open(6);
         WinBonus("VampireStartButton");
+        typeof(MiniGameVampire).GetField("rand", Private).SetValue(UnityEngine.Object.FindObjectOfType<MiniGameVampire>(), new Draws(350));
         double before = EconomyManager.totalCoins;
         Tap("VampireStartButton");
         long total = 0;
@@ -256,9 +291,47 @@ public class BonusTests : MachineTest
             else total += long.Parse(value);
             Assert.Equal(fails.ToString(), Text("VampireFailsLabel"));
         }
+        Assert.Equal(6 * BetHandler.totalBet, total);
         Assert.True(PlayUntil(() => Find("VampireCollectButton") != null, 10));
         Assert.Equal(total.ToString(), Text("VampireExitWinLabel"));
         Collect("VampireCollectButton", total, before);
+    }
+
+    /// <summary>
+    /// The bonus games' weighted draws: a whole-percent draw on a bucket's upper bound (7 % on 0.07) falls in that bucket,
+    /// and a round drawing without putting back draws from all the odds left (1 to 29 % once 0.71 is won).
+    /// </summary>
+    [Fact]
+    public void BonusDrawsFallInTheirBucketAndReachAllTheOddsLeft()
+    {
+        var logic = new MiniGameLogic();
+        var table = new List<KeyValueObject> { new KeyValueObject(0.07f, 1), new KeyValueObject(0.22f, 2), new KeyValueObject(0.71f, 3) };
+        var draws = new Draws(7, 7, 100, 29);
+        Assert.Equal(1, logic.CalculateBonus(table, draws));
+        Assert.Equal(1, logic.CalculateBonus(new[] { 0.07f, 0.22f, 0.71f, 0f }, new[] { 1, 2, 3, 3, 3 }, draws));
+        Assert.Equal(3, logic.CalculatePharaohBonus(table, draws));
+        Assert.Equal(2, logic.CalculatePharaohBonus(table, draws));
+        Assert.Equal(30, draws.Top);
+    }
+
+    /// <summary>
+    /// The machines' bonus tables, written with decimal points, read on a device whose culture writes a decimal comma:
+    /// each game's first-round weights still add up to 1.
+    /// </summary>
+    [Fact]
+    public void BonusTablesKeepTheirWeightsOnADecimalCommaDevice()
+    {
+        Assert.Equal(1, WeightsRead<MiniGameCleopatraNgui>(1, "CleopatraStartButton"), 3);
+        Assert.Equal(1, WeightsRead<AtlantisRoot>(2, "AtlantisStartButton"), 3);
+        Assert.Equal(1, WeightsRead<FairyRoot>(4, "FairyStartButton"), 3);
+        Assert.Equal(1, WeightsRead<MiniGameVampire>(6, "VampireStartButton", "probabilities"), 3);
+        Assert.Equal(1, WeightsRead<GeishaRoot>(7, "GeishaStartButton"), 3);
+        Assert.Equal(1, WeightsRead<MiniGameRichSprite>(14, "RichSpiritStartButton"), 3);
+        PlayerLoop.Reset();
+        Open(13);
+        MiniGameUnicorn unicorn = Find("Reel").GetComponentInChildren<MiniGameUnicorn>(true);
+        OnDecimalCommaDevice(() => unicorn.SetProbabilites(Resources.Load<TextAsset>("Machines/13/BonusTable").text));
+        Assert.Equal(1, ((float[])typeof(MiniGameUnicorn).GetField("choosingProbability", Private).GetValue(unicorn)).Sum(), 3);
     }
 
     /// <summary>
