@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 using System.Diagnostics;
+using System.Globalization;
 
 
 /// <summary>
@@ -91,21 +92,21 @@ public class FairyMiniGameLogic : MonoBehaviour {
 		// i walks the probability row and j the bonus row 13 lines below it. For example, i=0
 		// pairs with j=13 and i=12 pairs with j=25.
 		for (int i = 0, j = 13; i < 13; i++, j++) {
-			// float.Parse and int.Parse use the current culture and throw on a malformed cell,
-			// which aborts loading partway through.
-			RoundOneList.Add (new KeyValueObject (float.Parse (parsingData [i].Split (new char[] { '\t' })[0]), int.Parse (parsingData [j].Split (new char[] { '\t' })[0])));
-			RoundTwoList.Add (new KeyValueObject (float.Parse (parsingData [i].Split (new char[] { '\t' })[1]), int.Parse (parsingData [j].Split (new char[] { '\t' })[1])));
-			RoundThreeList.Add (new KeyValueObject (float.Parse (parsingData [i].Split (new char[] { '\t' })[2]), int.Parse (parsingData [j].Split (new char[] { '\t' })[2])));
-			RoundFourList.Add (new KeyValueObject (float.Parse (parsingData [i].Split (new char[] { '\t' })[3]), int.Parse (parsingData [j].Split (new char[] { '\t' })[3])));
-			RoundFiveList.Add (new KeyValueObject (float.Parse (parsingData [i].Split (new char[] { '\t' })[4]), int.Parse (parsingData [j].Split (new char[] { '\t' })[4])));
-			RoundSixList.Add (new KeyValueObject (float.Parse (parsingData [i].Split (new char[] { '\t' })[5]), int.Parse (parsingData [j].Split (new char[] { '\t' })[5])));
-			RoundSevenList.Add (new KeyValueObject (float.Parse (parsingData [i].Split (new char[] { '\t' })[6]), int.Parse (parsingData [j].Split (new char[] { '\t' })[6])));
-			RoundEightList.Add (new KeyValueObject (float.Parse (parsingData [i].Split (new char[] { '\t' })[7]), int.Parse (parsingData [j].Split (new char[] { '\t' })[7])));
-			RoundNineList.Add (new KeyValueObject (float.Parse (parsingData [i].Split (new char[] { '\t' })[8]), int.Parse (parsingData [j].Split (new char[] { '\t' })[8])));
-			RoundTenList.Add (new KeyValueObject (float.Parse (parsingData [i].Split (new char[] { '\t' })[9]), int.Parse (parsingData [j].Split (new char[] { '\t' })[9])));
-			RoundElevenList.Add (new KeyValueObject (float.Parse (parsingData [i].Split (new char[] { '\t' })[10]), int.Parse (parsingData [j].Split (new char[] { '\t' })[10])));
-			RoundTwelveList.Add (new KeyValueObject (float.Parse (parsingData [i].Split (new char[] { '\t' })[11]), int.Parse (parsingData [j].Split (new char[] { '\t' })[11])));
-			RoundThirteenList.Add (new KeyValueObject (float.Parse (parsingData [i].Split (new char[] { '\t' })[12]), int.Parse (parsingData [j].Split (new char[] { '\t' })[12])));
+			// Probabilities are read with a decimal point whatever the device's culture; a malformed
+			// cell throws, which aborts loading partway through.
+			RoundOneList.Add (new KeyValueObject (float.Parse (parsingData [i].Split (new char[] { '\t' })[0], CultureInfo.InvariantCulture), int.Parse (parsingData [j].Split (new char[] { '\t' })[0])));
+			RoundTwoList.Add (new KeyValueObject (float.Parse (parsingData [i].Split (new char[] { '\t' })[1], CultureInfo.InvariantCulture), int.Parse (parsingData [j].Split (new char[] { '\t' })[1])));
+			RoundThreeList.Add (new KeyValueObject (float.Parse (parsingData [i].Split (new char[] { '\t' })[2], CultureInfo.InvariantCulture), int.Parse (parsingData [j].Split (new char[] { '\t' })[2])));
+			RoundFourList.Add (new KeyValueObject (float.Parse (parsingData [i].Split (new char[] { '\t' })[3], CultureInfo.InvariantCulture), int.Parse (parsingData [j].Split (new char[] { '\t' })[3])));
+			RoundFiveList.Add (new KeyValueObject (float.Parse (parsingData [i].Split (new char[] { '\t' })[4], CultureInfo.InvariantCulture), int.Parse (parsingData [j].Split (new char[] { '\t' })[4])));
+			RoundSixList.Add (new KeyValueObject (float.Parse (parsingData [i].Split (new char[] { '\t' })[5], CultureInfo.InvariantCulture), int.Parse (parsingData [j].Split (new char[] { '\t' })[5])));
+			RoundSevenList.Add (new KeyValueObject (float.Parse (parsingData [i].Split (new char[] { '\t' })[6], CultureInfo.InvariantCulture), int.Parse (parsingData [j].Split (new char[] { '\t' })[6])));
+			RoundEightList.Add (new KeyValueObject (float.Parse (parsingData [i].Split (new char[] { '\t' })[7], CultureInfo.InvariantCulture), int.Parse (parsingData [j].Split (new char[] { '\t' })[7])));
+			RoundNineList.Add (new KeyValueObject (float.Parse (parsingData [i].Split (new char[] { '\t' })[8], CultureInfo.InvariantCulture), int.Parse (parsingData [j].Split (new char[] { '\t' })[8])));
+			RoundTenList.Add (new KeyValueObject (float.Parse (parsingData [i].Split (new char[] { '\t' })[9], CultureInfo.InvariantCulture), int.Parse (parsingData [j].Split (new char[] { '\t' })[9])));
+			RoundElevenList.Add (new KeyValueObject (float.Parse (parsingData [i].Split (new char[] { '\t' })[10], CultureInfo.InvariantCulture), int.Parse (parsingData [j].Split (new char[] { '\t' })[10])));
+			RoundTwelveList.Add (new KeyValueObject (float.Parse (parsingData [i].Split (new char[] { '\t' })[11], CultureInfo.InvariantCulture), int.Parse (parsingData [j].Split (new char[] { '\t' })[11])));
+			RoundThirteenList.Add (new KeyValueObject (float.Parse (parsingData [i].Split (new char[] { '\t' })[12], CultureInfo.InvariantCulture), int.Parse (parsingData [j].Split (new char[] { '\t' })[12])));
 		}
 	}
 

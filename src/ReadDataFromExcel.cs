@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -97,10 +98,10 @@ public class ReadDataFromExcel : MonoBehaviour
             // FormatException and stops Awake partway through.
             for (int rows = 0; rows < 5; rows++)
             {
-                RoundOneList.Add(new KeyValueObject(float.Parse(MiniGame1Row[TestTwoloopinitialization].Split('\t')[0]), int.Parse(MiniGame1Row[TestTwoloopVariable].Split('\t')[0])));
-                RoundTwoList.Add(new KeyValueObject(float.Parse(MiniGame1Row[TestTwoloopinitialization].Split('\t')[1]), int.Parse(MiniGame1Row[TestTwoloopVariable].Split('\t')[1])));
-                RoundThreeList.Add(new KeyValueObject(float.Parse(MiniGame1Row[TestTwoloopinitialization].Split('\t')[2]), int.Parse(MiniGame1Row[TestTwoloopVariable].Split('\t')[2])));
-                RoundFourList.Add(new KeyValueObject(float.Parse(MiniGame1Row[TestTwoloopinitialization].Split('\t')[3]), int.Parse(MiniGame1Row[TestTwoloopVariable].Split('\t')[3])));
+                RoundOneList.Add(new KeyValueObject(float.Parse(MiniGame1Row[TestTwoloopinitialization].Split('\t')[0], CultureInfo.InvariantCulture), int.Parse(MiniGame1Row[TestTwoloopVariable].Split('\t')[0])));
+                RoundTwoList.Add(new KeyValueObject(float.Parse(MiniGame1Row[TestTwoloopinitialization].Split('\t')[1], CultureInfo.InvariantCulture), int.Parse(MiniGame1Row[TestTwoloopVariable].Split('\t')[1])));
+                RoundThreeList.Add(new KeyValueObject(float.Parse(MiniGame1Row[TestTwoloopinitialization].Split('\t')[2], CultureInfo.InvariantCulture), int.Parse(MiniGame1Row[TestTwoloopVariable].Split('\t')[2])));
+                RoundFourList.Add(new KeyValueObject(float.Parse(MiniGame1Row[TestTwoloopinitialization].Split('\t')[3], CultureInfo.InvariantCulture), int.Parse(MiniGame1Row[TestTwoloopVariable].Split('\t')[3])));
                 TestTwoloopinitialization++;
                 TestTwoloopVariable++;
             }
@@ -115,21 +116,21 @@ public class ReadDataFromExcel : MonoBehaviour
             int minigametwo = 15;
             for (int rows = 0; rows < 15; rows++)
             {
-                RoundOneList.Add(new KeyValueObject(float.Parse(TestGame[minigameone].Split('\t')[0]), int.Parse(TestGame[minigametwo].Split('\t')[0])));
-                RoundTwoList.Add(new KeyValueObject(float.Parse(TestGame[minigameone].Split('\t')[1]), int.Parse(TestGame[minigametwo].Split('\t')[1])));
-                RoundThreeList.Add(new KeyValueObject(float.Parse(TestGame[minigameone].Split('\t')[2]), int.Parse(TestGame[minigametwo].Split('\t')[2])));
-                RoundFourList.Add(new KeyValueObject(float.Parse(TestGame[minigameone].Split('\t')[3]), int.Parse(TestGame[minigametwo].Split('\t')[3])));
-                RoundFiveList.Add(new KeyValueObject(float.Parse(TestGame[minigameone].Split('\t')[4]), int.Parse(TestGame[minigametwo].Split('\t')[4])));
-                RoundSixList.Add(new KeyValueObject(float.Parse(TestGame[minigameone].Split('\t')[5]), int.Parse(TestGame[minigametwo].Split('\t')[5])));
-                RoundSevenList.Add(new KeyValueObject(float.Parse(TestGame[minigameone].Split('\t')[6]), int.Parse(TestGame[minigametwo].Split('\t')[6])));
-                RoundEightList.Add(new KeyValueObject(float.Parse(TestGame[minigameone].Split('\t')[7]), int.Parse(TestGame[minigametwo].Split('\t')[7])));
-                RoundNineList.Add(new KeyValueObject(float.Parse(TestGame[minigameone].Split('\t')[8]), int.Parse(TestGame[minigametwo].Split('\t')[8])));
-                RoundTenList.Add(new KeyValueObject(float.Parse(TestGame[minigameone].Split('\t')[9]), int.Parse(TestGame[minigametwo].Split('\t')[9])));
-                RoundElevenList.Add(new KeyValueObject(float.Parse(TestGame[minigameone].Split('\t')[10]), int.Parse(TestGame[minigametwo].Split('\t')[10])));
-                RoundTwelveList.Add(new KeyValueObject(float.Parse(TestGame[minigameone].Split('\t')[11]), int.Parse(TestGame[minigametwo].Split('\t')[11])));
-                RoundThirteenList.Add(new KeyValueObject(float.Parse(TestGame[minigameone].Split('\t')[12]), int.Parse(TestGame[minigametwo].Split('\t')[12])));
-                RoundForteenList.Add(new KeyValueObject(float.Parse(TestGame[minigameone].Split('\t')[13]), int.Parse(TestGame[minigametwo].Split('\t')[13])));
-                RoundFifteenList.Add(new KeyValueObject(float.Parse(TestGame[minigameone].Split('\t')[14]), int.Parse(TestGame[minigametwo].Split('\t')[14])));
+                RoundOneList.Add(new KeyValueObject(float.Parse(TestGame[minigameone].Split('\t')[0], CultureInfo.InvariantCulture), int.Parse(TestGame[minigametwo].Split('\t')[0])));
+                RoundTwoList.Add(new KeyValueObject(float.Parse(TestGame[minigameone].Split('\t')[1], CultureInfo.InvariantCulture), int.Parse(TestGame[minigametwo].Split('\t')[1])));
+                RoundThreeList.Add(new KeyValueObject(float.Parse(TestGame[minigameone].Split('\t')[2], CultureInfo.InvariantCulture), int.Parse(TestGame[minigametwo].Split('\t')[2])));
+                RoundFourList.Add(new KeyValueObject(float.Parse(TestGame[minigameone].Split('\t')[3], CultureInfo.InvariantCulture), int.Parse(TestGame[minigametwo].Split('\t')[3])));
+                RoundFiveList.Add(new KeyValueObject(float.Parse(TestGame[minigameone].Split('\t')[4], CultureInfo.InvariantCulture), int.Parse(TestGame[minigametwo].Split('\t')[4])));
+                RoundSixList.Add(new KeyValueObject(float.Parse(TestGame[minigameone].Split('\t')[5], CultureInfo.InvariantCulture), int.Parse(TestGame[minigametwo].Split('\t')[5])));
+                RoundSevenList.Add(new KeyValueObject(float.Parse(TestGame[minigameone].Split('\t')[6], CultureInfo.InvariantCulture), int.Parse(TestGame[minigametwo].Split('\t')[6])));
+                RoundEightList.Add(new KeyValueObject(float.Parse(TestGame[minigameone].Split('\t')[7], CultureInfo.InvariantCulture), int.Parse(TestGame[minigametwo].Split('\t')[7])));
+                RoundNineList.Add(new KeyValueObject(float.Parse(TestGame[minigameone].Split('\t')[8], CultureInfo.InvariantCulture), int.Parse(TestGame[minigametwo].Split('\t')[8])));
+                RoundTenList.Add(new KeyValueObject(float.Parse(TestGame[minigameone].Split('\t')[9], CultureInfo.InvariantCulture), int.Parse(TestGame[minigametwo].Split('\t')[9])));
+                RoundElevenList.Add(new KeyValueObject(float.Parse(TestGame[minigameone].Split('\t')[10], CultureInfo.InvariantCulture), int.Parse(TestGame[minigametwo].Split('\t')[10])));
+                RoundTwelveList.Add(new KeyValueObject(float.Parse(TestGame[minigameone].Split('\t')[11], CultureInfo.InvariantCulture), int.Parse(TestGame[minigametwo].Split('\t')[11])));
+                RoundThirteenList.Add(new KeyValueObject(float.Parse(TestGame[minigameone].Split('\t')[12], CultureInfo.InvariantCulture), int.Parse(TestGame[minigametwo].Split('\t')[12])));
+                RoundForteenList.Add(new KeyValueObject(float.Parse(TestGame[minigameone].Split('\t')[13], CultureInfo.InvariantCulture), int.Parse(TestGame[minigametwo].Split('\t')[13])));
+                RoundFifteenList.Add(new KeyValueObject(float.Parse(TestGame[minigameone].Split('\t')[14], CultureInfo.InvariantCulture), int.Parse(TestGame[minigametwo].Split('\t')[14])));
                 minigameone++;
                 minigametwo++;
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -199,5 +200,22 @@ public class ToolsTests : GameTest
         PlayerLoop.Run(1f);
         Assert.False(spine.EntryAnimCtrl.gameObject.activeSelf);
         Assert.Equal("Animation", spine.IdleAnimCtrl.AnimationName);
+    }
+
+    [Fact]
+    public void TheTableReadersReadDecimalPointsOnACommaDecimalDevice()
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            LoadTools();
+            PlayerLoop.Frame();
+            Assert.Equal(0.1f, Tool<ReadDataFromExcel>().RoundFifteenList[0].Probability);
+            // A reader left at its first table (MiniGame1) reads the Rich Spirit weights.
+            var miniGame1 = new GameObject("MiniGame1Reader", typeof(ReadDataFromExcel)).GetComponent<ReadDataFromExcel>();
+            Assert.Equal(new[] { 0.3f, 0.25f, 0.19f, 0.1f, 0.16f }, miniGame1.RoundTwoList.Select(k => k.Probability));
+        }
+        finally { CultureInfo.CurrentCulture = culture; }
     }
 }
