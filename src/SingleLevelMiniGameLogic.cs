@@ -41,7 +41,7 @@ public class SingleLevelMiniGameLogic : MonoBehaviour {
 		// Scales the remaining probability mass to whole hundredths. For example, a remaining 0.75
 		// gives a RandomRange of 76, so draws fall in 1..75.
 		sum = Math.Round(sum, 2) * 100;
-		RandomRange = (int)(sum + 1);
+		RandomRange = (int)Math.Round(sum + 1);
 	}
 
 	private float repeate;

@@ -218,4 +218,22 @@ public class ToolsTests : GameTest
         }
         finally { CultureInfo.CurrentCulture = culture; }
     }
+
+    [Fact]
+    public void EveryPrizeOfATileRoundCanBeDrawn()
+    {
+        LoadTools();
+        PlayerLoop.Frame();
+        // Twenty-nine prizes a hundredth likely each: 0.29 in all, whose hundredths (28.999...) the range must keep.
+        var logic = Tool<SingleLevelMiniGameLogic>();
+        List<KeyValueObject> round = Enumerable.Range(1, 29).Select(b => new KeyValueObject(0.01f, b)).ToList();
+        var rnd = new System.Random(1);
+        var drawn = new HashSet<int>();
+        for (int n = 0; n < 1000; n++)
+        {
+            drawn.Add(logic.CalculateBonus(rnd, round));
+            logic.ClearList();
+        }
+        Assert.Equal(Enumerable.Range(1, 29), drawn.OrderBy(b => b));
+    }
 }
