@@ -53,9 +53,10 @@ public class ShuffleTest : MonoBehaviour
 		};
 
         // Each entry is the block size a grouped symbol is reinserted in; it must divide the
-        // matching count, since the division below drops any remainder.
+        // matching count, since the division below drops any remainder. A block of one puts the
+        // symbol back singly, as the wilds of reels 0, 2, 3 and 4 go.
         groupMemberCountPerReel = new int[,] {
-			{0,3,0,0,0},
+			{1,3,1,1,1},
 			{3,3,3,3,3},
 			{3,3,3,3,3},
 			{3,3,3,3,3},
@@ -167,8 +168,7 @@ public class ShuffleTest : MonoBehaviour
         //randomj add symbol back to list
         if (isNudgeWild)
         {
-            // With six of symbol 0 and blocks of three this gives two blocks; a zero block size
-            // throws here.
+            // With six of symbol 0 and blocks of three this gives two blocks.
             int nNudgeSymbolCount = (symbolCountForReel[0, columnNumber] / groupMemberCountPerReel[0, columnNumber]);
 
             for (int i = 0; i < nNudgeSymbolCount; i++)
@@ -183,7 +183,7 @@ public class ShuffleTest : MonoBehaviour
                     int offsetValue = insertPos + j;
                     if (offsetValue >= reel.Count)
                     {
-                        offsetValue = j;
+                        offsetValue -= reel.Count;
                     }
 
                     if (reel[offsetValue] == 99 
@@ -202,7 +202,7 @@ public class ShuffleTest : MonoBehaviour
                     offsetValue = insertPos - j;
                     if (offsetValue < 0)
                     {
-                        offsetValue = reel.Count - j - 1;
+                        offsetValue += reel.Count;
                     }
 
                     if (reel[offsetValue] == 99 
@@ -233,8 +233,7 @@ public class ShuffleTest : MonoBehaviour
                 }
             }
         }
-
-        if (isGroupWild)
+        else if (isGroupWild)
         {
             int nWildSymbolCount = (symbolCountForReel[0, columnNumber] / groupMemberCountPerReel[0, columnNumber]);
 

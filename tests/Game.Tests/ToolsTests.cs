@@ -236,4 +236,22 @@ public class ToolsTests : GameTest
         }
         Assert.Equal(Enumerable.Range(1, 29), drawn.OrderBy(b => b));
     }
+
+    [Fact]
+    public void AShuffleKeepsTheReelsSymbolsWithBothWildKindsAndOnAReelWithoutWildStacks()
+    {
+        LoadTools();
+        PlayerLoop.Frame();
+        var shuffle = Tool<ShuffleTest>();
+        // Nudged wilds as well as the scene's grouped ones; then reel 0, whose two wilds are not stacked.
+        shuffle.isNudgeWild = true;
+        foreach (int column in new[] { 1, 0 })
+        {
+            shuffle.columnNumber = column;
+            Program.Run("tap Reset");
+            List<int> reel = shuffle.x.ToList();
+            Program.Run("tap Shuffle");
+            Assert.Equal(reel, shuffle.x.OrderBy(s => s));
+        }
+    }
 }
