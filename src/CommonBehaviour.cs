@@ -57,6 +57,10 @@ public class CommonBehaviour : MonoBehaviour {
 		EventManager.OnItemClick += ActiveFrames;
 	}
 
+	void OnDestroy () {
+		EventManager.OnItemClick -= ActiveFrames;
+	}
+
 	// Update is called once per frame
 	void Update () {
 		// Only one animation runs at a time. The start and end alpha pair selects the direction,

@@ -12,10 +12,13 @@ public class MiniGameNgui : MonoBehaviour {
     public GameObject BonusStartDialogBox;
 
     private void Awake () {
-        // Subscribes in Awake with no matching unsubscribe, so a destroyed instance stays
-        // referenced by the static events.
         EventManager.OnItemClick += PlayPhotoEffect;
         EventManager.StartMiniGameEvent += ActiveGame;
+    }
+
+    private void OnDestroy () {
+        EventManager.OnItemClick -= PlayPhotoEffect;
+        EventManager.StartMiniGameEvent -= ActiveGame;
     }
 
     private void ActiveGame (object betObject, object multiplier) {

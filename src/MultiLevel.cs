@@ -17,6 +17,10 @@ public class MultiLevel : MonoBehaviour {
         EventManager.StartMiniGameEvent += ActiveGame;
     }
     
+    private void OnDestroy() {
+        EventManager.StartMiniGameEvent -= ActiveGame;
+    }
+    
     private void Start() {
         MiniGameLogicRef = new MiniGameLogic();
         //Loading Tile images

@@ -25,6 +25,12 @@ public class Test1 : MonoBehaviour
 		_gameObject = gameObject;
 	}
 
+	void OnDestroy()
+	{
+		Test2.x -= Move;
+		Test2.x2 -= Scale;
+	}
+
 	public static void Show()
 	{
 		_gameObject.SetActive (true);

@@ -254,4 +254,22 @@ public class ToolsTests : GameTest
             Assert.Equal(reel, shuffle.x.OrderBy(s => s));
         }
     }
+
+    [Fact]
+    public void AReloadedToolsSceneStartsOnlyItsOwnTileGame()
+    {
+        LoadTools();
+        PlayerLoop.Frame();
+        // The player closes the bonus dialog and level 1 is done; then the scene loads again.
+        GameObject level1 = GameObject.Find("Level1"), dialog = Tool<MiniGameNgui>().BonusStartDialogBox;
+        level1.SetActive(false);
+        dialog.SetActive(false);
+        LoadTools();
+        PlayerLoop.Frame();
+
+        Assert.True(Tool<MiniGameNgui>().BonusStartDialogBox.activeSelf);
+        // The new scene's start reaches none of the objects the old one left.
+        Assert.False(level1.activeSelf);
+        Assert.False(dialog.activeSelf);
+    }
 }
