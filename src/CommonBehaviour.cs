@@ -49,7 +49,7 @@ public class CommonBehaviour : MonoBehaviour {
 	int[] BonusLevel3 = { 6, 9, 12, 0, 0 };
 	float[] ProbabilityLevel4 = { 0.19f, 0.2f, 0.2f, 0.2f, 0.21f };
 	int[] BonusLevel4 = { 10, 15, 0, 0, 0 };
-	float checkValue,RepeateNo,PlayCount;
+	double checkValue,RepeateNo,PlayCount;
 
 
 	// Use this for initialization
@@ -144,6 +144,7 @@ public class CommonBehaviour : MonoBehaviour {
 	{
 		HitObject = (GameObject)hitObj;
 		Invoke("DelayActivationInFrames", 0.2f);
+		CancelInvoke("TestSingleLevel");
 		InvokeRepeating("TestSingleLevel",0,0.01f);
 	}
 	/// <summary>
@@ -155,11 +156,11 @@ public class CommonBehaviour : MonoBehaviour {
 	void TestSingleLevel()
 	{
 		int playCount = 0;
-		// Cancelling only stops later calls; this call still plays out, so the count can end one
-		// past the limit.
+		// Cancelling only stops later calls, so this call returns without playing a game.
 		if(RepeateNo >= 1000000)
 		{
 			CancelInvoke("TestSingleLevel");
+			return;
 		}
 		RepeateNo++;
 		int StatusOne = SingleLevelMiniGameLogicRef.CalculateBonus(rnd1, ReadDataFromExcelRef.RoundOneList);
@@ -477,7 +478,7 @@ public class CommonBehaviour : MonoBehaviour {
 		Debug.Log("Total" + checkValue);
 		if (RepeateNo >= 1000000)
 		{
-		CancelInvoke("Test");
+		CancelInvoke("TestMultilevel");
 		}
 
 	}

@@ -47,7 +47,7 @@ public class FairyMiniGameLogic : MonoBehaviour {
 	private float roundThirteen;
 
 	private float RepeateNo;
-	 private float checkValue;
+	 private double checkValue;
 
 	private int Life;
 	private int initialValue;
@@ -124,10 +124,11 @@ public class FairyMiniGameLogic : MonoBehaviour {
 		Life = 4;
 		initialValue = 0;
 
-		// CancelInvoke only stops later calls. This call still runs, so exactly 1,000,001 rounds
-		// execute (counts 0 through 1,000,000).
+		// CancelInvoke only stops later calls, so this call returns without a round: exactly
+		// 1,000,000 rounds execute.
 		if (RepeateNo >= 1000000) {
 			CancelInvoke ("TestSingleLevel");
+			return;
 		}
 		RepeateNo++;
 
@@ -192,8 +193,6 @@ public class FairyMiniGameLogic : MonoBehaviour {
 			// Only steps four onward can end a round. Steps one to three cannot reach zero from a
 			// start of 4.
 			UnityEngine.Debug.Log ("forth" + RepeateNo);
-			// checkValue is a float accumulated over a million rounds, so large totals lose
-			// integer precision.
 			checkValue = checkValue + bonus [0] + bonus1 [0] + bonus2 [0] + bonus3 [0];
 			UnityEngine.Debug.Log ("Total" + checkValue);
 			// Resets the draw history so the next round's tables start complete again.

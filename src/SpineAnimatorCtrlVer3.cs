@@ -30,15 +30,18 @@ public class SpineAnimatorCtrlVer3 : MonoBehaviour
             return;
         }
 
-        // A new handler is added on each call and never removed, so after several entries one
-        // completion runs PlayIdle several times.
-        EntryAnimCtrl.state.Complete += delegate 
-        {
-            ReadyToPlayIdle = true;
-            PlayIdle("Animation", true);
-        };
+        // Removed before it is added, so one completion runs PlayIdle once however many entries
+        // have played.
+        EntryAnimCtrl.state.Complete -= EntryComplete;
+        EntryAnimCtrl.state.Complete += EntryComplete;
 
         EntryAnimCtrl.state.SetAnimation(0, animName, false);
+    }
+
+    void EntryComplete(Spine.AnimationState state, int trackIndex, int loopCount)
+    {
+        ReadyToPlayIdle = true;
+        PlayIdle("Animation", true);
     }
 
     public void PlayIdle(string animName, bool loopHack)
@@ -60,10 +63,8 @@ public class SpineAnimatorCtrlVer3 : MonoBehaviour
             // skeleton to its setup pose.
             if (loopHack)
             {
-                IdleAnimCtrl.state.Complete += delegate 
-                {
-                    IdleAnimCtrl.skeleton.SetToSetupPose();
-                };
+                IdleAnimCtrl.state.Complete -= IdleComplete;
+                IdleAnimCtrl.state.Complete += IdleComplete;
                 
                 IdleAnimCtrl.state.SetAnimation(0, animName, false);
                 IdleAnimCtrl.state.AddAnimation(0, animName, true, 0);
@@ -74,6 +75,11 @@ public class SpineAnimatorCtrlVer3 : MonoBehaviour
             }
             
         }
+    }
+
+    void IdleComplete(Spine.AnimationState state, int trackIndex, int loopCount)
+    {
+        IdleAnimCtrl.skeleton.SetToSetupPose();
     }
 
     public void PlayExit(string animName)

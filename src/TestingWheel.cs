@@ -29,7 +29,7 @@ public class TestingWheel : MonoBehaviour {
 
 	public List<KeyValueObject> RoundOneList = new List<KeyValueObject>();
 
-	float TotalValue;
+	double TotalValue;
 	// Use this for initialization
 	void Start () {
 	
@@ -48,6 +48,7 @@ public class TestingWheel : MonoBehaviour {
 	{
 		if (RepeateNo >= 100000) {
 			CancelInvoke ("Value");
+			return;
 		}
 		RepeateNo++;
 		TotalValue +=	CalculateBonus();
