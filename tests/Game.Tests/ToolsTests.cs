@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -199,5 +200,76 @@ public class ToolsTests : GameTest
         PlayerLoop.Run(1f);
         Assert.False(spine.EntryAnimCtrl.gameObject.activeSelf);
         Assert.Equal("Animation", spine.IdleAnimCtrl.AnimationName);
+    }
+
+    [Fact]
+    public void TheTableReadersReadDecimalPointsOnACommaDecimalDevice()
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            LoadTools();
+            PlayerLoop.Frame();
+            Assert.Equal(0.1f, Tool<ReadDataFromExcel>().RoundFifteenList[0].Probability);
+            // A reader left at its first table (MiniGame1) reads the Rich Spirit weights.
+            var miniGame1 = new GameObject("MiniGame1Reader", typeof(ReadDataFromExcel)).GetComponent<ReadDataFromExcel>();
+            Assert.Equal(new[] { 0.3f, 0.25f, 0.19f, 0.1f, 0.16f }, miniGame1.RoundTwoList.Select(k => k.Probability));
+        }
+        finally { CultureInfo.CurrentCulture = culture; }
+    }
+
+    [Fact]
+    public void EveryPrizeOfATileRoundCanBeDrawn()
+    {
+        LoadTools();
+        PlayerLoop.Frame();
+        // Twenty-nine prizes a hundredth likely each: 0.29 in all, whose hundredths (28.999...) the range must keep.
+        var logic = Tool<SingleLevelMiniGameLogic>();
+        List<KeyValueObject> round = Enumerable.Range(1, 29).Select(b => new KeyValueObject(0.01f, b)).ToList();
+        var rnd = new System.Random(1);
+        var drawn = new HashSet<int>();
+        for (int n = 0; n < 1000; n++)
+        {
+            drawn.Add(logic.CalculateBonus(rnd, round));
+            logic.ClearList();
+        }
+        Assert.Equal(Enumerable.Range(1, 29), drawn.OrderBy(b => b));
+    }
+
+    [Fact]
+    public void AShuffleKeepsTheReelsSymbolsWithBothWildKindsAndOnAReelWithoutWildStacks()
+    {
+        LoadTools();
+        PlayerLoop.Frame();
+        var shuffle = Tool<ShuffleTest>();
+        // Nudged wilds as well as the scene's grouped ones; then reel 0, whose two wilds are not stacked.
+        shuffle.isNudgeWild = true;
+        foreach (int column in new[] { 1, 0 })
+        {
+            shuffle.columnNumber = column;
+            Program.Run("tap Reset");
+            List<int> reel = shuffle.x.ToList();
+            Program.Run("tap Shuffle");
+            Assert.Equal(reel, shuffle.x.OrderBy(s => s));
+        }
+    }
+
+    [Fact]
+    public void AReloadedToolsSceneStartsOnlyItsOwnTileGame()
+    {
+        LoadTools();
+        PlayerLoop.Frame();
+        // The player closes the bonus dialog and level 1 is done; then the scene loads again.
+        GameObject level1 = GameObject.Find("Level1"), dialog = Tool<MiniGameNgui>().BonusStartDialogBox;
+        level1.SetActive(false);
+        dialog.SetActive(false);
+        LoadTools();
+        PlayerLoop.Frame();
+
+        Assert.True(Tool<MiniGameNgui>().BonusStartDialogBox.activeSelf);
+        // The new scene's start reaches none of the objects the old one left.
+        Assert.False(level1.activeSelf);
+        Assert.False(dialog.activeSelf);
     }
 }
