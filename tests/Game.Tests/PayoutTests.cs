@@ -260,6 +260,33 @@ public class PayoutTests : GameTest
     }
 
     [Fact]
+    public void StackedReelsKeepTheirScatterAndBonusWhereTheirSpacingPassesTheReelsEnd()
+    {
+        // Wilds and symbols 1 and 2 in stacks of three (18 cells), one symbol 3, a scatter and a bonus: the scatter goes
+        // in at 18, and the bonus three further on, past the 21-cell reel's last index.
+        MathModelServerData model = Model(math: m =>
+        {
+            m.isGroupWild = true;
+            m.nGroupSymbols = 2;
+            int[,] counts = m.normalSymbol.value, stacks = new int[3, 5];
+            for (int column = 0; column < 5; column++)
+            {
+                counts[3, column] = 1;
+                for (int symbol = 0; symbol < 3; symbol++) stacks[symbol, column] = 3;
+            }
+            m.normalSymbol.value = counts;
+            m.GroupMemberCountPerReel = stacks;
+        });
+        Machine(model);
+        foreach (int[] reel in SlotMachineBase.reelConfiguration)
+        {
+            Assert.Equal(21, reel.Length);
+            Assert.Equal(1, reel.Count(symbol => symbol == 99));
+            Assert.Equal(1, reel.Count(symbol => symbol == 100));
+        }
+    }
+
+    [Fact]
     public void SplitSymbolCountsAsTwoOfItsSymbol()
     {
         // Runs of 7 down to 1: a split symbol can make a run longer than the reels.

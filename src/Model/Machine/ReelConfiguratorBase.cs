@@ -145,9 +145,9 @@ namespace Model.Machine
 
 			for (int i = 0; i < SlotMachineBase.specialSymbolCount.GetLength(0); i++) {
 				for (int j = 0; j < SlotMachineBase.specialSymbolCount[i, reelNumber]; j++) {
-					// Once the cursor reaches the last index it wraps back to the first start.
-					// Inserting past the list length would throw.
-					if (startIndex == tempReel.Length - 1) {
+					// Once the cursor reaches or passes the last index it wraps back to the first
+					// start. Inserting past the list length would throw.
+					if (startIndex >= tempReel.Length - 1) {
 						startIndex = tempIndex;
 					}
 					if (i == 0) {
