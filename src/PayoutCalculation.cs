@@ -196,14 +196,15 @@ public class PayoutCalculation : SlotMachineBase {
 		int inc = 0;
 		Vector2 pv;
 		pv = new Vector2 ();
+		SlotMachineBase.startIdxandNColsMatched = pv;
 
 		for (int k = 0; k < SlotMachineBase.columnCount; k++) {
-			int symVal = SlotMachineBase.spinOutcomeSymbols[0, k];
+			int symVal = SlotMachineBase.spinOutcomeSymbols[colIndex[k], k];
 			bool checkConsecutive = true;
 			int row_endIndex = colIndex[k] + SlotMachineBase.rowCountirregular[k];
-			// Scans from row 0 to the start offset plus the visible row count, so rows above the
-			// offset are counted too.
-			for (int m = 0; m < row_endIndex; m++) {
+			// Scans the visible rows only, from the start offset to the offset plus the visible
+			// row count.
+			for (int m = colIndex[k]; m < row_endIndex; m++) {
 				if (checkConsecutive && symVal != SlotMachineBase.spinOutcomeSymbols[m, k]) {
 					checkConsecutive = false;
 				}
@@ -222,16 +223,16 @@ public class PayoutCalculation : SlotMachineBase {
 				pv.x = inc;
 				pv.y = pv.y + 1;
 				// Records the start column and run length whenever a run begins at column 0 or is
-				// longer than the stored one, then restarts the counter.
+				// longer than the stored one; a column that breaks the run restarts the counter.
 				if(inc == 0 || inc > 0 && SlotMachineBase.startIdxandNColsMatched.y < pv.y)
 				{
 					SlotMachineBase.startIdxandNColsMatched = pv;
-					pv = new Vector2(0,0);
 				}
 				 
 			}
 			else {
 				inc = k + 1;
+				pv = new Vector2(0,0);
 			}
 		}
 		

@@ -230,6 +230,29 @@ public class PayoutTests : GameTest
     }
 
     [Fact]
+    public void ColumnsShowingOneSymbolAreRecordedAsTheirLongestRun()
+    {
+        MathModelServerData model = Model();
+        PayoutCalculation payout = Payout(model);
+        Pay(payout, model, 1f, new[,]
+        {
+            { 2, 3, 1, 1, 2 },
+            { 2, 3, 1, 2, 2 },
+            { 2, 3, 1, 3, 2 },
+        });
+        Assert.Equal(new Vector2(0, 3), SlotMachineBase.startIdxandNColsMatched);
+
+        // The next spin's run starts at column 1 and is not measured against the last spin's.
+        Pay(payout, model, 1f, new[,]
+        {
+            { 1, 3, 1, 2, 3 },
+            { 2, 3, 1, 2, 1 },
+            { 3, 3, 1, 2, 2 },
+        });
+        Assert.Equal(new Vector2(1, 3), SlotMachineBase.startIdxandNColsMatched);
+    }
+
+    [Fact]
     public void ExtraScattersAndXpSymbolsFillEveryColumnTheyDraw()
     {
         // Three columns, all cells unclaimed: drawing three scatters (or three XP symbols) must put one in each.
