@@ -48,7 +48,7 @@ public class SpecialSymbolCalculator : IExtraSymbolCalculator {
 					// Column index 2 never receives a special symbol.
 					if (columnIndexArr [j] == 2)
 						continue;
-					if (columnIndexArr [j] == oldColIndex)
+					if (j == oldColIndex)
 						continue;
 					for (int k = 0; k < SlotMachineBase.rowCount; k++) {
 						if (matchedSymbols [columnIndexArr [j] * SlotMachineBase.rowCount + rowIndexArr[k]] != -1) {

@@ -255,7 +255,8 @@ public class PayoutTests : GameTest
     [Fact]
     public void ExtraScattersAndXpSymbolsFillEveryColumnTheyDraw()
     {
-        // Three columns, all cells unclaimed: drawing three scatters (or three XP symbols) must put one in each.
+        // Three columns, all cells unclaimed: drawing three scatters (or three XP symbols) must put one in each, and
+        // two special symbols one in each column but column 2.
         MathModelServerData model = Model(columns: 3, math: m =>
         {
             m.hasExternalScatter = true;
@@ -263,6 +264,9 @@ public class PayoutTests : GameTest
             {
                 freeSpinsSymbolsProbability = new[] { 0f, 0f, 0f, 1f },
                 freeSpinsProbability = new float[0],
+                specialSymbolProbabilities = new[] { 1f },
+                specialSymbolCount = new[] { 2 },
+                choosingProbabilties = new[] { 0f, 0f, 1f },
             };
         });
         Machine(model);
@@ -279,6 +283,12 @@ public class PayoutTests : GameTest
             cells = Enumerable.Repeat(1, 9).ToArray();
             new XpSymbolCalculator(new List<int>()).Calculate(ref cells, new Draws(1, 9));
             Assert.Equal(3, SlotMachineBase.xpSymbolWinned);
+
+            outcome.Lines(new int[3, 3]);
+            cells = Enumerable.Repeat(1, 9).ToArray();
+            new SpecialSymbolCalculator().Calculate(ref cells, new Draws(50, 50, 50, 50, 50));
+            for (int column = 0; column < 2; column++)
+                Assert.Equal(1, Enumerable.Range(0, 3).Count(row => SlotMachineBase.spinOutcomeSymbols[row, column] == SlotMachineBase.specialSymbolId));
         }
     }
 
