@@ -102,7 +102,7 @@ namespace Model.Machine
                         // The forward check wraps to the start of the reel.
                         if (pos >= reel.Length)
                         {
-                            pos = k;
+                            pos -= reel.Length;
                         }
                         // When a scatter or bonus is found ahead, the stack is shifted back by
                         // one. If that would go below 0, a new random index is drawn.
@@ -114,7 +114,7 @@ namespace Model.Machine
                         pos = index - k;
                         if (pos < 0)
                         {
-                            pos = reel.Length - k - 1;
+                            pos += reel.Length;
                         }
                         // When a scatter or bonus is found behind, the stack is shifted forward.
                         // Reaching the end of the reel forces a retry.
