@@ -49,6 +49,7 @@ public class ExternalScatterCalculator : IExtraSymbolCalculator
 		int oldColIndex = -1;
 		for (int i = 0; i < scatterCount; i++) {
 			int matchedIndex = -1;
+			splitExistsInThisReel = false;
 			// Scanning starts after the last column used, so each scatter lands in a later
 			// shuffled column and a column is never reused.
 			for (int j = oldColIndex+1; j < SlotMachineBase.columnCount; j++) {

@@ -43,6 +43,7 @@ public class SpecialSymbolCalculator : IExtraSymbolCalculator {
 			bool splitExistsInThisReel = false;
 			for (int i = 0; i < specialSymbolCount; i++) {
 				int matchedIndex = -1;
+				splitExistsInThisReel = false;
 				for (int j = oldColIndex+1; j < SlotMachineBase.columnCount; j++) {
 					splitExistsInThisReel = false;
 					// Column index 2 never receives a special symbol.

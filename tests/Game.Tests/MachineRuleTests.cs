@@ -180,4 +180,22 @@ public class MachineRuleTests : MachineTest
         }
         finally { EventManager.StartSpinEvent -= start; }
     }
+
+    [Fact]
+    public void PiratesSecondSpecialSymbolWithNoFreeColumnLeftIsNotRewarded()
+    {
+        Open(9);
+        Ready();
+        Spin();
+        Machine.currentMachine.Setup(Machine.mathData, 1);
+        for (int run = 0; run < 30; run++)
+        {
+            // Wins cover reels 1, 2 and 4; reel 3 never takes one, so reel 5 is the only place for the two drawn.
+            int[] cells = Enumerable.Range(0, 15).Select(cell => cell / 3 == 2 || cell / 3 == 4 ? 1 : -1).ToArray();
+            int multiplier = SlotMachineBase.Multiplier;
+            // Draws 0.91 (two special symbols), then 0.17 (the first one's X +1).
+            new SpecialSymbolCalculator().Calculate(ref cells, new System.Random(8));
+            Assert.Equal(multiplier + 1, SlotMachineBase.Multiplier);
+        }
+    }
 }
