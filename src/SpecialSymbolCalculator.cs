@@ -43,12 +43,13 @@ public class SpecialSymbolCalculator : IExtraSymbolCalculator {
 			bool splitExistsInThisReel = false;
 			for (int i = 0; i < specialSymbolCount; i++) {
 				int matchedIndex = -1;
+				splitExistsInThisReel = false;
 				for (int j = oldColIndex+1; j < SlotMachineBase.columnCount; j++) {
 					splitExistsInThisReel = false;
 					// Column index 2 never receives a special symbol.
 					if (columnIndexArr [j] == 2)
 						continue;
-					if (columnIndexArr [j] == oldColIndex)
+					if (j == oldColIndex)
 						continue;
 					for (int k = 0; k < SlotMachineBase.rowCount; k++) {
 						if (matchedSymbols [columnIndexArr [j] * SlotMachineBase.rowCount + rowIndexArr[k]] != -1) {

@@ -230,9 +230,33 @@ public class PayoutTests : GameTest
     }
 
     [Fact]
+    public void ColumnsShowingOneSymbolAreRecordedAsTheirLongestRun()
+    {
+        MathModelServerData model = Model();
+        PayoutCalculation payout = Payout(model);
+        Pay(payout, model, 1f, new[,]
+        {
+            { 2, 3, 1, 1, 2 },
+            { 2, 3, 1, 2, 2 },
+            { 2, 3, 1, 3, 2 },
+        });
+        Assert.Equal(new Vector2(0, 3), SlotMachineBase.startIdxandNColsMatched);
+
+        // The next spin's run starts at column 1 and is not measured against the last spin's.
+        Pay(payout, model, 1f, new[,]
+        {
+            { 1, 3, 1, 2, 3 },
+            { 2, 3, 1, 2, 1 },
+            { 3, 3, 1, 2, 2 },
+        });
+        Assert.Equal(new Vector2(1, 3), SlotMachineBase.startIdxandNColsMatched);
+    }
+
+    [Fact]
     public void ExtraScattersAndXpSymbolsFillEveryColumnTheyDraw()
     {
-        // Three columns, all cells unclaimed: drawing three scatters (or three XP symbols) must put one in each.
+        // Three columns, all cells unclaimed: drawing three scatters (or three XP symbols) must put one in each, and
+        // two special symbols one in each column but column 2.
         MathModelServerData model = Model(columns: 3, math: m =>
         {
             m.hasExternalScatter = true;
@@ -240,6 +264,9 @@ public class PayoutTests : GameTest
             {
                 freeSpinsSymbolsProbability = new[] { 0f, 0f, 0f, 1f },
                 freeSpinsProbability = new float[0],
+                specialSymbolProbabilities = new[] { 1f },
+                specialSymbolCount = new[] { 2 },
+                choosingProbabilties = new[] { 0f, 0f, 1f },
             };
         });
         Machine(model);
@@ -256,6 +283,39 @@ public class PayoutTests : GameTest
             cells = Enumerable.Repeat(1, 9).ToArray();
             new XpSymbolCalculator(new List<int>()).Calculate(ref cells, new Draws(1, 9));
             Assert.Equal(3, SlotMachineBase.xpSymbolWinned);
+
+            outcome.Lines(new int[3, 3]);
+            cells = Enumerable.Repeat(1, 9).ToArray();
+            new SpecialSymbolCalculator().Calculate(ref cells, new Draws(50, 50, 50, 50, 50));
+            for (int column = 0; column < 2; column++)
+                Assert.Equal(1, Enumerable.Range(0, 3).Count(row => SlotMachineBase.spinOutcomeSymbols[row, column] == SlotMachineBase.specialSymbolId));
+        }
+    }
+
+    [Fact]
+    public void StackedReelsKeepTheirScatterAndBonusWhereTheirSpacingPassesTheReelsEnd()
+    {
+        // Wilds and symbols 1 and 2 in stacks of three (18 cells), one symbol 3, a scatter and a bonus: the scatter goes
+        // in at 18, and the bonus three further on, past the 21-cell reel's last index.
+        MathModelServerData model = Model(math: m =>
+        {
+            m.isGroupWild = true;
+            m.nGroupSymbols = 2;
+            int[,] counts = m.normalSymbol.value, stacks = new int[3, 5];
+            for (int column = 0; column < 5; column++)
+            {
+                counts[3, column] = 1;
+                for (int symbol = 0; symbol < 3; symbol++) stacks[symbol, column] = 3;
+            }
+            m.normalSymbol.value = counts;
+            m.GroupMemberCountPerReel = stacks;
+        });
+        Machine(model);
+        foreach (int[] reel in SlotMachineBase.reelConfiguration)
+        {
+            Assert.Equal(21, reel.Length);
+            Assert.Equal(1, reel.Count(symbol => symbol == 99));
+            Assert.Equal(1, reel.Count(symbol => symbol == 100));
         }
     }
 
