@@ -321,8 +321,8 @@ public class ShuffleTest : MonoBehaviour
             startIndex += rowCount;
         }
 
-        // Starts again from the original index when the previous run ended on the last element.
-        if (startIndex == tempReel.Count - 1)
+        // Starts again from the original index when the previous run ended on or past the last element.
+        if (startIndex >= tempReel.Count - 1)
         {
             startIndex = index;
         }
@@ -333,7 +333,7 @@ public class ShuffleTest : MonoBehaviour
             startIndex += rowCount;
         }
 
-        if (startIndex == tempReel.Count - 1)
+        if (startIndex >= tempReel.Count - 1)
         {
             startIndex = index;
         }
