@@ -85,6 +85,38 @@ public class BonusTests : MachineTest
         return total;
     }
 
+    /// <summary>The bonus game's multiplier: a bonus won on the reels with four bonus symbols pays five times, with five ten.</summary>
+    static int BonusMultiplier()
+    {
+        int symbols = PayoutCalculation.currentBonusCount;
+        return symbols == 5 ? 10 : symbols == 4 ? 5 : 1;
+    }
+
+    /// <summary>Plays the Fairy bonus from its entry dialog to its exit dialog, a rose a pick until the picks run out;
+    /// gives the total shown there, the picks made and the picks the roses added.</summary>
+    static long PlayFairy(out int picks, out int extra)
+    {
+        Tap("FairyStartButton");
+        long total = 0;
+        for (picks = extra = 0; Text("FairyPicksLabel") != "0"; picks++)
+        {
+            string reward = "Rose" + (picks + 1) + "Reward";
+            Tap("Rose" + (picks + 1) + "Flower");
+            PlayerLoop.Run(4);
+            if (Text(reward).EndsWith(" Picks")) extra += int.Parse(Text(reward).Substring(1, 1));
+            else total += long.Parse(Text(reward));
+            // An opened rose can't be picked again.
+            string left = Text("FairyPicksLabel");
+            Tap("Rose" + (picks + 1) + "Flower");
+            Assert.Equal(left, Text("FairyPicksLabel"));
+        }
+        Assert.Equal(total.ToString(), Text("FairyWinLabel"));
+        Assert.True(PlayUntil(() => Find("FairyCollectButton") != null, 10));
+        total *= BonusMultiplier();
+        Assert.Equal(total.ToString(), Text("FairyExitWinLabel"));
+        return total;
+    }
+
     /// <summary>
     /// The base model's strips on reels 1 to 3 get a second-bonus symbol in every third place and reels 4 and 5 none, so
     /// every spin shows exactly three: the on-reel bonus.
@@ -185,6 +217,8 @@ public class BonusTests : MachineTest
         {
             if (twenty) EventManager.LoadMiniGame("1\n" + string.Concat(Enumerable.Repeat("0\n", 14)) + string.Concat(Enumerable.Repeat("20\n", 15)));
             WinBonus("GeishaStartButton");
+            // The last round's closing spin may have won the bonus on its own reels, with more than three bonus symbols.
+            int multiplier = BonusMultiplier();
             double before = EconomyManager.totalCoins;
             Tap("GeishaStartButton");
             PlayerLoop.Run(2.5f);
@@ -198,7 +232,7 @@ public class BonusTests : MachineTest
                 PlayerLoop.Run(8.5f);
             }
             if (twenty) Assert.Equal(20, sum);
-            long total = sum * BetHandler.totalBet * (sum == 20 ? 2 : 1);
+            long total = sum * BetHandler.totalBet * (sum == 20 ? 2 : 1) * multiplier;
             Assert.True(PlayUntil(() => Find("GeishaCollectButton") != null, 10));
             Assert.Equal(total.ToString(), Text("GeishaExitWinLabel"));
             Collect("GeishaCollectButton", total, before);
@@ -218,26 +252,9 @@ public class BonusTests : MachineTest
         EventManager.LoadMiniGame(string.Join("\n", rows));
         WinBonus("FairyStartButton");
         double before = EconomyManager.totalCoins;
-        Tap("FairyStartButton");
-        long total = 0;
-        int picks = 0, extra = 0;
-        for (; Text("FairyPicksLabel") != "0"; picks++)
-        {
-            string reward = "Rose" + (picks + 1) + "Reward";
-            Tap("Rose" + (picks + 1) + "Flower");
-            PlayerLoop.Run(4);
-            if (Text(reward).EndsWith(" Picks")) extra += int.Parse(Text(reward).Substring(1, 1));
-            else total += long.Parse(Text(reward));
-            // An opened rose can't be picked again.
-            string left = Text("FairyPicksLabel");
-            Tap("Rose" + (picks + 1) + "Flower");
-            Assert.Equal(left, Text("FairyPicksLabel"));
-        }
+        long total = PlayFairy(out int picks, out int extra);
         Assert.Equal("+2 Picks", Text("Rose1Reward"));
         Assert.Equal(4 + extra, picks);
-        Assert.Equal(total.ToString(), Text("FairyWinLabel"));
-        Assert.True(PlayUntil(() => Find("FairyCollectButton") != null, 10));
-        Assert.Equal(total.ToString(), Text("FairyExitWinLabel"));
         Collect("FairyCollectButton", total, before);
     }
 
@@ -426,7 +443,15 @@ public class BonusTests : MachineTest
             Assert.True(PlayUntil(() => !Spinning, 10));
             int[] wilds = Enumerable.Range(0, 15).Where(cell => SlotMachineBase.spinOutcomeSymbols[cell % 3, cell / 3] >= SlotMachineBase.randomWildId).ToArray();
             if (wilds.Length > 0) spinsWithWilds++;
-            Assert.True(PlayUntil(() => wilds.All(cell => pool.symbolScripts[pool.symbolPointer[cell]].randomWildAnimation.activeSelf), 6));
+            Assert.True(PlayUntil(() => Machine.GameStates == GameStatesTypes.MiniGame || wilds.All(cell => pool.symbolScripts[pool.symbolPointer[cell]].randomWildAnimation.activeSelf), 6));
+            if (Machine.GameStates != GameStatesTypes.MiniGame) continue;
+            // A free spin may win the bonus game on its own reels: it goes to the roses at once (no wilds sprinkled), and the free spins go on after.
+            Assert.True(PlayUntil(() => Find("FairyStartButton") != null, 15));
+            before = EconomyManager.totalCoins;
+            long won = PlayFairy(out _, out _);
+            Tap("FairyCollectButton");
+            Assert.Equal(before + won, EconomyManager.totalCoins);
+            Assert.Equal(GameStatesTypes.FreeSpin, Machine.GameStates);
         }
         Assert.True(spinsWithWilds > 4);
         Ready();

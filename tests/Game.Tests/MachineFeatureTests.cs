@@ -151,7 +151,8 @@ public class MachineFeatureTests : MachineTest
         Tap("BetMinusButton");
         long bet = BetHandler.betPerLine;
         WinFreeSpins();
-        Assert.True(PlayUntil(() => SlotMachineBase.CurrentFreeSpins == 7 && Machine.spinStates == SpinStatesTypes.Idle, 60));
+        // Three spins played (their scatters may have won more).
+        Assert.True(PlayUntil(() => SlotMachineBase.freeSpinCount - SlotMachineBase.CurrentFreeSpins == 3 && Machine.spinStates == SpinStatesTypes.Idle, 60));
         AssertMiddleReelWild();
         long won = SlotMachineBase.FreeSpinWinnedCoins;
         double coins = EconomyManager.totalCoins;
@@ -530,17 +531,29 @@ public class MachineFeatureTests : MachineTest
         PlayerPrefs.SetString("Data_level", "3");
         PlayerPrefs.SetString("Data_totalXp", "1000000");
         Open(9);
-        var seen = new HashSet<WinCelebration> { SpinAndCelebrate(rewards) };
-        Assert.Contains(WinCelebration.UltimateWin, seen);
-        Assert.Equal("0,9,9,9,9,", PlayerPrefs.GetString("Data_celebrationCount"));
-        Tap("CollectiblesButton");
-        Assert.Equal("[00e6ff]0[-]/10", Text("UltimateWinCount"));
-        Tap("CollectiblesCloseButton");
+        // Free spins the reels win on the way celebrate too: their wins add to the saved rewards, a tenth is collected.
+        _EventHandler freeSpin = () =>
+        {
+            int k = (int)SlotMachineBase.winCelebration;
+            if (Machine.GameStates == GameStatesTypes.FreeSpin && k < (int)WinCelebration.NormalWin)
+                rewards[k] = EconomyManager.celebrationCount[k] == 10 ? 0 : rewards[k] + (long)(EconomyManager.data.celebrationRewardConstant[k] * BetHandler.totalBet);
+        };
+        EventManager.SpinMathProcessEvent += freeSpin;
+        try
+        {
+            var seen = new HashSet<WinCelebration> { SpinAndCelebrate(rewards) };
+            Assert.Contains(WinCelebration.UltimateWin, seen);
+            Assert.Equal("0,9,9,9,9,", PlayerPrefs.GetString("Data_celebrationCount"));
+            Tap("CollectiblesButton");
+            Assert.Equal("[00e6ff]0[-]/10", Text("UltimateWinCount"));
+            Tap("CollectiblesCloseButton");
 
-        // Pirate's many long lines bring four and five of a kind.
-        for (int spin = 0; spin < 60 && !(seen.Contains(WinCelebration.FourOfaKind) && seen.Contains(WinCelebration.FiveOfaKind)); spin++)
-            seen.Add(SpinAndCelebrate(rewards));
-        Assert.Contains(WinCelebration.FourOfaKind, seen);
-        Assert.Contains(WinCelebration.FiveOfaKind, seen);
+            // Pirate's many long lines bring four and five of a kind (five about one spin in twelve).
+            for (int spin = 0; spin < 150 && !(seen.Contains(WinCelebration.FourOfaKind) && seen.Contains(WinCelebration.FiveOfaKind)); spin++)
+                seen.Add(SpinAndCelebrate(rewards));
+            Assert.Contains(WinCelebration.FourOfaKind, seen);
+            Assert.Contains(WinCelebration.FiveOfaKind, seen);
+        }
+        finally { EventManager.SpinMathProcessEvent -= freeSpin; }
     }
 }

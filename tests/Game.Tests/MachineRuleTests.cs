@@ -153,7 +153,8 @@ public class MachineRuleTests : MachineTest
                 // A session that ends before both were seen: free spins again.
                 if (Machine.GameStates != GameStatesTypes.FreeSpin)
                 {
-                    API.instance.IsFreeSpinCheatActive = true;
+                    // The cheat wins them once a controller: armed again for each session.
+                    API.instance.IsFreeSpinCheatActive = Machine.checkFreeSpin = true;
                     Ready();
                     Tap("SpinButton");
                     Assert.True(PlayUntil(() => Machine.GameStates == GameStatesTypes.FreeSpin, 30));

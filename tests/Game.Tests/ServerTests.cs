@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading;
 using Game.SlotGame.Server;
 using Game.SlotGame.Server.Exceptions;
+using Model.Machine;
 using pomeloUnityClient;
 using SimpleJson;
 using SlotsServer;
@@ -366,7 +367,7 @@ public class ServerTests : MachineTest
         double coins = EconomyManager.totalCoins;
         Ready();
         Spin();
-        Assert.NotEqual(coins, EconomyManager.totalCoins);
+        Assert.Equal(coins - BetHandler.totalBet + SlotMachineBase.winnedCoins, EconomyManager.totalCoins);
         Assert.Equal(EconomyManager.totalCoins.ToString(), PlayerPrefs.GetString("Data_totalCoins"));
     }
 }
