@@ -81,8 +81,20 @@ public class BonusTests : MachineTest
         }
         Assert.Equal(total.ToString(), Text("AtlantisWinLabel"));
         Assert.True(PlayUntil(() => Find("AtlantisCollectButton") != null, 10));
+        total *= BonusMultiplier();
         Assert.Equal(total.ToString(), Text("AtlantisExitWinLabel"));
         return total;
+    }
+
+    /// <summary>Plays and collects the Atlantis bonus the last spin won on its own reels, if it won one.</summary>
+    static void PlayAtlantisIfWon()
+    {
+        if (Machine.GameStates != GameStatesTypes.MiniGame) return;
+        Assert.True(PlayUntil(() => Find("AtlantisStartButton") != null, 10));
+        double before = EconomyManager.totalCoins;
+        long total = PlayAtlantis();
+        Tap("AtlantisCollectButton");
+        Assert.Equal(before + total, EconomyManager.totalCoins);
     }
 
     /// <summary>The bonus game's multiplier: a bonus won on the reels with four bonus symbols pays five times, with five ten.</summary>
@@ -390,17 +402,22 @@ public class BonusTests : MachineTest
         double before = EconomyManager.totalCoins;
         Collect("AtlantisCollectButton", PlayAtlantis(), before);
         Assert.Equal("False", PlayerPrefs.GetString("Data_bonusGameWinned"));
+        // The closing spin may have won the bonus again on its own reels: played first.
+        PlayAtlantisIfWon();
 
         API.instance.IsFreeSpinCheatActive = true;
         Ready();
         Spin();
+        // So may this one: before the free spins' choice.
+        PlayAtlantisIfWon();
         Assert.True(PlayUntil(() => Find("Choice3") != null, 20));
         Tap("Choice3");
         Assert.True(PlayUntil(() => Spinning, 5));
         Assert.True(PlayUntil(() => !Spinning, 10));
         PlayerLoop.Reset();
         Open(2);
-        Assert.Equal(GameStatesTypes.FreeSpin, Machine.GameStates);
+        // Its spins go on at once: one may have won the bonus meanwhile, which goes back to them.
+        Assert.Equal(GameStatesTypes.FreeSpin, Machine.GameStates == GameStatesTypes.MiniGame ? Machine.specialGameEntryState : Machine.GameStates);
         Assert.Equal(4, SlotMachineBase.Multiplier);
         Assert.Same(Machine.mathData[3], SlotMachineBase.currentMathData);
     }
