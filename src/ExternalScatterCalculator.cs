@@ -72,7 +72,7 @@ public class ExternalScatterCalculator : IExtraSymbolCalculator
                             SlotMachineBase.spinOutcomeSymbols [rowIndexArr [k], columnIndexArr [j]] = alphaSym;
 						} else {
 							//spin outcome symbolId set to freespin id
-							SlotMachineBase.spinOutcomeSymbols [rowIndexArr [k], columnIndexArr [j]] = 99;
+							SlotMachineBase.spinOutcomeSymbols [rowIndexArr [k], columnIndexArr [j]] = SlotMachineBase.scatterId;
 							// Marking the cell claimed keeps later calculators from overwriting
 							// the scatter.
 							matchedSymbols [columnIndexArr [j] * SlotMachineBase.rowCount + rowIndexArr [k]] = -1;

@@ -30,7 +30,7 @@ public class GladiatorSplitSymbolCalculator : IExtraSymbolCalculator {
 			for (int i = 0; i < SlotMachineBase.rowCount; i++) {
 				if (matchedSymbols[lastReelIndex*SlotMachineBase.rowCount+rowIndexArr[i]] != -1) {
 						//spin outcome symbolId set to wild id
-						SlotMachineBase.spinOutcomeSymbols [rowIndexArr[i], lastReelIndex] = 103;
+						SlotMachineBase.spinOutcomeSymbols [rowIndexArr[i], lastReelIndex] = SlotMachineBase.splitSymbolId;
 						matchedSymbols [lastReelIndex * SlotMachineBase.rowCount + rowIndexArr[i]] = -1;
 						break;
 				}

@@ -209,11 +209,11 @@ public class PayoutCalculation : SlotMachineBase {
 					checkConsecutive = false;
 				}
 
-				if (SlotMachineBase.spinOutcomeSymbols[m, k] == 99 ||SlotMachineBase.spinOutcomeSymbols[m, k] == 5099) { //Scatter found
+				if (SlotMachineBase.spinOutcomeSymbols[m, k] == SlotMachineBase.scatterId ||SlotMachineBase.spinOutcomeSymbols[m, k] == 5099) { //Scatter found
 					wCount++;
-				} else if (SlotMachineBase.spinOutcomeSymbols[m, k] == 100) { //Bonus Pig found
+				} else if (SlotMachineBase.spinOutcomeSymbols[m, k] == SlotMachineBase.bonusId) { //Bonus Pig found
 					bCount++;
-				} else if (SlotMachineBase.spinOutcomeSymbols[m, k] == 101) { //Second bonus found
+				} else if (SlotMachineBase.spinOutcomeSymbols[m, k] == SlotMachineBase.bonusId2) { //Second bonus found
 					b2Count++;
 				}
 			}

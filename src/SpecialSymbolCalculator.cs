@@ -54,7 +54,7 @@ public class SpecialSymbolCalculator : IExtraSymbolCalculator {
 					for (int k = 0; k < SlotMachineBase.rowCount; k++) {
 						if (matchedSymbols [columnIndexArr [j] * SlotMachineBase.rowCount + rowIndexArr[k]] != -1) {
 								//spin outcome symbolId set to special id
-								SlotMachineBase.spinOutcomeSymbols [rowIndexArr[k], columnIndexArr [j]] = 102;
+								SlotMachineBase.spinOutcomeSymbols [rowIndexArr[k], columnIndexArr [j]] = SlotMachineBase.specialSymbolId;
 								matchedSymbols [columnIndexArr [j] * SlotMachineBase.rowCount + rowIndexArr[k]] = -1;
 								matchedIndex = columnIndexArr [j] * SlotMachineBase.rowCount + rowIndexArr[k];
 								oldColIndex = j;

@@ -25,13 +25,13 @@ public class SplitMultipleLeftMatcher : AbstractMatcher {
 			int totSplitCount = 1;
 			// A split first symbol is reduced to its base value and starts the weighted count at 2
 			// or 3.
-			if (symbolToMatch >= 1100 && symbolToMatch < 1200) // split symbol
+			if (symbolToMatch >= SlotMachineBase.splitIdDouble && symbolToMatch < SlotMachineBase.splitIdTriple) // split symbol
 			{
-				symbolToMatch = symbolToMatch - 1100;
+				symbolToMatch = symbolToMatch - SlotMachineBase.splitIdDouble;
 				splitCount = 2;
 			}
-			else if (symbolToMatch >= 1200 && symbolToMatch < 1300) {
-				symbolToMatch = symbolToMatch - 1200;
+			else if (symbolToMatch >= SlotMachineBase.splitIdTriple && symbolToMatch < SlotMachineBase.splitIdQuad) {
+				symbolToMatch = symbolToMatch - SlotMachineBase.splitIdTriple;
 				splitCount = 3;
 			}
 
@@ -46,11 +46,11 @@ public class SplitMultipleLeftMatcher : AbstractMatcher {
 						splitCount++;
 						totSplitCount++;
 					}
-					else if (symol - 1100 == symbolToMatch || symol - 1100 == 0) {
+					else if (symol - SlotMachineBase.splitIdDouble == symbolToMatch || symol - SlotMachineBase.splitIdDouble == 0) {
 						splitCount += 2;
 						totSplitCount++;
 					}
-					else if (symol - 1200 == symbolToMatch || symol - 1200 == 0) {
+					else if (symol - SlotMachineBase.splitIdTriple == symbolToMatch || symol - SlotMachineBase.splitIdTriple == 0) {
 						splitCount += 3;
 						totSplitCount++;
 					}
@@ -66,15 +66,15 @@ public class SplitMultipleLeftMatcher : AbstractMatcher {
 						splitCount++;
 						totSplitCount++;
 					}
-					else if (symol >= 1100 && symol - 1100 < SlotMachineBase.nSymbols) {
-						symbolToMatch = symol - 1100;
+					else if (symol >= SlotMachineBase.splitIdDouble && symol - SlotMachineBase.splitIdDouble < SlotMachineBase.nSymbols) {
+						symbolToMatch = symol - SlotMachineBase.splitIdDouble;
 						wildCount = splitCount;
 						wildCountBeforeSet = totSplitCount;
 						splitCount += 2;
 						totSplitCount++;
 					}
-					else if (symol >= 1200 && symol - 1200 < SlotMachineBase.nSymbols) {
-						symbolToMatch = symol - 1200;
+					else if (symol >= SlotMachineBase.splitIdTriple && symol - SlotMachineBase.splitIdTriple < SlotMachineBase.nSymbols) {
+						symbolToMatch = symol - SlotMachineBase.splitIdTriple;
 						wildCount = splitCount;
 						wildCountBeforeSet = totSplitCount;
 						splitCount += 3;

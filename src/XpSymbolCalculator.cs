@@ -65,11 +65,11 @@ public class XpSymbolCalculator : IExtraSymbolCalculator {
                          int alphaSym = SlotMachineBase.spinOutcomeSymbols [rowIndexArr [k], columnIndexArr [j]];
                      // Base symbols and ids 99, 100 and 101 are kept; only other ids become
                      // experience symbols.
-                     if (alphaSym < SlotMachineBase.groupMemberCountPerReel.GetLength (0) || alphaSym == 99 || alphaSym == 100 || alphaSym == 101) {
+                     if (alphaSym < SlotMachineBase.groupMemberCountPerReel.GetLength (0) || alphaSym == SlotMachineBase.scatterId || alphaSym == SlotMachineBase.bonusId || alphaSym == SlotMachineBase.bonusId2) {
 							SlotMachineBase.spinOutcomeSymbols [rowIndexArr [k], columnIndexArr [j]] = alphaSym;
 						} else {
 							//xp symbolId set to xp id
-							SlotMachineBase.spinOutcomeSymbols [rowIndexArr [k], columnIndexArr [j]] = 999;
+							SlotMachineBase.spinOutcomeSymbols [rowIndexArr [k], columnIndexArr [j]] = SlotMachineBase.xpSymbolId;
                             SlotMachineBase.xpSymbolWinned++;
 							matchedSymbols [columnIndexArr [j] * SlotMachineBase.rowCount + rowIndexArr [k]] = -1;
 							oldColIndex = j;

@@ -97,7 +97,6 @@ namespace Model.Machine
 		protected void ReelConfigurationInitialSetup(ref int[] reel, int ColumnNumber, int startIndex = 0) {
 			// Special symbol row i is written as code 99+i: 99 for scatter, 100 for bonus, 101 for
 			// second bonus. These match the checks in ContainsScatter and ContainsBonus.
-			int sp = 99;
 			int k = startIndex;
 
 			for (int symbolIndex = 0; symbolIndex < SlotMachineBase.nSymbols; symbolIndex++) // looping through the symbol count
@@ -111,7 +110,7 @@ namespace Model.Machine
 			}
 			for (int i = 0; i < SlotMachineBase.specialSymbolCount.GetLength(0); i++) {
 				for (int j = 0; j < SlotMachineBase.specialSymbolCount[i, ColumnNumber]; j++) {
-					reel [k] = sp + i;
+					reel [k] = SlotMachineBase.scatterId + i;
 					k++;
 				}
 			}
@@ -151,11 +150,11 @@ namespace Model.Machine
 						startIndex = tempIndex;
 					}
 					if (i == 0) {
-						modifierList.Insert(startIndex, 99);
+						modifierList.Insert(startIndex, SlotMachineBase.scatterId);
 					} else if (i == 1) {
-						modifierList.Insert(startIndex, 100);
+						modifierList.Insert(startIndex, SlotMachineBase.bonusId);
 					} else if (i == 2) {
-						modifierList.Insert(startIndex, 101);
+						modifierList.Insert(startIndex, SlotMachineBase.bonusId2);
 					}
 					// This assumes row 0 of specialSymbolCount is scatter, row 1 bonus and row 2
 					// second bonus; any further row is skipped without inserting.
@@ -216,15 +215,15 @@ namespace Model.Machine
 		}
 
 		protected bool ContainsScatter(int x) {
-			return x == 99;
+			return x == SlotMachineBase.scatterId;
 		}
 
 		protected bool ContainsBonus(int x) {
-			return x == 100;
+			return x == SlotMachineBase.bonusId;
 		}
 
 		protected bool ContainsBonus2(int x) {
-			return x == 101;
+			return x == SlotMachineBase.bonusId2;
 		}
 
 		/// <summary>

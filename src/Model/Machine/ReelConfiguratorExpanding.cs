@@ -80,7 +80,7 @@ namespace Model.Machine
             {
                 if (i <= r - 1)
                 {
-                    if (reel[i] == 99 || reel[i] == 100)
+                    if (reel[i] == SlotMachine.scatterId || reel[i] == SlotMachine.bonusId)
                     {
                         for (int j = t; j < expReel.Length; j++)
                         {
