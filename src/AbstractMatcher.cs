@@ -7,7 +7,7 @@ public abstract class AbstractMatcher
 {
     protected PayoutCalculation payoutCalculator;
 
-    public abstract void StartMatching(int[,] iOutcomePaylines,float currentBet, System.Random random1);
+    public abstract void StartMatching(int[,] iOutcomePaylines,float currentBet, System.Random randomGenerator);
 
     public AbstractMatcher(PayoutCalculation payoutCalculator)
     {

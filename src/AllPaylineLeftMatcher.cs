@@ -18,7 +18,7 @@ public class AllPaylineLeftMatcher : AbstractMatcher
     /// The paylines and random source are not used; matching runs over the prebuilt left suffix
     /// tree.
     /// </summary>
-    public override void StartMatching(int[,] iOutcomePaylines, float currentBet, System.Random random1)
+    public override void StartMatching(int[,] iOutcomePaylines, float currentBet, System.Random randomGenerator)
     {
 	SuffixLeftMatch (currentBet);
 	Debug.Log ("Match...");

@@ -11,7 +11,7 @@ public class BuffaloLeftMatcher : LeftMatcher
 	{
 	}
 
-	protected override void OnCoinsAwarded (MatchingData data, float currentBet, System.Random random1)
+	protected override void OnCoinsAwarded (MatchingData data, float currentBet, System.Random randomGenerator)
 	{
 		float randNum = 3;
 		if (!Constants.TestMathModel) {
@@ -20,7 +20,7 @@ public class BuffaloLeftMatcher : LeftMatcher
 				if (randNum <= 3) {
 					for (int i = 0; i < wildCountIndexArray.Length; i++) {
 						if (wildCountIndexArray [i] != -1) {
-							randNum = CalculateForBuffalo (wildCountIndexArray [i], random1);
+							randNum = CalculateForBuffalo (wildCountIndexArray [i], randomGenerator);
 							// Multipliers compound, so two wilds drawing 2 and 3 give six times
 							// the award.
 							coinsAwarded *= randNum;

@@ -11,13 +11,13 @@ public class ClassicLeftMatcher : LeftMatcher
 	{
 	}
 
-	protected override void OnCoinsAwarded (MatchingData data, float currentBet, System.Random random1)
+	protected override void OnCoinsAwarded (MatchingData data, float currentBet, System.Random randomGenerator)
 	{
 		float randNum = 3;
 		if (!Constants.TestMathModel) {
 			if (wildCountIndex != -1) {
 				if (randNum <= 3) {
-					randNum = CalculateForClassic (wildCountIndex, random1);
+					randNum = CalculateForClassic (wildCountIndex, randomGenerator);
 				}
 				coinsAwarded *= randNum;
 			}

@@ -10,7 +10,7 @@ public class ConsecutiveMatcher : AbstractMatcher
 	{
 	}
 
-	public override void StartMatching (int[,] iOutcomePaylines, float currentBet, System.Random random1)
+	public override void StartMatching (int[,] iOutcomePaylines, float currentBet, System.Random randomGenerator)
 	{
 		for (int i = 0; i < SlotMachineBase.paylineCount; i++) {
 			MatchingData data = new MatchingData (i, SlotMachineBase.columnCount);

@@ -11,7 +11,7 @@ public class GladiatorLeftMatcher : LeftMatcher
 	{
 	}
 
-	protected override void OnCoinsAwarded (MatchingData data, float currentBet, System.Random random1)
+	protected override void OnCoinsAwarded (MatchingData data, float currentBet, System.Random randomGenerator)
 	{
 		// check if split symbol is there or not
 		if (!SlotMachineBase.splitExists && !splitCalculated) {

@@ -27,7 +27,7 @@ public class LeftMatcher : AbstractMatcher {
      * Awards coins for left to right matching
      * 
      ***/
-	public override void StartMatching(int[,] iOutcomePaylines, float currentBet, System.Random random1) {
+	public override void StartMatching(int[,] iOutcomePaylines, float currentBet, System.Random randomGenerator) {
 		splitCalculated = false;
 		SlotMachineBase.splitExists = false;
 		for (int paylineIndex = 0; paylineIndex < SlotMachineBase.paylineCount; paylineIndex++) {
@@ -122,7 +122,7 @@ public class LeftMatcher : AbstractMatcher {
 
 
 				SlotMachineBase.matchData.Add(matchData);
-				OnCoinsAwarded(matchData, currentBet, random1);
+				OnCoinsAwarded(matchData, currentBet, randomGenerator);
 
 				// The award is truncated to whole coins after OnCoinsAwarded, so a multiplier
 				// applied there is included.
@@ -136,7 +136,7 @@ public class LeftMatcher : AbstractMatcher {
 	/// Hook for subclasses, called once per winning payline after it is recorded and before
 	/// coinsAwarded is added to the total.
 	/// </summary>
-	protected virtual void OnCoinsAwarded(MatchingData data, float currentBet, System.Random random1) {
+	protected virtual void OnCoinsAwarded(MatchingData data, float currentBet, System.Random randomGenerator) {
 	}
 
 	/// <summary>

@@ -16,8 +16,8 @@ public class LeftRightMatcher : AbstractMatcher {
 		rightMatcher = new RightMatcher(payoutCalculator);
 	}
 
-	public override void StartMatching(int[,] iOutcomePaylines, float currentBet, System.Random random1) {
-		leftMatcher.StartMatching(iOutcomePaylines, currentBet, random1);
-		rightMatcher.StartMatching(iOutcomePaylines, currentBet, random1);
+	public override void StartMatching(int[,] iOutcomePaylines, float currentBet, System.Random randomGenerator) {
+		leftMatcher.StartMatching(iOutcomePaylines, currentBet, randomGenerator);
+		rightMatcher.StartMatching(iOutcomePaylines, currentBet, randomGenerator);
 	}
 }

@@ -35,7 +35,7 @@ public class PayoutCalculation : SlotMachineBase {
 	private List<IExtraSymbolCalculator> ExtraSymbolList;
 	private AbstractMatcher matcher;
 
-	private System.Random random1;
+	private System.Random randomGenerator;
 	private MachineType machine;
 
 	/***
@@ -79,10 +79,10 @@ public class PayoutCalculation : SlotMachineBase {
 		// resetting values 
 
 		DateTime time = System.DateTime.Now;
-		// The seed uses only the tick bits kept by the mask; random1 mixes in a second tick read.
+		// The seed uses only the tick bits kept by the mask; randomGenerator mixes in a second tick read.
 		System.Random generator = new System.Random((int)time.Ticks & 0x0F00F00F);
 
-		random1 = new System.Random((int)System.DateTime.Now.Ticks + generator.Next());
+		randomGenerator = new System.Random((int)System.DateTime.Now.Ticks + generator.Next());
 
 		Match(iOutcomePaylines); // match the outcome payline
 
@@ -121,7 +121,7 @@ public class PayoutCalculation : SlotMachineBase {
 
 
 			for (int index = 0; index < ExtraSymbolList.Count; index++) {
-				ExtraSymbolList[index].Calculate(ref tempResult, random1);
+				ExtraSymbolList[index].Calculate(ref tempResult, randomGenerator);
 			}
 
 			if (allPaylines == false) // if we use our betlines this is false
@@ -172,7 +172,7 @@ public class PayoutCalculation : SlotMachineBase {
 
 	private void Match(int[,] iOutcomePaylines) {
 		
-		matcher.StartMatching(iOutcomePaylines, currentBet, random1);
+		matcher.StartMatching(iOutcomePaylines, currentBet, randomGenerator);
 		
 		
 		SpecialSymbolMatching();

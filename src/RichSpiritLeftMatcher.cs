@@ -13,13 +13,13 @@ public class RichSpiritLeftMatcher : LeftMatcher
 	/// Multiplies the current payline's coinsAwarded only when a wild position was recorded; with
 	/// TestMathModel set, the award is left unchanged.
 	/// </summary>
-	protected override void OnCoinsAwarded(MatchingData data, float currentBet, System.Random random1) {
+	protected override void OnCoinsAwarded(MatchingData data, float currentBet, System.Random randomGenerator) {
 		float rewardedMultiplier = 1f;
 		if (!Constants.TestMathModel) {
 			if(wildCountIndex != -1)
 			{
 				if (rewardedMultiplier <= 1) {
-					rewardedMultiplier = CalculateForRichSpirits(wildCountIndex, random1);
+					rewardedMultiplier = CalculateForRichSpirits(wildCountIndex, randomGenerator);
 				}
 			}
 			

@@ -15,7 +15,7 @@ public class RightMatcher : AbstractMatcher {
 
 	
 
-	public override void StartMatching(int[,] iOutcomePaylines, float currentBet, System.Random random1) {
+	public override void StartMatching(int[,] iOutcomePaylines, float currentBet, System.Random randomGenerator) {
 		for (int paylineIndex = 0; paylineIndex < SlotMachineBase.paylineCount; paylineIndex++) {
 
 			MatchingData matchData = new MatchingData(paylineIndex, SlotMachineBase.columnCount);
