@@ -11,9 +11,9 @@ public class ExternalScatterCalculator : IExtraSymbolCalculator
 {
 	List<int> NotAllowedColumns;
 
-    public ExternalScatterCalculator (List<int> lst)
+    public ExternalScatterCalculator (List<int> notAllowedColumns)
     {
-		NotAllowedColumns = lst;
+		NotAllowedColumns = notAllowedColumns;
     }
 
     public void Calculate (ref int[] matchedSymbols, System.Random generator)
@@ -45,11 +45,11 @@ public class ExternalScatterCalculator : IExtraSymbolCalculator
 			rowIndexArr [i] = i;
 		}
 		rowIndexArr=SlotMachineBase.ShuffleArray (rowIndexArr);
-		bool splitExistsInThisReel = false;
+		bool placedInThisReel = false;
 		int oldColIndex = -1;
 		for (int i = 0; i < scatterCount; i++) {
 			int matchedIndex = -1;
-			splitExistsInThisReel = false;
+			placedInThisReel = false;
 			// Scanning starts after the last column used, so each scatter lands in a later
 			// shuffled column and a column is never reused.
 			for (int j = oldColIndex+1; j < SlotMachineBase.columnCount; j++) {
@@ -60,16 +60,16 @@ public class ExternalScatterCalculator : IExtraSymbolCalculator
 						continue;
 				}
 
-				splitExistsInThisReel = false;
+				placedInThisReel = false;
 				for (int k = 0; k < SlotMachineBase.rowCount; k++) {
 					// A value of -1 marks a cell already claimed by a win or another feature; only
 					// unclaimed cells may take a scatter.
 					if (matchedSymbols [columnIndexArr [j] * SlotMachineBase.rowCount + rowIndexArr [k]] != -1) {
-                        int alphaSym = SlotMachineBase.spinOutcomeSymbols [rowIndexArr [k], columnIndexArr [j]];
+                        int cellSymbol = SlotMachineBase.spinOutcomeSymbols [rowIndexArr [k], columnIndexArr [j]];
                         // Symbols below the per-reel group count are left unchanged; only higher
                         // ids are turned into scatters.
-                        if (alphaSym < SlotMachineBase.groupMemberCountPerReel.GetLength (0)) {
-                            SlotMachineBase.spinOutcomeSymbols [rowIndexArr [k], columnIndexArr [j]] = alphaSym;
+                        if (cellSymbol < SlotMachineBase.groupMemberCountPerReel.GetLength (0)) {
+                            SlotMachineBase.spinOutcomeSymbols [rowIndexArr [k], columnIndexArr [j]] = cellSymbol;
 						} else {
 							//spin outcome symbolId set to freespin id
 							SlotMachineBase.spinOutcomeSymbols [rowIndexArr [k], columnIndexArr [j]] = SlotMachineBase.scatterId;
@@ -78,17 +78,17 @@ public class ExternalScatterCalculator : IExtraSymbolCalculator
 							matchedSymbols [columnIndexArr [j] * SlotMachineBase.rowCount + rowIndexArr [k]] = -1;
 							oldColIndex = j;
 							matchedIndex = columnIndexArr [j] * SlotMachineBase.rowCount + rowIndexArr [k];
-							splitExistsInThisReel = true;
+							placedInThisReel = true;
 							break;
 						}
 					}
 				}
-				if (splitExistsInThisReel) {
+				if (placedInThisReel) {
 					break;
 				}
 			}
 
-			if (splitExistsInThisReel) {
+			if (placedInThisReel) {
 				randomNumber = generator.Next (1, 101) * .01f;
 				probabilitySum = 0;
 				for (int j = 0; j < SlotMachineBase.currentMathData.specialMathData.freeSpinsProbability.Length; j++) {

@@ -17,10 +17,10 @@ public class SpecialSymbolCalculator : IExtraSymbolCalculator {
 		float randNumber=generator.Next(1,101)*0.01f;
 		
 		int specialSymbolCount = 0;
-		float sum2 =0;
+		float countProbabilitySum =0;
 		for (int i = 0; i < SlotMachineBase.currentMathData.specialMathData.specialSymbolProbabilities.Length; i++) {
-			sum2 +=SlotMachineBase.currentMathData.specialMathData.specialSymbolProbabilities[i];
-			if (randNumber<=sum2){
+			countProbabilitySum +=SlotMachineBase.currentMathData.specialMathData.specialSymbolProbabilities[i];
+			if (randNumber<=countProbabilitySum){
 				// Unlike the scatter calculator, the count comes from a separate table at the same
 				// index rather than the index itself.
 				specialSymbolCount = SlotMachineBase.currentMathData.specialMathData.specialSymbolCount[i];
@@ -40,12 +40,12 @@ public class SpecialSymbolCalculator : IExtraSymbolCalculator {
 		
 		if (specialSymbolCount != 0) {
 			int oldColIndex = -1;
-			bool splitExistsInThisReel = false;
+			bool placedInThisReel = false;
 			for (int i = 0; i < specialSymbolCount; i++) {
 				int matchedIndex = -1;
-				splitExistsInThisReel = false;
+				placedInThisReel = false;
 				for (int j = oldColIndex+1; j < SlotMachineBase.columnCount; j++) {
-					splitExistsInThisReel = false;
+					placedInThisReel = false;
 					// Column index 2 never receives a special symbol.
 					if (columnIndexArr [j] == 2)
 						continue;
@@ -58,28 +58,28 @@ public class SpecialSymbolCalculator : IExtraSymbolCalculator {
 								matchedSymbols [columnIndexArr [j] * SlotMachineBase.rowCount + rowIndexArr[k]] = -1;
 								matchedIndex = columnIndexArr [j] * SlotMachineBase.rowCount + rowIndexArr[k];
 								oldColIndex = j;
-								splitExistsInThisReel = true;
+								placedInThisReel = true;
 								break;
 						}
 					}
-					if (splitExistsInThisReel) {
+					if (placedInThisReel) {
 						break;
 					}
 				}
-				if (splitExistsInThisReel) {
+				if (placedInThisReel) {
 					randNumber=generator.Next(1,101)*0.01f;
 					// Defaults to the multiplier reward when no probability bucket reaches the
 					// draw.
-					int choosingManeState = 0;
-					float sum1 =0;
+					int chosenReward = 0;
+					float rewardProbabilitySum =0;
 					for (int j = 0; j < SlotMachineBase.currentMathData.specialMathData.choosingProbabilties.Length; j++) {
-						sum1 +=SlotMachineBase.currentMathData.specialMathData.choosingProbabilties[j];
-						if (randNumber<=sum1){
-							choosingManeState = j;
+						rewardProbabilitySum +=SlotMachineBase.currentMathData.specialMathData.choosingProbabilties[j];
+						if (randNumber<=rewardProbabilitySum){
+							chosenReward = j;
 							break;
 						}
 					}
-					switch (choosingManeState) {
+					switch (chosenReward) {
 					case 0:
 						// pirateFight
 						SlotMachineBase.Multiplier++;
@@ -105,10 +105,10 @@ public class SpecialSymbolCalculator : IExtraSymbolCalculator {
 					case 2:
 						// free Spin
 						randNumber=generator.Next(1,101)*0.01f;
-						float sum3 =0;
+						float freeSpinsProbabilitySum =0;
 						for (int j = 0; j < SlotMachineBase.currentMathData.specialMathData.freeSpinsProbability.Length; j++) {
-							sum3 +=SlotMachineBase.currentMathData.specialMathData.freeSpinsProbability[j];
-							if (randNumber<=sum3){
+							freeSpinsProbabilitySum +=SlotMachineBase.currentMathData.specialMathData.freeSpinsProbability[j];
+							if (randNumber<=freeSpinsProbabilitySum){
 								// Here the spin count comes from the reward table, whereas the
 								// scatter calculator awards index plus one.
 								SlotMachineBase.CurrentFreeSpins += SlotMachineBase.currentMathData.specialMathData.freeSpinsRewarded [j];

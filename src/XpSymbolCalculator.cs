@@ -10,9 +10,9 @@ public class XpSymbolCalculator : IExtraSymbolCalculator {
 
 	List<int> NotAllowedColumns;
 
-    public XpSymbolCalculator (List<int> lst)
+    public XpSymbolCalculator (List<int> notAllowedColumns)
     {
-			NotAllowedColumns = lst;
+			NotAllowedColumns = notAllowedColumns;
     }
 
     public void Calculate (ref int[] matchedSymbols, System.Random generator)
@@ -59,26 +59,26 @@ public class XpSymbolCalculator : IExtraSymbolCalculator {
 						continue;
 				}
 
-				bool splitExistsInThisReel = false;
+				bool placedInThisReel = false;
 				for (int k = 0; k < SlotMachineBase.rowCount; k++) {
 					if (matchedSymbols [columnIndexArr [j] * SlotMachineBase.rowCount + rowIndexArr [k]] != -1) {
-                         int alphaSym = SlotMachineBase.spinOutcomeSymbols [rowIndexArr [k], columnIndexArr [j]];
+                         int cellSymbol = SlotMachineBase.spinOutcomeSymbols [rowIndexArr [k], columnIndexArr [j]];
                      // Base symbols and ids 99, 100 and 101 are kept; only other ids become
                      // experience symbols.
-                     if (alphaSym < SlotMachineBase.groupMemberCountPerReel.GetLength (0) || alphaSym == SlotMachineBase.scatterId || alphaSym == SlotMachineBase.bonusId || alphaSym == SlotMachineBase.bonusId2) {
-							SlotMachineBase.spinOutcomeSymbols [rowIndexArr [k], columnIndexArr [j]] = alphaSym;
+                     if (cellSymbol < SlotMachineBase.groupMemberCountPerReel.GetLength (0) || cellSymbol == SlotMachineBase.scatterId || cellSymbol == SlotMachineBase.bonusId || cellSymbol == SlotMachineBase.bonusId2) {
+							SlotMachineBase.spinOutcomeSymbols [rowIndexArr [k], columnIndexArr [j]] = cellSymbol;
 						} else {
 							//xp symbolId set to xp id
 							SlotMachineBase.spinOutcomeSymbols [rowIndexArr [k], columnIndexArr [j]] = SlotMachineBase.xpSymbolId;
                             SlotMachineBase.xpSymbolWinned++;
 							matchedSymbols [columnIndexArr [j] * SlotMachineBase.rowCount + rowIndexArr [k]] = -1;
 							oldColIndex = j;
-							splitExistsInThisReel = true;
+							placedInThisReel = true;
 							break;
 						}
 					}
 				}
-				if (splitExistsInThisReel) {
+				if (placedInThisReel) {
 					break;
 				}
 			}
