@@ -13,15 +13,15 @@ public abstract class AbstractMatcher
     {
         this.payoutCalculator = payoutCalculator;
     }
-    public float CalculateOutputValues(int symbol, int number, float bet)
+    public float CalculateOutputValues(int symbol, int runLength, float bet)
     {
         int coloumnLength = payoutCalculator.symbolPayoutGroup.GetLength(1);
         // A run length of zero pays nothing and avoids reading outside the table.
-        if (number == 0)
+        if (runLength == 0)
             return 0;
 
         // Payout columns run from longest run down, so on a 5-column table a run of 3 reads column
         // 2.
-        return payoutCalculator.symbolPayoutGroup[symbol, coloumnLength - number];
+        return payoutCalculator.symbolPayoutGroup[symbol, coloumnLength - runLength];
     }
 }

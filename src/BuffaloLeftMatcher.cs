@@ -13,17 +13,17 @@ public class BuffaloLeftMatcher : LeftMatcher
 
 	protected override void OnCoinsAwarded (MatchingData data, float currentBet, System.Random randomGenerator)
 	{
-		float randNum = 3;
+		float multiplier = 3;
 		if (!Constants.TestMathModel) {
 			// A leading -1 is taken to mean no wilds in the line.
 			if (wildCountIndexArray [0] != -1) {
-				if (randNum <= 3) {
+				if (multiplier <= 3) {
 					for (int i = 0; i < wildCountIndexArray.Length; i++) {
 						if (wildCountIndexArray [i] != -1) {
-							randNum = CalculateForBuffalo (wildCountIndexArray [i], randomGenerator);
+							multiplier = CalculateForBuffalo (wildCountIndexArray [i], randomGenerator);
 							// Multipliers compound, so two wilds drawing 2 and 3 give six times
 							// the award.
-							coinsAwarded *= randNum;
+							coinsAwarded *= multiplier;
 						}
 					}
 				}
@@ -37,7 +37,7 @@ public class BuffaloLeftMatcher : LeftMatcher
 		}
 	}
 
-	float CalculateForBuffalo (int index1, System.Random generator)
+	float CalculateForBuffalo (int wildIndex, System.Random generator)
 	{
 		float randNumber = generator.Next (1, 101) * .01f;
 		// Defaults to 3 when no probability bucket reaches the draw.
@@ -51,8 +51,8 @@ public class BuffaloLeftMatcher : LeftMatcher
 			}
 		}
 				
-		AnimatedText.CreateAnimatedText ("X " + rewarded, index1, "1");
-		Debug.Log ("multiplier...." + index1);
+		AnimatedText.CreateAnimatedText ("X " + rewarded, wildIndex, "1");
+		Debug.Log ("multiplier...." + wildIndex);
 		return rewarded;
 	}
 }

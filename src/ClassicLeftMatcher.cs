@@ -13,18 +13,18 @@ public class ClassicLeftMatcher : LeftMatcher
 
 	protected override void OnCoinsAwarded (MatchingData data, float currentBet, System.Random randomGenerator)
 	{
-		float randNum = 3;
+		float multiplier = 3;
 		if (!Constants.TestMathModel) {
 			if (wildCountIndex != -1) {
-				if (randNum <= 3) {
-					randNum = CalculateForClassic (wildCountIndex, randomGenerator);
+				if (multiplier <= 3) {
+					multiplier = CalculateForClassic (wildCountIndex, randomGenerator);
 				}
-				coinsAwarded *= randNum;
+				coinsAwarded *= multiplier;
 			}
 		}
 	}
 
-	float CalculateForClassic (int index1, System.Random generator)
+	float CalculateForClassic (int wildIndex, System.Random generator)
 	{
 		float randNumber = generator.Next (1, 101) * .01f;
 		// Defaults to 3 when no probability bucket reaches the draw.
@@ -38,7 +38,7 @@ public class ClassicLeftMatcher : LeftMatcher
 			}
 		}
 
-		AnimatedText.CreateAnimatedText ("X " + rewarded, index1, "1", payLineNo_Animated);
+		AnimatedText.CreateAnimatedText ("X " + rewarded, wildIndex, "1", payLineNo_Animated);
 		NGUIDebug.Log (new object[]{ "multiplier...." + rewarded });
 		return rewarded;
 	}

@@ -27,11 +27,11 @@ public class RichSpiritLeftMatcher : LeftMatcher
 		}
 	}
 
-	private float CalculateForRichSpirits(int index1, System.Random generator) {
+	private float CalculateForRichSpirits(int wildIndex, System.Random generator) {
 		// Draws 1..100 and scales it to 0.01..1.00, then walks the cumulative probabilities. If
 		// they sum to less than the draw, the multiplier stays 1.
-		float nMultiplier = generator.Next(1, 101);
-		nMultiplier = nMultiplier * 0.01f; // calcualate a multiplier entity based on probability
+		float randNumber = generator.Next(1, 101);
+		randNumber = randNumber * 0.01f; // calcualate a multiplier entity based on probability
 		
 		float mul;
 		// During free spins the multiplier is always 10, whatever the table holds.
@@ -40,17 +40,17 @@ public class RichSpiritLeftMatcher : LeftMatcher
 		}
 		else {
 			mul = 1;
-			float minVal = 0;
+			float probabilitySum = 0;
 			for (int i = 0; i < SlotMachineBase.currentMathData.specialMathData.multiplierRewardedProbability.Length; i++) {
-				minVal += SlotMachineBase.currentMathData.specialMathData.multiplierRewardedProbability[i];
-				if (nMultiplier <= minVal) {
+				probabilitySum += SlotMachineBase.currentMathData.specialMathData.multiplierRewardedProbability[i];
+				if (randNumber <= probabilitySum) {
 					mul = SlotMachineBase.currentMathData.specialMathData.multiplierRewarded[i];
 					
 					break;
 				}
 			}
 		}
-		AnimatedText.CreateAnimatedText("X " + mul,index1,"1",payLineNo_Animated);
+		AnimatedText.CreateAnimatedText("X " + mul,wildIndex,"1",payLineNo_Animated);
 
 		return mul;
 	}
