@@ -117,11 +117,11 @@ public class PayoutCalculation : SlotMachineBase {
 		}
 
 		if (!Constants.TestMathModel) {
-			int[] tempResult = GetMatchedSymbols();
+			int[] matchedSymbols = GetMatchedSymbols();
 
 
 			for (int index = 0; index < ExtraSymbolList.Count; index++) {
-				ExtraSymbolList[index].Calculate(ref tempResult, randomGenerator);
+				ExtraSymbolList[index].Calculate(ref matchedSymbols, randomGenerator);
 			}
 
 			if (allPaylines == false) // if we use our betlines this is false
@@ -144,14 +144,13 @@ public class PayoutCalculation : SlotMachineBase {
 	/// </summary>
 	private int[] GetMatchedSymbols() {
 		int noOfSymbols = SlotMachineBase.rowCount * SlotMachineBase.columnCount;
-		int[] tempResult = new int[(noOfSymbols)];
-		for (int i = 0; i < tempResult.Length; i++) {
-			tempResult[i] = -1;
+		int[] matchedSymbols = new int[(noOfSymbols)];
+		for (int i = 0; i < matchedSymbols.Length; i++) {
+			matchedSymbols[i] = -1;
 		}
 		for (int col = 0; col < SlotMachineBase.columnCount; col++) {
 			for (int row = 0; row < SlotMachineBase.rowCountirregular[col]; row++) {
-				int tempNum = col * SlotMachineBase.rowCount + row;
-				tempResult[tempNum] = 1;
+				matchedSymbols[col * SlotMachineBase.rowCount + row] = 1;
 			}
 		}
 		foreach (MatchingData data in SlotMachineBase.matchData) {
@@ -161,12 +160,12 @@ public class PayoutCalculation : SlotMachineBase {
 				if (match) {
 					// paylineGroup maps a payline and column to the grid cell, so this relies on
 					// the same index layout.
-					tempResult[SlotMachineBase.paylineGroup[data.paylineNumber, index]] = -1;
+					matchedSymbols[SlotMachineBase.paylineGroup[data.paylineNumber, index]] = -1;
 				}
 				index++;
 			}
 		}
-		return tempResult;
+		return matchedSymbols;
 	}
 
 
@@ -187,61 +186,61 @@ public class PayoutCalculation : SlotMachineBase {
 	/// visible rows. It also tracks runs of columns whose rows all show the same symbol.
 	/// </summary>
 	private void SpecialSymbolMatching () {
-		int wCount = 0;
-		int bCount = 0;
-		int b2Count = 0;
+		int scatterCount = 0;
+		int bonusCount = 0;
+		int bonus2Count = 0;
 
-		int[] colIndex = SlotMachineFactory.GetRowStartIndex(machine);
+		int[] rowStartIndex = SlotMachineFactory.GetRowStartIndex(machine);
 		
-		int inc = 0;
-		Vector2 pv;
-		pv = new Vector2 ();
-		SlotMachineBase.startIdxandNColsMatched = pv;
+		int runStartColumn = 0;
+		Vector2 currentRun;
+		currentRun = new Vector2 ();
+		SlotMachineBase.startIdxandNColsMatched = currentRun;
 
 		for (int k = 0; k < SlotMachineBase.columnCount; k++) {
-			int symVal = SlotMachineBase.spinOutcomeSymbols[colIndex[k], k];
+			int symVal = SlotMachineBase.spinOutcomeSymbols[rowStartIndex[k], k];
 			bool checkConsecutive = true;
-			int row_endIndex = colIndex[k] + SlotMachineBase.rowCountirregular[k];
+			int row_endIndex = rowStartIndex[k] + SlotMachineBase.rowCountirregular[k];
 			// Scans the visible rows only, from the start offset to the offset plus the visible
 			// row count.
-			for (int m = colIndex[k]; m < row_endIndex; m++) {
+			for (int m = rowStartIndex[k]; m < row_endIndex; m++) {
 				if (checkConsecutive && symVal != SlotMachineBase.spinOutcomeSymbols[m, k]) {
 					checkConsecutive = false;
 				}
 
 				if (SlotMachineBase.spinOutcomeSymbols[m, k] == SlotMachineBase.scatterId ||SlotMachineBase.spinOutcomeSymbols[m, k] == 5099) { //Scatter found
-					wCount++;
+					scatterCount++;
 				} else if (SlotMachineBase.spinOutcomeSymbols[m, k] == SlotMachineBase.bonusId) { //Bonus Pig found
-					bCount++;
+					bonusCount++;
 				} else if (SlotMachineBase.spinOutcomeSymbols[m, k] == SlotMachineBase.bonusId2) { //Second bonus found
-					b2Count++;
+					bonus2Count++;
 				}
 			}
 			
 			
 			if (checkConsecutive) {
-				pv.x = inc;
-				pv.y = pv.y + 1;
+				currentRun.x = runStartColumn;
+				currentRun.y = currentRun.y + 1;
 				// Records the start column and run length whenever a run begins at column 0 or is
 				// longer than the stored one; a column that breaks the run restarts the counter.
-				if(inc == 0 || inc > 0 && SlotMachineBase.startIdxandNColsMatched.y < pv.y)
+				if(runStartColumn == 0 || runStartColumn > 0 && SlotMachineBase.startIdxandNColsMatched.y < currentRun.y)
 				{
-					SlotMachineBase.startIdxandNColsMatched = pv;
+					SlotMachineBase.startIdxandNColsMatched = currentRun;
 				}
 				 
 			}
 			else {
-				inc = k + 1;
-				pv = new Vector2(0,0);
+				runStartColumn = k + 1;
+				currentRun = new Vector2(0,0);
 			}
 		}
 		
 		
 
 		
-		currentScatterCount = wCount;
-		currentBonusCount = bCount;
-		currentBonus2Count = b2Count;
+		currentScatterCount = scatterCount;
+		currentBonusCount = bonusCount;
+		currentBonus2Count = bonus2Count;
 	}
 	
 }
