@@ -18,8 +18,7 @@ namespace Model.Machine
 			{
 				// One payline for each row choice in each column. Example: 3 rows and 5 columns
 				// give 3^5 = 243 paylines.
-				int n = (int)Mathf.Pow(rowCount, columnCount);
-				paylineCount = n;
+				paylineCount = (int)Mathf.Pow(rowCount, columnCount);
 				int[,] paylineInfo = new int[paylineCount, columnCount];
 				AllPayline(0, ref paylineInfo);
 				paylineGroup = paylineInfo;

@@ -21,7 +21,7 @@ namespace Model.Machine
 		protected ReelConfiguratorBase() {
 			RandomGeneratorInitialize(); // generating the seed randoms
 			
-			SlotMachineBase.reelConfiguration = new int[(int)SlotMachineBase.columnCount][];
+			SlotMachineBase.reelConfiguration = new int[SlotMachineBase.columnCount][];
 			
 			
 			for (int columnIndex = 0; columnIndex < SlotMachineBase.columnCount; columnIndex++) {
@@ -37,7 +37,7 @@ namespace Model.Machine
 		protected ReelConfiguratorBase(int[,] splitDoubleFrequency, int[,] splitTripleFrequency) {
 			RandomGeneratorInitialize();
 			
-			SlotMachineBase.reelConfiguration = new int[(int)SlotMachineBase.columnCount][];
+			SlotMachineBase.reelConfiguration = new int[SlotMachineBase.columnCount][];
 			
 			for (int columnIndex = 0; columnIndex < SlotMachineBase.columnCount; columnIndex++) {
 				int extraLength = 0;
@@ -131,12 +131,12 @@ namespace Model.Machine
 		 * @param startIndex: the top row
 		 * @param reelNumber: the column for which to insert scatters/bonus symbols
 		 ***/
-		protected void RemoveAdjacentScatter(ref int[] tempReel, int startIndex, int reelNumber) {
-			int tempIndex = startIndex;
+		protected void RemoveAdjacentScatter(ref int[] reel, int startIndex, int reelNumber) {
+			int firstStartIndex = startIndex;
 			
 			modifierList.Clear();
-			for (int i = 0; i < tempReel.Length; i++) {
-				modifierList.Add(tempReel [i]);
+			for (int i = 0; i < reel.Length; i++) {
+				modifierList.Add(reel [i]);
 			}
 			modifierList.RemoveAll(new Predicate<int>(ContainsScatter));			
 			modifierList.RemoveAll(new Predicate<int>(ContainsBonus));
@@ -146,8 +146,8 @@ namespace Model.Machine
 				for (int j = 0; j < SlotMachineBase.specialSymbolCount[i, reelNumber]; j++) {
 					// Once the cursor reaches or passes the last index it wraps back to the first
 					// start. Inserting past the list length would throw.
-					if (startIndex >= tempReel.Length - 1) {
-						startIndex = tempIndex;
+					if (startIndex >= reel.Length - 1) {
+						startIndex = firstStartIndex;
 					}
 					if (i == 0) {
 						modifierList.Insert(startIndex, SlotMachineBase.scatterId);
@@ -161,29 +161,28 @@ namespace Model.Machine
 					startIndex += SlotMachineBase.rowCount;
 				}
 			}
-			Array.Resize(ref tempReel,modifierList.Count);
+			Array.Resize(ref reel,modifierList.Count);
 			for (int i = 0; i < modifierList.Count; i++) {
-				tempReel[i] = modifierList[i];
+				reel[i] = modifierList[i];
 			}
 		}
 		
 		/// <summary>
 		/// startIndex and reelNumber are unused, so this only drops code 99 and shrinks the reel.
 		/// </summary>
-		public void RemoveScatterSymbols(ref int[] tempReel , int startIndex , int reelNumber)
+		public void RemoveScatterSymbols(ref int[] reel , int startIndex , int reelNumber)
 		{
-			int tempIndex = startIndex;
 			
 			modifierList.Clear();
-			for (int i = 0; i < tempReel.Length; i++) {
-				modifierList.Add(tempReel [i]);
+			for (int i = 0; i < reel.Length; i++) {
+				modifierList.Add(reel [i]);
 			}
 			modifierList.RemoveAll(new Predicate<int>(ContainsScatter));
 			
 			
-			Array.Resize(ref tempReel,modifierList.Count);
+			Array.Resize(ref reel,modifierList.Count);
 			for (int i = 0; i < modifierList.Count; i++) {
-				tempReel[i] = modifierList[i];
+				reel[i] = modifierList[i];
 			}
 		}
 		
@@ -231,51 +230,51 @@ namespace Model.Machine
 		/// every overload throws on an empty array.
 		/// </summary>
 		protected void ShiftRight(int[] array) {
-			int num = array[array.Length - 1];
+			int wrapped = array[array.Length - 1];
 			for (int i = array.Length - 1; i >= 1; i--) {
 				array[i] = array[i - 1];
 			}
-			array[0] = num;
+			array[0] = wrapped;
 		}
 
 		protected void ShiftRight(ref int[] array) {
-			int num = array[array.Length - 1];
+			int wrapped = array[array.Length - 1];
 			for (int i = array.Length - 1; i >= 1; i--) {
 				array[i] = array[i - 1];
 			}
-			array[0] = num;
+			array[0] = wrapped;
 		}
 
 		protected void ShiftRight(ref List<int> array) {
-			int num = array[array.Count - 1];
+			int wrapped = array[array.Count - 1];
 			for (int i = array.Count - 1; i >= 1; i--) {
 				array[i] = array[i - 1];
 			}
-			array[0] = num;
+			array[0] = wrapped;
 		}
 
 		protected void ShiftLeft(ref List<int> array) {
-			int num = array[0];
+			int wrapped = array[0];
 			for (int i = 0; i < array.Count - 1; i++) {
 				array[i] = array[i + 1];
 			}
-			array[array.Count - 1] = num;
+			array[array.Count - 1] = wrapped;
 		}
 
 		protected void ShiftLeft(int[] array) {
-			int num = array[0];
+			int wrapped = array[0];
 			for (int i = 0; i < array.Length - 1; i++) {
 				array[i] = array[i + 1];
 			}
-			array[array.Length - 1] = num;
+			array[array.Length - 1] = wrapped;
 		}
 
 		protected void ShiftLeft(ref int[] array) {
-			int num = array[0];
+			int wrapped = array[0];
 			for (int i = 0; i < array.Length - 1; i++) {
 				array[i] = array[i + 1];
 			}
-			array[array.Length - 1] = num;
+			array[array.Length - 1] = wrapped;
 		}
 	}
 }

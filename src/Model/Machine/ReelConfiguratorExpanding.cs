@@ -72,22 +72,22 @@ namespace Model.Machine
                     }
                 }
             }
-            int t = 0;
-            int a = 0;
+            int nextSpecialCell = 0;
+            int nextFreeCell = 0;
             // Entries before r were consumed, except scatter and bonus (99 and 100). Those go into
-            // the first free cell from t, and then t jumps rowCount ahead to keep them apart.
+            // the first free cell from nextSpecialCell, which jumps rowCount ahead to keep them apart.
             for (int i = symbolCount; i < expReel.Length; i++)
             {
                 if (i <= r - 1)
                 {
                     if (reel[i] == SlotMachine.scatterId || reel[i] == SlotMachine.bonusId)
                     {
-                        for (int j = t; j < expReel.Length; j++)
+                        for (int j = nextSpecialCell; j < expReel.Length; j++)
                         {
                             if (expReel[j] == 0)
                             {
                                 expReel[j] = reel[i];
-                                t = j + SlotMachine.rowCount;
+                                nextSpecialCell = j + SlotMachine.rowCount;
                                 break;
                             }
                         }
@@ -97,12 +97,12 @@ namespace Model.Machine
                 else
                 {
                     // Unconsumed symbols fill the remaining empty cells in order.
-                    for (int j = a; j < expReel.Length; j++)
+                    for (int j = nextFreeCell; j < expReel.Length; j++)
                     {
                         if (expReel[j] == 0)
                         {
                             expReel[j] = reel[i];
-                            a = j + 1;
+                            nextFreeCell = j + 1;
                             break;
                         }
                     }

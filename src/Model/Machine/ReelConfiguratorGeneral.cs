@@ -15,9 +15,9 @@ namespace Model.Machine
         /// </summary>
         private int[,] reelConfigArray = new int[SlotMachine.currentMathData.ReelConfigSymbol.GetLength(0), SlotMachine.currentMathData.ReelConfigSymbol.GetLength(1)];
 
-        public ReelConfiguratorGeneral(int[,] arr)
+        public ReelConfiguratorGeneral(int[,] reelConfigSymbols)
         {          
-            this.reelConfigArray = arr;
+            this.reelConfigArray = reelConfigSymbols;
         }
         public void ReelConfigurationSetup()
         {
