@@ -38,25 +38,25 @@ public class AllPaylineLeftMatcher : AbstractMatcher
         //iterate through all nodes in tree
         for (int i = 0; i < SlotMachineBase.leftSuffixTree [0].childNodePointer.Count; i++) {
 		    WildCountInPaylineArrColumn = 0;
-            int tSymbol = -1;
-			int fSymbol = -1;
+            int firstSymbol = -1;
+			int nextSymbol = -1;
 			int index1=SlotMachineBase.leftSuffixTree[0].childNodePointer[i];
-			tSymbol = SlotMachineBase.leftSuffixTree[index1].value;
+			firstSymbol = SlotMachineBase.leftSuffixTree[index1].value;
 
 			// Ids at or above the symbol count are non-paying and cannot start a run.
-			if (tSymbol >= SlotMachineBase.nSymbols) {
+			if (firstSymbol >= SlotMachineBase.nSymbols) {
 				continue;
 			}
 
 			// get first layer symbols
 			// iterate through their child nodes to get 2nd layer symbols
 			for (int j = 0; j < SlotMachineBase.leftSuffixTree[index1].childNodePointer.Count;j++) {
-				int tempSymbol = tSymbol;
+				int tempSymbol = firstSymbol;
 				int index2=SlotMachineBase.leftSuffixTree[index1].childNodePointer[j];
-				fSymbol = SlotMachineBase.leftSuffixTree [index2].value;
+				nextSymbol = SlotMachineBase.leftSuffixTree [index2].value;
 
 				// if not match then move to next symbol in layer
-				if (CheckSymbol(ref tempSymbol,fSymbol, 1, -1, ref currentMatchingWildCount,SlotMachineBase.leftSuffixTree[index2].paylinesCovered.ToArray())) {
+				if (CheckSymbol(ref tempSymbol,nextSymbol, 1, -1, ref currentMatchingWildCount,SlotMachineBase.leftSuffixTree[index2].paylinesCovered.ToArray())) {
 					continue;
 				}
 
@@ -66,11 +66,11 @@ public class AllPaylineLeftMatcher : AbstractMatcher
 				for (int k = 0; k < SlotMachineBase.leftSuffixTree [index2].childNodePointer.Count;k++) {
 					int fourthTempSymbol = tempSymbol;
 					int index3=SlotMachineBase.leftSuffixTree[index2].childNodePointer[k];
-					fSymbol = SlotMachineBase.leftSuffixTree [index3].value;
+					nextSymbol = SlotMachineBase.leftSuffixTree [index3].value;
 
 					// A break only records the run once every child branch has broken, counted
 					// against the row count.
-					if (CheckSymbol(ref fourthTempSymbol,fSymbol, 2, index2, ref currentMatchingWildCount,SlotMachineBase.leftSuffixTree[index2].paylinesCovered.ToArray())) {
+					if (CheckSymbol(ref fourthTempSymbol,nextSymbol, 2, index2, ref currentMatchingWildCount,SlotMachineBase.leftSuffixTree[index2].paylinesCovered.ToArray())) {
 						thirdMatchCount++;
 
 						if (thirdMatchCount == SlotMachineBase.rowCount) {
@@ -84,9 +84,9 @@ public class AllPaylineLeftMatcher : AbstractMatcher
 					for (int l = 0; l < SlotMachineBase.leftSuffixTree [index3].childNodePointer.Count;l++) {
 						int fifthTempSymbol = fourthTempSymbol;
 						int index4=SlotMachineBase.leftSuffixTree[index3].childNodePointer[l];
-						fSymbol = SlotMachineBase.leftSuffixTree [index4].value;
+						nextSymbol = SlotMachineBase.leftSuffixTree [index4].value;
 
-						if (CheckSymbol (ref fifthTempSymbol,fSymbol, 3, index3, ref currentMatchingWildCount,SlotMachineBase.leftSuffixTree[index2].paylinesCovered.ToArray())) {
+						if (CheckSymbol (ref fifthTempSymbol,nextSymbol, 3, index3, ref currentMatchingWildCount,SlotMachineBase.leftSuffixTree[index2].paylinesCovered.ToArray())) {
 							forthMatchCount++;
 
 							if (forthMatchCount == SlotMachineBase.rowCount) {
@@ -101,9 +101,9 @@ public class AllPaylineLeftMatcher : AbstractMatcher
 							int sixTempSymbol = fifthTempSymbol;
 							int index5=SlotMachineBase.leftSuffixTree[index4].childNodePointer[m];
 						
-							fSymbol = SlotMachineBase.leftSuffixTree [index5].value;
+							nextSymbol = SlotMachineBase.leftSuffixTree [index5].value;
 
-							if (CheckSymbol (ref sixTempSymbol,fSymbol, 4, index4, ref currentMatchingWildCount,SlotMachineBase.leftSuffixTree[index2].paylinesCovered.ToArray())) {
+							if (CheckSymbol (ref sixTempSymbol,nextSymbol, 4, index4, ref currentMatchingWildCount,SlotMachineBase.leftSuffixTree[index2].paylinesCovered.ToArray())) {
 								fifthMatchCount++;
 
 								if (fifthMatchCount == SlotMachineBase.rowCount) {
@@ -191,12 +191,12 @@ public class AllPaylineLeftMatcher : AbstractMatcher
 			symbolToMatch = nextSymbol;
 
 			// if not only wilds as match
-			int[,] temp=new int[1,1];
+			int[,] ignoredSymbolCounts=new int[1,1];
 
 			if (lastNode != -1) {
 				// Records the wild-only run that came before that symbol, so it can still be paid
 				// on its own.
-				OutputValues (SlotMachineBase.leftSuffixTree [lastNode].paylinesCovered.ToArray(), matchCount, 0,ref matchingWildCount,ref temp);
+				OutputValues (SlotMachineBase.leftSuffixTree [lastNode].paylinesCovered.ToArray(), matchCount, 0,ref matchingWildCount,ref ignoredSymbolCounts);
 			}
 
 			return false;

@@ -17,21 +17,21 @@ public class ConsecutiveMatcher : AbstractMatcher
 			// The last column cannot start a run of two or more.
 			for (int j = 0; j < SlotMachineBase.columnCount - 1; j++) {
 				bool currentMatch = true;
-				int tSymbol = iOutcomePaylines [i, j];
+				int runSymbol = iOutcomePaylines [i, j];
 				int start = j;
 				// Non-paying ids cannot start a run.
-				if (tSymbol >= SlotMachineBase.nSymbols) {
+				if (runSymbol >= SlotMachineBase.nSymbols) {
 					continue;
 				}
 		
 				int matchCount = 1;
 				int firstMatchCount = 0;
-				int fSymbol;
+				int nextSymbol;
 				for (int k = j + 1; k < SlotMachineBase.columnCount; k++) {
-					fSymbol = iOutcomePaylines [i, k];
+					nextSymbol = iOutcomePaylines [i, k];
 		
-					if (tSymbol != 0) {
-						if (fSymbol == tSymbol || fSymbol == 0) {
+					if (runSymbol != 0) {
+						if (nextSymbol == runSymbol || nextSymbol == 0) {
 							matchCount++;
 							currentMatch = false;
 						} else {
@@ -48,8 +48,8 @@ public class ConsecutiveMatcher : AbstractMatcher
 					} else {
 						// A leading wild run takes on the first paying symbol; firstMatchCount
 						// keeps the wild-only length.
-						if (fSymbol < SlotMachineBase.nSymbols) {
-							tSymbol = fSymbol;
+						if (nextSymbol < SlotMachineBase.nSymbols) {
+							runSymbol = nextSymbol;
 							firstMatchCount = matchCount;
 							matchCount++;
 							currentMatch = false;
@@ -65,11 +65,11 @@ public class ConsecutiveMatcher : AbstractMatcher
 		
 				float outputVal = 0;
 		
-				if (tSymbol == 0) {
+				if (runSymbol == 0) {
 					outputVal = CalculateOutputValues (0, matchCount, currentBet);
 				} else {
 					float wildPayout = CalculateOutputValues (0, firstMatchCount, currentBet);
-					float symPayout = CalculateOutputValues (tSymbol, matchCount, currentBet);
+					float symPayout = CalculateOutputValues (runSymbol, matchCount, currentBet);
 		
 					// The wild-only run is paid when it pays at least as much as the full symbol
 					// run.
