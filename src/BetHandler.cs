@@ -24,7 +24,6 @@ public static class BetHandler
 	/// </summary>
 	public static long GetDefaultBet(MachineType machine)
 	{
-		int i = (int)machine - 1;
 		float minDiff = float.MaxValue;
 		long defBet = -1;
 		bool runLoop = true;
@@ -32,10 +31,10 @@ public static class BetHandler
 		// A NaN value would stop the loop at once, because the comparison fails.
 		while (runLoop)
 		{
-			float temp = Mathf.Abs(EconomyManager.data.defaultBet[EconomyManager.currentLevel - 1]);
-			if (temp < minDiff)
+			float levelDefaultBet = Mathf.Abs(EconomyManager.data.defaultBet[EconomyManager.currentLevel - 1]);
+			if (levelDefaultBet < minDiff)
 			{
-				minDiff = temp;
+				minDiff = levelDefaultBet;
 				index++;
 			}
 			else
@@ -191,13 +190,12 @@ public static class BetHandler
 	}
 
 	/// <summary>
-	/// currentLevelNumber is unused. Each branch picks the highest index whose per-line bet is at
+	/// Each branch picks the highest index whose per-line bet is at
 	/// least the level cap, scanning down from the top. If no entry reaches the cap, betIndex keeps
 	/// its clamped prior value.
 	/// </summary>
 	public static void SetBetCurrentMachine(MachineType machine, bool defaultBet)
 	{
-		int currentLevelNumber = (int)machine - 1;
 
 		if (machine == MachineType.JungleMadness || machine == MachineType.Buffalo)     /////...FOR JUNGLE MADNESS...///
 		{   
