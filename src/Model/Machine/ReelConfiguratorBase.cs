@@ -21,7 +21,7 @@ namespace Model.Machine
 		protected ReelConfiguratorBase() {
 			RandomGeneratorInitialize(); // generating the seed randoms
 			
-			SlotMachineBase.reelConfiguration = new int[(int)SlotMachineBase.columnCount][];
+			SlotMachineBase.reelConfiguration = new int[SlotMachineBase.columnCount][];
 			
 			
 			for (int columnIndex = 0; columnIndex < SlotMachineBase.columnCount; columnIndex++) {
@@ -37,7 +37,7 @@ namespace Model.Machine
 		protected ReelConfiguratorBase(int[,] splitDoubleFrequency, int[,] splitTripleFrequency) {
 			RandomGeneratorInitialize();
 			
-			SlotMachineBase.reelConfiguration = new int[(int)SlotMachineBase.columnCount][];
+			SlotMachineBase.reelConfiguration = new int[SlotMachineBase.columnCount][];
 			
 			for (int columnIndex = 0; columnIndex < SlotMachineBase.columnCount; columnIndex++) {
 				int extraLength = 0;
@@ -97,7 +97,6 @@ namespace Model.Machine
 		protected void ReelConfigurationInitialSetup(ref int[] reel, int ColumnNumber, int startIndex = 0) {
 			// Special symbol row i is written as code 99+i: 99 for scatter, 100 for bonus, 101 for
 			// second bonus. These match the checks in ContainsScatter and ContainsBonus.
-			int sp = 99;
 			int k = startIndex;
 
 			for (int symbolIndex = 0; symbolIndex < SlotMachineBase.nSymbols; symbolIndex++) // looping through the symbol count
@@ -111,7 +110,7 @@ namespace Model.Machine
 			}
 			for (int i = 0; i < SlotMachineBase.specialSymbolCount.GetLength(0); i++) {
 				for (int j = 0; j < SlotMachineBase.specialSymbolCount[i, ColumnNumber]; j++) {
-					reel [k] = sp + i;
+					reel [k] = SlotMachineBase.scatterId + i;
 					k++;
 				}
 			}
@@ -132,12 +131,12 @@ namespace Model.Machine
 		 * @param startIndex: the top row
 		 * @param reelNumber: the column for which to insert scatters/bonus symbols
 		 ***/
-		protected void RemoveAdjacentScatter(ref int[] tempReel, int startIndex, int reelNumber) {
-			int tempIndex = startIndex;
+		protected void RemoveAdjacentScatter(ref int[] reel, int startIndex, int reelNumber) {
+			int firstStartIndex = startIndex;
 			
 			modifierList.Clear();
-			for (int i = 0; i < tempReel.Length; i++) {
-				modifierList.Add(tempReel [i]);
+			for (int i = 0; i < reel.Length; i++) {
+				modifierList.Add(reel [i]);
 			}
 			modifierList.RemoveAll(new Predicate<int>(ContainsScatter));			
 			modifierList.RemoveAll(new Predicate<int>(ContainsBonus));
@@ -147,44 +146,43 @@ namespace Model.Machine
 				for (int j = 0; j < SlotMachineBase.specialSymbolCount[i, reelNumber]; j++) {
 					// Once the cursor reaches or passes the last index it wraps back to the first
 					// start. Inserting past the list length would throw.
-					if (startIndex >= tempReel.Length - 1) {
-						startIndex = tempIndex;
+					if (startIndex >= reel.Length - 1) {
+						startIndex = firstStartIndex;
 					}
 					if (i == 0) {
-						modifierList.Insert(startIndex, 99);
+						modifierList.Insert(startIndex, SlotMachineBase.scatterId);
 					} else if (i == 1) {
-						modifierList.Insert(startIndex, 100);
+						modifierList.Insert(startIndex, SlotMachineBase.bonusId);
 					} else if (i == 2) {
-						modifierList.Insert(startIndex, 101);
+						modifierList.Insert(startIndex, SlotMachineBase.bonusId2);
 					}
 					// This assumes row 0 of specialSymbolCount is scatter, row 1 bonus and row 2
 					// second bonus; any further row is skipped without inserting.
 					startIndex += SlotMachineBase.rowCount;
 				}
 			}
-			Array.Resize(ref tempReel,modifierList.Count);
+			Array.Resize(ref reel,modifierList.Count);
 			for (int i = 0; i < modifierList.Count; i++) {
-				tempReel[i] = modifierList[i];
+				reel[i] = modifierList[i];
 			}
 		}
 		
 		/// <summary>
 		/// startIndex and reelNumber are unused, so this only drops code 99 and shrinks the reel.
 		/// </summary>
-		public void RemoveScatterSymbols(ref int[] tempReel , int startIndex , int reelNumber)
+		public void RemoveScatterSymbols(ref int[] reel , int startIndex , int reelNumber)
 		{
-			int tempIndex = startIndex;
 			
 			modifierList.Clear();
-			for (int i = 0; i < tempReel.Length; i++) {
-				modifierList.Add(tempReel [i]);
+			for (int i = 0; i < reel.Length; i++) {
+				modifierList.Add(reel [i]);
 			}
 			modifierList.RemoveAll(new Predicate<int>(ContainsScatter));
 			
 			
-			Array.Resize(ref tempReel,modifierList.Count);
+			Array.Resize(ref reel,modifierList.Count);
 			for (int i = 0; i < modifierList.Count; i++) {
-				tempReel[i] = modifierList[i];
+				reel[i] = modifierList[i];
 			}
 		}
 		
@@ -216,15 +214,15 @@ namespace Model.Machine
 		}
 
 		protected bool ContainsScatter(int x) {
-			return x == 99;
+			return x == SlotMachineBase.scatterId;
 		}
 
 		protected bool ContainsBonus(int x) {
-			return x == 100;
+			return x == SlotMachineBase.bonusId;
 		}
 
 		protected bool ContainsBonus2(int x) {
-			return x == 101;
+			return x == SlotMachineBase.bonusId2;
 		}
 
 		/// <summary>
@@ -232,51 +230,51 @@ namespace Model.Machine
 		/// every overload throws on an empty array.
 		/// </summary>
 		protected void ShiftRight(int[] array) {
-			int num = array[array.Length - 1];
+			int wrapped = array[array.Length - 1];
 			for (int i = array.Length - 1; i >= 1; i--) {
 				array[i] = array[i - 1];
 			}
-			array[0] = num;
+			array[0] = wrapped;
 		}
 
 		protected void ShiftRight(ref int[] array) {
-			int num = array[array.Length - 1];
+			int wrapped = array[array.Length - 1];
 			for (int i = array.Length - 1; i >= 1; i--) {
 				array[i] = array[i - 1];
 			}
-			array[0] = num;
+			array[0] = wrapped;
 		}
 
 		protected void ShiftRight(ref List<int> array) {
-			int num = array[array.Count - 1];
+			int wrapped = array[array.Count - 1];
 			for (int i = array.Count - 1; i >= 1; i--) {
 				array[i] = array[i - 1];
 			}
-			array[0] = num;
+			array[0] = wrapped;
 		}
 
 		protected void ShiftLeft(ref List<int> array) {
-			int num = array[0];
+			int wrapped = array[0];
 			for (int i = 0; i < array.Count - 1; i++) {
 				array[i] = array[i + 1];
 			}
-			array[array.Count - 1] = num;
+			array[array.Count - 1] = wrapped;
 		}
 
 		protected void ShiftLeft(int[] array) {
-			int num = array[0];
+			int wrapped = array[0];
 			for (int i = 0; i < array.Length - 1; i++) {
 				array[i] = array[i + 1];
 			}
-			array[array.Length - 1] = num;
+			array[array.Length - 1] = wrapped;
 		}
 
 		protected void ShiftLeft(ref int[] array) {
-			int num = array[0];
+			int wrapped = array[0];
 			for (int i = 0; i < array.Length - 1; i++) {
 				array[i] = array[i + 1];
 			}
-			array[array.Length - 1] = num;
+			array[array.Length - 1] = wrapped;
 		}
 	}
 }
