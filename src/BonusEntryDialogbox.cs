@@ -39,9 +39,9 @@ public class BonusEntryDialogbox : MonoBehaviour
     {
         Audiomanager.Audio.PlaySfx(SFX.Congrats);
         Audiomanager.Audio.PlaySfx(SFX.FreeSpinBonusWin2);
-        BonusEntryDialogbox temp_Instance = BonusEntryDialogbox_go.GetComponent<BonusEntryDialogbox>();
+        BonusEntryDialogbox instance = BonusEntryDialogbox_go.GetComponent<BonusEntryDialogbox>();
         // A hide still pending from the previous showing must not close this one.
-        temp_Instance.CancelInvoke("DelayForDeactive");
+        instance.CancelInvoke("DelayForDeactive");
         BonusEntryDialogbox_go.SetActive(true);
         if (a != null)
         {
@@ -51,12 +51,12 @@ public class BonusEntryDialogbox : MonoBehaviour
 
     public static void Deactivate(Action a = null)
     {
-        BonusEntryDialogbox temp_Instance = BonusEntryDialogbox_go.GetComponent<BonusEntryDialogbox>();
-        temp_Instance.CancelInvoke("ActiveCoinParticle");
-        temp_Instance.DeactiveCoinParticle();
-        temp_Instance.DialogBox_TweenAlpha.PlayReverse();
+        BonusEntryDialogbox instance = BonusEntryDialogbox_go.GetComponent<BonusEntryDialogbox>();
+        instance.CancelInvoke("ActiveCoinParticle");
+        instance.DeactiveCoinParticle();
+        instance.DialogBox_TweenAlpha.PlayReverse();
         // Hiding waits 2 s, so the fade-out can finish first.
-        temp_Instance.Invoke("DelayForDeactive", 2.0f);
+        instance.Invoke("DelayForDeactive", 2.0f);
         if (a != null)
         {
             a();

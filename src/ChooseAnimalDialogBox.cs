@@ -31,7 +31,7 @@ public class ChooseAnimalDialogBox : MonoBehaviour
     const int KeepWonValuesChoice = 0;
 
     static GameObject ChooseAnimalDialogBox_go;
-    static ChooseAnimalDialogBox temp_Instance;
+    static ChooseAnimalDialogBox instance;
 
     UITweener UITweenAlpha;
     Action callBack;
@@ -43,7 +43,7 @@ public class ChooseAnimalDialogBox : MonoBehaviour
         // Activate reads these statics, so Start must have run before it is called.
         ChooseAnimalDialogBox_go = gameObject;
         UITweenAlpha = transform.GetComponent<UITweener>();
-        temp_Instance = this;
+        instance = this;
         ChooseAnimalDialogBox_go.SetActive(false);
     }
 
@@ -58,20 +58,20 @@ public class ChooseAnimalDialogBox : MonoBehaviour
     public static void Activate(int freeSpinCount, int multiplier, Action callBack)
     {
         Audiomanager.Audio.PlaySfx(SFX.FreeSpinBonusWin);
-        temp_Instance.CancelInvoke("DelayInDeactivation");
+        instance.CancelInvoke("DelayInDeactivation");
         ChooseAnimalDialogBox_go.SetActive(true);
-        temp_Instance.callBack = callBack;
-        temp_Instance.multiplier = multiplier;
-        temp_Instance.isClicked = false;
-        temp_Instance.ShowChoices(freeSpinCount == -1);
+        instance.callBack = callBack;
+        instance.multiplier = multiplier;
+        instance.isClicked = false;
+        instance.ShowChoices(freeSpinCount == -1);
         if (freeSpinCount != -1)
         {
-            temp_Instance.FreeSpinCountLabel.text = freeSpinCount.ToString();
+            instance.FreeSpinCountLabel.text = freeSpinCount.ToString();
         }
-        temp_Instance.MultiplierObject.SetActive(multiplier != -1);
+        instance.MultiplierObject.SetActive(multiplier != -1);
         if (multiplier != -1)
         {
-            temp_Instance.MultiplierLabel.text = "X " + multiplier;
+            instance.MultiplierLabel.text = "X " + multiplier;
         }
     }
 
@@ -135,6 +135,6 @@ public class ChooseAnimalDialogBox : MonoBehaviour
     void OnDestroy()
     {
         ChooseAnimalDialogBox_go = null;
-        temp_Instance = null;
+        instance = null;
     }
 }

@@ -28,12 +28,12 @@ public class CollectibleDialogBox : CrossHandler
 
 	public static void Activate()
     {
-		CollectibleDialogBox temp_Instance = CollectiblesDialogbox_go.GetComponent<CollectibleDialogBox>();
+		CollectibleDialogBox instance = CollectiblesDialogbox_go.GetComponent<CollectibleDialogBox>();
         CollectiblesDialogbox_go.SetActive(true);
 		// The panel scale tween and the backdrop fade run forward together, and ReverseAnimation
 		// plays both back.
-		temp_Instance.CollectibleContents.GetComponent<TweenScale>().PlayForward();
-		temp_Instance.Transparent.GetComponent<TweenAlpha>().PlayForward();
+		instance.CollectibleContents.GetComponent<TweenScale>().PlayForward();
+		instance.Transparent.GetComponent<TweenAlpha>().PlayForward();
 	}
 
 	IEnumerator GoOnSleep()

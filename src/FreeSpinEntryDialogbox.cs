@@ -79,11 +79,11 @@ public class FreeSpinEntryDialogbox : MonoBehaviour
 		Audiomanager.Audio.PlaySfx(SFX.Congrats);
 		Audiomanager.Audio.PlaySfx(SFX.RingLoop);
 		FreeSpinEntryDialogbox_go.SetActive(true);
-		FreeSpinEntryDialogbox	temp_Instance = FreeSpinEntryDialogbox_go.GetComponent<FreeSpinEntryDialogbox>();
+		FreeSpinEntryDialogbox	instance = FreeSpinEntryDialogbox_go.GetComponent<FreeSpinEntryDialogbox>();
 		
 		// The dust pulse starts 1.5 s after activation, and the callback runs at once, not after
 		// the animation.
-		temp_Instance.Invoke("PlayForwardDustAlphaAnim", 1.5f);
+		instance.Invoke("PlayForwardDustAlphaAnim", 1.5f);
 		if(a != null)
 		{
 			a();
@@ -92,15 +92,15 @@ public class FreeSpinEntryDialogbox : MonoBehaviour
 
     public static void Deactivate(System.Action a = null)
     {
-		FreeSpinEntryDialogbox temp_Instance = FreeSpinEntryDialogbox_go.GetComponent<FreeSpinEntryDialogbox>();
-		temp_Instance.DeactiveCoinParticle();
+		FreeSpinEntryDialogbox instance = FreeSpinEntryDialogbox_go.GetComponent<FreeSpinEntryDialogbox>();
+		instance.DeactiveCoinParticle();
 		// The dust loop is cancelled here; if it were not, it would keep restarting after
 		// deactivation.
-		temp_Instance.ResetAlphaValue();
+		instance.ResetAlphaValue();
 		
-		temp_Instance.Invoke("ResetDustTextAlphaValue", 1.0f);
+		instance.Invoke("ResetDustTextAlphaValue", 1.0f);
 		// Text reset and hiding wait 2 s, so the fade-out can finish first.
-		temp_Instance.Invoke("DelayForDeactive", 2.0f);
+		instance.Invoke("DelayForDeactive", 2.0f);
 		
 		if(a != null)
 		{

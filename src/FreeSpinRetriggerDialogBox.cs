@@ -17,14 +17,14 @@ public class FreeSpinRetriggerDialogBox : MonoBehaviour
     /// <summary>
     /// Activate works only after Start has stored the instance and the object.
     /// </summary>
-    static FreeSpinRetriggerDialogBox temp_Instance;
+    static FreeSpinRetriggerDialogBox instance;
     Action callBack;
     void Start()
     {
         FreeSpinRetriggerDialogBox_go = gameObject;
         // The tweener found here may be null; OnEnable checks for that, StartTheGame does not.
         UITweenAlpha = transform.GetComponent<UITweener>();
-        temp_Instance = FreeSpinRetriggerDialogBox_go.GetComponent<FreeSpinRetriggerDialogBox>();
+        instance = FreeSpinRetriggerDialogBox_go.GetComponent<FreeSpinRetriggerDialogBox>();
         FreeSpinRetriggerDialogBox_go.SetActive(false);
 
 
@@ -47,8 +47,8 @@ public class FreeSpinRetriggerDialogBox : MonoBehaviour
     public static void Activate(int freeSpinCount, Action callBack = null)
     {
         FreeSpinRetriggerDialogBox_go.SetActive(true);
-		temp_Instance.callBack = callBack;
-		temp_Instance.ShowLabel(freeSpinCount);
+		instance.callBack = callBack;
+		instance.ShowLabel(freeSpinCount);
     }
 
     /// <summary>
@@ -84,6 +84,6 @@ public class FreeSpinRetriggerDialogBox : MonoBehaviour
 	void OnDestroy()
 	{
 		FreeSpinRetriggerDialogBox_go = null;
-		temp_Instance = null;
+		instance = null;
 	}
 }

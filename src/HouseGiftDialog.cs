@@ -19,7 +19,7 @@ public class HouseGiftDialog : MonoBehaviour
     public ParticleSystem FrontCoinRain_Partical;
 
     static GameObject HouseGiftDialog_go;
-    static HouseGiftDialog temp_Instance;
+    static HouseGiftDialog instance;
 
     UITweener UITweenAlpha;
     Action callBack;
@@ -30,7 +30,7 @@ public class HouseGiftDialog : MonoBehaviour
         // Activate reads these statics, so Start must have run before it is called.
         HouseGiftDialog_go = gameObject;
         UITweenAlpha = transform.GetComponent<UITweener>();
-        temp_Instance = this;
+        instance = this;
         HouseGiftDialog_go.SetActive(false);
     }
 
@@ -46,11 +46,11 @@ public class HouseGiftDialog : MonoBehaviour
     {
         Audiomanager.Audio.PlaySfx(SFX.Congrats);
         HouseGiftDialog_go.SetActive(true);
-        temp_Instance.callBack = callBack;
-        temp_Instance.isClicked = false;
-        temp_Instance.GiftAmountLabel.text = temp_Instance.GiftCoins.ToString();
+        instance.callBack = callBack;
+        instance.isClicked = false;
+        instance.GiftAmountLabel.text = instance.GiftCoins.ToString();
         // Coin rain starts one second after the fade-in begins, as in the level-up dialog.
-        temp_Instance.Invoke("ActiveCoinParticle", 1.0f);
+        instance.Invoke("ActiveCoinParticle", 1.0f);
     }
 
     /// <summary>
@@ -107,6 +107,6 @@ public class HouseGiftDialog : MonoBehaviour
     void OnDestroy()
     {
         HouseGiftDialog_go = null;
-        temp_Instance = null;
+        instance = null;
     }
 }

@@ -18,7 +18,7 @@ public class MachineUnlock : MonoBehaviour
     public UILabel MachineNameLabel;
 
     static GameObject MachineUnlock_go;
-    static MachineUnlock temp_Instance;
+    static MachineUnlock instance;
 
     UITweener UITweenAlpha;
     Action callBack;
@@ -29,7 +29,7 @@ public class MachineUnlock : MonoBehaviour
         // Activate reads these statics, so Start must have run before it is called.
         MachineUnlock_go = gameObject;
         UITweenAlpha = transform.GetComponent<UITweener>();
-        temp_Instance = this;
+        instance = this;
         MachineUnlock_go.SetActive(false);
     }
 
@@ -45,9 +45,9 @@ public class MachineUnlock : MonoBehaviour
     {
         Audiomanager.Audio.PlaySfx(SFX.Congrats);
         MachineUnlock_go.SetActive(true);
-        temp_Instance.callBack = callBack;
-        temp_Instance.isClicked = false;
-        temp_Instance.ShowMachine(machine);
+        instance.callBack = callBack;
+        instance.isClicked = false;
+        instance.ShowMachine(machine);
     }
 
     void ShowMachine(MachineType machine)
@@ -94,6 +94,6 @@ public class MachineUnlock : MonoBehaviour
     void OnDestroy()
     {
         MachineUnlock_go = null;
-        temp_Instance = null;
+        instance = null;
     }
 }

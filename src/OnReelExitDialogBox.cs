@@ -10,7 +10,7 @@ public class OnReelExitDialogBox : MonoBehaviour
     public UILabel WinningAmountLabel;
 
     static GameObject OnReelExitDialogBox_go;
-    static OnReelExitDialogBox temp_Instance;
+    static OnReelExitDialogBox instance;
 
     UITweener UITweenAlpha;
     bool isClicked = false;
@@ -20,7 +20,7 @@ public class OnReelExitDialogBox : MonoBehaviour
         // Activate reads these statics, so Start must have run before it is called.
         OnReelExitDialogBox_go = gameObject;
         UITweenAlpha = transform.GetComponent<UITweener>();
-        temp_Instance = this;
+        instance = this;
         OnReelExitDialogBox_go.SetActive(false);
     }
 
@@ -35,10 +35,10 @@ public class OnReelExitDialogBox : MonoBehaviour
     public static void Activate(long coins)
     {
         Audiomanager.Audio.PlaySfx(SFX.FreeSpinBonusWin);
-        temp_Instance.CancelInvoke("DelayInDeactivation");
+        instance.CancelInvoke("DelayInDeactivation");
         OnReelExitDialogBox_go.SetActive(true);
-        temp_Instance.isClicked = false;
-        temp_Instance.WinningAmountLabel.text = coins.ToString();
+        instance.isClicked = false;
+        instance.WinningAmountLabel.text = coins.ToString();
     }
 
     /// <summary>
@@ -68,6 +68,6 @@ public class OnReelExitDialogBox : MonoBehaviour
     void OnDestroy()
     {
         OnReelExitDialogBox_go = null;
-        temp_Instance = null;
+        instance = null;
     }
 }

@@ -10,7 +10,7 @@ public class OutOfCoinsDialogbox : MonoBehaviour
     public UILabel MessageLabel;
 
     static GameObject OutOfCoinsDialogbox_go;
-    static OutOfCoinsDialogbox temp_Instance;
+    static OutOfCoinsDialogbox instance;
 
     UITweener UITweenAlpha;
     Action callBack;
@@ -21,7 +21,7 @@ public class OutOfCoinsDialogbox : MonoBehaviour
         // Activate reads these statics, so Start must have run before it is called.
         OutOfCoinsDialogbox_go = gameObject;
         UITweenAlpha = transform.GetComponent<UITweener>();
-        temp_Instance = this;
+        instance = this;
         OutOfCoinsDialogbox_go.SetActive(false);
     }
 
@@ -37,13 +37,13 @@ public class OutOfCoinsDialogbox : MonoBehaviour
     {
         Audiomanager.Audio.PlaySfx(SFX.WrongBonus_Corrected);
         // A spin pressed again right after closing must not be hidden by the previous close.
-        temp_Instance.CancelInvoke("DelayForDeactive");
+        instance.CancelInvoke("DelayForDeactive");
         OutOfCoinsDialogbox_go.SetActive(true);
-        temp_Instance.MessageLabel.text = message;
+        instance.MessageLabel.text = message;
         // A spin press while a queued warning is still open passes no callback; the queued one is
         // kept so the queue is still released when the player closes the dialog.
-        temp_Instance.callBack = callBack ?? temp_Instance.callBack;
-        temp_Instance.isClicked = false;
+        instance.callBack = callBack ?? instance.callBack;
+        instance.isClicked = false;
     }
 
     /// <summary>
@@ -98,6 +98,6 @@ public class OutOfCoinsDialogbox : MonoBehaviour
     void OnDestroy()
     {
         OutOfCoinsDialogbox_go = null;
-        temp_Instance = null;
+        instance = null;
     }
 }

@@ -21,7 +21,7 @@ public class SideBarCollectibles : MonoBehaviour
     public float ShowTime = 2.0f;
 
     static GameObject SideBarCollectibles_go;
-    static SideBarCollectibles temp_Instance;
+    static SideBarCollectibles instance;
 
     UITweener SlideTween;
     Action callBack;
@@ -31,16 +31,16 @@ public class SideBarCollectibles : MonoBehaviour
         // Activate reads these statics, so Start must have run before it is called.
         SideBarCollectibles_go = gameObject;
         SlideTween = transform.GetComponent<UITweener>();
-        temp_Instance = this;
+        instance = this;
         SideBarCollectibles_go.SetActive(false);
     }
 
     public static void Activate(Action callBack)
     {
         SideBarCollectibles_go.SetActive(true);
-        temp_Instance.callBack = callBack;
-        temp_Instance.ShowCollectible((int)SlotMachineBase.winCelebration);
-        temp_Instance.StartCoroutine(temp_Instance.SlideInAndOut());
+        instance.callBack = callBack;
+        instance.ShowCollectible((int)SlotMachineBase.winCelebration);
+        instance.StartCoroutine(instance.SlideInAndOut());
     }
 
     void ShowCollectible(int celebration)
@@ -78,6 +78,6 @@ public class SideBarCollectibles : MonoBehaviour
     void OnDestroy()
     {
         SideBarCollectibles_go = null;
-        temp_Instance = null;
+        instance = null;
     }
 }

@@ -11,7 +11,7 @@ public class UpdatedFreeSpinOutroDialogBox : MonoBehaviour {
 	public UILabel WinningAmountLabel;
 	UITweener UITweenAlpha;
 	
-	static UpdatedFreeSpinOutroDialogBox temp_Instance;
+	static UpdatedFreeSpinOutroDialogBox instance;
 	
 	// Use this for initialization
 	void Start ()
@@ -20,7 +20,7 @@ public class UpdatedFreeSpinOutroDialogBox : MonoBehaviour {
 		UITweenAlpha = transform.GetComponent<UITweener>();
 		// The static instance is set in Start, and the object is then hidden until Activate shows
 		// it again.
-		temp_Instance = FreeSpinOutroDialogBox_go.GetComponent<UpdatedFreeSpinOutroDialogBox>();
+		instance = FreeSpinOutroDialogBox_go.GetComponent<UpdatedFreeSpinOutroDialogBox>();
 		FreeSpinOutroDialogBox_go.SetActive(false);
 	}
 
@@ -35,7 +35,7 @@ public class UpdatedFreeSpinOutroDialogBox : MonoBehaviour {
     public static void Activate(long coins, int freeSpinCount, System.Action callBack = null)
     {
         FreeSpinOutroDialogBox_go.SetActive(true);
-        temp_Instance.ShowLabel(coins,freeSpinCount);
+        instance.ShowLabel(coins,freeSpinCount);
 
         // The callback runs right after the dialog is shown, not when it closes.
         if (callBack != null)
@@ -45,7 +45,7 @@ public class UpdatedFreeSpinOutroDialogBox : MonoBehaviour {
     public static void Activate(long coins, int freeSpinCount,int multiplier, System.Action callBack = null)
     {
         FreeSpinOutroDialogBox_go.SetActive(true);
-        temp_Instance.ShowLabel(coins, freeSpinCount,multiplier);
+        instance.ShowLabel(coins, freeSpinCount,multiplier);
 
         if (callBack != null)
             callBack();
@@ -83,6 +83,6 @@ public class UpdatedFreeSpinOutroDialogBox : MonoBehaviour {
     void OnDestroy()
     {
         FreeSpinOutroDialogBox_go = null;
-        temp_Instance = null;
+        instance = null;
     }
 }
