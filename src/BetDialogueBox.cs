@@ -26,25 +26,25 @@ public class BetDialogueBox : MonoBehaviour {
 	/// call marks it inactive without hiding it.
 	/// </summary>
 	public static void Activate()
-	{	BetDialogueBox temp = BetDialogueBox_go.GetComponent<BetDialogueBox>();
+	{	BetDialogueBox instance = BetDialogueBox_go.GetComponent<BetDialogueBox>();
 
-		if(temp.isActive == false)
+		if(instance.isActive == false)
 		{
 			BetDialogueBox_go.SetActive(true);
 			
-			temp.plusIcon.SetActive(true);
-			temp.minusIcon.SetActive(false);
+			instance.plusIcon.SetActive(true);
+			instance.minusIcon.SetActive(false);
 
 
-			temp.dimondLabel.text = Mathf.Ceil((float)(BetHandler.totalBet/4)).ToString();
-			temp.isActive = true;
+			instance.dimondLabel.text = Mathf.Ceil(BetHandler.totalBet/4).ToString();
+			instance.isActive = true;
 		}
 		else{
-			temp.dimondLabel.text = Mathf.Ceil((float)(BetHandler.totalBet/4)).ToString();
-			temp.plusIcon.SetActive(true);
-			temp.minusIcon.SetActive(false);
+			instance.dimondLabel.text = Mathf.Ceil(BetHandler.totalBet/4).ToString();
+			instance.plusIcon.SetActive(true);
+			instance.minusIcon.SetActive(false);
 
-			temp.isActive = false;
+			instance.isActive = false;
 		}
 	}
 
@@ -52,38 +52,38 @@ public class BetDialogueBox : MonoBehaviour {
 	/// Same toggle as Activate, but shows the minus icon instead of the plus.
 	/// </summary>
 	public static void DecreaseBetDimond()
-	{	BetDialogueBox temp = BetDialogueBox_go.GetComponent<BetDialogueBox>();
+	{	BetDialogueBox instance = BetDialogueBox_go.GetComponent<BetDialogueBox>();
 		
-		if(temp.isActive == false)
+		if(instance.isActive == false)
 		{
 			BetDialogueBox_go.SetActive(true);
 			
-			temp.plusIcon.SetActive(false);
-			temp.minusIcon.SetActive(true);	
+			instance.plusIcon.SetActive(false);
+			instance.minusIcon.SetActive(true);	
 			
 			
-			temp.dimondLabel.text = Mathf.Ceil((float)(BetHandler.totalBet/4)).ToString();
-			temp.isActive = true;
+			instance.dimondLabel.text = Mathf.Ceil(BetHandler.totalBet/4).ToString();
+			instance.isActive = true;
 		}
 		else{
-			temp.dimondLabel.text = Mathf.Ceil((float)(BetHandler.totalBet/4)).ToString();
-			temp.plusIcon.SetActive(false);
-			temp.minusIcon.SetActive(true);
+			instance.dimondLabel.text = Mathf.Ceil(BetHandler.totalBet/4).ToString();
+			instance.plusIcon.SetActive(false);
+			instance.minusIcon.SetActive(true);
 			
-			temp.isActive = false;
+			instance.isActive = false;
 		}
 	}
 
 
 
 	public static void DeactivateBetDialogueBox()
-	{	BetDialogueBox temp = BetDialogueBox_go.GetComponent<BetDialogueBox>();
+	{	BetDialogueBox instance = BetDialogueBox_go.GetComponent<BetDialogueBox>();
 		BetDialogueBox_go.SetActive(false);
-		temp.isActive = false;
+		instance.isActive = false;
 	}
 
 	public void Deactivate()
-	{	BetDialogueBox temp = BetDialogueBox_go.GetComponent<BetDialogueBox>();
+	{
 		DeactivateBetDialogueBox();
 	}
 
