@@ -35,7 +35,7 @@ public class BonusEntryDialogbox : MonoBehaviour
         Invoke("ActiveCoinParticle", 1.0f);
     }
 
-    public static void Activate(Action a = null)
+    public static void Activate(Action callBack = null)
     {
         Audiomanager.Audio.PlaySfx(SFX.Congrats);
         Audiomanager.Audio.PlaySfx(SFX.FreeSpinBonusWin2);
@@ -43,13 +43,13 @@ public class BonusEntryDialogbox : MonoBehaviour
         // A hide still pending from the previous showing must not close this one.
         instance.CancelInvoke("DelayForDeactive");
         BonusEntryDialogbox_go.SetActive(true);
-        if (a != null)
+        if (callBack != null)
         {
-            a();
+            callBack();
         }
     }
 
-    public static void Deactivate(Action a = null)
+    public static void Deactivate(Action callBack = null)
     {
         BonusEntryDialogbox instance = BonusEntryDialogbox_go.GetComponent<BonusEntryDialogbox>();
         instance.CancelInvoke("ActiveCoinParticle");
@@ -57,9 +57,9 @@ public class BonusEntryDialogbox : MonoBehaviour
         instance.DialogBox_TweenAlpha.PlayReverse();
         // Hiding waits 2 s, so the fade-out can finish first.
         instance.Invoke("DelayForDeactive", 2.0f);
-        if (a != null)
+        if (callBack != null)
         {
-            a();
+            callBack();
         }
     }
 

@@ -121,9 +121,9 @@ public class ChooseAnimalDialogBox : MonoBehaviour
         GameController.ControllerInstance.ChooseFreeSpinMode(choice);
         if (callBack != null)
         {
-            Action a = callBack;
+            Action pendingCallBack = callBack;
             callBack = null;
-            a();
+            pendingCallBack();
         }
     }
 

@@ -74,7 +74,7 @@ public class FreeSpinEntryDialogbox : MonoBehaviour
 		}
 		Invoke("PlayReverseDustAlphaAnim", 0.7f);
 	}
-    public static void Activate(System.Action a = null)
+    public static void Activate(System.Action callBack = null)
     {
 		Audiomanager.Audio.PlaySfx(SFX.Congrats);
 		Audiomanager.Audio.PlaySfx(SFX.RingLoop);
@@ -84,13 +84,13 @@ public class FreeSpinEntryDialogbox : MonoBehaviour
 		// The dust pulse starts 1.5 s after activation, and the callback runs at once, not after
 		// the animation.
 		instance.Invoke("PlayForwardDustAlphaAnim", 1.5f);
-		if(a != null)
+		if(callBack != null)
 		{
-			a();
+			callBack();
 		}
     }
 
-    public static void Deactivate(System.Action a = null)
+    public static void Deactivate(System.Action callBack = null)
     {
 		FreeSpinEntryDialogbox instance = FreeSpinEntryDialogbox_go.GetComponent<FreeSpinEntryDialogbox>();
 		instance.DeactiveCoinParticle();
@@ -102,9 +102,9 @@ public class FreeSpinEntryDialogbox : MonoBehaviour
 		// Text reset and hiding wait 2 s, so the fade-out can finish first.
 		instance.Invoke("DelayForDeactive", 2.0f);
 		
-		if(a != null)
+		if(callBack != null)
 		{
-			a();
+			callBack();
 		}
     }
 	

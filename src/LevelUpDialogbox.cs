@@ -51,12 +51,12 @@ public class LevelUpDialogbox : MonoBehaviour {
     /// LevelUpBonus is indexed by level - 1 (level 5 uses [4]); the amount is kept statically and
     /// added in Deactive.
     /// </summary>
-    public static void Activate(int currentlevel, System.Action a = null)
+    public static void Activate(int currentlevel, System.Action callBack = null)
     {
         Audiomanager.Audio.PlaySfx(SFX.LevelUp);
         Audiomanager.Audio.PlaySfx(SFX.FreeSpinBonusWin2);
         var levelupDialogoScript = LevelUpDialogbox_go.GetComponent<LevelUpDialogbox>();
-        levelupDialogoScript.callBack = a;
+        levelupDialogoScript.callBack = callBack;
         levelupDialogoScript.LevelCount = currentlevel;
         LevelUpDialogbox_go.SetActive(true);
         levelupDialogoScript.ShowCurrent_NextLevel(currentlevel);

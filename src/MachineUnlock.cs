@@ -85,9 +85,9 @@ public class MachineUnlock : MonoBehaviour
         gameObject.SetActive(false);
         if (callBack != null)
         {
-            Action a = callBack;
+            Action pendingCallBack = callBack;
             callBack = null;
-            a();
+            pendingCallBack();
         }
     }
 

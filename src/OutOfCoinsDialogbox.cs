@@ -83,9 +83,9 @@ public class OutOfCoinsDialogbox : MonoBehaviour
         Invoke("DelayForDeactive", 0.7f);
         if (callBack != null)
         {
-            Action a = callBack;
+            Action pendingCallBack = callBack;
             callBack = null;
-            a();
+            pendingCallBack();
         }
         return true;
     }

@@ -69,9 +69,9 @@ public class SideBarCollectibles : MonoBehaviour
         gameObject.SetActive(false);
         if (callBack != null)
         {
-            Action a = callBack;
+            Action pendingCallBack = callBack;
             callBack = null;
-            a();
+            pendingCallBack();
         }
     }
 
