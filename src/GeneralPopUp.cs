@@ -56,10 +56,10 @@ public class GeneralPopUp : MonoBehaviour
         instance.SetActive(false);
         AndroidUtility.instance.CloseAllPopUps();
     }
-    void HandleTIMED_OUT(int obj)
+    void HandleTIMED_OUT(int id)
     {
         // Only timeout code 5 disconnects and drops the login back to guest.
-        if (obj == 5)
+        if (id == 5)
         {
             OnSomeError();
         }

@@ -28,14 +28,14 @@ public class LoadingIcon : MonoBehaviour {
             this.transform.parent.gameObject.SetActive(false);
     }
 
-    void ServerEvents_REQUESTING_SERVER (int obj)
+    void ServerEvents_REQUESTING_SERVER (int requestId)
     {
-        if (id == obj) {
-            Logger.UnityLog ("id " + obj);
+        if (id == requestId) {
+            Logger.UnityLog ("id " + requestId);
 			waitTime = initialTime;
             // The 0.3 s delay keeps quick requests from flashing the spinner.
             Invoke ("StartLoading", 0.3f);
-			if(obj == machineLoadingId)
+			if(requestId == machineLoadingId)
 				this.transform.parent.gameObject.SetActive(true);
         }
     }
