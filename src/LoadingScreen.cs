@@ -48,7 +48,6 @@ public class LoadingScreen : MonoBehaviour
     {
         // args must be a boxed int; a boxed enum or other type throws InvalidCastException on
         // unboxing.
-        int MachineTypeID = (int)args;
         machine = (MachineType)((int)args);
         gameObject.SetActive(true);
         StartCoroutine(LoadSplash(machine));
@@ -80,8 +79,8 @@ public class LoadingScreen : MonoBehaviour
     {
         // Resources path such as "Machines/3/Screen" for machine 3; a missing prefab leaves asset
         // null and Instantiate throws.
-        string tempPath = "Machines/" + (int)machine;
-        ResourceRequest splashLoading = Resources.LoadAsync<GameObject>(tempPath + "/Screen");
+        string machinePath = "Machines/" + (int)machine;
+        ResourceRequest splashLoading = Resources.LoadAsync<GameObject>(machinePath + "/Screen");
         yield return splashLoading;
 
         splash = Instantiate(splashLoading.asset) as GameObject;
