@@ -91,14 +91,12 @@ public class LobbyMachines : MonoBehaviour
     }
 
     /// <summary>
-    /// Polls each physics step and hides the bar once its downloader stops; progress is read but
-    /// not used.
+    /// Polls each physics step and hides the bar once its downloader stops.
     /// </summary>
     public void FixedUpdate()
     {
         if (progressBarActivated == true)
         {
-            float curTime = GameController.downloaders[downloaderIndex].fld.progress;
             if (GameController.downloaders[downloaderIndex].Downloading == false)
             {
                 
