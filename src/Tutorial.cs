@@ -164,14 +164,14 @@ public class Tutorial : MonoBehaviour {
 	{
 		BetLabel.text = bet.ToString();
 		
-		float temp = (long)bet ; 
+		float betPerLine = (long)bet ; 
 		
 		if(Model.Machine.SlotMachineBase.AllPaylines==false)
 		{	
-			TotalBetLabel.text = (PayLineNo * temp).ToString();
+			TotalBetLabel.text = (PayLineNo * betPerLine).ToString();
 		}
 		else
-		{	TotalBetLabel.text = (temp).ToString();
+		{	TotalBetLabel.text = (betPerLine).ToString();
 			
 		}
 		
