@@ -195,8 +195,8 @@ public class SetPositionsForDevices : MonoBehaviour {
 		// Reads only child 0, which must carry a UILabel. Any further children are gathered but
 		// not read.
 		GetTransformOfAllChild(Star_Win_NextLevelObject,Star_Win_NextLevelObjectChilds);
-		Vector3 WinningPos=Star_Win_NextLevelObject.transform.localPosition;
-		ViewPositionForIpadRef.NextLevelObjectPosition=new float[]{WinningPos.x,WinningPos.y,WinningPos.z};
+		Vector3 NextLevelObjectPos=Star_Win_NextLevelObject.transform.localPosition;
+		ViewPositionForIpadRef.NextLevelObjectPosition=new float[]{NextLevelObjectPos.x,NextLevelObjectPos.y,NextLevelObjectPos.z};
 		DebugMethodForFloat(ViewPositionForIpadRef.NextLevelObjectPosition);
 		
 		Vector3 NextLevelPos=Star_Win_NextLevelObjectChilds[0].localPosition;
@@ -233,12 +233,12 @@ public class SetPositionsForDevices : MonoBehaviour {
 		UILabel TotalCreditLabelSize=CreditObjectChilds[1].GetComponent<UILabel>();
 		ViewPositionForIpadRef.TotalCreditLabelSize=TotalCreditLabelSize.fontSize;
 		
-		Vector3 CreditLabelPos=CreditObjectChilds[2].localPosition;
-		ViewPositionForIpadRef.CreditBg_SpritePosition=new float[]{CreditLabelPos.x,CreditLabelPos.y,CreditLabelPos.z};
+		Vector3 CreditBgPos=CreditObjectChilds[2].localPosition;
+		ViewPositionForIpadRef.CreditBg_SpritePosition=new float[]{CreditBgPos.x,CreditBgPos.y,CreditBgPos.z};
 		DebugMethodForFloat(ViewPositionForIpadRef.CreditBg_SpritePosition);
 		
-		UISprite CreditLabelSize=CreditObjectChilds[2].GetComponent<UISprite>();
-		ViewPositionForIpadRef.CreditBg_SpriteSize=new int[]{CreditLabelSize.width,CreditLabelSize.height};
+		UISprite CreditBgSize=CreditObjectChilds[2].GetComponent<UISprite>();
+		ViewPositionForIpadRef.CreditBg_SpriteSize=new int[]{CreditBgSize.width,CreditBgSize.height};
 		DebugMethodForint(ViewPositionForIpadRef.CreditBg_SpriteSize);
 	}
 
@@ -435,9 +435,9 @@ public class SetPositionsForDevices : MonoBehaviour {
 		// changes what each index means to the callers. A panel with no children leaves the array
 		// empty, so a caller reading [0] throws.
 		int i=0;
-		foreach(Transform obj in TransformObject.transform)
+		foreach(Transform child in TransformObject.transform)
 		{
-			TransformArray[i]=(Transform)obj;
+			TransformArray[i]=child;
 			++i;
 		}
 	}
