@@ -95,25 +95,25 @@ public class Send_AskGiftDialogBox : MonoBehaviour {
                     {
                         if (!data[i].GiftSent)
                         {
-                            GameObject temp = NGUITools.AddChild(SendGiftGridView.gameObject, SendGiftPrefab);
+                            GameObject row = NGUITools.AddChild(SendGiftGridView.gameObject, SendGiftPrefab);
                             // The row's name is the friend's index in the full data list, not its
                             // place in the grid. With data [sent, unsent], the only row is named
                             // "1". The click handlers parse this name back into friendsList.
-                            temp.name = i.ToString();
+                            row.name = i.ToString();
                             // The prefab's child order is fixed. Child 4 holds the avatar and
                             // status sprite, child 3 the two buttons, children 0 and 1 the labels.
-                            data[i].Texture = temp.transform.GetChild(4).GetComponentInChildren<UITexture>();
-                            CreateEventParam("ClickOnSendFreeSpinButton", temp, temp.transform.GetChild(3).GetChild(0).GetComponentInChildren<UIEventTrigger>());
-                            CreateEventParam("ClickOnSendCoinsButton", temp, temp.transform.GetChild(3).GetChild(1).GetComponentInChildren<UIEventTrigger>());
-                            temp.transform.GetChild(0).GetComponent<UILabel>().text = data[i].Friendname;
-                            temp.transform.GetChild(1).GetComponent<UILabel>().text = "Level " + data[i].Level.ToString();
+                            data[i].Texture = row.transform.GetChild(4).GetComponentInChildren<UITexture>();
+                            CreateEventParam("ClickOnSendFreeSpinButton", row, row.transform.GetChild(3).GetChild(0).GetComponentInChildren<UIEventTrigger>());
+                            CreateEventParam("ClickOnSendCoinsButton", row, row.transform.GetChild(3).GetChild(1).GetComponentInChildren<UIEventTrigger>());
+                            row.transform.GetChild(0).GetComponent<UILabel>().text = data[i].Friendname;
+                            row.transform.GetChild(1).GetComponent<UILabel>().text = "Level " + data[i].Level.ToString();
                             if (data[i].IsOnline)
                             {
-                                temp.transform.GetChild(4).GetChild(3).GetComponent<UISprite>().spriteName = "Gifts_IMG_FriendsOnline";
+                                row.transform.GetChild(4).GetChild(3).GetComponent<UISprite>().spriteName = "Gifts_IMG_FriendsOnline";
                             }
                             else
                             {
-                                temp.transform.GetChild(4).GetChild(3).GetComponent<UISprite>().spriteName = "Gifts_IMG_FriendsOffline";
+                                row.transform.GetChild(4).GetChild(3).GetComponent<UISprite>().spriteName = "Gifts_IMG_FriendsOffline";
                             }
                         }
                     }
@@ -137,11 +137,11 @@ public class Send_AskGiftDialogBox : MonoBehaviour {
             giftsList = data;
             for (int i = 0; i < data.Count && gameObject.activeInHierarchy; i++)
             {
-                GameObject temp = NGUITools.AddChild(AskGiftGridView.gameObject, AskGiftPrefab);
-                temp.name = i.ToString();
-                data[i].Texture = temp.GetComponentInChildren<UITexture>();
-                temp.transform.GetChild(0).GetComponent<UILabel>().text = data[i].Full_name + " sent you " + data[i].Amount + " " + data[i].Gift_type;
-                CreateEventParam("ClickOnCollectGiftButton", temp, temp.GetComponentInChildren<UIEventTrigger>());
+                GameObject row = NGUITools.AddChild(AskGiftGridView.gameObject, AskGiftPrefab);
+                row.name = i.ToString();
+                data[i].Texture = row.GetComponentInChildren<UITexture>();
+                row.transform.GetChild(0).GetComponent<UILabel>().text = data[i].Full_name + " sent you " + data[i].Amount + " " + data[i].Gift_type;
+                CreateEventParam("ClickOnCollectGiftButton", row, row.GetComponentInChildren<UIEventTrigger>());
             }
             AskGiftGridView.Reposition();
         });
@@ -259,13 +259,13 @@ public class Send_AskGiftDialogBox : MonoBehaviour {
         }
     }
     //Creating a parameter list for click event
-    public void CreateEventParam(string field, GameObject temp, UIEventTrigger trg)
+    public void CreateEventParam(string methodName, GameObject row, UIEventTrigger trigger)
     {
-        EventDelegate evntDelegate = new EventDelegate(this, field);
-        trg.onClick.Add(evntDelegate);
+        EventDelegate evntDelegate = new EventDelegate(this, methodName);
+        trigger.onClick.Add(evntDelegate);
         // NGUI fills the target method's parameter from this object, so the handler receives the
         // row itself.
-        evntDelegate.parameters[0] = new EventDelegate.Parameter(temp, "param");
+        evntDelegate.parameters[0] = new EventDelegate.Parameter(row, "param");
 
     }
 
