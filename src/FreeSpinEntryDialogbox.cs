@@ -74,37 +74,37 @@ public class FreeSpinEntryDialogbox : MonoBehaviour
 		}
 		Invoke("PlayReverseDustAlphaAnim", 0.7f);
 	}
-    public static void Activate(System.Action a = null)
+    public static void Activate(System.Action callBack = null)
     {
 		Audiomanager.Audio.PlaySfx(SFX.Congrats);
 		Audiomanager.Audio.PlaySfx(SFX.RingLoop);
 		FreeSpinEntryDialogbox_go.SetActive(true);
-		FreeSpinEntryDialogbox	temp_Instance = FreeSpinEntryDialogbox_go.GetComponent<FreeSpinEntryDialogbox>();
+		FreeSpinEntryDialogbox	instance = FreeSpinEntryDialogbox_go.GetComponent<FreeSpinEntryDialogbox>();
 		
 		// The dust pulse starts 1.5 s after activation, and the callback runs at once, not after
 		// the animation.
-		temp_Instance.Invoke("PlayForwardDustAlphaAnim", 1.5f);
-		if(a != null)
+		instance.Invoke("PlayForwardDustAlphaAnim", 1.5f);
+		if(callBack != null)
 		{
-			a();
+			callBack();
 		}
     }
 
-    public static void Deactivate(System.Action a = null)
+    public static void Deactivate(System.Action callBack = null)
     {
-		FreeSpinEntryDialogbox temp_Instance = FreeSpinEntryDialogbox_go.GetComponent<FreeSpinEntryDialogbox>();
-		temp_Instance.DeactiveCoinParticle();
+		FreeSpinEntryDialogbox instance = FreeSpinEntryDialogbox_go.GetComponent<FreeSpinEntryDialogbox>();
+		instance.DeactiveCoinParticle();
 		// The dust loop is cancelled here; if it were not, it would keep restarting after
 		// deactivation.
-		temp_Instance.ResetAlphaValue();
+		instance.ResetAlphaValue();
 		
-		temp_Instance.Invoke("ResetDustTextAlphaValue", 1.0f);
+		instance.Invoke("ResetDustTextAlphaValue", 1.0f);
 		// Text reset and hiding wait 2 s, so the fade-out can finish first.
-		temp_Instance.Invoke("DelayForDeactive", 2.0f);
+		instance.Invoke("DelayForDeactive", 2.0f);
 		
-		if(a != null)
+		if(callBack != null)
 		{
-			a();
+			callBack();
 		}
     }
 	
