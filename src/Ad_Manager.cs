@@ -115,7 +115,7 @@ public class Ad_Manager : MonoBehaviour, IInterstitialAdListener, IRewardedVideo
 		GamePlayTopUi.instance.Ads_Count++;
 		PlayerPrefs.SetInt("Ads_Number",GamePlayTopUi.instance.Ads_Count);
 		GamePlayTopUi.instance.Set_Add_Button();
-		PurchaseDialogBox.Instance.CloseAddButton();
+		PurchaseDialogBox.PurchaseDialogBox_go.CloseAddButton();
 		Appodeal.cache(128);
 	}
 

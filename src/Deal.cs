@@ -17,9 +17,9 @@ public class Deal : MonoBehaviour
     {
         // A name that doesn't start with a digit throws FormatException here.
         index = int.Parse(this.name[0].ToString());
-        PurchaseDialogBox.Instance.IAPLoyaltyRewardCalculator();
-        actualValue.text = "was " + PurchaseDialogBox.Instance.actualCoinsLabel[index].text + " coins";
-        givenValue.text = PurchaseDialogBox.Instance.givenCoinsLabel[index].text + " coins";
+        PurchaseDialogBox.PurchaseDialogBox_go.IAPLoyaltyRewardCalculator();
+        actualValue.text = "was " + PurchaseDialogBox.PurchaseDialogBox_go.actualCoinsLabel[index].text + " coins";
+        givenValue.text = PurchaseDialogBox.PurchaseDialogBox_go.givenCoinsLabel[index].text + " coins";
         if (DealsCalculator.isWeekend(System.DateTime.Now))
         {
             concession.text = Constants.weekendDealConcession[index].ToString() + "% more";
@@ -106,7 +106,7 @@ public class Deal : MonoBehaviour
         }
         if (index_ != -1)
         {
-            PurchaseDialogBox.Instance.purchase(index_);
+            PurchaseDialogBox.PurchaseDialogBox_go.purchase(index_);
             PurchaseDialogBox.purchaseOpen = true;
         }
         OnCrossButton();

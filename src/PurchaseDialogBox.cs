@@ -10,7 +10,7 @@ public class PurchaseDialogBox : CrossHandler, IStoreListener
 {
 	private bool ShowDialogFlag = true;
 
-	public static PurchaseDialogBox Instance;
+	public static PurchaseDialogBox PurchaseDialogBox_go;
 
 	public UILabel[] actualCoinsLabel;
 
@@ -137,7 +137,7 @@ public class PurchaseDialogBox : CrossHandler, IStoreListener
 
 	private void Start()
 	{
-		Instance = this;
+		PurchaseDialogBox_go = this;
 		base.gameObject.SetActive(value: false);
 		PlayerLocalData.IsWeekendDealActivated = IsWeekendDealActivated();
 		PlayerLocalData.IsFirstDealActivated = IsFirstDealActivated();
@@ -201,7 +201,7 @@ public class PurchaseDialogBox : CrossHandler, IStoreListener
 
 	private void OnDestroy()
 	{
-		Instance = null;
+		PurchaseDialogBox_go = null;
 	}
 
 	private void OnSuccessfulPurchase(string tempKey)
@@ -451,8 +451,8 @@ public class PurchaseDialogBox : CrossHandler, IStoreListener
 
 	public static void ActiveDialogBox(bool first = true)
 	{
-		Instance.gameObject.SetActive(value: true);
-		PurchaseDialogBox component = Instance.GetComponent<PurchaseDialogBox>();
+		PurchaseDialogBox_go.gameObject.SetActive(value: true);
+		PurchaseDialogBox component = PurchaseDialogBox_go.GetComponent<PurchaseDialogBox>();
 		component.IAPContents.GetComponent<TweenScale>().PlayForward();
 		component.Transparent.GetComponent<TweenAlpha>().PlayForward();
 	}

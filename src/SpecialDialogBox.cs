@@ -14,20 +14,20 @@ public class SpecialDialogBox : MonoBehaviour
 		}
 		// Runs before the label is filled so givenDefaultValues holds the freshly calculated
 		// loyalty reward.
-		PurchaseDialogBox.Instance.IAPLoyaltyRewardCalculator ();
+		PurchaseDialogBox.PurchaseDialogBox_go.IAPLoyaltyRewardCalculator ();
 
 		// Only the object named SpecialGiftDialog shows the amount; other instances share this
 		// script just for the claim buttons.
 		if(gameObject.name == "SpecialGiftDialog" && RewardLabel != null)
 		{
-		RewardLabel.text = PurchaseDialogBox.Instance.givenDefaultValues [2].ToString ();
+		RewardLabel.text = PurchaseDialogBox.PurchaseDialogBox_go.givenDefaultValues [2].ToString ();
 	  }
 	  }
 	
 	
 	public void FreeGiftClaim_Btn()
 	{
-		EconomyManager.totalCoins += PurchaseDialogBox.Instance.givenDefaultValues[2];
+		EconomyManager.totalCoins += PurchaseDialogBox.PurchaseDialogBox_go.givenDefaultValues[2];
 		EconomyManager.SaveDataToFile(true);
 		EventManager.ChangeTotalCoins(EconomyManager.totalCoins, 0f, 50);
 		Destroy(gameObject);
