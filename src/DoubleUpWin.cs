@@ -20,7 +20,7 @@ public class DoubleUpWin : MonoBehaviour
     private bool stopArrow = true;
     private bool stopWheel = false;
     private String colliderName = "Index_1";
-    System.Random randomNo;
+    System.Random random;
     public Collider[] ButtonColliders;
     private Collider2D WinningCollider;
     private String ClickedButton;
@@ -31,7 +31,7 @@ public class DoubleUpWin : MonoBehaviour
     {
         initialPos = transform.position;
         initialAngles = transform.eulerAngles;
-        randomNo = new System.Random();
+        random = new System.Random();
     }
 
     void OnEnable()
@@ -48,9 +48,9 @@ public class DoubleUpWin : MonoBehaviour
         stopWheel = false;
         wheel.angularDrag = 0;
         // Next(1, 5) gives 1 to 4, so the wheel will stop near one of Index_1 to Index_4.
-        int firstHalf = randomNo.Next(1, 5);
-        Debug.Log("random" + firstHalf);
-        colliderName = "Index_" + firstHalf;
+        int stopIndex = random.Next(1, 5);
+        Debug.Log("random" + stopIndex);
+        colliderName = "Index_" + stopIndex;
         // After 3 s the wheel takes drag at the next trigger named colliderName.
         Invoke("StopWheel", 3);
        
@@ -79,15 +79,15 @@ public class DoubleUpWin : MonoBehaviour
     }
 
 
-    void OnTriggerEnter2D(Collider2D parm)
+    void OnTriggerEnter2D(Collider2D other)
     {
-        if (parm != lastCollider)
+        if (other != lastCollider)
         {
-            if (parm.name == "HitArrow")
+            if (other.name == "HitArrow")
             {
                 if (stopArrow)
                 {
-                    lastCollider = parm;
+                    lastCollider = other;
                     GetComponent<Rigidbody2D>().angularVelocity = -minVel;
                     stopArrow = false;
                 }
@@ -97,7 +97,7 @@ public class DoubleUpWin : MonoBehaviour
 
         if (stopWheel == true)
         {
-            if (parm.name == colliderName)
+            if (other.name == colliderName)
             {
                 stopWheel = false;
                 wheel.angularDrag = 4;
@@ -105,7 +105,7 @@ public class DoubleUpWin : MonoBehaviour
         }
 
         // The last trigger entered is the one the result is read from.
-        WinningCollider = parm;
+        WinningCollider = other;
     }
 
     void FixedUpdate()
@@ -116,11 +116,11 @@ public class DoubleUpWin : MonoBehaviour
             float adjustedPower = oppositeTorque * Time.deltaTime;
 
 
-            Vector3 temp = transform.eulerAngles;
+            Vector3 angles = transform.eulerAngles;
 
             // Once the angle is between limits.x and 360 - limits.y, the arrow turns back if
             // moving negative, or resets and stops if moving positive.
-            if (temp.z > limits.x)
+            if (angles.z > limits.x)
             {
                 if (transform.eulerAngles.z < 360 - limits.y)
                 {

@@ -540,7 +540,7 @@ public class BonusTests : MachineTest
         Assert.Null(Find("DoubleUpButton"));
         Assert.Equal(stake.ToString(), Text("DoubleUpWinLabel"));
         var arrow = Find("Arrow").GetComponent<DoubleUpWin>();
-        typeof(DoubleUpWin).GetField("randomNo", Private).SetValue(arrow, new System.Random(13));
+        typeof(DoubleUpWin).GetField("random", Private).SetValue(arrow, new System.Random(13));
 
         Assert.Equal("Heart", Gamble(arrow, "Red_Button"));
         Assert.Equal(before + 2 * stake, EconomyManager.totalCoins);
