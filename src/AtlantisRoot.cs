@@ -177,7 +177,7 @@ public class AtlantisRoot : MonoBehaviour {
 	/// replaced by an exact remainder, and a 0 is always appended as the collect item.
 	/// </summary>
 	void BreakIntoSubValues () {
-		int sumOfFanObjArr = 0, checkingSum = 0, randomNo = 0;
+		int sumWithLastDraw = 0, checkingSum = 0, randomNo = 0;
 		AmountContainingList.Clear();
 		System.Random random = new System.Random();
 		while(true) {
@@ -188,8 +188,8 @@ public class AtlantisRoot : MonoBehaviour {
 				randomNo = random.Next(1, 8);
 			}
 			if(CheckValueForInsertion(randomNo)) {
-				sumOfFanObjArr += randomNo;
-				if(sumOfFanObjArr > SelectStep) {
+				sumWithLastDraw += randomNo;
+				if(sumWithLastDraw > SelectStep) {
 					break;
 				}
 				checkingSum += randomNo;
@@ -198,22 +198,22 @@ public class AtlantisRoot : MonoBehaviour {
 			
 		}
 		if(SelectStep != checkingSum) {
-			int subChild = CalculateLastItemNo(randomNo, checkingSum);
-			AmountContainingList.Add(subChild);
+			int lastValue = CalculateLastItemNo(randomNo, checkingSum);
+			AmountContainingList.Add(lastValue);
 		}	
 		AmountContainingList.Add(0);
 	}
 	
-	int CalculateLastItemNo (int lastRandomNo, int sumOfFanObjArr) {
-		int remSum = sumOfFanObjArr;
+	int CalculateLastItemNo (int lastRandomNo, int sumOfValues) {
+		int remSum = sumOfValues;
 		while(true) {
 			--lastRandomNo;
-			sumOfFanObjArr +=lastRandomNo;
-            if (sumOfFanObjArr == SelectStep) {
+			sumOfValues +=lastRandomNo;
+            if (sumOfValues == SelectStep) {
                 break;
             }
             else {
-                sumOfFanObjArr = remSum;
+                sumOfValues = remSum;
             }
 		}
 		return 	lastRandomNo;

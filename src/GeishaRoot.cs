@@ -345,7 +345,7 @@ public class GeishaRoot : MonoBehaviour {
 	/// appended. Unused slots stay 0, and the next 0 ends the round.
 	/// </summary>
 	void ValuesAppearOnFan() {
-		int sumOfFanObjArr = 0, checkingSum = 0, randomNo = 0, incr = 0;
+		int sumWithLastDraw = 0, checkingSum = 0, randomNo = 0, incr = 0;
 		FanObjectsArray = new int[SelectStep];
 		System.Random random = new System.Random();
 		while(true) {
@@ -355,8 +355,8 @@ public class GeishaRoot : MonoBehaviour {
 			else {
 				randomNo = random.Next(1, 6);
 			}
-			sumOfFanObjArr += randomNo;
-			if(sumOfFanObjArr > SelectStep) {
+			sumWithLastDraw += randomNo;
+			if(sumWithLastDraw > SelectStep) {
 				break;
 			}
 			checkingSum += randomNo;
@@ -364,8 +364,8 @@ public class GeishaRoot : MonoBehaviour {
 			incr++;
 		}
 		if(SelectStep != checkingSum) {
-			int subChild = CalculateLastValueOnFan(randomNo, checkingSum);
-			FanObjectsArray[incr++] = subChild;
+			int lastValue = CalculateLastValueOnFan(randomNo, checkingSum);
+			FanObjectsArray[incr++] = lastValue;
 		}
 		// Only the last filled index is passed, so ChangesIntoArray adjusts the final pair of
 		// values.
@@ -395,15 +395,15 @@ public class GeishaRoot : MonoBehaviour {
 	/// A trailing 1 is merged into its neighbour when the neighbour is below 5, leaving 0 there.
 	/// Otherwise 1 is moved from the neighbour to make the trailing value 2.
 	/// </summary>
-	void ChangesIntoArray(int[] array, int arrayLength) {
-		if( array[arrayLength] == 1) {
-			if(array[arrayLength-1] < 5) {
-				array[arrayLength] += -1;
-				array[arrayLength-1] += 1;
+	void ChangesIntoArray(int[] array, int lastIndex) {
+		if( array[lastIndex] == 1) {
+			if(array[lastIndex-1] < 5) {
+				array[lastIndex] += -1;
+				array[lastIndex-1] += 1;
 			}
 			else {
-				array[arrayLength] += 1;
-				array[arrayLength-1] += -1;
+				array[lastIndex] += 1;
+				array[lastIndex-1] += -1;
 			}
 		}
 	}
