@@ -98,8 +98,7 @@ public class AtlantisRoot : MonoBehaviour {
 	/// </summary>
 	public void Load_GameData(string txtData) {
 		RoundOneList = new List<KeyValueObject>();
-		string data = txtData;
-		string[] list = data.Split(new char[] {'\n'}, System.StringSplitOptions.RemoveEmptyEntries);
+		string[] list = txtData.Split(new char[] {'\n'}, System.StringSplitOptions.RemoveEmptyEntries);
 		int i=0;
 		int j=13;
 

@@ -149,8 +149,8 @@ public class FairyRoot : MonoBehaviour {
     /// To Readb The Data for Odds 11 and Load it
     /// </summary>
     void LoadData(object data) {
-        string test = (string)data;
-        Load_GameData(test);
+        string txtData = (string)data;
+        Load_GameData(txtData);
         EventManager.MiniGameLoaded();
     }
     /// <summary>
@@ -171,10 +171,9 @@ public class FairyRoot : MonoBehaviour {
         RoundElevenList = new List<KeyValueObject>();
         RoundTwelveList = new List<KeyValueObject>();
         RoundThirteenList = new List<KeyValueObject>();
-        string Data = txtData;
         // This uses the same layout as the pyramid round: 13 lines of float weights, then 13 lines
         // of int values, with 13 tab-separated columns each. Column c is the table for pick c+1.
-        string[] words = Data.Split(new char[] { '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
+        string[] words = txtData.Split(new char[] { '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
         int i = 0, Count = 0;
         while (i < 13) {
             RoundOneList.Add(new KeyValueObject(float.Parse(words[i].Split('\t')[0], CultureInfo.InvariantCulture), int.Parse(words[Count + 13].Split('\t')[0])));

@@ -165,8 +165,7 @@ public class GeishaRoot : MonoBehaviour {
 	/// </summary>
 	public void Load_GameData(string txtData) {
 		RoundOneList = new List<KeyValueObject>();
-		string data = txtData;
-		string[] list = data.Split(new char[] {'\n'}, StringSplitOptions.RemoveEmptyEntries);
+		string[] list = txtData.Split(new char[] {'\n'}, StringSplitOptions.RemoveEmptyEntries);
 		int i=0;
 		int j=15;
 

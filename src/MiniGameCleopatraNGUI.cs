@@ -174,11 +174,11 @@ public class MiniGameCleopatraNgui : MonoBehaviour {
     /// </summary>
     void LoadData(object data) {
         // data must be a string in the layout Load_GameData reads.
-        string test = (string)data;
+        string txtData = (string)data;
         // Pyramid weights are built before the round tables, so both are ready by the time
         // MiniGameLoaded is raised.
         AddInPyramidList();
-        Load_GameData(test);
+        Load_GameData(txtData);
         EventManager.MiniGameLoaded();
     }
     /// <summary>
@@ -199,12 +199,11 @@ public class MiniGameCleopatraNgui : MonoBehaviour {
         RoundElevenList = new List<KeyValueObject>();
         RoundTwelveList = new List<KeyValueObject>();
         RoundThirteenList = new List<KeyValueObject>();
-        string Data = txtData;
         // Empty lines are dropped, so line numbering counts only non-empty lines. The first 13
         // lines hold weights, which are parsed as floats, and the next 13 hold values, which are
         // parsed as ints. Each line needs 13 tab-separated columns, and column c belongs to round
         // c+1.
-        string[] words = Data.Split(new char[] { '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
+        string[] words = txtData.Split(new char[] { '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
         int i = 0, Count = 0;
         while (i < 13) {
             // Line i is paired with line i+13, so row i of the weights matches row i of the
@@ -343,7 +342,7 @@ public class MiniGameCleopatraNgui : MonoBehaviour {
     private void TotalValue() {
         // Scales the raw table value by the pyramid multiplier and the bet. Example: multiplier 3,
         // table value 4 and bet 10 give 120.
-        CalculatedBonus = PyramidMultiplier * CalculatedBonus * (long)BetValue;
+        CalculatedBonus = PyramidMultiplier * CalculatedBonus * BetValue;
     }
     private void EfffectOnItems() {
         Audiomanager.Audio.PlaySfx(SFX.Bonus_Select3);

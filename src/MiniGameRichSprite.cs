@@ -86,9 +86,8 @@ public class MiniGameRichSprite : MonoBehaviour
         RoundTwoList = new List<KeyValueObject>();
         RoundThreeList = new List<KeyValueObject>();
         RoundFourList = new List<KeyValueObject>();
-        string txt = (string)txtData;
         // first, separate by new line        
-        string[] lines = txt.Split(new char[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
+        string[] lines = txtData.Split(new char[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
         int j = 0;
         int k = 5;
         // Row j (0..4) holds probabilities and row k (5..9) holds the matching multipliers. Tab
