@@ -22,7 +22,7 @@ public class GeishaMiniGameLogic : MonoBehaviour {
 
 	System.Random rnd = new System.Random ();
 
-	List<int> list = new List<int>();
+	List<int> fanNumbers = new List<int>();
 	    
 	private void Start () {
 		// Begins after 1 s and repeats every 0.01 s.
@@ -51,9 +51,9 @@ public class GeishaMiniGameLogic : MonoBehaviour {
 
 		for (int i = 0; i < StepsProb_PairObjlist.Count; i++) {
 			sum = sum + StepsProb_PairObjlist [i].Probability;
-			float val = (float)System.Math.Round (sum, 2);
+			float roundedSum = (float)System.Math.Round (sum, 2);
 
-			if (RandomNumber <= val) {
+			if (RandomNumber <= roundedSum) {
 				int steps = StepsProb_PairObjlist [i].Bonus;
 				Debug.Log ("amopunt won in geisha " + steps);
 				return steps;
@@ -75,17 +75,17 @@ public class GeishaMiniGameLogic : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Allows a value while it appears at most once in the list, so each value can be inserted at
+	/// Allows a value while it appears at most once in fanNumbers, so each value can be inserted at
 	/// most twice.
 	/// </summary>
 	private bool CheckValueForInsertion (int randomNo) {
 		int count = 0;
-		if (list.Count == 0) {
+		if (fanNumbers.Count == 0) {
 			return true;
 		}
 		else {
-			for (int i = 0; i < list.Count; i++) {
-				if (list [i] == randomNo) {
+			for (int i = 0; i < fanNumbers.Count; i++) {
+				if (fanNumbers [i] == randomNo) {
 					count++;
 				}
 			}
@@ -100,9 +100,9 @@ public class GeishaMiniGameLogic : MonoBehaviour {
 	}
 
 	private void FanNumbers () {
-		int sumOfFabbyObjectsRandomLimit = 0;
+		int sumWithLastDraw = 0;
 		int sumOfFanObjArr = 0;
-		list.Clear ();
+		fanNumbers.Clear ();
 		System.Random rnd = new System.Random ();
 		int randomNo = 0;
 			
@@ -117,28 +117,28 @@ public class GeishaMiniGameLogic : MonoBehaviour {
 			}
 				
 			if (CheckValueForInsertion (randomNo) == true) {
-				sumOfFabbyObjectsRandomLimit = sumOfFabbyObjectsRandomLimit + randomNo;
+				sumWithLastDraw = sumWithLastDraw + randomNo;
 				// The draw that would overshoot SelectStep ends the loop and is not added. Its
 				// value is kept in randomNo for the shortfall.
-				if (sumOfFabbyObjectsRandomLimit > SelectStep) {
+				if (sumWithLastDraw > SelectStep) {
 					break;
 				}
 				sumOfFanObjArr = sumOfFanObjArr + randomNo;
-				list.Add (randomNo);
+				fanNumbers.Add (randomNo);
 			}
 		} //While Loop
 
 		// A shortfall remains whenever the overshooting draw did not land exactly on the target.
 		if (SelectStep != sumOfFanObjArr) {
 			int LastFannumber = CalculateLastFanObjectNo (randomNo, sumOfFanObjArr);
-			list.Add (LastFannumber);
+			fanNumbers.Add (LastFannumber);
 		}
 
-		int objectNumber = 0;
-		for (int i = 0; i < list.Count; i++) {
-			objectNumber = objectNumber + list [i];
+		int roundTotal = 0;
+		for (int i = 0; i < fanNumbers.Count; i++) {
+			roundTotal = roundTotal + fanNumbers [i];
 		}
-		GrandTotal = GrandTotal + objectNumber;
+		GrandTotal = GrandTotal + roundTotal;
 		Debug.Log ("RepeateNo " + RepeateNo + " ,total " + GrandTotal);
 	}
 
@@ -147,14 +147,14 @@ public class GeishaMiniGameLogic : MonoBehaviour {
 	/// target of 8 with a sum of 5 and a last draw of 6 tries 5, 4, then 3.
 	/// </summary>
 	private int CalculateLastFanObjectNo (int lastRandomNo, int sumOfFanObjArr) {
-		int temp = sumOfFanObjArr;
+		int startSum = sumOfFanObjArr;
 		while (true) {
 			lastRandomNo--;
 			sumOfFanObjArr = sumOfFanObjArr + lastRandomNo;
 			if (sumOfFanObjArr == SelectStep) {
 				break;
 			}
-			sumOfFanObjArr = temp;
+			sumOfFanObjArr = startSum;
 		}
 		return lastRandomNo;
 	}
