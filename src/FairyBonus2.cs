@@ -65,10 +65,10 @@ public class FairyBonus2 : MonoBehaviour
 		Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);
 		if (Physics.Raycast (ray, out hit)) {
 			if (Input.GetMouseButtonDown (0) && hit.collider.name == "Bonus_Fairy") {
-				FairySymbolBonus2 temp = hit.collider.GetComponent<FairySymbolBonus2>();
-				currentIndex = temp.index;
+				FairySymbolBonus2 symbol = hit.collider.GetComponent<FairySymbolBonus2>();
+				currentIndex = symbol.index;
 				CalculateValue ();
-				temp.clicked = true;
+				symbol.clicked = true;
 				canPlay = false;
 				StartCoroutine (ShowRemainingValues ());
 			}
@@ -99,14 +99,14 @@ public class FairyBonus2 : MonoBehaviour
 		System.Random rand = new System.Random ();
 		// Draws one of 1..1000 scaled to 0.001..1.0, so the probabilities are meant to sum to 1 at
 		// 0.001 precision; if they sum to less, a high draw picks nothing and no prize is shown.
-		float num = rand.Next (1, 1001) * 0.001f;
-		float cal = 0;
+		float draw = rand.Next (1, 1001) * 0.001f;
+		float cumulative = 0;
 
 		// Cumulative pick: with probabilities {0.2, 0.5, 0.3} a draw of 0.6 passes 0.2, stops at
 		// 0.7 and selects index 1.
 		for (int i = 0; i < maths.choosingProbabilties.Length; i++) {
-			cal += maths.choosingProbabilties [i];
-			if (num <= cal) {
+			cumulative += maths.choosingProbabilties [i];
+			if (draw <= cumulative) {
 				winText [currentIndex].SetActive (false);
 
 				switch (i) {
@@ -141,11 +141,11 @@ public class FairyBonus2 : MonoBehaviour
 	{
 		float cash = 0;
 
-		float cashNum = rand.Next (1, 1001) * 0.001f;
-		float calCash = 0;
+		float cashDraw = rand.Next (1, 1001) * 0.001f;
+		float cumulativeCash = 0;
 		for (int i = 0; i < maths.cashRewardedProbability.Length; i++) {
-			calCash += maths.cashRewardedProbability [i];
-			if (cashNum <= calCash) {
+			cumulativeCash += maths.cashRewardedProbability [i];
+			if (cashDraw <= cumulativeCash) {
 				cash = maths.cashRewarded [i];
 				break;
 			}
@@ -194,11 +194,11 @@ public class FairyBonus2 : MonoBehaviour
 			((FairyController)GameController.ControllerInstance).FairyFreeSpins (freeSpinWonned);
 		} else if (cashAwarded > 0) {
 			SlotMachineBase.minigame2Winned = true;
-			long res = (long)(cashAwarded * BetHandler.totalBet);
-			OnReelExitDialogBox.Activate (res);
-			GameController.ControllerInstance.UpdateData (false, res);
-			EconomyManager.totalCoins += res;
-			EventManager.ChangeWinningCoins (res);
+			long cashWon = (long)(cashAwarded * BetHandler.totalBet);
+			OnReelExitDialogBox.Activate (cashWon);
+			GameController.ControllerInstance.UpdateData (false, cashWon);
+			EconomyManager.totalCoins += cashWon;
+			EventManager.ChangeWinningCoins (cashWon);
 			EventManager.ChangeTotalCoins (EconomyManager.totalCoins, 0, 50);
 		}
 		BottomPanelScript.DeactiveFairyReelBonus ();

@@ -20,25 +20,25 @@ public class FairySymbolBonus2 : MonoBehaviour
 	}
 
 	/// <summary>
-	/// val selects the layout: 0 Bonus, 1 cash multiplier, 2 free spins (also turns on the child
+	/// layout: 0 Bonus, 1 cash multiplier, 2 free spins (also turns on the child
 	/// text). Other values only hide the child.
 	/// </summary>
-	public void ShowText(string text, int val,bool dimmedFreeSpins = false)
+	public void ShowText(string text, int layout,bool dimmedFreeSpins = false)
 	{
 		if (dimmedFreeSpins) {
 			Dimm (true);
 		}
 		// Hidden for every layout, so only the free-spins layout shows it.
 		label.gameObject.transform.GetChild (0).gameObject.SetActive (false);
-		if (val == 0) {
+		if (layout == 0) {
 			label.transform.localPosition = new Vector3(-0.946f,-0.065f,-1.4f);
 			label.Size = 0.64f;
 			label.Text = text;
-		} else if (val == 1) {
+		} else if (layout == 1) {
 			label.transform.localPosition = new Vector3(-0.45f,-0.032f,-1.4f);
 			label.Size = 0.64f;
 			label.Text = text;
-		} else if (val == 2) {
+		} else if (layout == 2) {
 			label.transform.localPosition = new Vector3(-0.636f,0.0f,-1.4f);
 			label.Size = 0.76f;
 			label.Text = text;
