@@ -26,18 +26,18 @@ public class MiniGameUnicorn : MonoBehaviour
 	/// </summary>
 	public void SetProbabilites(string data)
 	{
-		string[] vals = data.Split(new char[] { '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
+		string[] lines = data.Split(new char[] { '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
 		choosingProbability = new float[2];
 		for (int i = 0; i < 2; i++) {
-			choosingProbability [i] = float.Parse (vals [0].Split (new char[]{ '\t' }) [i], CultureInfo.InvariantCulture);
+			choosingProbability [i] = float.Parse (lines [0].Split (new char[]{ '\t' }) [i], CultureInfo.InvariantCulture);
 		}
 		multiplierProbability = new float[3];
 		for (int i = 0; i < 3; i++) {
-			multiplierProbability [i] = float.Parse (vals [1].Split (new char[]{ '\t' }) [i], CultureInfo.InvariantCulture);
+			multiplierProbability [i] = float.Parse (lines [1].Split (new char[]{ '\t' }) [i], CultureInfo.InvariantCulture);
 		}
 		freeSpinsProbability = new float[3];
 		for (int i = 0; i < 3; i++) {
-			freeSpinsProbability [i] = float.Parse (vals [2].Split (new char[]{ '\t' }) [i], CultureInfo.InvariantCulture);
+			freeSpinsProbability [i] = float.Parse (lines [2].Split (new char[]{ '\t' }) [i], CultureInfo.InvariantCulture);
 		}
 
 		gameObject.SetActive (false);
@@ -94,17 +94,17 @@ public class MiniGameUnicorn : MonoBehaviour
 
 	int[] CalculateValue()
 	{
-		int[] val = new int[2];
+		int[] reward = new int[2];
 		System.Random rand = new System.Random ();
 		// Draws 0.1..1.0 in steps of 0.1; choosing probabilities summing below the draw leave
 		// index -1 and return {0, 0}.
-		float num = rand.Next (1, 11) * 0.1f;
+		float draw = rand.Next (1, 11) * 0.1f;
 		int index = -1;
 
-		float cal = 0;
+		float cumulative = 0;
 		for (int i = 0; i < choosingProbability.Length; i++) {
-			cal += choosingProbability [i];
-			if (num <= cal) {
+			cumulative += choosingProbability [i];
+			if (draw <= cumulative) {
 				index = i;
 				break;
 			}
@@ -114,33 +114,33 @@ public class MiniGameUnicorn : MonoBehaviour
 		// to 3 free spins.
 		switch (index) {
 		case 0:
-			cal = 0;
-			num = rand.Next (1, 101) * 0.01f;
+			cumulative = 0;
+			draw = rand.Next (1, 101) * 0.01f;
 			for (int i = 0; i < multiplierProbability.Length; i++) {
-				cal += multiplierProbability [i];
-				if (num <= cal) {
-					val [0] = i + 1;
+				cumulative += multiplierProbability [i];
+				if (draw <= cumulative) {
+					reward [0] = i + 1;
 					break;
 				}
 			}
-			SlotMachineBase.Multiplier += val [0];
+			SlotMachineBase.Multiplier += reward [0];
 			break;
 		case 1:
-			cal = 0;
-			num = rand.Next (1, 101) * 0.01f;
+			cumulative = 0;
+			draw = rand.Next (1, 101) * 0.01f;
 			for (int i = 0; i < freeSpinsProbability.Length; i++) {
-				cal += freeSpinsProbability [i];
-				if (num <= cal) {
-					val [1] = i + 1;
+				cumulative += freeSpinsProbability [i];
+				if (draw <= cumulative) {
+					reward [1] = i + 1;
 					break;
 				}
 			}
-			SlotMachineBase.CurrentFreeSpins += val [1];
+			SlotMachineBase.CurrentFreeSpins += reward [1];
 			// freeSpinCount is kept equal to the running total shown in the dialog.
 			SlotMachineBase.freeSpinCount = SlotMachineBase.CurrentFreeSpins;
 			break;
 		}
-		return val;
+		return reward;
 	}
 
 	IEnumerator GameEnd()
@@ -188,14 +188,14 @@ public class MiniGameUnicorn : MonoBehaviour
 					}				
 				
 					clicked [_index] = true;
-					int[] val = CalculateValue ();
+					int[] reward = CalculateValue ();
 					// A zero multiplier, including a failed roll, is shown as free spins.
-					if (val [0] != 0) {
+					if (reward [0] != 0) {
 						hit.collider.transform.GetChild (1).gameObject.SetActive (true);
-						hit.collider.transform.GetChild (1).GetComponent<DisplayTextUnicorn> ().ShowMultiplier(val[0]);
+						hit.collider.transform.GetChild (1).GetComponent<DisplayTextUnicorn> ().ShowMultiplier(reward[0]);
 					} else {
 						hit.collider.transform.GetChild (1).gameObject.SetActive (true);
-						hit.collider.transform.GetChild (1).GetComponent<DisplayTextUnicorn> ().ShowFreeSpin(val[1]);
+						hit.collider.transform.GetChild (1).GetComponent<DisplayTextUnicorn> ().ShowFreeSpin(reward[1]);
 					}
 				}
 			}
