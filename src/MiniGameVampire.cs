@@ -22,7 +22,7 @@ public class MiniGameVampire : MonoBehaviour
 	public UILabel[] remainingValueLabel;
 
 	private long bet;
-	private long totalMultiplier;
+	private long totalWin;
 
 	private Array2DFloat probabilities = new Array2DFloat();
 	System.Random rand = new System.Random();
@@ -104,9 +104,9 @@ public class MiniGameVampire : MonoBehaviour
 		ExitDialogueBox.SetActive(false);
 		gameObject.SetActive(false);
 
-		// Must run before totalMultiplier is cleared below.
-		GameController.ControllerInstance.MiniGameOver(totalMultiplier, 4.5f);
-		totalMultiplier = 0;
+		// Must run before totalWin is cleared below.
+		GameController.ControllerInstance.MiniGameOver(totalWin, 4.5f);
+		totalWin = 0;
 	}
 
 	void ThreadedRun()
@@ -125,13 +125,13 @@ public class MiniGameVampire : MonoBehaviour
 		double randomValue = Math.Round(rand.Next(1, 1001) * 0.001f, 3);
 
 		float multiplier = 0;
-		double dice = 0f;
+		double cumulativeProbability = 0f;
 
 		for(int i = 0; i < probabilities.MaxRows; i++)
 		{
-			dice = Math.Round(dice + probabilities[i, 1], 3);
+			cumulativeProbability = Math.Round(cumulativeProbability + probabilities[i, 1], 3);
 
-			if(randomValue <= dice)
+			if(randomValue <= cumulativeProbability)
 			{
 				multiplier = probabilities[i, 0];
 				break;
@@ -342,12 +342,12 @@ public class MiniGameVampire : MonoBehaviour
 				currentMultiplierIndex++;
 
 				// Uses BetHandler.totalBet, not the bet field passed to LoadGame.
-				float graveMultiplier = multiplier * BetHandler.totalBet;
-				totalMultiplier += (long)graveMultiplier;
+				float graveWin = multiplier * BetHandler.totalBet;
+				totalWin += (long)graveWin;
 
-				gameObject.BroadcastMessage("RaiseDead", new string[] { hit.collider.name, graveMultiplier.ToString() });
+				gameObject.BroadcastMessage("RaiseDead", new string[] { hit.collider.name, graveWin.ToString() });
 
-				totalMultiplierLabel.text = totalMultiplier.ToString();
+				totalMultiplierLabel.text = totalWin.ToString();
 
 				if(multiplier == 0)
 				{
@@ -384,9 +384,9 @@ public class MiniGameVampire : MonoBehaviour
 		ExitDialogueBox.SetActive(true);
 		// The mini-game multiplier is applied once, after the reveal. EndGame then reports this
 		// scaled total.
-		totalMultiplier = totalMultiplier * MiniGameMultiplier;
+		totalWin = totalWin * MiniGameMultiplier;
 
-		outDialogueBoxLabel.text = totalMultiplier.ToString();
+		outDialogueBoxLabel.text = totalWin.ToString();
 	}
 
 	void ShowRemainingValues()
