@@ -327,7 +327,7 @@ public class MiniGameRichSprite : MonoBehaviour
     /// <param name="RoundArrayValue"></param>
     private void StoreRemainingValues(int[] RoundArrayValue)
     {
-        bool Flag = false;
+        bool skippedWin = false;
         // Holds four slots for the five options minus the one won. A zero multiplier fills an
         // unused slot, so Collect shows.
         RemainingValue = new int[4];
@@ -336,9 +336,9 @@ public class MiniGameRichSprite : MonoBehaviour
         {
             // Only the first match is skipped, so duplicate values such as the two zeros in
             // RoundThree still appear among the others.
-            if ((RoundArrayValue[i] == WinningMultiplier) && !Flag)
+            if ((RoundArrayValue[i] == WinningMultiplier) && !skippedWin)
             {
-                Flag = true;
+                skippedWin = true;
             }
             else
             {
