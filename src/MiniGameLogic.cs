@@ -41,8 +41,7 @@ public class MiniGameLogic
             sum = System.Math.Round(sum, 2);
             if (random <= sum)
             {
-                int multiplier = list[i].Bonus;             
-                return multiplier;
+                return list[i].Bonus;
             }
         }
         // Returned only when the probabilities sum to less than the draw, so the caller must treat
