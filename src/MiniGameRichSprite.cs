@@ -86,9 +86,8 @@ public class MiniGameRichSprite : MonoBehaviour
         RoundTwoList = new List<KeyValueObject>();
         RoundThreeList = new List<KeyValueObject>();
         RoundFourList = new List<KeyValueObject>();
-        string txt = (string)txtData;
         // first, separate by new line        
-        string[] lines = txt.Split(new char[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
+        string[] lines = txtData.Split(new char[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
         int j = 0;
         int k = 5;
         // Row j (0..4) holds probabilities and row k (5..9) holds the matching multipliers. Tab
@@ -328,7 +327,7 @@ public class MiniGameRichSprite : MonoBehaviour
     /// <param name="RoundArrayValue"></param>
     private void StoreRemainingValues(int[] RoundArrayValue)
     {
-        bool Flag = false;
+        bool skippedWin = false;
         // Holds four slots for the five options minus the one won. A zero multiplier fills an
         // unused slot, so Collect shows.
         RemainingValue = new int[4];
@@ -337,9 +336,9 @@ public class MiniGameRichSprite : MonoBehaviour
         {
             // Only the first match is skipped, so duplicate values such as the two zeros in
             // RoundThree still appear among the others.
-            if ((RoundArrayValue[i] == WinningMultiplier) && !Flag)
+            if ((RoundArrayValue[i] == WinningMultiplier) && !skippedWin)
             {
-                Flag = true;
+                skippedWin = true;
             }
             else
             {
