@@ -239,7 +239,7 @@ public class TournamentHandler : MonoBehaviour {
         CrownFlag = !CrownFlag;
     }
 
-    void ServerEvents_TOURNAMENT_OVER(TournamentResultData1 data)
+    void ServerEvents_TOURNAMENT_OVER(TournamentResultData data)
     {
         // Scene index 2 is the in-machine scene; results for other machines are ignored so that
         // only this machine's bar resets.

@@ -28,16 +28,16 @@ public class TournamentResultHandler : MonoBehaviour
     bool isRunning = false;
     bool isClicked = false;
 
-    Queue<TournamentResultData1> tournamentResults;
+    Queue<TournamentResultData> tournamentResults;
     Action callBack = null;
 
-    TournamentResultData1 data;
+    TournamentResultData data;
 
     void Awake()
     {
         instance = this;
 
-        tournamentResults = new Queue<TournamentResultData1>();
+        tournamentResults = new Queue<TournamentResultData>();
 
         ServerEvents.TOURNAMENT_OVER += ServerEvents_TOURNAMENT_OVER;
         ServerEvents.CONNECTION_BREAK += HandleCONNECTION_BREAK;
@@ -51,7 +51,7 @@ public class TournamentResultHandler : MonoBehaviour
         DeactiveCoinPFX();
     }
 
-    void ServerEvents_TOURNAMENT_OVER(TournamentResultData1 data)
+    void ServerEvents_TOURNAMENT_OVER(TournamentResultData data)
     {
         if (data != null)
         {

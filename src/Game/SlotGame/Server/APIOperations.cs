@@ -64,7 +64,7 @@ namespace Game.SlotGame.Server {
 
                     case Operations.OP_GAME_OVER:
 
-                        TournamentResultData1 resultData = new TournamentResultData1(APIData.data.ToString());
+                        TournamentResultData resultData = new TournamentResultData(APIData.data.ToString());
                         ServerEvents.TriggerTournamentOver(resultData);
                         break;
 

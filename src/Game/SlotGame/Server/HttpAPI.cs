@@ -162,7 +162,7 @@ namespace Game.SlotGame.Server
 		/// Get tournament status.
 		/// </summary>
 		/// <param name="callBack">Call back.</param>
-		public static void TournamentStatus (Action<List<TournamentResultData1>> callBack = null)
+		public static void TournamentStatus (Action<List<TournamentResultData>> callBack = null)
 		{
 			if(API.IsInternetAvailable ()) {
 				Request request = new Request ("get", Constants.API_END_POINT + "/users/" + ProfileManager.MyProfile.LoginToken + "/get_reward.json?token=" + Constants.API_ACCESS_TOKEN);
@@ -172,10 +172,10 @@ namespace Game.SlotGame.Server
 						JSONObject data = new JSONObject (req.response.Text);
 						Logger.UnityLog("Tournament Status : " + req.response.Text);
 						int count = data.Count;
-						List<TournamentResultData1> tourneys = new List<TournamentResultData1> ();
+						List<TournamentResultData> tourneys = new List<TournamentResultData> ();
 
 						for(int i = 0; i < count; i++) {
-							tourneys.Add (new TournamentResultData1 (data[i].ToString()));
+							tourneys.Add (new TournamentResultData (data[i].ToString()));
 						}
 
 						if(callBack != null) {

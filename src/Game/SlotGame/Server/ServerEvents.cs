@@ -20,7 +20,7 @@ namespace Game.SlotGame.Server
         public static event Action<JackpotResultData> MAJOR_JACKPOT_WINNER;
         public static event Action<LeaderBoardData> LB_UPDATE;
         public static event Action<JoinData, LeaderBoardData> MACHINE_JOINED;
-        public static event Action<TournamentResultData1> TOURNAMENT_OVER;
+        public static event Action<TournamentResultData> TOURNAMENT_OVER;
         public static event Action<int> REQUESTING_SERVER;
         public static event Action<int> TIMED_OUT;
         public static event Action CONNECTION_BREAK;
@@ -104,7 +104,7 @@ namespace Game.SlotGame.Server
         }
         
 
-        public static void TriggerTournamentOver(TournamentResultData1 data)
+        public static void TriggerTournamentOver(TournamentResultData data)
         {
             if (TOURNAMENT_OVER != null)
                 TOURNAMENT_OVER(data);

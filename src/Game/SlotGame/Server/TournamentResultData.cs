@@ -3,10 +3,10 @@ namespace Game.SlotGame.Server
 	/// <summary>
 	/// One tournament result row from the server.
 	/// </summary>
-	public class TournamentResultData1
+	public class TournamentResultData
 	{
 		
-		public TournamentResultData1 (string jsonData)
+		public TournamentResultData (string jsonData)
 		{
 			SimpleJson.JsonObject result = SimpleJson.SimpleJson.DeserializeObject<SimpleJson.JsonObject>(jsonData);
 
