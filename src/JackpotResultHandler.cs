@@ -15,7 +15,7 @@ public class JackpotResultHandler : MonoBehaviour {
 
     Server.JackpotResultData data;
 
-    static Queue<Server.JackpotResultData> tournamentResults = new Queue<Server.JackpotResultData>();
+    static Queue<Server.JackpotResultData> jackpotResults = new Queue<Server.JackpotResultData>();
     /// <summary>
     /// The static constructor hooks the winner event once per app domain; it is never unhooked and
     /// reaches the scene object through instance.
@@ -23,7 +23,7 @@ public class JackpotResultHandler : MonoBehaviour {
     static JackpotResultHandler()
     {
         Server.ServerEvents.MAJOR_JACKPOT_WINNER += ServerEvents_MAJOR_JACKPOT_WINNER;
-        tournamentResults = new Queue<Server.JackpotResultData>();
+        jackpotResults = new Queue<Server.JackpotResultData>();
     }
     public GameObject otherMiniJackpot;
     public GameObject otherMajorJackpot;
@@ -54,24 +54,24 @@ public class JackpotResultHandler : MonoBehaviour {
     {
         if (data != null)
         {
-            tournamentResults.Enqueue(data);
+            jackpotResults.Enqueue(data);
         }
-		if(Application.loadedLevel == 1 && tournamentResults.Count >= 1)
+		if(Application.loadedLevel == 1 && jackpotResults.Count >= 1)
 		{
-            instance.StartCoroutine(instance.ShowTournamentOver());
+            instance.StartCoroutine(instance.ShowJackpotResult());
 		}
     }
 
     /// <summary>
     /// Waits one frame; isRunning lets only one result show at a time, and Show starts the next.
     /// </summary>
-    IEnumerator ShowTournamentOver()
+    IEnumerator ShowJackpotResult()
     {
         yield return null;
         if (!isRunning)
         {
 			isRunning = true;
-			data = tournamentResults.Dequeue();
+			data = jackpotResults.Dequeue();
 			
             if (data.JackpotType == "Min")
             {
@@ -181,9 +181,9 @@ public class JackpotResultHandler : MonoBehaviour {
         }
         isClicked = false;
         isRunning = false;
-        if (tournamentResults.Count > 0)
+        if (jackpotResults.Count > 0)
         {
-            StartCoroutine(ShowTournamentOver());
+            StartCoroutine(ShowJackpotResult());
         }
 
     }
