@@ -82,7 +82,7 @@ public class OnlineMachineLoader:IMachineLoader
 
 		if(GameController.downloaders[i].ExtractMachine())
 		{
-			bool machineMiniGameExists=false;
+			bool emptyMiniGame=false;
 			//Loads the Bundle of Machine.
 			string kBundlePath=GameController.downloaders[i].GetBundlePath()+".unity3d";
 			
@@ -91,10 +91,10 @@ public class OnlineMachineLoader:IMachineLoader
 			
 			//Loads the Mini Game Math of Machine.
 			string kMiniGameMathPath=GameController.downloaders[i].GetMiniGameMathPath();
-			// An empty mini game math path sets machineMiniGameExists to true, and only a
+			// An empty mini game math path sets emptyMiniGame to true, and only a
 			// non-empty path gets the .txt suffix.
 			if (string.IsNullOrEmpty(kMiniGameMathPath)) {
-				machineMiniGameExists=true;
+				emptyMiniGame=true;
 			}else {
 				kMiniGameMathPath+=".txt";
 			}
@@ -113,7 +113,7 @@ public class OnlineMachineLoader:IMachineLoader
 			}
 			
 			BundleManager kBundleManager= new BundleManager();
-			CoroutineStarter.Instance.StartCoroutine(kBundleManager.LoadBundleFromFileAsync(kBundlePath,kMainMathPath,kMiniGameMathPath,machineMiniGameExists));
+			CoroutineStarter.Instance.StartCoroutine(kBundleManager.LoadBundleFromFileAsync(kBundlePath,kMainMathPath,kMiniGameMathPath,emptyMiniGame));
 		}
 	}
 }
