@@ -127,41 +127,40 @@ namespace Game.SlotGame.Server {
                                 // until the daily quota runs out. Example: with a quota of 3 and
                                 // no own win, the first three other winners are announced,
                                 // OtherMajJackpotTime is stamped, and the loop stops.
-                                int min_Count = Constants.MajorJackpotsInADay;
+                                int announcementsLeft = Constants.MajorJackpotsInADay;
 
-                                // Despite the name, this is true when at least one full day has
-                                // passed since the last stamp, which is when announcing is allowed
-                                // again.
-                                bool isMyMajBaccarpotWithinPeriod = (DateTime.Now.Subtract(PlayerLocalData.MineMajJackpotTime).TotalDays >= 1);
-                                bool isOtherWithingPeriod = (DateTime.Now.Subtract(PlayerLocalData.OtherMajJackpotTime).TotalDays >= 1);
+                                // True when at least one full day has passed since the last
+                                // stamp, which is when announcing is allowed again.
+                                bool canAnnounceMyMajJackpot = (DateTime.Now.Subtract(PlayerLocalData.MineMajJackpotTime).TotalDays >= 1);
+                                bool canAnnounceOtherMajJackpots = (DateTime.Now.Subtract(PlayerLocalData.OtherMajJackpotTime).TotalDays >= 1);
                                 
                                 if (jackpotResults != null)
                                 {
                                     foreach (JackpotResultData jackpot in jackpotResults)
                                     {
-                                        if (isMyMajBaccarpotWithinPeriod && jackpot.PlayerWon)
+                                        if (canAnnounceMyMajJackpot && jackpot.PlayerWon)
                                         {
                                             // An own win also uses up one slot of the quota shared
                                             // with other winners.
-                                            min_Count--;
-                                            isMyMajBaccarpotWithinPeriod = false;
+                                            announcementsLeft--;
+                                            canAnnounceMyMajJackpot = false;
                                             PlayerLocalData.MineMajJackpotTime = DateTime.Now;
 
                                             ServerEvents.TriggerMajorJackpotWinner(jackpot);
                                         }
-                                        else if (isOtherWithingPeriod && min_Count > 0)
+                                        else if (canAnnounceOtherMajJackpots && announcementsLeft > 0)
                                         {
-                                            min_Count--;
-                                            if (min_Count <= 0)
+                                            announcementsLeft--;
+                                            if (announcementsLeft <= 0)
                                             {
-                                                isOtherWithingPeriod = false;
+                                                canAnnounceOtherMajJackpots = false;
                                                 PlayerLocalData.OtherMajJackpotTime = DateTime.Now;
                                             }
                                             ServerEvents.TriggerMajorJackpotWinner(jackpot);
                                         }
                                         // The loop stops early only when both own and other
                                         // announcements are used up for this period.
-                                        if (!isMyMajBaccarpotWithinPeriod && !isOtherWithingPeriod)
+                                        if (!canAnnounceMyMajJackpot && !canAnnounceOtherMajJackpots)
                                             break;
                                     }
                                 }
@@ -171,19 +170,19 @@ namespace Game.SlotGame.Server {
 
                             HttpAPI.JackpotStatus(JackPt, (jackpotResults) =>
                             {
-                                int min_Count = Constants.MinJackpotsInADay;
+                                int announcementsLeft = Constants.MinJackpotsInADay;
 
-                                bool isMyMinBaccarpotWithinPeriod = (DateTime.Now.Subtract(PlayerLocalData.MineMiniJackpotTime).TotalDays >= 1);
-                                bool isOtherWithingMinPeriod = (DateTime.Now.Subtract(PlayerLocalData.OtherMiniJackpotTime).TotalDays >= 1);
+                                bool canAnnounceMyMinJackpot = (DateTime.Now.Subtract(PlayerLocalData.MineMiniJackpotTime).TotalDays >= 1);
+                                bool canAnnounceOtherMinJackpots = (DateTime.Now.Subtract(PlayerLocalData.OtherMiniJackpotTime).TotalDays >= 1);
 
                                 if (jackpotResults != null)
                                 {
                                     foreach (JackpotResultData jackpot in jackpotResults)
                                     {
-                                        if (isMyMinBaccarpotWithinPeriod && jackpot.PlayerWon)
+                                        if (canAnnounceMyMinJackpot && jackpot.PlayerWon)
                                         {
-                                            min_Count--;
-                                            isMyMinBaccarpotWithinPeriod = false;
+                                            announcementsLeft--;
+                                            canAnnounceMyMinJackpot = false;
                                             PlayerLocalData.MineMiniJackpotTime = DateTime.Now;
 
                                             // Minor results are raised through the major-winner
@@ -191,17 +190,17 @@ namespace Game.SlotGame.Server {
                                             // event.
                                             ServerEvents.TriggerMajorJackpotWinner(jackpot);
                                         }
-                                        else if (isOtherWithingMinPeriod && min_Count > 0)
+                                        else if (canAnnounceOtherMinJackpots && announcementsLeft > 0)
                                         {
-                                            min_Count--;
-                                            if (min_Count <= 0)
+                                            announcementsLeft--;
+                                            if (announcementsLeft <= 0)
                                             {
-                                                isOtherWithingMinPeriod = false;
+                                                canAnnounceOtherMinJackpots = false;
                                                 PlayerLocalData.OtherMiniJackpotTime = DateTime.Now;
                                             }
                                             ServerEvents.TriggerMajorJackpotWinner(jackpot);
                                         }
-                                        if (!isMyMinBaccarpotWithinPeriod && !isOtherWithingMinPeriod)
+                                        if (!canAnnounceMyMinJackpot && !canAnnounceOtherMinJackpots)
                                             break;
                                     }
                                 }
@@ -281,11 +280,11 @@ namespace Game.SlotGame.Server {
 
                     case Operations.OP_SPIN_STATUS:
 
-                        JsonObject bJSON = (JsonObject)APIData.data;
+                        JsonObject spinStatus = (JsonObject)APIData.data;
 
-                        if (bJSON.ContainsKey("playerPoints"))
+                        if (spinStatus.ContainsKey("playerPoints"))
                         {
-                            int playerPoints = APIDataParser.ParseInt(bJSON["playerPoints"]);
+                            int playerPoints = APIDataParser.ParseInt(spinStatus["playerPoints"]);
                             ServerEvents.TriggerPointsUpdate(null,playerPoints);
                         }
                         break;
@@ -301,16 +300,16 @@ namespace Game.SlotGame.Server {
                             for (int i = 0; i < jackpotsJSON.Count; i++)
                             {
                                 json = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(jackpotsJSON[i].ToString());
-                                string nextStr = StringHelper.GetKMBString(APIDataParser.ParseLong((json["amount"])));
+                                string amountText = StringHelper.GetKMBString(APIDataParser.ParseLong((json["amount"])));
                                 string jackpotType = APIDataParser.ParseString((json["jackpot_type"]));
 
                                 if (jackpotType == "Min")
                                 {
-                                    ServerEvents.TriggerMinorJackpotUpdate(nextStr);
+                                    ServerEvents.TriggerMinorJackpotUpdate(amountText);
                                 }
                                 else if (jackpotType == "Major")
                                 {
-                                    ServerEvents.TriggerMajorJackpotUpdate(nextStr);
+                                    ServerEvents.TriggerMajorJackpotUpdate(amountText);
                                 }
                             }
 
