@@ -100,8 +100,7 @@ public class BundleManager
 
     public void ReadFile(string jsonText)
     {
-        string jsonData = jsonText;
-        JSONObject file = new JSONObject(jsonData, -2);
+        JSONObject file = new JSONObject(jsonText, -2);
         this.ReelName = file.GetField("Reel").str;
         this.MiniGameSceneName = file.GetField("MiniGame").str;
 

@@ -77,9 +77,8 @@ namespace ParsersClasses
         /// Fills the caller's fields through ref. For a null file, filename is left unassigned and
         /// keeps whatever value it had.
         /// </summary>
-        public void setJSONFile(JSONObject js, ref int version, ref long filesize, ref string downloadurl, ref string fileupdatedat, ref string filename)
+        public void setJSONFile(JSONObject file, ref int version, ref long filesize, ref string downloadurl, ref string fileupdatedat, ref string filename)
         {
-            JSONObject file = js;
             if (file != null)
             {
                 // version arrives as a quoted string, so it is read via .str. A bare number would

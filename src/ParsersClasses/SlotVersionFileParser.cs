@@ -38,7 +38,6 @@ namespace ParsersClasses
                 int machine = int.Parse(_js[i].GetField("Machine").ToString());
 
                 JSONObject mathversions = _js[i].GetField("MathVersions");
-                int count = mathversions.Count;
 
                 List<string> math_versions = new List<string>();
                 for (int k = 0; k < mathversions.Count; k++)

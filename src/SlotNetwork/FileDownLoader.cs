@@ -46,12 +46,10 @@ namespace SlotNetwork
         {
             yield return new WaitForSeconds(Time.deltaTime);
 
-            string store = downloadurl;
-
             Dictionary<string, string> dict = new Dictionary<string, string>();
             dict.Add("User-Agent", "slots-android");
 
-            var downloadingwww = new WWW(store, null, dict);
+            var downloadingwww = new WWW(downloadurl, null, dict);
             var iserror = false;
 
             isFailed = false;
@@ -95,12 +93,10 @@ namespace SlotNetwork
         {
             yield return new WaitForSeconds(Time.deltaTime);
 
-            string store = downloadurl;
-
             Dictionary<string, string> dict = new Dictionary<string, string>();
             dict.Add("User-Agent", "slots-android");
 
-            var downloadingwww = new WWW(store, null, dict);
+            var downloadingwww = new WWW(downloadurl, null, dict);
 
             yield return downloadingwww;
 
@@ -124,12 +120,10 @@ namespace SlotNetwork
         {
             yield return new WaitForSeconds(Time.deltaTime);
 
-            string store = downloadurl;
-
             Dictionary<string, string> dict = new Dictionary<string, string>();
             dict.Add("User-Agent", "slots-android");
 
-            var downloadingwww = new WWW(store, null, dict);
+            var downloadingwww = new WWW(downloadurl, null, dict);
 
             yield return downloadingwww;
 

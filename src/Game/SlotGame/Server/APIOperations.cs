@@ -118,9 +118,7 @@ namespace Game.SlotGame.Server {
                                 }
                             }
 
-                            string JackPt = "Major";
-
-                            HttpAPI.JackpotStatus(JackPt, (jackpotResults) =>
+                            HttpAPI.JackpotStatus("Major", (jackpotResults) =>
                             {
                                 // Both jackpot callbacks use the same rule. The player's own win
                                 // is announced at most once per day. Other winners are announced
@@ -166,9 +164,7 @@ namespace Game.SlotGame.Server {
                                 }
                             });
 
-                            JackPt = "Min";
-
-                            HttpAPI.JackpotStatus(JackPt, (jackpotResults) =>
+                            HttpAPI.JackpotStatus("Min", (jackpotResults) =>
                             {
                                 int announcementsLeft = Constants.MinJackpotsInADay;
 

@@ -124,8 +124,7 @@ namespace Game.SlotGame.Server
             string reward = string.Empty;
             foreach (long x in this.celebrationReward)
             {
-                long x1 = x;
-                reward += x1 + ",";
+                reward += x + ",";
             }
 
             // Convert all info to string
