@@ -338,11 +338,10 @@ namespace Game.SlotGame.Server
             set
             {
                 mineMiniJackpotTime = value;
-                // (value as DateTime?).ToString() gives the same text as value.ToString(),
-                // formatted in the current culture. The constructor reads it back with
-                // DateTime.TryParse, so a change of device culture between saving and loading can
+                // value.ToString() formats the time in the current culture. The constructor reads it
+                // back with DateTime.TryParse, so a change of device culture between saving and loading can
                 // make the read fail and reset the time to DateTime.MinValue.
-                PlayerPrefs.SetString(MINE_MINI_JACKPOT_TIME, (value as DateTime?).ToString());
+                PlayerPrefs.SetString(MINE_MINI_JACKPOT_TIME, value.ToString());
 
             }
         }
@@ -357,7 +356,7 @@ namespace Game.SlotGame.Server
             set
             {
                 mineMajJackpotTime = value;
-                PlayerPrefs.SetString(MINE_MAJ_JACKPOT_TIME, (value as DateTime?).ToString());
+                PlayerPrefs.SetString(MINE_MAJ_JACKPOT_TIME, value.ToString());
 
             }
         }
@@ -371,7 +370,7 @@ namespace Game.SlotGame.Server
             set
             {
                 otherMiniJackpotTime = value;
-                PlayerPrefs.SetString(OTHER_MINI_JACKPOT_TIME, (value as DateTime?).ToString());
+                PlayerPrefs.SetString(OTHER_MINI_JACKPOT_TIME, value.ToString());
             }
         }
 
@@ -384,7 +383,7 @@ namespace Game.SlotGame.Server
             set
             {
                 otherMajJackpotTime = value;
-                PlayerPrefs.SetString(OTHER_MAJ_JACKPOT_TIME, (value as DateTime?).ToString());
+                PlayerPrefs.SetString(OTHER_MAJ_JACKPOT_TIME, value.ToString());
             }
         }
 
@@ -398,7 +397,7 @@ namespace Game.SlotGame.Server
             set
             {
                 lastDealTime = value;
-                PlayerPrefs.SetString(LAST_DEAL_TIME, (value as DateTime?).ToString());
+                PlayerPrefs.SetString(LAST_DEAL_TIME, value.ToString());
                 
             }
         }
@@ -414,7 +413,7 @@ namespace Game.SlotGame.Server
                 thirdUltimate = value;
               // Counters are stored as decimal strings and read back with int.Parse, so only
               // values written by these setters round-trip reliably.
-              PlayerPrefs.SetString(THIRD_ULTIMATE, (value as int?).ToString());
+              PlayerPrefs.SetString(THIRD_ULTIMATE, value.ToString());
 
             }
         }
@@ -428,7 +427,7 @@ namespace Game.SlotGame.Server
             set
             {
                 bonusShown = value;
-                PlayerPrefs.SetString(BONUS_SHOWN, ((bool)value).ToString());
+                PlayerPrefs.SetString(BONUS_SHOWN, value.ToString());
             }
         }
 
@@ -441,7 +440,7 @@ namespace Game.SlotGame.Server
             set
             {
                 freespinShown = value;
-                PlayerPrefs.SetString(FREESPIN_SHOWN, ((bool)value).ToString());
+                PlayerPrefs.SetString(FREESPIN_SHOWN, value.ToString());
             }
         }
 
@@ -456,7 +455,7 @@ namespace Game.SlotGame.Server
             set
             {
                 bonusSpin = value;
-                PlayerPrefs.SetString(BONUS_SPIN, (value as int?).ToString());
+                PlayerPrefs.SetString(BONUS_SPIN, value.ToString());
             }
         }
 
@@ -469,7 +468,7 @@ namespace Game.SlotGame.Server
             set
             {
                 freeSpin = value;
-                PlayerPrefs.SetString(FREE_SPIN, (value as int?).ToString());
+                PlayerPrefs.SetString(FREE_SPIN, value.ToString());
             }
         }
 
@@ -482,7 +481,7 @@ namespace Game.SlotGame.Server
             set
             {
                 firstmachinebonusSpin = value;
-                PlayerPrefs.SetString(FIRSTMACHINE_BONUS, (value as int?).ToString());
+                PlayerPrefs.SetString(FIRSTMACHINE_BONUS, value.ToString());
             }
         }
 
@@ -495,7 +494,7 @@ namespace Game.SlotGame.Server
             set
             {
                 firstmachineultimateSpin = value;
-                PlayerPrefs.SetString(FIRSTMACHINE_ULTIMATE, (value as int?).ToString());
+                PlayerPrefs.SetString(FIRSTMACHINE_ULTIMATE, value.ToString());
             }
         }
 
@@ -508,7 +507,7 @@ namespace Game.SlotGame.Server
             set
             {
                 firstmachineultimateShown = value;
-                PlayerPrefs.SetString(FIRSTMACHINEULTIMATE_SHOWN, ((bool)value).ToString());
+                PlayerPrefs.SetString(FIRSTMACHINEULTIMATE_SHOWN, value.ToString());
             }
         }
 
@@ -521,7 +520,7 @@ namespace Game.SlotGame.Server
             set
             {
                 firstmachinebonusShown = value;
-                PlayerPrefs.SetString(FIRSTMACHINEBONUS_SHOWN, ((bool)value).ToString());
+                PlayerPrefs.SetString(FIRSTMACHINEBONUS_SHOWN, value.ToString());
             }
         }
         public static bool AtlantisBonusShown
@@ -533,7 +532,7 @@ namespace Game.SlotGame.Server
             set
             {
                 atlantisbonusShown = value;
-                PlayerPrefs.SetString(ATLANTISBONUS_SHOWN, ((bool)value).ToString());
+                PlayerPrefs.SetString(ATLANTISBONUS_SHOWN, value.ToString());
             }
         }
         /// <summary>
@@ -548,7 +547,7 @@ namespace Game.SlotGame.Server
             set
             {
                 wildsafaribonusShown = value;
-                PlayerPrefs.SetString(WILDSAFARIBONUS_SHOWN, ((bool)value).ToString());
+                PlayerPrefs.SetString(WILDSAFARIBONUS_SHOWN, value.ToString());
             }
         }
         public static int WildSafariBonusSpin
@@ -560,7 +559,7 @@ namespace Game.SlotGame.Server
             set
             {
                 wildsafaribonusSpin = value;
-                PlayerPrefs.SetString(WILDSAFARI_BONUS, (value as int?).ToString());
+                PlayerPrefs.SetString(WILDSAFARI_BONUS, value.ToString());
             }
         }
 
@@ -576,7 +575,7 @@ namespace Game.SlotGame.Server
             set
             {
                 geishabonusShown = value;
-                PlayerPrefs.SetString(GEISHABONUS_SHOWN, ((bool)value).ToString());
+                PlayerPrefs.SetString(GEISHABONUS_SHOWN, value.ToString());
             }
         }
 
@@ -589,7 +588,7 @@ namespace Game.SlotGame.Server
             set
             {
                 geishabonusSpin = value;
-                PlayerPrefs.SetString(GEISHA_BONUS, (value as int?).ToString());
+                PlayerPrefs.SetString(GEISHA_BONUS, value.ToString());
             }
         }
 
@@ -602,7 +601,7 @@ namespace Game.SlotGame.Server
             set
             {
                 gladiatorbonusShown = value;
-                PlayerPrefs.SetString(GLADIATORBONUS_SHOWN, ((bool)value).ToString());
+                PlayerPrefs.SetString(GLADIATORBONUS_SHOWN, value.ToString());
             }
         }
 
@@ -615,7 +614,7 @@ namespace Game.SlotGame.Server
             set
             {
                 gladiatorbonusSpin = value;
-                PlayerPrefs.SetString(GLADIATOR_BONUS, (value as int?).ToString());
+                PlayerPrefs.SetString(GLADIATOR_BONUS, value.ToString());
             }
         }
 
@@ -629,7 +628,7 @@ namespace Game.SlotGame.Server
             set
             {
                 piratebonusShown = value;
-                PlayerPrefs.SetString(PIRATEBONUS_SHOWN, ((bool)value).ToString());
+                PlayerPrefs.SetString(PIRATEBONUS_SHOWN, value.ToString());
             }
         }
 
@@ -642,7 +641,7 @@ namespace Game.SlotGame.Server
             set
             {
                 piratebonusSpin = value;
-                PlayerPrefs.SetString(PIRATE_BONUS, (value as int?).ToString());
+                PlayerPrefs.SetString(PIRATE_BONUS, value.ToString());
             }
         }
 
@@ -656,7 +655,7 @@ namespace Game.SlotGame.Server
             set
             {
                 goldbonusShown = value;
-                PlayerPrefs.SetString(GOLDBONUS_SHOWN, ((bool)value).ToString());
+                PlayerPrefs.SetString(GOLDBONUS_SHOWN, value.ToString());
             }
         }
 
@@ -669,7 +668,7 @@ namespace Game.SlotGame.Server
             set
             {
                 goldbonusSpin = value;
-                PlayerPrefs.SetString(GOLD_BONUS, (value as int?).ToString());
+                PlayerPrefs.SetString(GOLD_BONUS, value.ToString());
             }
         }
 
@@ -683,7 +682,7 @@ namespace Game.SlotGame.Server
             set
             {
                 junglemadnessbonusShown = value;
-                PlayerPrefs.SetString(JUNGLEMADNESSBONUS_SHOWN, ((bool)value).ToString());
+                PlayerPrefs.SetString(JUNGLEMADNESSBONUS_SHOWN, value.ToString());
             }
         }
 
@@ -696,7 +695,7 @@ namespace Game.SlotGame.Server
             set
             {
                 junglemadnessbonusSpin = value;
-                PlayerPrefs.SetString(JUNGLEMADNESS_BONUS, (value as int?).ToString());
+                PlayerPrefs.SetString(JUNGLEMADNESS_BONUS, value.ToString());
             }
         }
 
@@ -709,7 +708,7 @@ namespace Game.SlotGame.Server
             set
             {
                 mayanbonusShown = value;
-                PlayerPrefs.SetString(MAYANBONUS_SHOWN, ((bool)value).ToString());
+                PlayerPrefs.SetString(MAYANBONUS_SHOWN, value.ToString());
             }
         }
 
@@ -722,7 +721,7 @@ namespace Game.SlotGame.Server
             set
             {
                 mayanbonusSpin = value;
-                PlayerPrefs.SetString(MAYAN_BONUS, (value as int?).ToString());
+                PlayerPrefs.SetString(MAYAN_BONUS, value.ToString());
             }
         }
                  
@@ -735,7 +734,7 @@ namespace Game.SlotGame.Server
             set
             {
                 unicornbonusShown = value;
-                PlayerPrefs.SetString(UNICORNBONUS_SHOWN, ((bool)value).ToString());
+                PlayerPrefs.SetString(UNICORNBONUS_SHOWN, value.ToString());
             }
         }
 
@@ -748,7 +747,7 @@ namespace Game.SlotGame.Server
             set
             {
                 unicornbonusSpin = value;
-                PlayerPrefs.SetString(UNICORN_BONUS, (value as int?).ToString());
+                PlayerPrefs.SetString(UNICORN_BONUS, value.ToString());
             }
         }
 
@@ -762,7 +761,7 @@ namespace Game.SlotGame.Server
             set
             {
                 vampirebonusShown = value;
-                PlayerPrefs.SetString(VAMPIREBONUS_SHOWN, ((bool)value).ToString());
+                PlayerPrefs.SetString(VAMPIREBONUS_SHOWN, value.ToString());
             }
         }
 
@@ -775,7 +774,7 @@ namespace Game.SlotGame.Server
             set
             {
                 vampirebonusSpin = value;
-                PlayerPrefs.SetString(VAMPIRE_BONUS, (value as int?).ToString());
+                PlayerPrefs.SetString(VAMPIRE_BONUS, value.ToString());
             }
         }
 
@@ -790,7 +789,7 @@ namespace Game.SlotGame.Server
             set
             {
                 atlantisbonusSpin = value;
-                PlayerPrefs.SetString(ATLANTIS_BONUS, (value as int?).ToString());
+                PlayerPrefs.SetString(ATLANTIS_BONUS, value.ToString());
             }
         }
 
@@ -804,7 +803,7 @@ namespace Game.SlotGame.Server
             set
             {
                 ultimateShown = value;
-                PlayerPrefs.SetString(ULTIMATE_SHOWN, ((bool)value).ToString());
+                PlayerPrefs.SetString(ULTIMATE_SHOWN, value.ToString());
 
             }
         }
@@ -820,7 +819,7 @@ namespace Game.SlotGame.Server
             set
             {
                 firstUltimate = value;
-                PlayerPrefs.SetString(FIRST_ULTIMATE, (value as int?).ToString());
+                PlayerPrefs.SetString(FIRST_ULTIMATE, value.ToString());
 
             }
         }
@@ -834,7 +833,7 @@ namespace Game.SlotGame.Server
             set
             {
                 secondUltimate = value;
-                PlayerPrefs.SetString(SECOND_ULTIMATE, (value as int?).ToString());
+                PlayerPrefs.SetString(SECOND_ULTIMATE, value.ToString());
             }
         }
 
@@ -875,7 +874,7 @@ namespace Game.SlotGame.Server
             }
             set
             {
-                PlayerPrefs.SetString(FIRST_DEAL_TIME, (value as DateTime?).ToString());
+                PlayerPrefs.SetString(FIRST_DEAL_TIME, value.ToString());
                 firstDealTime = value;
                 
             }
@@ -889,7 +888,7 @@ namespace Game.SlotGame.Server
             }
             set
             {
-                PlayerPrefs.SetString(IS_FIRST_DEAL_PURCHASED, ((bool)value).ToString());
+                PlayerPrefs.SetString(IS_FIRST_DEAL_PURCHASED, value.ToString());
                 isFirstDealPurchased = value;
             }
         }
@@ -934,7 +933,7 @@ namespace Game.SlotGame.Server
             set
             {
 
-                PlayerPrefs.SetString(IS_WEEKEND_DEAL_PURCHASED, ((bool)value).ToString());
+                PlayerPrefs.SetString(IS_WEEKEND_DEAL_PURCHASED, value.ToString());
                 isWeekendDealPurchased = value;
 
             }
@@ -1000,7 +999,7 @@ namespace Game.SlotGame.Server
             }
             set
             {
-                PlayerPrefs.SetString(FAST_SPIN, (value as bool?).ToString());
+                PlayerPrefs.SetString(FAST_SPIN, value.ToString());
                 fastSpin = value;
             }
         }
@@ -1013,7 +1012,7 @@ namespace Game.SlotGame.Server
             }
             set
             {
-                PlayerPrefs.SetString(MUSIC, (value as bool?).ToString());
+                PlayerPrefs.SetString(MUSIC, value.ToString());
                 music = value;
                 Audiomanager.Audio._musicAudioSource.mute = !Music;
             }
@@ -1028,7 +1027,7 @@ namespace Game.SlotGame.Server
             }
             set
             {
-                PlayerPrefs.SetString(SFX, (value as bool?).ToString());
+                PlayerPrefs.SetString(SFX, value.ToString());
                 sfx = value;
                 Audiomanager.Audio._sfxAudioSource.mute = !Sfx;
                 Audiomanager.Audio._sfxLoudVolAudioSource.mute = !Sfx;
@@ -1044,7 +1043,7 @@ namespace Game.SlotGame.Server
             }
             set
             {
-                PlayerPrefs.SetString(FIRST_TIME, (value as bool?).ToString());
+                PlayerPrefs.SetString(FIRST_TIME, value.ToString());
                 firstTime = value;
             }
         }
