@@ -78,11 +78,11 @@ public class TournamentHandler : MonoBehaviour {
         LeaderBoardItem.DefaultTexture = TopThreeRankers[0].transform.GetChild(1).GetComponent<UITexture>().mainTexture;
     }
 
-    void HandleSTARTS_IN(int obj)
+    void HandleSTARTS_IN(int seconds)
     {
         // The argument is a count of seconds; a value of 0 leaves both tournament screens as they
         // are and only hides the offline screen.
-        TimeSpan SetToShow = TimeSpan.FromSeconds(obj);
+        TimeSpan SetToShow = TimeSpan.FromSeconds(seconds);
 
         NoInternetScreen.SetActive(false);
         if (SetToShow.TotalSeconds != 0)
@@ -98,11 +98,11 @@ public class TournamentHandler : MonoBehaviour {
         HandleNoInternet(true);
     }
 
-    void ServerEvents_TIMED_OUT(int obj)
+    void ServerEvents_TIMED_OUT(int id)
     {
         // Only timeout type 3 is handled here, the same value passed to TriggerRequestingServer
         // when a sign-in starts.
-        if(obj == 3)
+        if(id == 3)
         {
             if(API.state != OnlineState.LOGGED_IN )
             {
@@ -302,14 +302,14 @@ public class TournamentHandler : MonoBehaviour {
         }
     }
 
-    void HandlePOINTS_UPDATE(int obj)
+    void HandlePOINTS_UPDATE(int points)
     {
         // Points count toward entry only while the entry panel is showing. The 1 s delay lets the
         // bar reach full before the winner screen replaces it.
         if(EnterIntoTournament.activeInHierarchy)
         {
-            JoinDataObj.PlayerPoints = obj;
-            if (obj >= JoinDataObj.PointsRequired)
+            JoinDataObj.PlayerPoints = points;
+            if (points >= JoinDataObj.PointsRequired)
             {
                 CoroutineStarter.Instance.StartCoroutine(SetWinnerScreen(true , 1));
             }
@@ -318,18 +318,18 @@ public class TournamentHandler : MonoBehaviour {
         }
     }
 
-    void HandleLB_UPDATE(LeaderBoardData obj)
+    void HandleLB_UPDATE(LeaderBoardData lbData)
     {
-        if (obj.MachineNumber == (int)GameController.ControllerInstance.MachineType)
-            LeaderBoard(obj);
+        if (lbData.MachineNumber == (int)GameController.ControllerInstance.MachineType)
+            LeaderBoard(lbData);
         else
         {
             if(Constants.IsTestMode)
-                HttpAPI.ReportClientBug("CustomLeaderBoard", "Expected : "+(int)GameController.ControllerInstance.MachineType + "Received : " + obj.MachineNumber);
+                HttpAPI.ReportClientBug("CustomLeaderBoard", "Expected : "+(int)GameController.ControllerInstance.MachineType + "Received : " + lbData.MachineNumber);
         }
     }
 
-    void HandleMACHINE_JOINED(JoinData obj, LeaderBoardData lbData)
+    void HandleMACHINE_JOINED(JoinData joinData, LeaderBoardData lbData)
     {
         Logger.UnityLog("HandleMACHINE_JOINED");
         for (int i = 0; i < TopThreeRankers.Length; i++)
@@ -340,20 +340,20 @@ public class TournamentHandler : MonoBehaviour {
 
         // The null check covers only the case where both are null; if just one is null, the code
         // later dereferences it.
-        if (obj == null && lbData ==null)
+        if (joinData == null && lbData ==null)
         {
             Connectivity.text = "We will soon\nbe back with\ntournaments";
             ConnectButton.SetActive(true);
             return;
         }
-        JoinDataObj = obj;
+        JoinDataObj = joinData;
 
         // A zero StartsIn means the tournament is already running, so EndsIn is used instead; if
         // both are zero there is nothing to show.
-        TimeSpan SetToShow = obj.StartsIn;
+        TimeSpan SetToShow = joinData.StartsIn;
         if (SetToShow.TotalSeconds == 0 )
         {
-            SetToShow = obj.EndsIn;
+            SetToShow = joinData.EndsIn;
             if(SetToShow.TotalSeconds == 0 )
             {
                 Connectivity.text = "We will soon\nbe back with\ntournaments";
@@ -363,7 +363,7 @@ public class TournamentHandler : MonoBehaviour {
         }
 
         NoInternetScreen.SetActive(false);
-        if (obj.StartsIn.TotalSeconds != 0)
+        if (joinData.StartsIn.TotalSeconds != 0)
         {
             TournamentStartScreen.SetActive(true);
             IntoTournamentScreen.SetActive(false);
@@ -372,9 +372,9 @@ public class TournamentHandler : MonoBehaviour {
         else
         {
             TournamentStartScreen.SetActive(false);
-            ShowTimer(IntoTournamentTime,obj.EndsIn);
+            ShowTimer(IntoTournamentTime,joinData.EndsIn);
             IntoTournamentScreen.SetActive(true);
-            if (obj.PlayerPoints >= obj.PointsRequired)
+            if (joinData.PlayerPoints >= joinData.PointsRequired)
                 CoroutineStarter.Instance.StartCoroutine(SetWinnerScreen(true));
             else
             {
@@ -456,11 +456,11 @@ public class TournamentHandler : MonoBehaviour {
         }
 
         int index = 0;
-        foreach (Transform variableItem in PrizeListGrid.transform)
+        foreach (Transform prizeItem in PrizeListGrid.transform)
         {
-            variableItem.GetChild(3).GetComponent<UILabel>().text = list[index].ToString();
+            prizeItem.GetChild(3).GetComponent<UILabel>().text = list[index].ToString();
             index++;
-            variableItem.GetChild(2).GetComponent<UILabel>().text = index.ToString();
+            prizeItem.GetChild(2).GetComponent<UILabel>().text = index.ToString();
         }
     }
 

@@ -56,8 +56,8 @@ public class TournamentResultHandler : MonoBehaviour
         if (data != null)
         {
             // A result whose Id is already queued is dropped to avoid showing it twice.
-            foreach (var variableItem in tournamentResults)
-                if (variableItem.Id == data.Id)
+            foreach (var queued in tournamentResults)
+                if (queued.Id == data.Id)
                     return;
 
             if (Application.loadedLevel == 2)
