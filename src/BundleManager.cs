@@ -107,10 +107,10 @@ public class BundleManager
         Debug.Log("MiniGameSceneName : " + MiniGameSceneName);
 
         DialogueBoxes.Clear();
-        JSONObject ss = file.GetField("DialogueBoxes");
-        for (int i = 0; i < ss.Count; i++)
+        JSONObject dialogueBoxNames = file.GetField("DialogueBoxes");
+        for (int i = 0; i < dialogueBoxNames.Count; i++)
         {
-            DialogueBoxes.NewAdd(ss[i].str);
+            DialogueBoxes.NewAdd(dialogueBoxNames[i].str);
         }
     }
     public IEnumerator LoadMachine(string mainMathPath, string miniMathPath, bool emptyMiniGame)
@@ -157,7 +157,7 @@ public class BundleManager
 
         InGameUIServerData inGameUI = new InGameUIServerData();
 
-        UnityEngine.Object[] temp = Resources.LoadAll("Machines/Common/NGUI");
+        UnityEngine.Object[] sharedUIObjects = Resources.LoadAll("Machines/Common/NGUI");
         inGameUI.EffectObjectsArray = Resources.LoadAll("Machines/Common/UI");
 
         dialoguesgameobjects.Clear();
@@ -166,7 +166,7 @@ public class BundleManager
             dialoguesgameobjects.Add(assetBundle.LoadAsset(DialogueBoxes[i]));
         }
 
-        inGameUI.UIObjectsArray = new UnityEngine.Object[temp.Length + dialoguesgameobjects.Count];
+        inGameUI.UIObjectsArray = new UnityEngine.Object[sharedUIObjects.Length + dialoguesgameobjects.Count];
 
         int idx = 0;
         for (int i = 0; i < DialogueBoxes.Count; i++)
@@ -175,9 +175,9 @@ public class BundleManager
             idx++;
         }
 
-        for (int i = 0; i < temp.Length; i++)
+        for (int i = 0; i < sharedUIObjects.Length; i++)
         {
-            inGameUI.UIObjectsArray[idx] = temp[i];
+            inGameUI.UIObjectsArray[idx] = sharedUIObjects[i];
             idx++;
         }
 

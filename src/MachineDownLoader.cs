@@ -129,11 +129,11 @@ public class MachineDownLoader: IComparable<MachineDownLoader>
 		}
 	}
 
-	void EventManager_DownloadingEvent (int arg1, bool arg2)
+	void EventManager_DownloadingEvent (int machine, bool success)
 	{
 		// Only a stop notice for this machine clears wholeprocess. Start notices and other
 		// machines are ignored.
-		if (!arg2 && arg1 == this.machineNumber) {
+		if (!success && machine == this.machineNumber) {
 			this.wholeprocess = false;
 		}
 
@@ -496,18 +496,18 @@ public class MachineDownLoader: IComparable<MachineDownLoader>
 		// Divides by 1024² and rounds to two places, so 52,428,800 becomes 50.00. Three times the
 		// result must fit in AndroidUtility.GetFileSize(), the free space in MB.
 		fileSize = Math.Round (serverJson.assetversion.filesize / (1024.0 * 1024.0), 2);
-		bool flag = true;
-		flag = fileSize * 3 <= AndroidUtility.GetFileSize ();
+		bool enoughSpace = true;
+		enoughSpace = fileSize * 3 <= AndroidUtility.GetFileSize ();
 				
 				
-		if (flag) {
+		if (enoughSpace) {
 			
 			CoroutineStarter.Instance.StartCoroutine (fld.AssetLoadURL (slotVersion, SLOTVERSIONMODE.ASSETMODE, machineNumber, serverJson.assetversion.filename, serverJson.assetversion.downloadurl, assetmodelpath + serverJson.assetversion.filename + ".unity3d"));
 			
 		}
-		NGUIDebug.Log ("Download flag : " + flag);
+		NGUIDebug.Log ("Download flag : " + enoughSpace);
 		// False means no download was started.
-		return flag;
+		return enoughSpace;
 	}
 
 

@@ -38,10 +38,10 @@ public class OfflineMachineLoader:IMachineLoader {
 	/// <param name="machine">Machine type.</param>
 	public IEnumerator LoadOfflineMachine(MachineType machine)
 	{
-		string tempPath = path + (int)machine;
-		GameObject[] prefabs = Resources.LoadAll<GameObject>(tempPath);
-		TextAsset[] miniGameText = Resources.LoadAll<TextAsset>(tempPath);
-		MathModelServerData[] mathModel=Resources.LoadAll<MathModelServerData>(tempPath);
+		string machinePath = path + (int)machine;
+		GameObject[] prefabs = Resources.LoadAll<GameObject>(machinePath);
+		TextAsset[] miniGameText = Resources.LoadAll<TextAsset>(machinePath);
+		MathModelServerData[] mathModel=Resources.LoadAll<MathModelServerData>(machinePath);
 
 		GameObject reel = null;
 		GameObject miniGame = null;
@@ -89,11 +89,11 @@ public class OfflineMachineLoader:IMachineLoader {
 		
 		InGameUIServerData inGameUI=new InGameUIServerData();
 
-		UnityEngine.Object[] temp=Resources.LoadAll("Machines/Common/NGUI");
+		UnityEngine.Object[] sharedUIObjects=Resources.LoadAll("Machines/Common/NGUI");
 		inGameUI.EffectObjectsArray=Resources.LoadAll("Machines/Common/UI");
 		// Machine dialogue boxes come first and the shared interface objects follow, so the array
 		// is sized to hold both.
-		inGameUI.UIObjectsArray=new Object[temp.Length+dialogueBoxes.Count];
+		inGameUI.UIObjectsArray=new Object[sharedUIObjects.Length+dialogueBoxes.Count];
 		int idx=0;
 		
 		for(int i=0;i<dialogueBoxes.Count;i++)
@@ -101,9 +101,9 @@ public class OfflineMachineLoader:IMachineLoader {
 			inGameUI.UIObjectsArray[idx]=dialogueBoxes[i];
 			idx=idx+1;
 		}
-		for(int i=0;i<temp.Length;i++)
+		for(int i=0;i<sharedUIObjects.Length;i++)
 		{
-			inGameUI.UIObjectsArray[idx]=temp[i];
+			inGameUI.UIObjectsArray[idx]=sharedUIObjects[i];
 			idx=idx+1;
 		}
 		
