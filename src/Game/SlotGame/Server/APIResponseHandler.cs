@@ -127,13 +127,13 @@ namespace Game.SlotGame.Server {
                     string port = response["port"].ToString();
                     JsonObject reqData = new JsonObject();
 
-                    string reqString = response["user"].ToString();
-                    var readJSONString = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(reqString);
+                    string userText = response["user"].ToString();
+                    var user = SimpleJson.SimpleJson.DeserializeObject<JsonObject>(userText);
 
-                    userProfileData = readJSONString;
+                    userProfileData = user;
 
                     APIOperationData od;
-                    if (readJSONString["update_required"].ToString().ToLower() == "true")
+                    if (user["update_required"].ToString().ToLower() == "true")
                     {
                         AndroidUtility.updateRequired = true;
 
@@ -153,10 +153,10 @@ namespace Game.SlotGame.Server {
                         // The new connection has no push handlers yet: the enter reply registers them on it.
                         APIBroadcastsHandler.callBacksRegistered = false;
                         API.POMELO_CLIENT.init();
-                        reqData.Add("id", readJSONString["id"]);
-                        reqData.Add("previous_login_token", readJSONString["previous_login_token"]);
-                        reqData.Add("login_token", readJSONString["login_token"]);
-                        reqData.Add("deviceChanged", readJSONString["device_changed"]);
+                        reqData.Add("id", user["id"]);
+                        reqData.Add("previous_login_token", user["previous_login_token"]);
+                        reqData.Add("login_token", user["login_token"]);
+                        reqData.Add("deviceChanged", user["device_changed"]);
 
                         if (API.POMELO_CLIENT != null)
                         {

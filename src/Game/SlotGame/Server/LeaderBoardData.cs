@@ -24,38 +24,38 @@ namespace Game.SlotGame.Server
 			
 			// Each list is reparsed from its own JSON text. An empty or absent list leaves an
 			// empty, non-null list, so callers can loop without a null check.
-			JSONObject c = new JSONObject(leaderBoardData["topThreeList"].ToString());
-			int counter = c.Count;
+			JSONObject listJson = new JSONObject(leaderBoardData["topThreeList"].ToString());
+			int counter = listJson.Count;
 		
 			topThree = new List<LeaderBoardItem>();
 			if (counter > 0)
 			{
 				for (int i = 0; i < counter; i++)
 				{
-					topThree.Add(new LeaderBoardItem(c[i].ToString()));
+					topThree.Add(new LeaderBoardItem(listJson[i].ToString()));
 				}
 			}
 
-			c = new JSONObject(leaderBoardData["remainingList"].ToString());
-			counter = c.Count;
+			listJson = new JSONObject(leaderBoardData["remainingList"].ToString());
+			counter = listJson.Count;
 			neighbors = new List<LeaderBoardItem>();
 			if (counter > 0)
 			{
 				for (int i = 0; i < counter; i++)
 				{
-					neighbors.Add(new LeaderBoardItem(c[i].ToString()));
+					neighbors.Add(new LeaderBoardItem(listJson[i].ToString()));
 				}
 			}
 			
 			// Prizes are kept in server order, one per winning place.
-			c = new JSONObject(leaderBoardData["awards"].ToString());
-			counter = c.Count;
+			listJson = new JSONObject(leaderBoardData["awards"].ToString());
+			counter = listJson.Count;
 			prizes = new List<long>();
 			if (counter > 0)
 			{
 				for (int i = 0; i < counter; i++)
 				{
-					prizes.Add(APIDataParser.ParseLong(c[i].ToString()));
+					prizes.Add(APIDataParser.ParseLong(listJson[i].ToString()));
 				}
 			}
 			

@@ -146,45 +146,45 @@ namespace Game.SlotGame.Server
 		/// </summary>
 		private void ExtractCelebrations(SimpleJson.JsonObject profileDataJson)
 		{
-			string str = APIDataParser.ParseString(profileDataJson["celebration"]);
-			if( str != null )
+			string celebrationText = APIDataParser.ParseString(profileDataJson["celebration"]);
+			if( celebrationText != null )
 			{
-				SimpleJson.JsonObject celebrationJson = SimpleJson.SimpleJson.DeserializeObject<SimpleJson.JsonObject>(str);
+				SimpleJson.JsonObject celebrationJson = SimpleJson.SimpleJson.DeserializeObject<SimpleJson.JsonObject>(celebrationText);
 				if( celebrationJson != null && celebrationJson.ContainsKey("celebrations") )
 				{
-					string tmpStr = APIDataParser.ParseString(celebrationJson["celebrations"]);
-					string[] tmpArray = null;
-					if( tmpStr != null )
+					string entriesText = APIDataParser.ParseString(celebrationJson["celebrations"]);
+					string[] entries = null;
+					if( entriesText != null )
 					{
-						tmpArray = tmpStr.Split(',');
+						entries = entriesText.Split(',');
 					}					
-					if( tmpArray != null )
+					if( entries != null )
 					{
-						savedData.celebrationCount = new int[ tmpArray.Length -1 ];
+						savedData.celebrationCount = new int[ entries.Length -1 ];
 						
-						for(int i=0; i< tmpArray.Length -1; i++)
+						for(int i=0; i< entries.Length -1; i++)
 						{
 							// Empty entries stay 0. Any other entry that is not a number throws.
-							if( tmpArray[i] != null && tmpArray[i].Length > 0 )
-								savedData.celebrationCount[i] = int.Parse(tmpArray[i]);
+							if( entries[i] != null && entries[i].Length > 0 )
+								savedData.celebrationCount[i] = int.Parse(entries[i]);
 						}
 					}
 					
 					
-					tmpStr = APIDataParser.ParseString(celebrationJson["reward"]);
-					tmpArray = null;
-					if( tmpStr != null )
+					entriesText = APIDataParser.ParseString(celebrationJson["reward"]);
+					entries = null;
+					if( entriesText != null )
 					{
-						tmpArray = tmpStr.Split(',');
+						entries = entriesText.Split(',');
 					}					
-					if( tmpArray != null )
+					if( entries != null )
 					{
-						savedData.celebrationReward = new long[ tmpArray.Length -1 ];
+						savedData.celebrationReward = new long[ entries.Length -1 ];
 						
-						for(int i=0; i< tmpArray.Length -1; i++)
+						for(int i=0; i< entries.Length -1; i++)
 						{
-							if( tmpArray[i] != null && tmpArray[i].Length > 0 )
-								savedData.celebrationReward[i] = long.Parse(tmpArray[i]);
+							if( entries[i] != null && entries[i].Length > 0 )
+								savedData.celebrationReward[i] = long.Parse(entries[i]);
 						}
 					}
 					
