@@ -98,19 +98,19 @@ namespace MyUnityVersion
 					if(key == "picture"){
 						if (result.ResultDictionary[key] is IDictionary)
 						{ 
-							foreach (object Id in (result.ResultDictionary[key] as IDictionary).Values)
+							foreach (object pictureValue in (result.ResultDictionary[key] as IDictionary).Values)
 							{ 
-								if (Id is string)
+								if (pictureValue is string)
 								{ 
-									Pic = (string)Id;
+									Pic = (string)pictureValue;
 									
 								} else
 								{ 
-									foreach (string key1 in (Id as IDictionary).Keys)
+									foreach (string pictureKey in (pictureValue as IDictionary).Keys)
 									{ 
-										if ("url".Equals(key1) )
+										if ("url".Equals(pictureKey) )
 										{ 
-											Pic = (Id as IDictionary)[key1].ToString();
+											Pic = (pictureValue as IDictionary)[pictureKey].ToString();
 										}
 									}
 								}
