@@ -30,29 +30,29 @@ public class Ad_Manager : MonoBehaviour, IInterstitialAdListener, IRewardedVideo
 
 	public void showInterstitial()
 	{
-		if (Appodeal.isLoaded(1))
+		if (Appodeal.isLoaded(Appodeal.INTERSTITIAL))
 		{
-			Appodeal.show(1);
+			Appodeal.show(Appodeal.INTERSTITIAL);
 			// Caches again right after showing, so the next request finds an ad ready. The else
 			// branch only starts loading and shows nothing on this call.
-			Appodeal.cache(1);
+			Appodeal.cache(Appodeal.INTERSTITIAL);
 		}
 		else
 		{
-			Appodeal.cache(1);
+			Appodeal.cache(Appodeal.INTERSTITIAL);
 		}
 	}
 
 	public void showRewardedVideo()
 	{
-		if (Appodeal.isLoaded(128))
+		if (Appodeal.isLoaded(Appodeal.REWARDED_VIDEO))
 		{
-			Appodeal.show(128);
-			Appodeal.cache(128);
+			Appodeal.show(Appodeal.REWARDED_VIDEO);
+			Appodeal.cache(Appodeal.REWARDED_VIDEO);
 		}
 		else
 		{
-			Appodeal.cache(128);
+			Appodeal.cache(Appodeal.REWARDED_VIDEO);
 			EtceteraAndroid.showToast("Ad not available", true);
 		}
 	}
@@ -82,7 +82,7 @@ public class Ad_Manager : MonoBehaviour, IInterstitialAdListener, IRewardedVideo
 		// Clears the "is_Show_Ad" flag once the player dismisses the interstitial.
 		PlayerPrefs.SetString("is_Show_Ad", "0");
 		NGUIDebug.Log(new object[] { "Interstitial closed" });
-		Appodeal.cache(1);
+		Appodeal.cache(Appodeal.INTERSTITIAL);
 	}
 
 	public void onRewardedVideoLoaded()
@@ -116,7 +116,7 @@ public class Ad_Manager : MonoBehaviour, IInterstitialAdListener, IRewardedVideo
 		PlayerPrefs.SetInt("Ads_Number",GamePlayTopUi.instance.Ads_Count);
 		GamePlayTopUi.instance.Set_Add_Button();
 		PurchaseDialogBox.PurchaseDialogBox_go.CloseAddButton();
-		Appodeal.cache(128);
+		Appodeal.cache(Appodeal.REWARDED_VIDEO);
 	}
 
 	private void AddCoins()
