@@ -145,7 +145,7 @@ public class BundleManager
 
             WWW miniMath = new WWW(miniMathPath);
             yield return miniMath;
-            bonusGameData.tempminiGameMath = miniMath.text;
+            bonusGameData.miniGameMathText = miniMath.text;
             miniMath.Dispose();
 
         }

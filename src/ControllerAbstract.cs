@@ -100,7 +100,7 @@ public abstract class ControllerAbstract
         yield return null;
         // Unicorn's pick bonus sits on its reel and draws from the machine's bonus table.
         if (machineType == MachineType.Unicorn)
-            GameObject.Find("Reel").GetComponentInChildren<MiniGameUnicorn>().SetProbabilites(data.tempminiGameMath);
+            GameObject.Find("Reel").GetComponentInChildren<MiniGameUnicorn>().SetProbabilites(data.miniGameMathText);
     }
 
     public virtual void ReelSpinningStopped()

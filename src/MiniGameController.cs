@@ -43,8 +43,8 @@ public class MiniGameController : MonoBehaviour
         GameObject miniGame = Instantiate(data.bundleData) as GameObject;
         miniGame.name = data.bundleData.name;
 
-        // The loaders put the table text in tempminiGameMath; the TextAsset is the other form.
-        string table = data.tempminiGameMath;
+        // The loaders put the table text in miniGameMathText; the TextAsset is the other form.
+        string table = data.miniGameMathText;
         if (string.IsNullOrEmpty(table) && data.maths != null)
         {
             table = data.maths.text;

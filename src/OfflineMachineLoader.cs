@@ -77,7 +77,7 @@ public class OfflineMachineLoader:IMachineLoader {
 		// A machine without a text asset gets no bonus game math, and the field keeps its default.
 		if(miniGameText.Length>0)
 		{
-			bonusGameData.tempminiGameMath=miniGameText[0].text;
+			bonusGameData.miniGameMathText=miniGameText[0].text;
 		}
 		bonusGameData.miniGameSceneName=string.Empty;
 		bonusGameData.bundleData=miniGame;

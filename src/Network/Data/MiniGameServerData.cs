@@ -8,7 +8,7 @@ namespace Network.Data
     {
         public string miniGameSceneName;
         public TextAsset maths;
-        public string tempminiGameMath;
+        public string miniGameMathText;
         public GameObject bundleData;
     }
 }
