@@ -533,7 +533,7 @@ public class TournamentHandler : MonoBehaviour {
             PointsToEnter.text = "win " + ("[f2fc1d]"+ pointsdifference + "[-]" )+ " PTS\nto enter";
             // Example: 30 points of 120 required gives a slider value of 0.25 and "win 90 PTS to
             // enter". The bracketed hex is an NGUI colour tag.
-            EnterTournamentSlider.value = ((float)(JoinDataObj.PlayerPoints)) / (float)JoinDataObj.PointsRequired;
+            EnterTournamentSlider.value = ((float)(JoinDataObj.PlayerPoints)) / JoinDataObj.PointsRequired;
         }
         else
         {

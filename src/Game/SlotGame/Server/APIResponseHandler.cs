@@ -173,12 +173,10 @@ namespace Game.SlotGame.Server {
                             EventProcessor.instance.QueueEvent(APIOperations.InvokeOperation, od);
                             SlotExceptionHandler.Handle(null, " RE_ENTER Request", "Pomelo handshake failed", false);
 
-                            string eventName = "LoginFailed";
-
                             Dictionary<string,object> parameters = new Dictionary<string, object>();
                             parameters.Add("Type", "RE_ENTER : Pomelo handshake failed");
 
-                            Analytics.CustomEvent(eventName, parameters);
+                            Analytics.CustomEvent("LoginFailed", parameters);
                         }
                     }
                 }
@@ -192,12 +190,10 @@ namespace Game.SlotGame.Server {
                 EventProcessor.instance.QueueEvent(APIOperations.InvokeOperation, od1);
                 SlotExceptionHandler.Handle(null, "OnSignInAndConnectResponse", response.ToString(), false);
                 
-                string _eventName = "LoginFailed";
-
                 Dictionary<string, object> _parameters = new Dictionary<string, object>();
                 _parameters.Add("Type", "OnSignInAndConnectResponse");
                 
-                Analytics.CustomEvent(_eventName, _parameters);
+                Analytics.CustomEvent("LoginFailed", _parameters);
             }
         }
 
@@ -228,12 +224,10 @@ namespace Game.SlotGame.Server {
             {
                 SlotExceptionHandler.Handle(null, "OnNewConnectionResponse", response.ToString(), false);
                 
-                string eventName = "LoginFailed";
-
                 Dictionary<string, object> parameters = new Dictionary<string, object>();
                 parameters.Add("Type", "OnNewConnectionResponse");
 
-                Analytics.CustomEvent(eventName, parameters);
+                Analytics.CustomEvent("LoginFailed", parameters);
             }
         }
 
