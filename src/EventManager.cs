@@ -123,10 +123,10 @@ public class EventManager {
 	{
 		AnticipationSpinEvent();
 	}
-	public static void ChangeXp(double args, double args1)
+	public static void ChangeXp(double totalXp, double nextLevelXp)
 	{
 		// Passes total xp then the xp needed for the next level, in that order.
-		ChangeXPEvent(args, args1);
+		ChangeXPEvent(totalXp, nextLevelXp);
 	}
 	public static void StartOnReelBonus(System.Action callBack)
 	{

@@ -119,8 +119,8 @@ namespace Game.SlotGame.Server
 		public static void ServerStatusAPI(Action<ServerStatus> callBack)
 		{
 			if (API.IsInternetAvailable ()) {
-				Request appVersion = new Request ("get", Constants.MAINTAINENCESERVER_URL);
-				appVersion.Send ((request) => 
+				Request statusRequest = new Request ("get", Constants.MAINTAINENCESERVER_URL);
+				statusRequest.Send ((request) => 
 				{
 					try
 					{

@@ -88,10 +88,10 @@ namespace Game.SlotGame.Server
         /// The sender argument is not passed on; subscribers receive only the join data and the
         /// leaderboard data.
         /// </summary>
-        public static void TriggerMachineJoined(object sender, JoinData data, LeaderBoardData data1)
+        public static void TriggerMachineJoined(object sender, JoinData data, LeaderBoardData lbData)
         {
             if (MACHINE_JOINED != null)
-                MACHINE_JOINED(data, data1);
+                MACHINE_JOINED(data, lbData);
         }
 
         /// <summary>

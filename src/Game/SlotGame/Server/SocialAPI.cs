@@ -161,16 +161,16 @@ namespace Game.SlotGame.Server
                             // an empty result yields an empty list.
                             JSONObject data = new JSONObject(request.response.Text);
                             int count = data.Count;
-                            List<GiftData> groupData = new List<GiftData>();
+                            List<GiftData> gifts = new List<GiftData>();
 
                             for (int i = 0; i < count; i++)
                             {
                                 // Each element is turned back into text and parsed again by
                                 // GiftData.
-                                groupData.Add(new GiftData(data[i].ToString()));
+                                gifts.Add(new GiftData(data[i].ToString()));
                             }
 							if (callBack != null)
-								callBack(groupData);
+								callBack(gifts);
                         }
                         catch (Exception e)
                         {
@@ -215,17 +215,17 @@ namespace Game.SlotGame.Server
 
 
                             int count = data.Count;
-                            List<GiftData> groupData = new List<GiftData>();
+                            List<GiftData> gifts = new List<GiftData>();
                             // With a count of 0, the empty list is still passed to callBack.
                             if (count > 0)
                             {
                                 for (int i = 0; i < count; i++)
                                 {
-                                    groupData.Add(new GiftData(data[i].ToString()));
+                                    gifts.Add(new GiftData(data[i].ToString()));
                                 }
                             }
                             if (callBack != null)
-                                callBack(groupData);
+                                callBack(gifts);
                         }
                         catch (Exception e)
                         {
@@ -269,18 +269,18 @@ namespace Game.SlotGame.Server
 
 
                             int count = data.Count;
-                            List<FriendRequestData> groupData = new List<FriendRequestData>();
+                            List<FriendRequestData> friends = new List<FriendRequestData>();
                             if (count > 0)
                             {
                                 for (int i = 0; i < count; i++)
                                 {
                                     // Each element is turned back into text and parsed by
                                     // FriendRequestData.
-                                    groupData.Add(new FriendRequestData(data[i].ToString()));
+                                    friends.Add(new FriendRequestData(data[i].ToString()));
                                 }
                             }
                             if (callBack != null)
-                                callBack(groupData);
+                                callBack(friends);
                         }
                         catch (Exception e)
                         {
