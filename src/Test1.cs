@@ -12,14 +12,14 @@ public class Test1 : MonoBehaviour
 	{
 		thisTransform = GetComponent<Transform>();
 
-		// The object named Cube1 handles x, and every other object handles x2.
+		// The object named Cube1 handles MoveEvent, and every other object handles ScaleEvent.
 		if (name == "Cube1") 
 		{
-			Test2.x += Move;
+			Test2.MoveEvent += Move;
 		}
 		else 
 		{
-			Test2.x2 += Scale;
+			Test2.ScaleEvent += Scale;
 		}
 
 		_gameObject = gameObject;
@@ -27,8 +27,8 @@ public class Test1 : MonoBehaviour
 
 	void OnDestroy()
 	{
-		Test2.x -= Move;
-		Test2.x2 -= Scale;
+		Test2.MoveEvent -= Move;
+		Test2.ScaleEvent -= Scale;
 	}
 
 	public static void Show()

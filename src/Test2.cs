@@ -8,8 +8,8 @@ public class Test2 : MonoBehaviour
 	/// Static events keep their handlers until they are removed, even after the owning objects are
 	/// destroyed.
 	/// </summary>
-	public static event TestEvent x;
-	public static event TestEvent x2;
+	public static event TestEvent MoveEvent;
+	public static event TestEvent ScaleEvent;
 
 	void OnGUI()
 	{
