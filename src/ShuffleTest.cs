@@ -16,7 +16,7 @@ public class ShuffleTest : MonoBehaviour
     public int[,] symbolCountForReel;
     public int[,] specialSymbolCount;
 
-    public List<int> x;
+    public List<int> reel;
     public int columnNumber;
     public int rowCount;
 
@@ -96,13 +96,13 @@ public class ShuffleTest : MonoBehaviour
     {
         if (GUI.Button(new Rect(0, 0, 50, 50), "Shuffle"))
         {
-            ReSetupArray(ref x , columnNumber);
-            shuffleList(ref x);
+            ReSetupArray(ref reel , columnNumber);
+            shuffleList(ref reel);
         }
         
         if (GUI.Button(new Rect(0, 50, 50, 50), "Reset"))
         {
-            ReSetupArray(ref x , columnNumber);
+            ReSetupArray(ref reel , columnNumber);
         }
     }
 	

@@ -174,10 +174,10 @@ public class ToolsTests : GameTest
 
         var shuffle = Tool<ShuffleTest>();
         Program.Run("tap Reset");
-        List<int> reel = shuffle.x.ToList();
+        List<int> reel = shuffle.reel.ToList();
         Assert.Equal(72, reel.Count);
         Program.Run("tap Shuffle");
-        List<int> shuffled = shuffle.x;
+        List<int> shuffled = shuffle.reel;
         Assert.Equal(reel, shuffled.OrderBy(s => s).ToList());
         Assert.NotEqual(reel, shuffled);
         // The wilds come in stacks of three, and the specials lie at least a window (three rows) apart.
@@ -249,9 +249,9 @@ public class ToolsTests : GameTest
         {
             shuffle.columnNumber = column;
             Program.Run("tap Reset");
-            List<int> reel = shuffle.x.ToList();
+            List<int> reel = shuffle.reel.ToList();
             Program.Run("tap Shuffle");
-            Assert.Equal(reel, shuffle.x.OrderBy(s => s));
+            Assert.Equal(reel, shuffle.reel.OrderBy(s => s));
         }
     }
 
