@@ -139,7 +139,7 @@ public class ShuffleTest : MonoBehaviour
         // within the part not yet fixed.
         for (int i = (reel.Count); i > listLimit; i--)
         {
-            int randomCell = (int)(srnd.Next(listLimit, i));
+            int randomCell = srnd.Next(listLimit, i);
             int tempCell = reel[randomCell];
             reel[randomCell] = reel[i - 1]; // i  - 1 = last element
             reel[i - 1] = tempCell;
