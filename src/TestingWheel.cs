@@ -57,17 +57,17 @@ public class TestingWheel : MonoBehaviour {
 
 	public int CalculateBonus(){
 		RoundOneList.Sort(new KeyComparer());
-		double dummyProbability = 0;
+		double cumulativeProbability = 0;
 		// The roll is a whole percent from 0.01 to 1.00. If the first two entries are 0.03 and
 		// 0.06, a roll of 0.05 passes 0.03 and stops at the running sum 0.09.
-		double dummyProbability1 = ((rnd.Next(1,101))*0.01f);
+		double rolledProbability = ((rnd.Next(1,101))*0.01f);
 
 		for (int i = 0; i < RoundOneList.Count; i ++)
 		{		
-			dummyProbability += RoundOneList[i].Probability;
+			cumulativeProbability += RoundOneList[i].Probability;
 			// Rounding to two places keeps the float sum comparable with the two-place roll.
-			dummyProbability = Math.Round(dummyProbability, 2);
-			if((dummyProbability1) <= dummyProbability)
+			cumulativeProbability = Math.Round(cumulativeProbability, 2);
+			if((rolledProbability) <= cumulativeProbability)
 			{
 				int temp = RoundOneList[i].Bonus;
 				return temp;
