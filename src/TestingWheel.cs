@@ -69,8 +69,7 @@ public class TestingWheel : MonoBehaviour {
 			cumulativeProbability = Math.Round(cumulativeProbability, 2);
 			if((rolledProbability) <= cumulativeProbability)
 			{
-				int temp = RoundOneList[i].Bonus;
-				return temp;
+				return RoundOneList[i].Bonus;
 			}
 		}
 
