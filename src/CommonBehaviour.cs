@@ -140,7 +140,7 @@ public class CommonBehaviour : MonoBehaviour {
 	/// appears after 0.2 s, while the simulation starts at once and repeats every 0.01 s, which in
 	/// practice means at most once per frame.
 	/// </summary>
-	void ActiveFrames(object hitObj,object Obj,object Obj1)
+	void ActiveFrames(object hitObj,object levelNo,object winningAmount)
 	{
 		HitObject = (GameObject)hitObj;
 		Invoke("DelayActivationInFrames", 0.2f);

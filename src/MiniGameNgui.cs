@@ -26,9 +26,9 @@ public class MiniGameNgui : MonoBehaviour {
         BonusStartDialogBox.SetActive (true);
     }
 
-    private void PlayPhotoEffect (object obj, object obj1, object obj2) {
+    private void PlayPhotoEffect (object hitObject, object levelNo, object winningAmount) {
         // The cast throws if a click event supplies a non-GameObject.
-        HitObject = (GameObject)obj;
+        HitObject = (GameObject)hitObject;
         PhotoEffectSprite.PlayForward ();
     }
 
