@@ -40,8 +40,8 @@ public class MultiLevel : MonoBehaviour {
         // same tile from registering twice.
         if (Input.GetMouseButton(0) && GameStatus != "End")
         {
-            Vector2 tmp_Vec2 = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-            RaycastHit2D hit = Physics2D.Raycast(tmp_Vec2, Vector2.zero);
+            Vector2 mouseWorldPoint = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            RaycastHit2D hit = Physics2D.Raycast(mouseWorldPoint, Vector2.zero);
             
             if (hit.collider != null)
             {

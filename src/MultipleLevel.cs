@@ -33,8 +33,8 @@ public class MultipleLevel : MonoBehaviour {
     private void Update() {
         if (Input.GetMouseButton(0))
         {
-            Vector2 tmp_Vec2 = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-            RaycastHit2D hit = Physics2D.Raycast(tmp_Vec2, Vector2.zero);
+            Vector2 mouseWorldPoint = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            RaycastHit2D hit = Physics2D.Raycast(mouseWorldPoint, Vector2.zero);
             
             if (hit.collider != null)
             {
