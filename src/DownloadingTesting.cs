@@ -13,8 +13,7 @@ public class DownloadingTesting : MonoBehaviour {
 	private string downloadLink = "https://assets.slots.example/assets/games/ExportService.unity3d?token=YOUR_API_TOKEN";
 
 	void Start () {
-		FinalDownloadingClient sd = new FinalDownloadingClient(downloadLink);
-		StartCoroutine(sd.Download());
+		StartCoroutine(new FinalDownloadingClient(downloadLink).Download());
 	}
 
 	IEnumerator Download () {
