@@ -88,51 +88,51 @@ public class ReadDataFromExcel : MonoBehaviour
         // (fifteen rounds).
         if (MiniGameNo == 1)
         {
-            // Rows 0-4 hold bonuses as floats and rows 5-9 hold weights as ints; tab column c is
+            // Rows 0-4 hold probabilities as floats and rows 5-9 hold bonuses as ints; tab column c is
             // round c+1. Example: row 0 column 2 paired with row 5 column 2 becomes the first
             // entry of RoundThreeList.
-            int TestTwoloopinitialization = 0;
-            int TestTwoloopVariable = 5;
+            int probabilityRowIndex = 0;
+            int bonusRowIndex = 5;
             // Each of the first four lists gets 5 entries. The file needs at least 10 non-empty
             // rows of 4 tab-separated cells, or indexing throws. A non-numeric cell throws
             // FormatException and stops Awake partway through.
             for (int rows = 0; rows < 5; rows++)
             {
-                RoundOneList.Add(new KeyValueObject(float.Parse(MiniGame1Row[TestTwoloopinitialization].Split('\t')[0], CultureInfo.InvariantCulture), int.Parse(MiniGame1Row[TestTwoloopVariable].Split('\t')[0])));
-                RoundTwoList.Add(new KeyValueObject(float.Parse(MiniGame1Row[TestTwoloopinitialization].Split('\t')[1], CultureInfo.InvariantCulture), int.Parse(MiniGame1Row[TestTwoloopVariable].Split('\t')[1])));
-                RoundThreeList.Add(new KeyValueObject(float.Parse(MiniGame1Row[TestTwoloopinitialization].Split('\t')[2], CultureInfo.InvariantCulture), int.Parse(MiniGame1Row[TestTwoloopVariable].Split('\t')[2])));
-                RoundFourList.Add(new KeyValueObject(float.Parse(MiniGame1Row[TestTwoloopinitialization].Split('\t')[3], CultureInfo.InvariantCulture), int.Parse(MiniGame1Row[TestTwoloopVariable].Split('\t')[3])));
-                TestTwoloopinitialization++;
-                TestTwoloopVariable++;
+                RoundOneList.Add(new KeyValueObject(float.Parse(MiniGame1Row[probabilityRowIndex].Split('\t')[0], CultureInfo.InvariantCulture), int.Parse(MiniGame1Row[bonusRowIndex].Split('\t')[0])));
+                RoundTwoList.Add(new KeyValueObject(float.Parse(MiniGame1Row[probabilityRowIndex].Split('\t')[1], CultureInfo.InvariantCulture), int.Parse(MiniGame1Row[bonusRowIndex].Split('\t')[1])));
+                RoundThreeList.Add(new KeyValueObject(float.Parse(MiniGame1Row[probabilityRowIndex].Split('\t')[2], CultureInfo.InvariantCulture), int.Parse(MiniGame1Row[bonusRowIndex].Split('\t')[2])));
+                RoundFourList.Add(new KeyValueObject(float.Parse(MiniGame1Row[probabilityRowIndex].Split('\t')[3], CultureInfo.InvariantCulture), int.Parse(MiniGame1Row[bonusRowIndex].Split('\t')[3])));
+                probabilityRowIndex++;
+                bonusRowIndex++;
             }
 
         }
         if (MiniGameNo == 2)
         {
 
-            // Same layout scaled up: rows 0-14 hold bonuses, rows 15-29 hold weights, and 15
+            // Same layout scaled up: rows 0-14 hold probabilities, rows 15-29 hold bonuses, and 15
             // columns give 15 rounds of 15 entries each.
-            int minigameone = 0;
-            int minigametwo = 15;
+            int probabilityRowIndex = 0;
+            int bonusRowIndex = 15;
             for (int rows = 0; rows < 15; rows++)
             {
-                RoundOneList.Add(new KeyValueObject(float.Parse(TestGame[minigameone].Split('\t')[0], CultureInfo.InvariantCulture), int.Parse(TestGame[minigametwo].Split('\t')[0])));
-                RoundTwoList.Add(new KeyValueObject(float.Parse(TestGame[minigameone].Split('\t')[1], CultureInfo.InvariantCulture), int.Parse(TestGame[minigametwo].Split('\t')[1])));
-                RoundThreeList.Add(new KeyValueObject(float.Parse(TestGame[minigameone].Split('\t')[2], CultureInfo.InvariantCulture), int.Parse(TestGame[minigametwo].Split('\t')[2])));
-                RoundFourList.Add(new KeyValueObject(float.Parse(TestGame[minigameone].Split('\t')[3], CultureInfo.InvariantCulture), int.Parse(TestGame[minigametwo].Split('\t')[3])));
-                RoundFiveList.Add(new KeyValueObject(float.Parse(TestGame[minigameone].Split('\t')[4], CultureInfo.InvariantCulture), int.Parse(TestGame[minigametwo].Split('\t')[4])));
-                RoundSixList.Add(new KeyValueObject(float.Parse(TestGame[minigameone].Split('\t')[5], CultureInfo.InvariantCulture), int.Parse(TestGame[minigametwo].Split('\t')[5])));
-                RoundSevenList.Add(new KeyValueObject(float.Parse(TestGame[minigameone].Split('\t')[6], CultureInfo.InvariantCulture), int.Parse(TestGame[minigametwo].Split('\t')[6])));
-                RoundEightList.Add(new KeyValueObject(float.Parse(TestGame[minigameone].Split('\t')[7], CultureInfo.InvariantCulture), int.Parse(TestGame[minigametwo].Split('\t')[7])));
-                RoundNineList.Add(new KeyValueObject(float.Parse(TestGame[minigameone].Split('\t')[8], CultureInfo.InvariantCulture), int.Parse(TestGame[minigametwo].Split('\t')[8])));
-                RoundTenList.Add(new KeyValueObject(float.Parse(TestGame[minigameone].Split('\t')[9], CultureInfo.InvariantCulture), int.Parse(TestGame[minigametwo].Split('\t')[9])));
-                RoundElevenList.Add(new KeyValueObject(float.Parse(TestGame[minigameone].Split('\t')[10], CultureInfo.InvariantCulture), int.Parse(TestGame[minigametwo].Split('\t')[10])));
-                RoundTwelveList.Add(new KeyValueObject(float.Parse(TestGame[minigameone].Split('\t')[11], CultureInfo.InvariantCulture), int.Parse(TestGame[minigametwo].Split('\t')[11])));
-                RoundThirteenList.Add(new KeyValueObject(float.Parse(TestGame[minigameone].Split('\t')[12], CultureInfo.InvariantCulture), int.Parse(TestGame[minigametwo].Split('\t')[12])));
-                RoundForteenList.Add(new KeyValueObject(float.Parse(TestGame[minigameone].Split('\t')[13], CultureInfo.InvariantCulture), int.Parse(TestGame[minigametwo].Split('\t')[13])));
-                RoundFifteenList.Add(new KeyValueObject(float.Parse(TestGame[minigameone].Split('\t')[14], CultureInfo.InvariantCulture), int.Parse(TestGame[minigametwo].Split('\t')[14])));
-                minigameone++;
-                minigametwo++;
+                RoundOneList.Add(new KeyValueObject(float.Parse(TestGame[probabilityRowIndex].Split('\t')[0], CultureInfo.InvariantCulture), int.Parse(TestGame[bonusRowIndex].Split('\t')[0])));
+                RoundTwoList.Add(new KeyValueObject(float.Parse(TestGame[probabilityRowIndex].Split('\t')[1], CultureInfo.InvariantCulture), int.Parse(TestGame[bonusRowIndex].Split('\t')[1])));
+                RoundThreeList.Add(new KeyValueObject(float.Parse(TestGame[probabilityRowIndex].Split('\t')[2], CultureInfo.InvariantCulture), int.Parse(TestGame[bonusRowIndex].Split('\t')[2])));
+                RoundFourList.Add(new KeyValueObject(float.Parse(TestGame[probabilityRowIndex].Split('\t')[3], CultureInfo.InvariantCulture), int.Parse(TestGame[bonusRowIndex].Split('\t')[3])));
+                RoundFiveList.Add(new KeyValueObject(float.Parse(TestGame[probabilityRowIndex].Split('\t')[4], CultureInfo.InvariantCulture), int.Parse(TestGame[bonusRowIndex].Split('\t')[4])));
+                RoundSixList.Add(new KeyValueObject(float.Parse(TestGame[probabilityRowIndex].Split('\t')[5], CultureInfo.InvariantCulture), int.Parse(TestGame[bonusRowIndex].Split('\t')[5])));
+                RoundSevenList.Add(new KeyValueObject(float.Parse(TestGame[probabilityRowIndex].Split('\t')[6], CultureInfo.InvariantCulture), int.Parse(TestGame[bonusRowIndex].Split('\t')[6])));
+                RoundEightList.Add(new KeyValueObject(float.Parse(TestGame[probabilityRowIndex].Split('\t')[7], CultureInfo.InvariantCulture), int.Parse(TestGame[bonusRowIndex].Split('\t')[7])));
+                RoundNineList.Add(new KeyValueObject(float.Parse(TestGame[probabilityRowIndex].Split('\t')[8], CultureInfo.InvariantCulture), int.Parse(TestGame[bonusRowIndex].Split('\t')[8])));
+                RoundTenList.Add(new KeyValueObject(float.Parse(TestGame[probabilityRowIndex].Split('\t')[9], CultureInfo.InvariantCulture), int.Parse(TestGame[bonusRowIndex].Split('\t')[9])));
+                RoundElevenList.Add(new KeyValueObject(float.Parse(TestGame[probabilityRowIndex].Split('\t')[10], CultureInfo.InvariantCulture), int.Parse(TestGame[bonusRowIndex].Split('\t')[10])));
+                RoundTwelveList.Add(new KeyValueObject(float.Parse(TestGame[probabilityRowIndex].Split('\t')[11], CultureInfo.InvariantCulture), int.Parse(TestGame[bonusRowIndex].Split('\t')[11])));
+                RoundThirteenList.Add(new KeyValueObject(float.Parse(TestGame[probabilityRowIndex].Split('\t')[12], CultureInfo.InvariantCulture), int.Parse(TestGame[bonusRowIndex].Split('\t')[12])));
+                RoundForteenList.Add(new KeyValueObject(float.Parse(TestGame[probabilityRowIndex].Split('\t')[13], CultureInfo.InvariantCulture), int.Parse(TestGame[bonusRowIndex].Split('\t')[13])));
+                RoundFifteenList.Add(new KeyValueObject(float.Parse(TestGame[probabilityRowIndex].Split('\t')[14], CultureInfo.InvariantCulture), int.Parse(TestGame[bonusRowIndex].Split('\t')[14])));
+                probabilityRowIndex++;
+                bonusRowIndex++;
 
             }
             // Dumps the first round's bonuses so the loaded table can be checked against the
