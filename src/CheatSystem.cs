@@ -966,11 +966,11 @@ public class CheatSystem
 			
 			int[,] dataArr15 = new int[Model.Machine.SlotMachineBase.rowCount, Model.Machine.SlotMachineBase.columnCount];		
 			
-			// Range(0, 1) always returns 0, so j15 is always 0 and columns 0 and 1 always become
+			// Range(0, 1) always returns 0, so leftElement15 is always 0 and columns 0 and 1 always become
 			// 2.
-			int j15 = Random.Range(0, 1);
+			int leftElement15 = Random.Range(0, 1);
 			
-			Debug.Log("j...."+j15);
+			Debug.Log("j...."+leftElement15);
 			
 			for (int i = 0; i < Model.Machine.SlotMachineBase.rowCount; i++)
 			{
@@ -978,7 +978,7 @@ public class CheatSystem
 				{
 					if(j == 0 || j == 1)
 					{
-						if(j15 == 0)
+						if(leftElement15 == 0)
 						{
 							dataArr15[i, j] = 2;			
 						}
