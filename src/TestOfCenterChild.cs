@@ -75,10 +75,10 @@ public class TestOfCenterChild : MonoBehaviour {
 			// With no controller and the app not yet rated, the "RateApp" count drops by one on
 			// each pass. A missing key starts at 4, so the first pass stores 3; at 0 the player is
 			// asked to rate the app.
-			int tempVar = PlayerPrefs.GetInt("RateApp",4) - 1 ;
+			int rateAppCount = PlayerPrefs.GetInt("RateApp",4) - 1 ;
 			
-			PlayerPrefs.SetInt("RateApp",tempVar);
-			if (tempVar <= 0) RateUsPopUp.Show();
+			PlayerPrefs.SetInt("RateApp",rateAppCount);
+			if (rateAppCount <= 0) RateUsPopUp.Show();
 
 		}
 
