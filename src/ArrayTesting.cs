@@ -6,10 +6,10 @@ public class ArrayTesting : MonoBehaviour {
     void Start()
     {
         // Start sets every element of arrayX to zero in place. The array itself is not replaced.
-        Change1(ref arrayX);
+        ChangeByReference(ref arrayX);
     }
 
-    void Change1(ref int[] arr)
+    void ChangeByReference(ref int[] arr)
     {
         Change(arr);
     }
