@@ -43,7 +43,7 @@ public class CheatSystem
 						{
 							if(i == 0 || i == 2 || i == 4 )
 							{
-								cheatArr[j,i] = 100;
+								cheatArr[j,i] = Model.Machine.SlotMachineBase.bonusId;
 								
 							}
 							else
@@ -99,7 +99,7 @@ public class CheatSystem
 						{
 							if(i == 0 || i == 2 || i == 4 )
 							{
-								dataArr[j,i] = 99;
+								dataArr[j,i] = Model.Machine.SlotMachineBase.scatterId;
 								
 							}
 							else
@@ -144,7 +144,7 @@ public class CheatSystem
 						{
 							if(i == 0 || i == 2 || i == 4 )
 							{
-								cheatArr[j,i] = 99;
+								cheatArr[j,i] = Model.Machine.SlotMachineBase.scatterId;
 								
 							}
 							else
@@ -188,7 +188,7 @@ public class CheatSystem
 								// Cleopatra places 100 where most machines place 99. Both ids are
 								// copied from the machine's own case as written, so keep each one
 								// paired with its machine.
-								dataArr2[j,i] = 100;
+								dataArr2[j,i] = Model.Machine.SlotMachineBase.bonusId;
 								
 							}
 							else
@@ -231,7 +231,7 @@ public class CheatSystem
 						{
 							if(i == 0 || i == 2 || i == 4 )
 							{
-								dataArr3[j,i] = 99;
+								dataArr3[j,i] = Model.Machine.SlotMachineBase.scatterId;
 								
 							}
 							else
@@ -273,7 +273,7 @@ public class CheatSystem
 						{
 							if(i == 0 || i == 2 || i == 4 )
 							{
-								dataArr4[j,i] = 100;
+								dataArr4[j,i] = Model.Machine.SlotMachineBase.bonusId;
 								
 							}
 							else
@@ -314,7 +314,7 @@ public class CheatSystem
 						{
 							if(i == 0 || i == 2 || i == 4 )
 							{
-								dataArr5[j,i] = 99;
+								dataArr5[j,i] = Model.Machine.SlotMachineBase.scatterId;
 								
 							}
 							else
@@ -356,7 +356,7 @@ public class CheatSystem
 						{
 							if(i == 0 || i == 2 || i == 4 )
 							{
-								dataArr6[j,i] = 99;
+								dataArr6[j,i] = Model.Machine.SlotMachineBase.scatterId;
 								
 							}
 							else
@@ -399,7 +399,7 @@ public class CheatSystem
 						{
 							if(i == 0 || i == 2 || i == 4 )
 							{
-								dataArr7[j,i] = 99;
+								dataArr7[j,i] = Model.Machine.SlotMachineBase.scatterId;
 								
 							}
 							else
@@ -440,7 +440,7 @@ public class CheatSystem
 						{
 							if(i == 0 || i == 2 || i == 4 )
 							{
-								dataArr8[j,i] = 99;
+								dataArr8[j,i] = Model.Machine.SlotMachineBase.scatterId;
 								
 							}
 							else
@@ -481,7 +481,7 @@ public class CheatSystem
 						{
 							if(i == 0 || i == 2 || i == 4 )
 							{
-								dataArr9[j,i] = 99;
+								dataArr9[j,i] = Model.Machine.SlotMachineBase.scatterId;
 								
 							}
 							else
@@ -522,7 +522,7 @@ public class CheatSystem
 						{
 							if(i == 0 || i == 2 || i == 4 )
 							{
-								dataArr10[j,i] = 100;
+								dataArr10[j,i] = Model.Machine.SlotMachineBase.bonusId;
 								
 							}
 							else
@@ -579,7 +579,7 @@ public class CheatSystem
 						{
 							if(i == 0 || i == 2 || i == 4 )
 							{
-								cheatArr[j,i] = 100;
+								cheatArr[j,i] = Model.Machine.SlotMachineBase.bonusId;
 								
 							}
 							else
@@ -1041,7 +1041,7 @@ public class CheatSystem
 						{
 							if(i == 0 || i == 2 || i == 4 )
 							{
-								cheatArr[j,i] = 99;
+								cheatArr[j,i] = Model.Machine.SlotMachineBase.scatterId;
 								
 							}
 							else
