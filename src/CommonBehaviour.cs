@@ -149,13 +149,13 @@ public class CommonBehaviour : MonoBehaviour {
 	}
 	/// <summary>
 	/// Simulates one game per call: round n draws from rnd n against round list n, and each round's
-	/// running sum is kept. A zero result counts toward playCount, and the game ends when that
+	/// running sum is kept. A zero result counts toward zeroBonusCount, and the game ends when that
 	/// count reaches 3. Ending adds the rounds played to PlayCount and the bonuses so far to
 	/// checkValue. ClearList resets the logic object before the next game.
 	/// </summary>
 	void TestSingleLevel()
 	{
-		int playCount = 0;
+		int zeroBonusCount = 0;
 		// Cancelling only stops later calls, so this call returns without playing a game.
 		if(RepeateNo >= 1000000)
 		{
@@ -168,8 +168,8 @@ public class CommonBehaviour : MonoBehaviour {
 		Debug.Log("firstRound"+roundOne);
 		if(StatusOne == 0)
 		{
-			playCount++;
-			if(playCount == 3)
+			zeroBonusCount++;
+			if(zeroBonusCount == 3)
 			{
 			PlayCount+=1;
 			Debug.Log("first "+RepeateNo+" , "+PlayCount);
@@ -185,8 +185,8 @@ public class CommonBehaviour : MonoBehaviour {
 		Debug.Log("secondRound"+roundTwo);
 		if(StatusTwo == 0)
 		{
-			playCount++;
-			if(playCount == 3)
+			zeroBonusCount++;
+			if(zeroBonusCount == 3)
 			{
 			PlayCount+=2;
 			Debug.Log("second "+RepeateNo+" , "+PlayCount);
@@ -202,8 +202,8 @@ public class CommonBehaviour : MonoBehaviour {
 		Debug.Log("thirdRound"+roundThree);
 		if(StatusThree == 0)
 		{
-			playCount++;
-			if(playCount == 3)
+			zeroBonusCount++;
+			if(zeroBonusCount == 3)
 			{
 			PlayCount+=3;
 			Debug.Log("third "+RepeateNo+" , "+PlayCount);
@@ -219,8 +219,8 @@ public class CommonBehaviour : MonoBehaviour {
 		Debug.Log("fourRound"+roundFour);
 		if(StatusFour == 0)
 		{
-			playCount++;
-			if(playCount == 3)
+			zeroBonusCount++;
+			if(zeroBonusCount == 3)
 			{
 			PlayCount+=4;
 			Debug.Log("forth "+RepeateNo+" , "+PlayCount);
@@ -236,8 +236,8 @@ public class CommonBehaviour : MonoBehaviour {
 		Debug.Log("fiveRound"+roundFive);
 		if(StatusFive == 0)
 		{
-			playCount++;
-			if(playCount == 3)
+			zeroBonusCount++;
+			if(zeroBonusCount == 3)
 			{
 			PlayCount+=5;
 			Debug.Log("fifth "+RepeateNo+" , "+PlayCount);
@@ -253,8 +253,8 @@ public class CommonBehaviour : MonoBehaviour {
 		Debug.Log("sixRound"+roundSix);
 		if(StatusSix == 0)
 		{
-			playCount++;
-			if(playCount == 3)
+			zeroBonusCount++;
+			if(zeroBonusCount == 3)
 			{
 			PlayCount+=6;
 			Debug.Log("sixth "+RepeateNo+" , "+PlayCount);
@@ -270,8 +270,8 @@ public class CommonBehaviour : MonoBehaviour {
 		Debug.Log("sevenRound"+roundSeven);
 		if(StatusSeven == 0)
 		{
-			playCount++;
-			if(playCount == 3)
+			zeroBonusCount++;
+			if(zeroBonusCount == 3)
 			{
 			PlayCount+=7;
 			Debug.Log("seven "+RepeateNo+" , "+PlayCount);
@@ -287,8 +287,8 @@ public class CommonBehaviour : MonoBehaviour {
 		Debug.Log("eightRound"+roundEight);
 		if(StatusEight == 0)
 		{
-			playCount++;
-			if(playCount == 3)
+			zeroBonusCount++;
+			if(zeroBonusCount == 3)
 			{
 			PlayCount+=8;
 			
@@ -305,8 +305,8 @@ public class CommonBehaviour : MonoBehaviour {
 		Debug.Log("nineRound"+roundNine);
 		if(StatusNine == 0)
 		{
-			playCount++;
-			if(playCount == 3)
+			zeroBonusCount++;
+			if(zeroBonusCount == 3)
 			{
 			PlayCount+=9;
 			Debug.Log("ninth "+RepeateNo+" , "+PlayCount);
@@ -322,8 +322,8 @@ public class CommonBehaviour : MonoBehaviour {
 		Debug.Log("tenRound"+roundTen);
 		if(StatusTen == 0)
 		{
-			playCount++;
-			if(playCount == 3)
+			zeroBonusCount++;
+			if(zeroBonusCount == 3)
 			{
 			PlayCount+=10;
 			Debug.Log("ten "+RepeateNo+" , "+PlayCount);
@@ -339,8 +339,8 @@ public class CommonBehaviour : MonoBehaviour {
 		Debug.Log("elevenRound"+roundEleven);
 		if(StatusEleven == 0)
 		{
-			playCount++;
-			if(playCount == 3)
+			zeroBonusCount++;
+			if(zeroBonusCount == 3)
 			{
 			PlayCount+=11;
 			Debug.Log("eleven "+RepeateNo+" , "+PlayCount);
@@ -356,8 +356,8 @@ public class CommonBehaviour : MonoBehaviour {
 		Debug.Log("twelevRound"+roundTwelve);
 		if(StatusTwelve == 0)
 		{
-			playCount++;
-			if(playCount == 3)
+			zeroBonusCount++;
+			if(zeroBonusCount == 3)
 			{
 			PlayCount+=12;
 			Debug.Log("twelve "+RepeateNo+" , "+PlayCount);
@@ -373,8 +373,8 @@ public class CommonBehaviour : MonoBehaviour {
 		Debug.Log("thirteenRound"+roundThirteen);
 		if(StatusThirteen == 0)
 		{
-			playCount++;
-			if(playCount == 3)
+			zeroBonusCount++;
+			if(zeroBonusCount == 3)
 			{
 			PlayCount+=13;
 			Debug.Log("thirteen "+RepeateNo+" , "+PlayCount);
@@ -390,8 +390,8 @@ public class CommonBehaviour : MonoBehaviour {
 		Debug.Log("fourteenRound"+roundFourteen);
 		if(StatusFourteen == 0)
 		{
-			playCount++;
-			if(playCount == 3)
+			zeroBonusCount++;
+			if(zeroBonusCount == 3)
 			{
 			PlayCount+=14;
 			Debug.Log("forteen "+RepeateNo+" , "+PlayCount);
@@ -407,8 +407,8 @@ public class CommonBehaviour : MonoBehaviour {
 		Debug.Log("fifteenRound"+roundFifteen);
 		if(StatusFifteen == 0)
 		{
-			playCount++;
-			if(playCount == 3)
+			zeroBonusCount++;
+			if(zeroBonusCount == 3)
 			{
 			PlayCount+=15;
 			Debug.Log("fifteen "+RepeateNo+" , "+PlayCount);
