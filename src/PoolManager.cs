@@ -232,8 +232,7 @@ public class PoolManager : MonoBehaviour
                     }
                 }
 
-                GameObject gobj = symbolScripts[j].gameObject;
-                Destroy(gobj);
+                Destroy(symbolScripts[j].gameObject);
                 symbolScripts.RemoveAt(j);
                 // symbolNames and symbolScripts must be removed together so that name lookups by
                 // index keep matching their scripts.
@@ -310,8 +309,7 @@ public class PoolManager : MonoBehaviour
                     }
                 }
 
-                GameObject gobj = symbolScripts[j].gameObject;
-                Destroy(gobj);
+                Destroy(symbolScripts[j].gameObject);
                 symbolScripts.RemoveAt(j);
                 symbolNames.RemoveAt(j);
 
@@ -886,14 +884,14 @@ public class PoolManager : MonoBehaviour
 
         for (int i = 0; i < SlotMachineBase.rowCount; i++)
         {
-            int x = SlotMachineBase.spinOutcomeSymbols[i, columnNumber];
+            int outcomeSymbol = SlotMachineBase.spinOutcomeSymbols[i, columnNumber];
             // Strips the cascade marker added with ignore before the symbol is compared.
-            if (x > ignore)
+            if (outcomeSymbol > ignore)
             {
-                x-=ignore;
+                outcomeSymbol-=ignore;
             }
 
-            if( x == 99 || x == 100 )
+            if( outcomeSymbol == 99 || outcomeSymbol == 100 )
             {
                 symbolScripts[symbolPointer[SlotMachineBase.rowCount * columnNumber + i]].ShowFlashScatter();
 
@@ -1027,8 +1025,7 @@ public class PoolManager : MonoBehaviour
 
     public void ResetMatchedSymbolPositions()
     {
-        // This holds the column count, despite its name.
-        int columnNumber = SlotMachineBase.columnCount;
+        int columnCount = SlotMachineBase.columnCount;
         int rowCount = SlotMachineBase.rowCount;
 
         if (symbolScripts.Count == 0)
@@ -1036,7 +1033,7 @@ public class PoolManager : MonoBehaviour
             return;
         }
 
-        for (int i = 0; i < columnNumber; i++)
+        for (int i = 0; i < columnCount; i++)
         {
             int[] tempOffset = new int[rowCount];
             for (int j = 0; j < rowCount; j++)
