@@ -8,7 +8,7 @@ using UnityEngine;
 
 public class PoolManager : MonoBehaviour
 {
-    private const int ignore = 5000;
+    private const int ignore = SlotMachineBase.removedSymbolsId;
     private int scatterSoundCount;
     public ExpandingWildAdditions expandingWildAdditions;
     public RandomWildAdditions randomWildAdditions;
@@ -181,19 +181,19 @@ public class PoolManager : MonoBehaviour
 
                     // These exact values are sent to dedicated prefabs. Values from 1000 to 1000 +
                     // nSymbols are shifted back to their plain prefab index.
-                    if (outcomeSymbols[k, j] == 999)
+                    if (outcomeSymbols[k, j] == SlotMachineBase.xpSymbolId)
                     {
                         GetXpSymbols(outcomeSymbols[k, j], spinningManager, lastIndex, i);
                     }
                     else
-                        if (outcomeSymbols[k, j] == 103)
+                        if (outcomeSymbols[k, j] == SlotMachineBase.splitSymbolId)
                     {
                         GetSplitSymbol(outcomeSymbols[k, j], spinningManager, lastIndex, i);
                     }
                     else
-                        if (outcomeSymbols[k, j] >= 1000 && outcomeSymbols[k, j] <= 1000 + SlotMachineBase.nSymbols)
+                        if (outcomeSymbols[k, j] >= SlotMachineBase.randomWildId && outcomeSymbols[k, j] <= SlotMachineBase.randomWildId + SlotMachineBase.nSymbols)
                     {
-                        GetSymbols(outcomeSymbols[k, j] - 1000, spinningManager, lastIndex, i);
+                        GetSymbols(outcomeSymbols[k, j] - SlotMachineBase.randomWildId, spinningManager, lastIndex, i);
                     }
                     else
                     {
@@ -276,7 +276,7 @@ public class PoolManager : MonoBehaviour
                 // Every cell gets offset 0 because no grouping is applied here.
                 int idx = i * rowCount + j;
                 positionsOffset[idx] = 0;
-                if (outcomeSymbols[j, i] == 999)
+                if (outcomeSymbols[j, i] == SlotMachineBase.xpSymbolId)
                 {
                     GetXpSymbols(outcomeSymbols[j, i], spinningManager, lastIndex, idx);
                 }
@@ -547,7 +547,7 @@ public class PoolManager : MonoBehaviour
             symbolScripts[symbolPointer[idx]].thisTransform.position = pos;
 
             // The award star is shown once per request, because the flag is cleared on first use.
-            if (SlotMachineBase.spinOutcomeSymbols != null && SlotMachineBase.spinOutcomeSymbols[i,number] == 999 && PoolManager.showAwardStar )
+            if (SlotMachineBase.spinOutcomeSymbols != null && SlotMachineBase.spinOutcomeSymbols[i,number] == SlotMachineBase.xpSymbolId && PoolManager.showAwardStar )
             {
                 PoolManager.showAwardStar = false;
                 
@@ -891,7 +891,7 @@ public class PoolManager : MonoBehaviour
                 outcomeSymbol-=ignore;
             }
 
-            if( outcomeSymbol == 99 || outcomeSymbol == 100 )
+            if( outcomeSymbol == SlotMachineBase.scatterId || outcomeSymbol == SlotMachineBase.bonusId )
             {
                 symbolScripts[symbolPointer[SlotMachineBase.rowCount * columnNumber + i]].ShowFlashScatter();
 

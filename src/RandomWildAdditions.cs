@@ -113,7 +113,7 @@ public class RandomWildAdditions : MonoBehaviour {
 		for(int j=0;j<height;j++){
 			for(int i=0;i<width;i++){
 				// Outcome values of 1000 or more mark wild symbols.
-				if(Model.Machine.SlotMachineBase.spinOutcomeSymbols[i,j]>=1000){
+				if(Model.Machine.SlotMachineBase.spinOutcomeSymbols[i,j]>=Model.Machine.SlotMachineBase.randomWildId){
 					// Row-major index (width*j + i) into the position array; pathAnimator needs at
 					// least as many entries as wild cells.
 					int indice = (width*j) + i;

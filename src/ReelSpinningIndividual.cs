@@ -280,20 +280,20 @@ public class ReelSpinningIndividual : MonoBehaviour {
 					for (int j = index[i]; j < rowLength; j ++)
 					{
 						int val = SlotMachineBase.spinOutcomeSymbols[j, i];
-						if(val == 99) // christmaswild
+						if(val == SlotMachineBase.scatterId) // christmaswild
 						{
 							vals[0]++;
 							if(vals[0] >= 2)
 								anticipate = true;
 						}
-						else if (val == 100) // christmasScatter
+						else if (val == SlotMachineBase.bonusId) // christmasScatter
 						{
 							vals[1]++;
 
 							if(vals [1] >= 2)
 								anticipate = true;
 						}
-						else if (val == 101) // christmassFreespin
+						else if (val == SlotMachineBase.bonusId2) // christmassFreespin
 						{
 							vals[2]++;
 
