@@ -26,10 +26,10 @@ public class RandomWildAdditions : MonoBehaviour {
 		EventManager.FreeSpinEndEvent += Reset;
 	}
 
-	public void ShowRandomWilds (PoolManager val, System.Action callBack = null){
+	public void ShowRandomWilds (PoolManager poolManager, System.Action callBack = null){
 		this.callBack = callBack;
 		if (pool == null)
-			pool = val;
+			pool = poolManager;
 		// Outside free spins, or while the fairy is already flying, the callback runs at once so
 		// the caller is never left waiting.
 		if(GameController.ControllerInstance.GameStates != GameStatesTypes.FreeSpin){
@@ -58,12 +58,12 @@ public class RandomWildAdditions : MonoBehaviour {
 				fairy.state.Complete += state_Complete;
 				showFairy = false;
 			}
-			Vector3 temp = fairy.transform.position;
+			Vector3 position = fairy.transform.position;
 			// Per-step distance is the full travel spread over fairyMovementTime; e.g. travel 4,
 			// time 2, step 0.02 gives 0.04.
-			float val = ((finalPosX - initialPosX)*Time.unscaledDeltaTime)/fairyMovementTime;
-			temp.x = Mathf.MoveTowards(temp.x, finalPosX, val);
-			fairy.transform.position = temp;
+			float distance = ((finalPosX - initialPosX)*Time.unscaledDeltaTime)/fairyMovementTime;
+			position.x = Mathf.MoveTowards(position.x, finalPosX, distance);
+			fairy.transform.position = position;
 		}
 
 		if(hideFairy){
@@ -75,10 +75,10 @@ public class RandomWildAdditions : MonoBehaviour {
 				timer = 0;
 			}
 			
-			Vector3 temp = fairy.transform.position;
-			float val = ((finalPosX - initialPosX)*Time.unscaledDeltaTime)/fairyMovementTime;
-			temp.x = Mathf.MoveTowards(temp.x, initialPosX, val);
-			fairy.transform.position = temp;
+			Vector3 position = fairy.transform.position;
+			float distance = ((finalPosX - initialPosX)*Time.unscaledDeltaTime)/fairyMovementTime;
+			position.x = Mathf.MoveTowards(position.x, initialPosX, distance);
+			fairy.transform.position = position;
 		}
 	}
 
@@ -105,22 +105,22 @@ public class RandomWildAdditions : MonoBehaviour {
 	IEnumerator FireParticles(float delay){
 		yield return new WaitForSeconds(delay);
 
-		int width = Model.Machine.SlotMachineBase.rowCount;
-		int height = Model.Machine.SlotMachineBase.columnCount;
+		int rowCount = Model.Machine.SlotMachineBase.rowCount;
+		int columnCount = Model.Machine.SlotMachineBase.columnCount;
 		
 		int count = 0;
 		
-		for(int j=0;j<height;j++){
-			for(int i=0;i<width;i++){
+		for(int j=0;j<columnCount;j++){
+			for(int i=0;i<rowCount;i++){
 				// Outcome values of 1000 or more mark wild symbols.
 				if(Model.Machine.SlotMachineBase.spinOutcomeSymbols[i,j]>=Model.Machine.SlotMachineBase.randomWildId){
-					// Row-major index (width*j + i) into the position array; pathAnimator needs at
+					// Flat cell index (rowCount*j + i) into the position array; pathAnimator needs at
 					// least as many entries as wild cells.
-					int indice = (width*j) + i;
+					int cellIndex = (rowCount*j) + i;
 					
-					pathAnimator[count].PlayAnimationEndPoint(ReelSpinningManager.visibleSymbolsPosition[indice], false);
+					pathAnimator[count].PlayAnimationEndPoint(ReelSpinningManager.visibleSymbolsPosition[cellIndex], false);
 					
-					StartCoroutine(PlayRandomWildAnimation(indice, 1.2f));
+					StartCoroutine(PlayRandomWildAnimation(cellIndex, 1.2f));
 					
 					count++;
 				}
