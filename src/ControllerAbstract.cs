@@ -523,7 +523,7 @@ public abstract class ControllerAbstract
     /// A pending level-up disables play, unless paylines are still being shown. It also records
     /// free spin so that ReturnFromLevelUp can resume it.
     /// </summary>
-    public virtual void ShowLevelUp(Action a = null)
+    public virtual void ShowLevelUp(Action onClosed = null)
     {
         if (LevelHandler.LevelUpped)
         {
@@ -544,7 +544,7 @@ public abstract class ControllerAbstract
 
         View.ChangeSpinButtonText();
         Debug.Log("activate screen 1" + EconomyManager.totalCoins);
-        LevelUpDialogbox.Activate(EconomyManager.currentLevel, a);
+        LevelUpDialogbox.Activate(EconomyManager.currentLevel, onClosed);
     }
 
     public virtual void MiniGameStart()

@@ -25,13 +25,13 @@ public class FiveOfKind : MonoBehaviour
     /// Needs a live instance that has run Awake; otherwise FiveOfKind_go is null. A new call
     /// replaces any callback not yet run.
     /// </summary>
-    public static void ActiveWinAnim(System.Action a = null)
+    public static void ActiveWinAnim(System.Action onClosed = null)
     {
         Audiomanager.Audio._musicAudioSource.Stop();
         Audiomanager.Audio.PlaySfx(SFX.FiveOfKind);
         Audiomanager.Audio.PlaySfx(SFX.FreeSpinBonusWin);
         FiveOfKind_go.SetActive(true);
-        callBack = a;
+        callBack = onClosed;
     }
     public void DeactiveWin()
     {

@@ -60,10 +60,10 @@ public class FourFiveKindAnim : MonoBehaviour
         StartCoroutine(DeactiveFourOfKind());
     }
 
-    public static void ActiveKindOfAnimation(Action a)
+    public static void ActiveKindOfAnimation(Action onClosed)
     {
         // Only one callback is held; a new call replaces one that has not yet run.
-        callBack = a;
+        callBack = onClosed;
         KindOfAnim_go.SetActive(true);
 		temp_Instance.PlayKindOfAnim();
     }

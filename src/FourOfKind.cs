@@ -25,13 +25,13 @@ using UnityEngine;
     /// Needs a live instance that has run Awake and not been destroyed; otherwise FourOfKind_go is
     /// null. A later call replaces a pending callback.
     /// </summary>
-    public static void ActiveWinAnim(System.Action a = null)
+    public static void ActiveWinAnim(System.Action onClosed = null)
     {
         Audiomanager.Audio._musicAudioSource.Stop();
         Audiomanager.Audio.PlaySfx(SFX.FourOfKind);
         Audiomanager.Audio.PlaySfx(SFX.FreeSpinBonusWin);
         FourOfKind_go.SetActive(true);
-        callBack = a;
+        callBack = onClosed;
     }
     public void DeactiveWin()
     {

@@ -32,12 +32,12 @@ public class MegaWin : MonoBehaviour {
 	/// Calling this again before the reset replaces the stored callback, so only the latest one
 	/// runs.
 	/// </summary>
-	public static void ActiveWinAnim (Action a= null) {
+	public static void ActiveWinAnim (Action onClosed= null) {
 		Audiomanager.Audio._musicAudioSource.Stop();
 		Audiomanager.Audio.PlaySfx(SFX.MegaWin);
 		Audiomanager.Audio.PlaySfx(SFX.FreeSpinBonusWin);
 		MegaWin_go.SetActive(true);
-		callBack = a;
+		callBack = onClosed;
 	}
 
 	public void DeactiveWin(){

@@ -28,13 +28,13 @@ public class SuperWin : MonoBehaviour
 		EffectTransparent_Bg.SetActive(value: true);
 	}
 
-	public static void ActiveWinAnim(Action a = null)
+	public static void ActiveWinAnim(Action onClosed = null)
 	{
 		Audiomanager.Audio._musicAudioSource.Stop();
 		Audiomanager.Audio.PlaySfx(SFX.UltimateWin);
 		Audiomanager.Audio.PlaySfx(SFX.FreeSpinBonusWin);
 		SuperWin_go.SetActive(value: true);
-		callBack = a;
+		callBack = onClosed;
 	}
 
 	public void DeactiveWin()
