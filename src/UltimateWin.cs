@@ -6,7 +6,7 @@ public class UltimateWin : MonoBehaviour
 {
 	public GameObject RootUltraWinAnim;
 
-	private ParticleSystem[] child;
+	private ParticleSystem[] particleSystems;
 
 	private CameraShake CameraShakeRef;
 
@@ -20,7 +20,7 @@ public class UltimateWin : MonoBehaviour
 	{
 		EffectTransparent_Bg = GameObject.Find("TransparentBgView");
 		UltraWin_go = RootUltraWinAnim;
-		child = RootUltraWinAnim.GetComponentsInChildren<ParticleSystem>();
+		particleSystems = RootUltraWinAnim.GetComponentsInChildren<ParticleSystem>();
 		CameraShakeRef = base.gameObject.GetComponent<CameraShake>();
 		UltraWin_go.SetActive(value: false);
 	}
@@ -31,18 +31,17 @@ public class UltimateWin : MonoBehaviour
 		EffectTransparent_Bg.SetActive(value: true);
 	}
 
-	public static void ActiveUltraWin(Action a = null)
+	public static void ActiveUltraWin(Action onClosed = null)
 	{
 		Audiomanager.Audio.PlaySfx(SFX.UltimateWin);
 		Audiomanager.Audio.PlaySfx(SFX.FreeSpinBonusWin);
 		UltraWin_go.SetActive(value: true);
-		callBack = a;
+		callBack = onClosed;
 	}
 
 	public void DeactiveUltraWin()
 	{
-		ParticleSystem[] array = child;
-		foreach (ParticleSystem particleSystem in array)
+		foreach (ParticleSystem particleSystem in particleSystems)
 		{
 			particleSystem.enableEmission = false;
 		}
@@ -70,8 +69,7 @@ public class UltimateWin : MonoBehaviour
 		CameraShakeRef.shakeAmount = 0.15f;
 		CameraShakeRef.decreaseFactor = 0.8f;
 		CameraShakeRef.enabled = false;
-		ParticleSystem[] array = child;
-		foreach (ParticleSystem particleSystem in array)
+		foreach (ParticleSystem particleSystem in particleSystems)
 		{
 			particleSystem.enableEmission = true;
 		}
