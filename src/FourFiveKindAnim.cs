@@ -15,16 +15,16 @@ public class FourFiveKindAnim : MonoBehaviour
     public GameObject BackCoins;
     private static GameObject KindOfAnim_go;
 	public TweenAlpha TransparentAlpha;
-	static FourFiveKindAnim temp_Instance;
+	static FourFiveKindAnim instance;
     static Action callBack;
     // Use this for initialization
     void Start()
     {
         KindOfAnim_go = gameObject;
 		KindOfAnimTexture = KindOfAnimation.transform.GetChild(0).GetComponent<UITexture>();
-		// temp_Instance and KindOfAnim_go are set in Start, so ActiveKindOfAnimation fails if
+		// instance and KindOfAnim_go are set in Start, so ActiveKindOfAnimation fails if
 		// called before it.
-		temp_Instance = KindOfAnim_go.GetComponent<FourFiveKindAnim>();
+		instance = KindOfAnim_go.GetComponent<FourFiveKindAnim>();
 		gameObject.SetActive(false);
     }
 
@@ -65,7 +65,7 @@ public class FourFiveKindAnim : MonoBehaviour
         // Only one callback is held; a new call replaces one that has not yet run.
         callBack = onClosed;
         KindOfAnim_go.SetActive(true);
-		temp_Instance.PlayKindOfAnim();
+		instance.PlayKindOfAnim();
     }
 
     void ActiveCoins()
@@ -100,6 +100,6 @@ public class FourFiveKindAnim : MonoBehaviour
 	void OnDestroy()
 	{
 		KindOfAnim_go = null;
-		temp_Instance = null;
+		instance = null;
 	}
 }

@@ -13,7 +13,7 @@ public class PayTable : MonoBehaviour
     public GameObject[] Pages;
 
     static GameObject PayTable_go;
-    static PayTable temp_Instance;
+    static PayTable instance;
 
     UITweener UITweenAlpha;
     int currentPage = 0;
@@ -23,7 +23,7 @@ public class PayTable : MonoBehaviour
         // The static members read these, so Start must have run before they are called.
         PayTable_go = gameObject;
         UITweenAlpha = transform.GetComponent<UITweener>();
-        temp_Instance = this;
+        instance = this;
         PayTable_go.SetActive(false);
     }
 
@@ -38,12 +38,12 @@ public class PayTable : MonoBehaviour
     public static void Activate()
     {
         PayTable_go.SetActive(true);
-        temp_Instance.ShowPage(0);
+        instance.ShowPage(0);
     }
 
     public static void ClickRightButton()
     {
-        temp_Instance.ShowPage((temp_Instance.currentPage + 1) % temp_Instance.Pages.Length);
+        instance.ShowPage((instance.currentPage + 1) % instance.Pages.Length);
     }
 
     /// <summary>
@@ -55,7 +55,7 @@ public class PayTable : MonoBehaviour
         {
             return;
         }
-        temp_Instance.ShowPage(0);
+        instance.ShowPage(0);
         PayTable_go.SetActive(false);
     }
 
@@ -71,6 +71,6 @@ public class PayTable : MonoBehaviour
     void OnDestroy()
     {
         PayTable_go = null;
-        temp_Instance = null;
+        instance = null;
     }
 }

@@ -20,7 +20,7 @@ public class WinCelebrationDialogBox : MonoBehaviour
     public ParticleSystem FrontCoinRain_Partical;
 
     static GameObject WinCelebrationDialogBox_go;
-    static WinCelebrationDialogBox temp_Instance;
+    static WinCelebrationDialogBox instance;
 
     UITweener UITweenAlpha;
     Action callBack;
@@ -32,7 +32,7 @@ public class WinCelebrationDialogBox : MonoBehaviour
         // Activate reads these statics, so Start must have run before it is called.
         WinCelebrationDialogBox_go = gameObject;
         UITweenAlpha = transform.GetComponent<UITweener>();
-        temp_Instance = this;
+        instance = this;
         WinCelebrationDialogBox_go.SetActive(false);
     }
 
@@ -49,10 +49,10 @@ public class WinCelebrationDialogBox : MonoBehaviour
         Audiomanager.Audio.PlaySfx(SFX.Congrats);
         Audiomanager.Audio.PlaySfx(SFX.NewCollectBonus1);
         WinCelebrationDialogBox_go.SetActive(true);
-        temp_Instance.callBack = callBack;
-        temp_Instance.reward = reward;
-        temp_Instance.isClicked = false;
-        temp_Instance.ShowReward((int)SlotMachineBase.winCelebration);
+        instance.callBack = callBack;
+        instance.reward = reward;
+        instance.isClicked = false;
+        instance.ShowReward((int)SlotMachineBase.winCelebration);
     }
 
     void ShowReward(int celebration)
@@ -98,15 +98,15 @@ public class WinCelebrationDialogBox : MonoBehaviour
         gameObject.SetActive(false);
         if (callBack != null)
         {
-            Action a = callBack;
+            Action pending = callBack;
             callBack = null;
-            a();
+            pending();
         }
     }
 
     void OnDestroy()
     {
         WinCelebrationDialogBox_go = null;
-        temp_Instance = null;
+        instance = null;
     }
 }
