@@ -25,8 +25,8 @@ public class Dull_Img_Text : MonoBehaviour {
 		// The value is stored before the name check, so every instance records the last clicked
 		// multiplier.
 		multiplierValue = System.Convert.ToInt64(multiplier);
-		GameObject newGameObj = (GameObject) clickedItem;
-		if (newGameObj.name == gameObject.name) {
+		GameObject clickedObject = (GameObject) clickedItem;
+		if (clickedObject.name == gameObject.name) {
 			ShowSelectedImg();
 		}
 	}

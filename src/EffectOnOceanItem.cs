@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Per-item view for the ocean round. Flag marks this item as picked, so the end reveal skips it.
+/// Per-item view for the ocean round. picked marks this item as chosen, so the end reveal skips it.
 /// </summary>
 public class EffectOnOceanItem : MonoBehaviour {
 
@@ -9,7 +9,7 @@ public class EffectOnOceanItem : MonoBehaviour {
 	private TweenAlpha TweenAplhaOnItem;
 	public TweenPosition TweenPositionOnValue;
 	public UILabel AmountOnItemLabel;
-	private bool Flag;
+	private bool picked;
 	
 	void Awake() {
 		TweenAplhaOnItem = GetComponent<TweenAlpha>();	
@@ -28,8 +28,8 @@ public class EffectOnOceanItem : MonoBehaviour {
 	void PlayAnimation(object clickedItem, object levelNo, object winningAmount) {
 		// Items are matched by GameObject name, so names must be unique.
 		long winAmount = System.Convert.ToInt64(winningAmount);
-		GameObject newGameObj = (GameObject) clickedItem;	
-		if (newGameObj.name == gameObject.name) {
+		GameObject clickedObject = (GameObject) clickedItem;	
+		if (clickedObject.name == gameObject.name) {
 			if(winAmount != 0) {
 				AmountOnItemLabel.text = winAmount.ToString();
 			}
@@ -39,7 +39,7 @@ public class EffectOnOceanItem : MonoBehaviour {
 			TweenAplhaOnValue.PlayForward();
 			TweenPositionOnValue.PlayForward();
 			GetComponentInChildren<BoxCollider>().enabled = false;
-			Flag = true;
+			picked = true;
 		}
 	}
 	
@@ -51,11 +51,11 @@ public class EffectOnOceanItem : MonoBehaviour {
 		// differently.
 		AmountOnItemLabel.color = new Color32(36, 255, 0, 255);
 		GetComponentInChildren<BoxCollider>().enabled = true;
-		Flag = false;
+		picked = false;
 	}
 	
 	public void RemainingValue(long remainingAmount) {
-		if(!Flag) {
+		if(!picked) {
 			AmountOnItemLabel.color = new Color32(0, 255, 210, 255);
 			AmountOnItemLabel.text = remainingAmount.ToString();
 			TweenAplhaOnValue.PlayForward();

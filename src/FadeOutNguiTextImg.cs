@@ -22,8 +22,8 @@ public class FadeOutNguiTextImg : MonoBehaviour {
 	
 	void PlayAnim_FadeOut(object clickedItem, object levelNo, object multiplier) {
 		multiplierValue = System.Convert.ToInt64(multiplier);
-		GameObject newGameObj = (GameObject) clickedItem;
-		if (newGameObj.name == gameObject.name) {
+		GameObject clickedObject = (GameObject) clickedItem;
+		if (clickedObject.name == gameObject.name) {
 			ShowSelectedImg();
 		}
 	}
