@@ -61,10 +61,10 @@ public class FairyController : Controller
 	#region Overriden Methods
 	protected override void ShowPaylines ()
 	{
-		PoolManager p=spinningManager.transform.parent.GetComponentInChildren<PoolManager>();
+		PoolManager pool=spinningManager.transform.parent.GetComponentInChildren<PoolManager>();
 		if (GameStates==GameStatesTypes.FreeSpin) {
 			CommandQueue.AddAction(delegate(System.Action 
-						obj) { p.ShowFairyRandomWilds(obj); }	, 0f, 105, false);
+						callBack) { pool.ShowFairyRandomWilds(callBack); }	, 0f, 105, false);
 		}
 
 		else if(!SlotMachineBase.minigame2Winned && GameStates!=GameStatesTypes.FreeSpin)

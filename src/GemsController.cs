@@ -243,9 +243,9 @@ public class GemsController : ControllerAbstract
 		{
 			if(MachineType == MachineType.Gems)
 			{
-				PoolManager p = spinningManager.transform.parent.GetComponentInChildren<PoolManager>();
-				p.ShowStickyWild(1,false);
-				p.ShowStickyWild(3,false);
+				PoolManager pool = spinningManager.transform.parent.GetComponentInChildren<PoolManager>();
+				pool.ShowStickyWild(1,false);
+				pool.ShowStickyWild(3,false);
 			}
 			yield return new WaitForSeconds(2);
 			FreeSpinner();

@@ -15,11 +15,11 @@ public class GladiatorController : Controller
 		// Draws a value from 0.01 to 1.00 and picks the first multiplier whose running probability
 		// sum reaches it. If the probabilities sum to less than the draw, the multiplier stays at
 		// 1.
-		float temp=rand.Next(1,101)*0.01f;
+		float draw=rand.Next(1,101)*0.01f;
 		for(int i=0;i<Model.Machine.SlotMachineBase.currentMathData.specialMathData.multiplierRewardedProbability.Length;i++)
 		{
 			sum+=Model.Machine.SlotMachineBase.currentMathData.specialMathData.multiplierRewardedProbability[i];
-			if(temp<=sum)
+			if(draw<=sum)
 			{
 				Model.Machine.SlotMachineBase.Multiplier=(int)Model.Machine.SlotMachineBase.currentMathData.specialMathData.multiplierRewarded[i];
 				break;
