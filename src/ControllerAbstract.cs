@@ -591,14 +591,13 @@ public abstract class ControllerAbstract
         return multiplier;
     }
 
-    public virtual void MiniGameOver(long iCoins, float iXP)
+    public virtual void MiniGameOver(long coins, float xp)
     {
         EconomyManager.saveData.bonusGameWinned = false;
         // miniGameCallBack is set only by ActiveBonusDialogBox. If this is called without it, the
         // call fails on null.
         miniGameCallBack();
         ActiveGameScreen();
-        long coins = iCoins;
         // Mini-game coins won during free spins (ActiveGameScreen has gone back to them) are
         // added to the free-spin total as well; either way they go to the balance and are saved.
         if (GameStates == GameStatesTypes.FreeSpin)
@@ -694,9 +693,8 @@ public abstract class ControllerAbstract
     /// The double-up result replaces the win it was played on (already in the balance), so the
     /// balance moves by the difference, and the result is the stake of the next round.
     /// </summary>
-    public void DoubleUpOver(long iCoins)
+    public void DoubleUpOver(long coins)
     {
-        long coins = iCoins;
         EventManager.ChangeWinningCoins(coins);
         UpdateData(false, coins);
         EconomyManager.totalCoins += coins - SlotMachineBase.winnedCoins;

@@ -146,7 +146,7 @@ public class GameController : MonoBehaviour
 		
 		yield return levelLoad;
 		yield return new WaitForSeconds(1);
-		GameObject reel=GameObject.Instantiate(data.reel) as GameObject;
+		GameObject reel=GameObject.Instantiate(data.reel);
 		// Renamed so later lookups such as GameObject.Find("Reel") find it.
 		reel.name="Reel";
 	}
