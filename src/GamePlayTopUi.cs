@@ -48,7 +48,7 @@ public class GamePlayTopUi : MonoBehaviour {
 
     public static GamePlayTopUi instance;
 
-    int DayDifference1;
+    int DayDifference;
     DateTime TargetAdTime;
     DateTime InitialAdTime;
     DateTime LastAdTime;
@@ -68,10 +68,10 @@ public class GamePlayTopUi : MonoBehaviour {
     /// "{0:N}" in en-US always adds two decimals, so 1234567 gives "1,234,567.00"; dropping the
     /// last three characters leaves "1,234,567".
     /// </summary>
-    public string GetFormattedNumber(long v)
+    public string GetFormattedNumber(long number)
     {
-        var x = string.Format(new CultureInfo("en-US"), "{0:N}", v); 
-        var list = new List<char>(x.ToCharArray());
+        var formatted = string.Format(new CultureInfo("en-US"), "{0:N}", number); 
+        var list = new List<char>(formatted.ToCharArray());
         list.RemoveAt(list.Count - 1);
         list.RemoveAt(list.Count - 1);
         list.RemoveAt(list.Count - 1);
@@ -92,8 +92,8 @@ public class GamePlayTopUi : MonoBehaviour {
     void SetResolution()
     {
         float device_aspect = (float)Screen.width / (float)Screen.height;
-        double roundedTow = Math.Round(device_aspect, 2);
-        if (roundedTow == 1.33)
+        double roundedAspect = Math.Round(device_aspect, 2);
+        if (roundedAspect == 1.33)
         {
             TopObjectCointainer.GetComponent<UIAnchor>().relativeOffset = new Vector2(0, -0.01f);
             LeftAnchorObj.GetComponent<UIAnchor>().relativeOffset = new Vector2(0, -0.01f);
@@ -211,10 +211,10 @@ public class GamePlayTopUi : MonoBehaviour {
         if (StarProgressBarSlider.value > .999 && EconomyManager.currentLevel > CurrentLevel)
         {
 
-            double levelUp = EconomyManager.data.xpForNextLevel[EconomyManager.currentLevel - 1];
+            double nextLevelXp = EconomyManager.data.xpForNextLevel[EconomyManager.currentLevel - 1];
             StarProgressBarSlider.value = 0;
             sliderPreviousValue = 0;
-            IncreaseProgressSlider(TotalComingStarValue, levelUp);
+            IncreaseProgressSlider(TotalComingStarValue, nextLevelXp);
         }
     }
 
@@ -251,29 +251,29 @@ public class GamePlayTopUi : MonoBehaviour {
 
         }
 
-        decimal variable = (decimal)(ComingStars / TotalStars) * (decimal)100;
+        decimal percent = (decimal)(ComingStars / TotalStars) * (decimal)100;
         // A rounded ratio above 100% leaves the previous label text in place.
-        if (decimal.Round(variable, 2) <= 100)
+        if (decimal.Round(percent, 2) <= 100)
         {
-            achievedToXPdiff_Ratio_Label.text = decimal.Round(variable, 2) + "%";
+            achievedToXPdiff_Ratio_Label.text = decimal.Round(percent, 2) + "%";
         }
 
         sliderUpdatedValue = (float)(ComingStars / TotalStars);
         Debug.Log("sliderUpdatedValue" + sliderUpdatedValue);
         TotalComingStarValue = ComingStars;
-        // Bar speed depends on the share still to fill. Example: 5 of 100 gives val 20, so the
+        // Bar speed depends on the share still to fill. Example: 5 of 100 gives ratio 20, so the
         // slower 0.001 step.
-        float val = (float)(TotalStars / ComingStars);
-        if (val <= 10)
+        float ratio = (float)(TotalStars / ComingStars);
+        if (ratio <= 10)
         {
             Offset = .01f;
-            Debug.Log(("if" + val));
+            Debug.Log(("if" + ratio));
 
         }
         else
         {
             Offset = .001f;
-            Debug.Log(("else" + val));
+            Debug.Log(("else" + ratio));
         }
         LevelNoLabel.text = EconomyManager.currentLevel.ToString();
     }
@@ -288,10 +288,10 @@ public class GamePlayTopUi : MonoBehaviour {
             DateTime availableDate = Convert.ToDateTime(PlayerPrefs.GetString("TodayAdsDate"));
             // Whole days since TodayAdsDate, truncated; when no date is stored the value from the
             // last call is kept.
-            DayDifference1 = (int)DateTime.Now.Subtract(availableDate).TotalDays;
+            DayDifference = (int)DateTime.Now.Subtract(availableDate).TotalDays;
         }
 
-        if (DayDifference1 != 0 || PlayerPrefs.GetString("TodayAdsDate") == string.Empty)
+        if (DayDifference != 0 || PlayerPrefs.GetString("TodayAdsDate") == string.Empty)
         {
             
             if (PlayerPrefs.GetInt("Ads_Number") < 4)
