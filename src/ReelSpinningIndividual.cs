@@ -79,8 +79,8 @@ public class ReelSpinningIndividual : MonoBehaviour {
 			int index = UnityEngine.Random.Range(0,spinningManager.symbolCount);
 			// Pirate reel 3 only ever uses symbols 0 and 9.
 			if(GameController.ControllerInstance.MachineType == MachineType.Pirate && reelID == 3){
-				int[] vals = new int[]{0,9};
-				index = vals[UnityEngine.Random.Range(0,2)];
+				int[] pirateSymbols = new int[]{0,9};
+				index = pirateSymbols[UnityEngine.Random.Range(0,2)];
 			}
 			if(index < _preEmpting.Length) 
 			{
@@ -136,13 +136,13 @@ public class ReelSpinningIndividual : MonoBehaviour {
 			nSteps = ReelSpinningManager.minimumSteps - 4 + (id * ReelSpinningManager.gapMargin - 4 * (id-1));
 	}
 	
-	private void InstantiateReelSymbols(GameObject iEmptySymbol, int index, bool isEmpty)
+	private void InstantiateReelSymbols(GameObject symbolPrefab, int index, bool isEmpty)
 	{
-		if(iEmptySymbol != null)
+		if(symbolPrefab != null)
 		{
 			if(!isEmpty)
 			{
-				SymbolsReel[index] = Instantiate(iEmptySymbol,Vector3.zero,Quaternion.identity) as GameObject; 
+				SymbolsReel[index] = Instantiate(symbolPrefab,Vector3.zero,Quaternion.identity) as GameObject; 
 			}
 		}
 		else
@@ -263,41 +263,41 @@ public class ReelSpinningIndividual : MonoBehaviour {
 
 	private void AnticipationSpin()
 	{
-		int[] vals = new int[SlotMachineBase.specialSymbolCount.GetLength(0)];
-		int[] prevVals = new int[SlotMachineBase.specialSymbolCount.GetLength(0)];
+		int[] landedCount = new int[SlotMachineBase.specialSymbolCount.GetLength(0)];
+		int[] spinningCount = new int[SlotMachineBase.specialSymbolCount.GetLength(0)];
 		bool anticipate = false;
 		// Reels that have already landed skip this. Landed reels count outcome symbols 99/100/101,
 		// while reels still spinning count which special symbols they can carry.
 		if(!initialSpinCompleted)
 		{
-			int [] index = SlotMachineFactory.GetRowStartIndex(GameController.ControllerInstance.MachineType);
+			int [] rowStart = SlotMachineFactory.GetRowStartIndex(GameController.ControllerInstance.MachineType);
 
 			for (int i = 0; i < SlotMachineBase.columnCount; i++)
 			{
-				int rowLength = index[i] + SlotMachineBase.rowCountirregular[i];
+				int rowLength = rowStart[i] + SlotMachineBase.rowCountirregular[i];
 				if(SpinningManagerAbstract.initialSpinCompleted[i])
 				{
-					for (int j = index[i]; j < rowLength; j ++)
+					for (int j = rowStart[i]; j < rowLength; j ++)
 					{
-						int val = SlotMachineBase.spinOutcomeSymbols[j, i];
-						if(val == SlotMachineBase.scatterId) // christmaswild
+						int symbol = SlotMachineBase.spinOutcomeSymbols[j, i];
+						if(symbol == SlotMachineBase.scatterId) // christmaswild
 						{
-							vals[0]++;
-							if(vals[0] >= 2)
+							landedCount[0]++;
+							if(landedCount[0] >= 2)
 								anticipate = true;
 						}
-						else if (val == SlotMachineBase.bonusId) // christmasScatter
+						else if (symbol == SlotMachineBase.bonusId) // christmasScatter
 						{
-							vals[1]++;
+							landedCount[1]++;
 
-							if(vals [1] >= 2)
+							if(landedCount [1] >= 2)
 								anticipate = true;
 						}
-						else if (val == SlotMachineBase.bonusId2) // christmassFreespin
+						else if (symbol == SlotMachineBase.bonusId2) // christmassFreespin
 						{
-							vals[2]++;
+							landedCount[2]++;
 
-							if(vals [2] >= 2)
+							if(landedCount [2] >= 2)
 								anticipate = true;
 						}
 					}
@@ -307,7 +307,7 @@ public class ReelSpinningIndividual : MonoBehaviour {
 					for (int j = 0; j < SlotMachineBase.specialSymbolCount.GetLength(0); j ++)
 					{
 						if(SlotMachineBase.specialSymbolCount[j,i] > 0)
-							prevVals[j]++;
+							spinningCount[j]++;
 					}
 				}
 			}
@@ -320,7 +320,7 @@ public class ReelSpinningIndividual : MonoBehaviour {
 				{
 					// Extra spins apply only if this reel can hold a symbol whose count could
 					// reach 3.
-					if( (prevVals[i] + vals[i]) >= 3 && SlotMachineBase.specialSymbolCount[i, reelID-1] > 0)
+					if( (spinningCount[i] + landedCount[i]) >= 3 && SlotMachineBase.specialSymbolCount[i, reelID-1] > 0)
 					{
 						// A higher timeStep makes UniversalTimer advance faster, so each of the 15
 						// added steps is shorter.
@@ -379,21 +379,21 @@ public class ReelSpinningIndividual : MonoBehaviour {
 			SymbolsReel[SymbolsReel.Length - 1].transform.localPosition = new Vector3(0, direction * maxDistance, 0);
 			if(direction == 1)
 			{
-				GameObject vals = 	SymbolsReel[SymbolsReel.Length - 1];
+				GameObject wrappedSymbol = 	SymbolsReel[SymbolsReel.Length - 1];
 				for(int i = SymbolsReel.Length - 1; i >= 1; i --)
 				{		
 					SymbolsReel[i] = SymbolsReel[i-1];
 				}				
-				SymbolsReel[0] = vals;
+				SymbolsReel[0] = wrappedSymbol;
 			}
 			else
 			{
-				GameObject vals = 	SymbolsReel[0];
+				GameObject wrappedSymbol = 	SymbolsReel[0];
 				for(int i = 0; i < SymbolsReel.Length - 1; i ++)
 				{		
 					SymbolsReel[i] = SymbolsReel[i+1];
 				}	
-				SymbolsReel[SymbolsReel.Length - 1] = vals;
+				SymbolsReel[SymbolsReel.Length - 1] = wrappedSymbol;
 			}
 
 			actualDuration = UniversalTimer + duration;
@@ -442,8 +442,8 @@ public class ReelSpinningIndividual : MonoBehaviour {
 			//offseting movement
 			SymbolsReel[i].transform.localPosition = position;
 			//save Final position
-			int pos1 = (rowCount*(reelID -1)) + i;
-			pool.SetSingleSymbolPosition(pos1,position);
+			int cellIndex = (rowCount*(reelID -1)) + i;
+			pool.SetSingleSymbolPosition(cellIndex,position);
 		}
 	}
 
