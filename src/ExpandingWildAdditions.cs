@@ -42,12 +42,12 @@ public class ExpandingWildAdditions : MonoBehaviour
 		// Guard keeps a second call in the same column from replaying the expand animation.
 		if(showingExpanding[columnNumber]) return;
 
-		int eachcolumns = SlotMachineBase.rowCount;
+		int rowCount = SlotMachineBase.rowCount;
 		showingExpanding[columnNumber] = true;
 		
 		// Index columnNumber * rowCount + 1 is the second visible symbol of the column, e.g.
 		// column 2 with 3 rows gives 7, the middle cell.
-		expandingWilds[columnNumber].thisTransform.position = ReelSpinningManager.visibleSymbolsPosition[columnNumber * eachcolumns + 1];
+		expandingWilds[columnNumber].thisTransform.position = ReelSpinningManager.visibleSymbolsPosition[columnNumber * rowCount + 1];
 		expandingWilds[columnNumber].gameObject.SetActive(true);
 		expandingWilds[columnNumber].ShowExpandingWild();
 		
@@ -67,13 +67,13 @@ public class ExpandingWildAdditions : MonoBehaviour
 	{
 		if(expandingWilds[columnNumber] != null)
 		{
-			int eachcolumns = SlotMachineBase.rowCount;
+			int rowCount = SlotMachineBase.rowCount;
 			showingExpanding[columnNumber] = true;
 			Vector3 currentposition = expandingWilds[columnNumber].thisTransform.position;
 			
 			// Only x follows the reel; y and z keep the wild's current height so a sticky wild
 			// stays where it was.
-			expandingWilds[columnNumber].thisTransform.position = new Vector3(ReelSpinningManager.visibleSymbolsPosition[columnNumber * eachcolumns + 1].x, currentposition.y, currentposition.z);
+			expandingWilds[columnNumber].thisTransform.position = new Vector3(ReelSpinningManager.visibleSymbolsPosition[columnNumber * rowCount + 1].x, currentposition.y, currentposition.z);
 			expandingWilds[columnNumber].gameObject.SetActive(true);
 		}
 	}
@@ -83,7 +83,7 @@ public class ExpandingWildAdditions : MonoBehaviour
 		// Clears any plain expanding wild first so the sticky one does not overlap it, then marks
 		// the column as taken.
 		HideExpandingWild(columnNumber);
-		int eachcolumns = SlotMachineBase.rowCount;
+		int rowCount = SlotMachineBase.rowCount;
 		showingExpanding[columnNumber] = true;
 		// Takes the first inactive slot; if all are active, j ends on the last slot, which gets
 		// reused. An empty array leaves j at -1 and the indexing below throws.
@@ -96,7 +96,7 @@ public class ExpandingWildAdditions : MonoBehaviour
 				break;
 			}
 		}
-		stickyWild1[j].thisTransform.position = ReelSpinningManager.visibleSymbolsPosition[columnNumber * eachcolumns + 1];
+		stickyWild1[j].thisTransform.position = ReelSpinningManager.visibleSymbolsPosition[columnNumber * rowCount + 1];
 		stickyWild1[j].gameObject.SetActive(true);
 		stickyWild1[j].ShowExpandingWild();
 		
@@ -105,7 +105,7 @@ public class ExpandingWildAdditions : MonoBehaviour
 	public void ShowSamurai(int columnNumber)
 	{
 		HideExpandingWild(columnNumber);
-		int eachcolumns = SlotMachineBase.rowCount;
+		int rowCount = SlotMachineBase.rowCount;
 		showingExpanding[columnNumber] = true;
 		int j = -1;
 		for(int i = 0; i < stickyWild2.Length; i++) 
@@ -116,7 +116,7 @@ public class ExpandingWildAdditions : MonoBehaviour
 				break;
 			}
 		}
-		stickyWild2[j].thisTransform.position = ReelSpinningManager.visibleSymbolsPosition[columnNumber * eachcolumns + 1];
+		stickyWild2[j].thisTransform.position = ReelSpinningManager.visibleSymbolsPosition[columnNumber * rowCount + 1];
 		stickyWild2[j].gameObject.SetActive(true);
 		stickyWild2[j].ShowExpandingWild();
 		
