@@ -36,19 +36,15 @@ public class Audiomanager : MonoBehaviour
     #endregion Varriables
     private void Awake()
     {
-        int key = 0;    
         // Dictionary.Add throws on a duplicate tag. Any tag later played or stopped without an
         // entry throws KeyNotFoundException.
-        foreach (SFXItem Items in _sfxitems)
+        foreach (SFXItem item in _sfxitems)
         {
-            audioClipDictionary.Add(Items._sfx, Items._audioClip);  // Adding in Dictionary
-            key++;
+            audioClipDictionary.Add(item._sfx, item._audioClip);  // Adding in Dictionary
         }
-        int key1 = 0;
-        foreach (MusicItem Items in _musicItems)
+        foreach (MusicItem item in _musicItems)
         {
-            audioMusicDictionary.Add(Items._music, Items._audioMusic);  // Adding in Dictionary
-            key1++;
+            audioMusicDictionary.Add(item._music, item._audioMusic);  // Adding in Dictionary
         }
         
         // Audio is set in Awake, so callers before that see null, and a second instance replaces
