@@ -55,9 +55,9 @@ public class AnimatedText : MonoBehaviour
 		{
 			Object objectToInstantiate = null;
 			objectToInstantiate = Resources.Load("AnimatedText/AnimatedText", typeof(GameObject));
-			GameObject theClickLabel = NGUITools.AddChild(tickerCamera.gameObject, objectToInstantiate);
-			theClickLabel.name = "AnimatedText";
-			AnimatedText animatedText = theClickLabel.GetComponent<AnimatedText>();
+			GameObject labelObject = NGUITools.AddChild(tickerCamera.gameObject, objectToInstantiate);
+			labelObject.name = "AnimatedText";
+			AnimatedText animatedText = labelObject.GetComponent<AnimatedText>();
 			animatedText.index = index;
 
 			if (paylineNo == -1)
