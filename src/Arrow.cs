@@ -38,7 +38,7 @@ public class Arrow : MonoBehaviour
     }
 
 
-    void OnTriggerEnter2D(Collider2D parm)
+    void OnTriggerEnter2D(Collider2D other)
     {
     }
 
