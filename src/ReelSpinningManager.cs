@@ -51,9 +51,9 @@ public class ReelSpinningManager : MonoBehaviour {
 
 		//Chose a manager...
 		if(Model.Machine.SlotMachineBase.isCascading)
-			manager = new SpinningManagerDefinition2();
+			manager = new SpinningManagerCascading();
 		else
-			manager = new SpinningManagerDefinition1();
+			manager = new SpinningManagerStrips();
 		// The manager is chosen and initialized before positions and reels are built, since
 		// InitializeIndividualReels calls into it.
 		manager.Initialize();

@@ -6,7 +6,7 @@ using Model.Machine;
 /// ReelContainer. The strips spin until the outcome is known, then each lands, and the pool
 /// lays the outcome symbols over the landed reel.
 /// </summary>
-public class SpinningManagerDefinition1 : SpinningManagerAbstract
+public class SpinningManagerStrips : SpinningManagerAbstract
 {
     ReelSpinningIndividual[] reels;
     /// <summary>

@@ -14,7 +14,7 @@ using Model.Machine;
 /// above them, one per removed symbol, hold the new symbols. A new cell may carry
 /// SlotMachineBase.removedSymbolsId added to its symbol.
 /// </remarks>
-public class SpinningManagerDefinition2 : SpinningManagerAbstract
+public class SpinningManagerCascading : SpinningManagerAbstract
 {
     const int ignore = SlotMachineBase.removedSymbolsId;
     /// <summary>
