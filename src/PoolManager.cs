@@ -612,9 +612,9 @@ public class PoolManager : MonoBehaviour
     }
 
     /// <summary>
-    /// number is a flat cell index; iPos is added to the cell's resting position as an offset.
+    /// number is a flat cell index; offset is added to the cell's resting position.
     /// </summary>
-    public void SetSingleSymbolPosition(int number, Vector3 iPos)
+    public void SetSingleSymbolPosition(int number, Vector3 offset)
     {
         int rowCount = SlotMachineBase.rowCount;
         Vector3 pos = Vector3.zero;
@@ -623,7 +623,7 @@ public class PoolManager : MonoBehaviour
         {
             pos = ReelSpinningManager.visibleSymbolsPosition[number];
             pos.y += -(positionsOffset[number]) * ReelSpinningManager.gap * ReelSpinningManager.s_scale;
-            symbolScripts[symbolPointer[number]].thisTransform.position = iPos + pos;
+            symbolScripts[symbolPointer[number]].thisTransform.position = offset + pos;
         }
 
         if (number % rowCount == 0)
