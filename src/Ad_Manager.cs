@@ -114,7 +114,7 @@ public class Ad_Manager : MonoBehaviour, IInterstitialAdListener, IRewardedVideo
 		GamePlayTopUi.instance.Ads_Count = PlayerPrefs.GetInt("Ads_Number");
 		GamePlayTopUi.instance.Ads_Count++;
 		PlayerPrefs.SetInt("Ads_Number",GamePlayTopUi.instance.Ads_Count);
-		GamePlayTopUi.instance.Set_Add_Button();
+		GamePlayTopUi.instance.Set_Ad_Button();
 		PurchaseDialogBox.PurchaseDialogBox_go.CloseAddButton();
 		Appodeal.cache(128);
 	}

@@ -134,7 +134,7 @@ public class GamePlayTopUi : MonoBehaviour {
         }
         // This runs before Ads_Number is read, so an expired window resets the count to 0 before
         // the button choice.
-        Set_Add_Time();
+        Set_Ad_Time();
         // Four rewarded videos per window; at four or more only the paid buy button is shown.
         if (PlayerPrefs.GetInt("Ads_Number") >= 4)
         {
@@ -282,7 +282,7 @@ public class GamePlayTopUi : MonoBehaviour {
         NGUIDebug.Log("Ad_Number" + PlayerPrefs.GetInt("Ads_Number"));
 
         // Runs first so an expired 24-hour window resets Ads_Number before the checks below.
-        Set_Add_Time();
+        Set_Ad_Time();
         if (PlayerPrefs.GetString("TodayAdsDate") != string.Empty)
         {
             DateTime availableDate = Convert.ToDateTime(PlayerPrefs.GetString("TodayAdsDate"));
@@ -310,7 +310,7 @@ public class GamePlayTopUi : MonoBehaviour {
             buy_with_freecoin_button.SetActive(false);
         }
     }
-    public void Set_Add_Button()
+    public void Set_Ad_Button()
     {
         // Switches the buttons only at exactly four.
         if (PlayerPrefs.GetInt("Ads_Number") == 4)
@@ -323,7 +323,7 @@ public class GamePlayTopUi : MonoBehaviour {
     /// Once the current time passes TargetAdTime, the ad count goes back to 0, TodayAdsDate
     /// takes LastAdTime and a new 24-hour window starts.
     /// </summary>
-    private void Set_Add_Time()
+    private void Set_Ad_Time()
     {
         TargetAdTime = Convert.ToDateTime(PlayerPrefs.GetString("TargetAdTime"));
         InitialAdTime = Convert.ToDateTime(DateTime.Now);
