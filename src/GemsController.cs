@@ -14,12 +14,12 @@ public class GemsController : ControllerAbstract
 	{
 		if (initialized)
 		{
-			EventManager.FreeSpinEndEvent+=HandleEndSpinEvent;
+			EventManager.FreeSpinEndEvent+=HandleFreeSpinEndEvent;
 			EventManager.FreeSpinStartEvent+=HandleFreeSpinStartEvent;
 		}
 		else
 		{
-			EventManager.FreeSpinEndEvent-=HandleEndSpinEvent;
+			EventManager.FreeSpinEndEvent-=HandleFreeSpinEndEvent;
 			EventManager.FreeSpinStartEvent-=HandleFreeSpinStartEvent;
 		}
 	}
@@ -29,7 +29,7 @@ public class GemsController : ControllerAbstract
 		pool.ShowStickyWild (2,false);
 	}
 	
-	void HandleEndSpinEvent()
+	void HandleFreeSpinEndEvent()
 	{
 		pool.HideStickyWild (-1);
 	}

@@ -38,12 +38,12 @@ public class JungleMadnessController : Controller
         // and run more than once.
         if (initialized)
         {
-            EventManager.FreeSpinEndEvent += HandleEndSpinEvent;
+            EventManager.FreeSpinEndEvent += HandleFreeSpinEndEvent;
             EventManager.FreeSpinStartEvent += HandleFreeSpinStartEvent;
         }
         else
         {
-            EventManager.FreeSpinEndEvent -= HandleEndSpinEvent;
+            EventManager.FreeSpinEndEvent -= HandleFreeSpinEndEvent;
             EventManager.FreeSpinStartEvent -= HandleFreeSpinStartEvent;
         }
     }
@@ -53,7 +53,7 @@ public class JungleMadnessController : Controller
         pool.ShowStickyWild(2, false);
     }
 
-    private void HandleEndSpinEvent()
+    private void HandleFreeSpinEndEvent()
     {
         pool.HideStickyWild(-1);
     }

@@ -28,12 +28,12 @@ public class MayanController : Controller
         // teardown.
         if (initialized)
         {
-            EventManager.FreeSpinEndEvent += HandleEndSpinEvent;
+            EventManager.FreeSpinEndEvent += HandleFreeSpinEndEvent;
             EventManager.FreeSpinStartEvent += HandleFreeSpinStartEvent;
         }
         else
         {
-            EventManager.FreeSpinEndEvent -= HandleEndSpinEvent;
+            EventManager.FreeSpinEndEvent -= HandleFreeSpinEndEvent;
             EventManager.FreeSpinStartEvent -= HandleFreeSpinStartEvent;
         }
     }
@@ -44,7 +44,7 @@ public class MayanController : Controller
         pool.ShowStickyWild(2, false);
     }
 
-    private void HandleEndSpinEvent()
+    private void HandleFreeSpinEndEvent()
     {
         pool.HideStickyWild(-1);
     }
