@@ -251,7 +251,7 @@ public class GamePlayTopUi : MonoBehaviour {
 
         }
 
-        decimal percent = (decimal)(ComingStars / TotalStars) * (decimal)100;
+        decimal percent = (decimal)(ComingStars / TotalStars) * 100;
         // A rounded ratio above 100% leaves the previous label text in place.
         if (decimal.Round(percent, 2) <= 100)
         {
