@@ -14,12 +14,12 @@ public class GemsController : ControllerAbstract
 	{
 		if (initialized)
 		{
-			EventManager.FreeSpinEndEvent+=HandleEndSpinEvent;
+			EventManager.FreeSpinEndEvent+=HandleFreeSpinEndEvent;
 			EventManager.FreeSpinStartEvent+=HandleFreeSpinStartEvent;
 		}
 		else
 		{
-			EventManager.FreeSpinEndEvent-=HandleEndSpinEvent;
+			EventManager.FreeSpinEndEvent-=HandleFreeSpinEndEvent;
 			EventManager.FreeSpinStartEvent-=HandleFreeSpinStartEvent;
 		}
 	}
@@ -29,7 +29,7 @@ public class GemsController : ControllerAbstract
 		pool.ShowStickyWild (2,false);
 	}
 	
-	void HandleEndSpinEvent()
+	void HandleFreeSpinEndEvent()
 	{
 		pool.HideStickyWild (-1);
 	}
@@ -243,9 +243,9 @@ public class GemsController : ControllerAbstract
 		{
 			if(MachineType == MachineType.Gems)
 			{
-				PoolManager p = spinningManager.transform.parent.GetComponentInChildren<PoolManager>();
-				p.ShowStickyWild(1,false);
-				p.ShowStickyWild(3,false);
+				PoolManager pool = spinningManager.transform.parent.GetComponentInChildren<PoolManager>();
+				pool.ShowStickyWild(1,false);
+				pool.ShowStickyWild(3,false);
 			}
 			yield return new WaitForSeconds(2);
 			FreeSpinner();

@@ -8,7 +8,7 @@ using UnityEngine;
 
 public class PoolManager : MonoBehaviour
 {
-    private const int ignore = 5000;
+    private const int ignore = SlotMachineBase.removedSymbolsId;
     private int scatterSoundCount;
     public ExpandingWildAdditions expandingWildAdditions;
     public RandomWildAdditions randomWildAdditions;
@@ -181,19 +181,19 @@ public class PoolManager : MonoBehaviour
 
                     // These exact values are sent to dedicated prefabs. Values from 1000 to 1000 +
                     // nSymbols are shifted back to their plain prefab index.
-                    if (outcomeSymbols[k, j] == 999)
+                    if (outcomeSymbols[k, j] == SlotMachineBase.xpSymbolId)
                     {
                         GetXpSymbols(outcomeSymbols[k, j], spinningManager, lastIndex, i);
                     }
                     else
-                        if (outcomeSymbols[k, j] == 103)
+                        if (outcomeSymbols[k, j] == SlotMachineBase.splitSymbolId)
                     {
                         GetSplitSymbol(outcomeSymbols[k, j], spinningManager, lastIndex, i);
                     }
                     else
-                        if (outcomeSymbols[k, j] >= 1000 && outcomeSymbols[k, j] <= 1000 + SlotMachineBase.nSymbols)
+                        if (outcomeSymbols[k, j] >= SlotMachineBase.randomWildId && outcomeSymbols[k, j] <= SlotMachineBase.randomWildId + SlotMachineBase.nSymbols)
                     {
-                        GetSymbols(outcomeSymbols[k, j] - 1000, spinningManager, lastIndex, i);
+                        GetSymbols(outcomeSymbols[k, j] - SlotMachineBase.randomWildId, spinningManager, lastIndex, i);
                     }
                     else
                     {
@@ -232,8 +232,7 @@ public class PoolManager : MonoBehaviour
                     }
                 }
 
-                GameObject gobj = symbolScripts[j].gameObject;
-                Destroy(gobj);
+                Destroy(symbolScripts[j].gameObject);
                 symbolScripts.RemoveAt(j);
                 // symbolNames and symbolScripts must be removed together so that name lookups by
                 // index keep matching their scripts.
@@ -277,7 +276,7 @@ public class PoolManager : MonoBehaviour
                 // Every cell gets offset 0 because no grouping is applied here.
                 int idx = i * rowCount + j;
                 positionsOffset[idx] = 0;
-                if (outcomeSymbols[j, i] == 999)
+                if (outcomeSymbols[j, i] == SlotMachineBase.xpSymbolId)
                 {
                     GetXpSymbols(outcomeSymbols[j, i], spinningManager, lastIndex, idx);
                 }
@@ -310,8 +309,7 @@ public class PoolManager : MonoBehaviour
                     }
                 }
 
-                GameObject gobj = symbolScripts[j].gameObject;
-                Destroy(gobj);
+                Destroy(symbolScripts[j].gameObject);
                 symbolScripts.RemoveAt(j);
                 symbolNames.RemoveAt(j);
 
@@ -549,7 +547,7 @@ public class PoolManager : MonoBehaviour
             symbolScripts[symbolPointer[idx]].thisTransform.position = pos;
 
             // The award star is shown once per request, because the flag is cleared on first use.
-            if (SlotMachineBase.spinOutcomeSymbols != null && SlotMachineBase.spinOutcomeSymbols[i,number] == 999 && PoolManager.showAwardStar )
+            if (SlotMachineBase.spinOutcomeSymbols != null && SlotMachineBase.spinOutcomeSymbols[i,number] == SlotMachineBase.xpSymbolId && PoolManager.showAwardStar )
             {
                 PoolManager.showAwardStar = false;
                 
@@ -614,9 +612,9 @@ public class PoolManager : MonoBehaviour
     }
 
     /// <summary>
-    /// number is a flat cell index; iPos is added to the cell's resting position as an offset.
+    /// number is a flat cell index; offset is added to the cell's resting position.
     /// </summary>
-    public void SetSingleSymbolPosition(int number, Vector3 iPos)
+    public void SetSingleSymbolPosition(int number, Vector3 offset)
     {
         int rowCount = SlotMachineBase.rowCount;
         Vector3 pos = Vector3.zero;
@@ -625,7 +623,7 @@ public class PoolManager : MonoBehaviour
         {
             pos = ReelSpinningManager.visibleSymbolsPosition[number];
             pos.y += -(positionsOffset[number]) * ReelSpinningManager.gap * ReelSpinningManager.s_scale;
-            symbolScripts[symbolPointer[number]].thisTransform.position = iPos + pos;
+            symbolScripts[symbolPointer[number]].thisTransform.position = offset + pos;
         }
 
         if (number % rowCount == 0)
@@ -886,14 +884,14 @@ public class PoolManager : MonoBehaviour
 
         for (int i = 0; i < SlotMachineBase.rowCount; i++)
         {
-            int x = SlotMachineBase.spinOutcomeSymbols[i, columnNumber];
+            int outcomeSymbol = SlotMachineBase.spinOutcomeSymbols[i, columnNumber];
             // Strips the cascade marker added with ignore before the symbol is compared.
-            if (x > ignore)
+            if (outcomeSymbol > ignore)
             {
-                x-=ignore;
+                outcomeSymbol-=ignore;
             }
 
-            if( x == 99 || x == 100 )
+            if( outcomeSymbol == SlotMachineBase.scatterId || outcomeSymbol == SlotMachineBase.bonusId )
             {
                 symbolScripts[symbolPointer[SlotMachineBase.rowCount * columnNumber + i]].ShowFlashScatter();
 
@@ -1027,8 +1025,7 @@ public class PoolManager : MonoBehaviour
 
     public void ResetMatchedSymbolPositions()
     {
-        // This holds the column count, despite its name.
-        int columnNumber = SlotMachineBase.columnCount;
+        int columnCount = SlotMachineBase.columnCount;
         int rowCount = SlotMachineBase.rowCount;
 
         if (symbolScripts.Count == 0)
@@ -1036,7 +1033,7 @@ public class PoolManager : MonoBehaviour
             return;
         }
 
-        for (int i = 0; i < columnNumber; i++)
+        for (int i = 0; i < columnCount; i++)
         {
             int[] tempOffset = new int[rowCount];
             for (int j = 0; j < rowCount; j++)
